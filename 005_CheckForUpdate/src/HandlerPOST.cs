@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace CheckForUpdate
+{
+    static class HandlerPOST
+    {
+        private static readonly HttpClientHandler Handler = new HttpClientHandler {Credentials = new NetworkCredential("updateuser", Program.Pwd)};
+        private static readonly HttpClient HttpClient = new HttpClient(Handler) {Timeout = new TimeSpan(0, 0, 5)};
+
+        private const string XMLURL = "http://updates.example/xmlupdatecheck.php";
+        private const string SWVerwaltURL = "http://updates.example/swupdatecheck.php";
+        private const string NXVerwaltURL = "http://updates.example/nxupdatecheck.php";
+
+        public static async Task RunPostXML(Dictionary<string, string> postData)
+        {
+            try
+            {
+                var content = new FormUrlEncodedContent(postData);
+                await HttpClient.PostAsync(XMLURL, content).ConfigureAwait(false);
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        public static async Task RunPostSW(Dictionary<string, string> postData)
+        {
+            try
+            {
+                var content = new FormUrlEncodedContent(postData);
+                await HttpClient.PostAsync(SWVerwaltURL, content).ConfigureAwait(false);
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        public static async Task RunPostNX(Dictionary<string, string> postData)
+        {
+            try
+            {
+                var content = new FormUrlEncodedContent(postData);
+                await HttpClient.PostAsync(NXVerwaltURL, content).ConfigureAwait(false);
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+    }
+}

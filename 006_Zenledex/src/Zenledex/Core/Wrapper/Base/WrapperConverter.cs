@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Zenledex.Core.Wrapper.Base
+{
+    /// <summary>
+    /// TTo must accept raw data through IWrapper.Data; wrappers passed in are unwrapped and their
+    /// raw data shared.
+    /// </summary>
+    internal class WrapperConverter<TFrom, TTo> : IConverter<TTo>
+        where TFrom : class
+        where TTo : class, IWrapper, new()
+    {
+        private TTo Convert(TFrom value)
+        {
+            if (value == null) return default(TTo);
+            if (value is IWrapper wrapper)
+            {
+                return new TTo() { Data = wrapper.Data };
+            }
+            return new TTo() { Data = value };
+        }
+
+        public TTo Convert(object value)
+        {
+            // Unwrapping first lets one wrapper type convert to another over the same raw object.
+            if (value is IWrapper wrapper) value = wrapper.Data;
+            return Convert(value as TFrom);
+        }
+
+        public IEnumerable<TTo> Convert(params object[] values)
+        {
+            if (values == null) return null;
+            // Elements are not unwrapped here, so wrapper instances are filtered out; the result
+            // is lazy.
+            return values.Where(x => x is TFrom).Select(x => Convert((TFrom)x));
+        }
+    }
+}

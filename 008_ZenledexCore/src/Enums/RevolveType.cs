@@ -1,0 +1,13 @@
+namespace Zenledex.Core.Enums
+{
+    /// <summary>
+    /// OneDirection is the default; TwoDirection uses a second angle, as in
+    /// IRevolveCutParams.Angle2.
+    /// </summary>
+    public enum RevolveType
+    {
+        OneDirection,
+        MidPlane,
+        TwoDirection,
+    }
+}

@@ -1,0 +1,8 @@
+namespace DStVAssistant.GUI.TreeNodes
+{
+  /// <summary>
+  /// Empty view model with no members yet.
+  /// </summary>
+  public class AssemblyNodeViewModel
+  { }
+}

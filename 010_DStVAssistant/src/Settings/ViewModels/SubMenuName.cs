@@ -1,0 +1,20 @@
+using DStVAssistant.Resources;
+using MetaDataLibrary;
+
+
+namespace DStVAssistant.Settings.ViewModels
+{
+    /// <summary>
+    /// Enum of the settings sub menu names.
+    /// </summary>
+    public enum SubMenuName
+    {
+        GeneralSettings,
+        PathSettings,
+        NamingSettings,
+        FilterSettings,
+        DimensionReferenceSettings,
+        ContourSettings,
+        DatabaseSettings,
+    }
+}

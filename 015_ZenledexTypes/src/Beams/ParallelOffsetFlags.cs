@@ -1,0 +1,20 @@
+using System;
+
+namespace Zenledex.Types.Beams
+{
+    /// <summary>
+    /// Describes the location of a beam cross-section.
+    /// </summary>
+    [Flags]
+    public enum ParallelOffsetFlags
+    {
+        /// <summary>
+        /// Center is zero, so it is the result when no side flag is set.
+        /// </summary>
+        Center = 0,
+        Left = 1,
+        Right = 2,
+        Top = 4,
+        Bottom = 8
+    }
+}

@@ -1,0 +1,16 @@
+namespace Zenledex.Alu
+{
+  /// <summary>
+  /// Result codes for connection handling; None means the connection is intact.
+  /// </summary>
+  public enum ConnectionError
+  {
+    None,
+    AttributeDefective,
+    DatabaseEntryNotFound,
+    ComponentSuppressed,
+    ComponentMissing,
+    ComponentInvalid,
+    ConnectionDefective
+  }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Position = Zenledex.Core.Numerics.Position;
+
+namespace Zenledex.Alu
+{
+    /// <summary>
+    /// Axes of a T intersection with its main placement and all possible alternatives.
+    /// </summary>
+    public interface ITIntersection
+    {
+        Axis EndAxis();
+
+        Axis CrossAxis();
+
+        TSituation MainSituation();
+
+        IEnumerable<TSituation> AllSituations();
+    }
+}

@@ -1,0 +1,23 @@
+using Zenledex.Core.Common.Geometry.Faces;
+using Zenledex.Core.Common.Geometry;
+using Zenledex.Core.Numerics;
+using Zenledex.NumericalControl.Debug;
+
+namespace Zenledex.NumericalControl.DSTV.Document
+{
+    public enum DimensionReference
+    {
+        /// <summary>
+        /// None means no reference edge is given.
+        /// </summary>
+        None,
+        TopEdge,
+        BottomEdge,
+        SymmetricAxis
+    }
+
+    public interface ICustomPropertyProvider
+    {
+        string GetCustomProperty(string key);
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zenledex.Core.Wrapper;
+using Zenledex.Part.Attributes;
+using Zenledex.Types.Equivalence;
+
+namespace Zenledex.Part.Equivalence
+{
+    public class StructureEqRelation : IEqRelation<ConnectionAttribute>
+    {
+        private readonly HashSet<string> ignoreKeys;
+
+        public StructureEqRelation(HashSet<string> ignoreKeys)
+        {
+            // The ignore set is kept by reference, not copied, so changing the set later changes
+            // how this relation compares.
+            this.ignoreKeys = ignoreKeys ?? throw new ArgumentNullException(nameof(ignoreKeys));
+        }
+
+        private List<Component> GetComponents(ConnectionAttribute attribute)
+        {
+            // Only Components is read here, not StandardParts, and null values are kept so that
+            // the caller can reject them.
+            return attribute.Components
+                .Where(c => !ignoreKeys.Contains(c.Key)).Select(c => c.Value)
+                .ToList();
+        }
+
+        public bool AreElementsEqual(ConnectionAttribute element1, ConnectionAttribute element2)
+        {
+            if (element1 == null) throw new ArgumentNullException(nameof(element1));
+            if (element2 == null) throw new ArgumentNullException(nameof(element2));
+
+            var comps1 = GetComponents(element1);
+            var comps2 = GetComponents(element2);
+
+            // A single null or suppressed component on either side makes the structures unequal.
+            if (!comps1.All(c => c != null && !c.IsSuppressed())
+                || !comps2.All(c => c != null && !c.IsSuppressed())) return false;
+
+            var geoEq = new ComponentListEqRelation(new ComponentGeoEqRelation());
+            var stdEq = new ComponentListEqRelation(new StandardPartEqRelation());
+
+            // The lists must match both by geometry and by standard-part identity.
+            return geoEq.AreElementsEqual(comps1, comps2) && stdEq.AreElementsEqual(comps1, comps2);
+        }
+    }
+}

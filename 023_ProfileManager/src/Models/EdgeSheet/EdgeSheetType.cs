@@ -1,0 +1,10 @@
+namespace ProfileManager.Models.EdgeSheet
+{
+    /// <summary>
+    /// Only None is defined so far.
+    /// </summary>
+    public enum EdgeSheetType
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,12 @@
+namespace ProfileManager.Helper
+{
+    /// <summary>
+    /// Log severity levels, with None first.
+    /// </summary>
+    internal enum LogLevel
+    {
+        None,
+        Warning,
+        Error
+    }
+}
