@@ -73,6 +73,14 @@ namespace VelriVan
 		}
 
 		/// <summary>
+		/// Creates a typed XML element representing a string.
+		/// </summary>
+		/// <param name="name">The element name.</param>
+		/// <param name="value">The value.</param>
+		/// <returns>An XML element.</returns>
+		internal static XElement NewElement(string name, string value) => NewElement(name, value, false);
+
+		/// <summary>
 		/// Creates a typed XML element respresenting a double.
 		/// </summary>
 		/// <param name="name">The element name.</param>

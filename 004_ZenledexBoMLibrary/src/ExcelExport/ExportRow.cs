@@ -69,20 +69,20 @@ namespace Zenledex.BoMLibrary.ExcelExport
         /// Wraps one entity in a group with key 1, so a position number read this way is always "1"
         /// and the quantity always "1".
         /// </summary>
-        internal static string AccessData(IBoMEntity entity, AbstractAccessKey accessKey, double tradeWeightMultiplier) => 
+        internal static string AccessData(IBoMEntity entity, AbstractAccessKey accessKey, double tradeWeightMultiplier = 1) => 
             AccessData(new[] { entity }.GroupBy(ent=>1u).First(), accessKey, tradeWeightMultiplier);
         
         /// <summary>
         /// Returns an empty string for unknown key kinds, unknown structural accessors, and weights
         /// that do not parse as numbers.
         /// </summary>
-        internal static string AccessData(IGrouping<uint,IBoMEntity> entityGroup, AbstractAccessKey accessKey, double tradeWeightMultiplier)
+        internal static string AccessData(IGrouping<uint,IBoMEntity> entityGroup, AbstractAccessKey accessKey, double tradeWeightMultiplier = 1)
         {
             if(accessKey is PublicAccessKey publicKey)
             {
                 var entity = entityGroup.First();
                 var data = entity.GetData(publicKey);
-                if(publicKey.UnitDescriptor != Unit.UnitDescriptors.NONE)
+                if(publicKey.UnitDescriptor != UnitDescriptor.None)
                 {
                     // Values that are not numeric are passed through unchanged instead of being
                     // converted.
@@ -121,7 +121,7 @@ namespace Zenledex.BoMLibrary.ExcelExport
                             {
                                 var sumWeight = objectWeight * entityGroup.Count();
                                 var sumUnit = new Unit(Unit.SturcturalDescriptors[structuralKey.Accessor], sumWeight);
-                                if(structuralKey.UnitDescriptor != Unit.UnitDescriptors.NONE)
+                                if(structuralKey.UnitDescriptor != UnitDescriptor.None)
                                 {
                                     sumUnit.ChangeDescriptor(structuralKey.UnitDescriptor);
                                 }
@@ -155,7 +155,7 @@ namespace Zenledex.BoMLibrary.ExcelExport
                                 // of 1.1 gives 2.75.
                                 var sumWeight = objectWeight * tradeWeightMultiplier;
                                 var sumUnit = new Unit(Unit.SturcturalDescriptors[structuralKey.Accessor], sumWeight);
-                                if(structuralKey.UnitDescriptor != Unit.UnitDescriptors.NONE)
+                                if(structuralKey.UnitDescriptor != UnitDescriptor.None)
                                 {
                                     sumUnit.ChangeDescriptor(structuralKey.UnitDescriptor);
                                 }

@@ -1,4 +1,5 @@
 using Zenledex.BoMLibrary.DataAccess;
+using Zenledex.BoMLibrary.Entities;
 using Zenledex.BoMLibrary.ExcelExport;
 using System;
 using System.Collections.Generic;

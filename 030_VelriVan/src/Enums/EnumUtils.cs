@@ -28,7 +28,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="nutType">A member of NutType.</param>
 		/// <returns>The corresponding string.</returns>
-		internal static string ToXmlString(NutType nutType)
+		internal static string ToXmlString(this NutType nutType)
 		{
 			// The defined-member check guarantees First finds a match only if every enum member
 			// has a row in the table below; a member missing from the table throws
@@ -44,7 +44,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="screwEnd">A member of ScrewEnd.</param>
 		/// <returns>The corresponding string.</returns>
-		internal static string ToXmlString(ScrewEnd screwEnd)
+		internal static string ToXmlString(this ScrewEnd screwEnd)
 		{
 			if (!Enum.IsDefined(typeof(ScrewEnd), screwEnd))
 				throw new ArgumentOutOfRangeException(nameof(screwEnd));
@@ -57,7 +57,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="headType">A member of HeadType.</param>
 		/// <returns>The corresponding string.</returns>
-		internal static string ToXmlString(HeadType headType)
+		internal static string ToXmlString(this HeadType headType)
 		{
 			if (!Enum.IsDefined(typeof(HeadType), headType))
 				throw new ArgumentOutOfRangeException(nameof(headType));
@@ -84,7 +84,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="value">A string (case-insensitive).</param>
 		/// <returns>The corresponding NutType member.</returns>
-		internal static NutType ParseNutType(string value)
+		internal static NutType ParseNutType(this string value)
 		{
 			// Input is upper-cased before comparing, so "sk" and "SK" both map to Hexagon; the
 			// table strings must therefore stay upper case.
@@ -104,7 +104,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="value">A string (case-insensitive).</param>
 		/// <returns>The corresponding ScrewEnd member.</returns>
-		internal static ScrewEnd ParseScrewEnd(string value)
+		internal static ScrewEnd ParseScrewEnd(this string value)
 		{
 			if (value == null)
 				throw new ArgumentNullException(nameof(value));
@@ -122,7 +122,7 @@ namespace VelriVan.Enums
 		/// </summary>
 		/// <param name="value">A string (case-insensitive).</param>
 		/// <returns>The corresponding HeadType member.</returns>
-		internal static HeadType ParseHeadType(string value)
+		internal static HeadType ParseHeadType(this string value)
 		{
 			if (value == null)
 				throw new ArgumentNullException(nameof(value));

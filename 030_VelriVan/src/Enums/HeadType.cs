@@ -10,6 +10,7 @@ namespace VelriVan.Enums
         Cylinder,
         Countersunk,
         Special,
-        HexFlange
+        HexFlange,
+        Unknown = All
     }
 }

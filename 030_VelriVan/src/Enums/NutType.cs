@@ -7,6 +7,7 @@ namespace VelriVan.Enums
     {
         All,
         Hexagon,
-        Special
+        Special,
+        Unknown = All
     }
 }

@@ -9,6 +9,7 @@ namespace VelriVan.Enums
         Chamfer,
         LongDogPoint,
         CupPoint,
-        TruncatedConePoint
+        TruncatedConePoint,
+        Unknown = Unspecified
     }
 }

@@ -9,6 +9,7 @@ namespace VelriVan.Enums
         Parallel,
         Ring,
         Taper,
-        Special
+        Special,
+        Undefined = All
     }
 }

@@ -8,6 +8,8 @@ namespace VelriVan.Connection.Commands
     /// </summary>
     internal abstract class Command
     {
+        internal const string END = "\r\n\r\n";
+
         internal abstract string Serialize();
         internal abstract void SetResult(IList<byte> response);
     }
