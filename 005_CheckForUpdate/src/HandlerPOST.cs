@@ -11,9 +11,9 @@ namespace CheckForUpdate
         private static readonly HttpClientHandler Handler = new HttpClientHandler {Credentials = new NetworkCredential("updateuser", Program.Pwd)};
         private static readonly HttpClient HttpClient = new HttpClient(Handler) {Timeout = new TimeSpan(0, 0, 5)};
 
-        private const string XMLURL = "http://updates.example/xmlupdatecheck.php";
-        private const string SWVerwaltURL = "http://updates.example/swupdatecheck.php";
-        private const string NXVerwaltURL = "http://updates.example/nxupdatecheck.php";
+        private static readonly string XMLURL = Program.Server + "/xmlupdatecheck.php";
+        private static readonly string SWVerwaltURL = Program.Server + "/swupdatecheck.php";
+        private static readonly string NXVerwaltURL = Program.Server + "/nxupdatecheck.php";
 
         public static async Task RunPostXML(Dictionary<string, string> postData)
         {

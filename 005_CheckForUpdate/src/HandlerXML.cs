@@ -7,7 +7,7 @@ namespace CheckForUpdate
 {
     static class HandlerXML
     {
-        private const string XMLFile = "http://updates.example/anfragenupdatecheck/{0}.xml";
+        private static readonly string XMLFile = Program.Server + "/anfragenupdatecheck/{0}.xml";
 
         public static string GetXMLContent(string id)
         {

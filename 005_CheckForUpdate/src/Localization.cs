@@ -17,9 +17,9 @@ namespace CheckForUpdate
                 return "";
 
             if (Reader == null)
-                Reader = new Reader(ReaderDB);
+                Reader = new Reader(((FileStream)ReaderDB).Name); // Reader(Stream) maps anonymous memory, which Mono aborts on
 
-            WebRequest req = WebRequest.Create("http://checkip.dyndns.org");             
+            WebRequest req = WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["CheckIpUrl"] ?? "http://checkip.dyndns.org");             
             string ip = "";             
 
             try             
@@ -39,7 +39,7 @@ namespace CheckForUpdate
                 return "";
 
             if (Reader == null)
-                Reader = new Reader(ReaderDB);
+                Reader = new Reader(((FileStream)ReaderDB).Name);
 
             if (String.IsNullOrEmpty(ip))
                 return "failed";
@@ -84,7 +84,7 @@ namespace CheckForUpdate
                 return "";
 
             if (Reader == null)
-                Reader = new Reader(ReaderDB);
+                Reader = new Reader(((FileStream)ReaderDB).Name);
 
             if (String.IsNullOrEmpty(ip))
                 return "failed";

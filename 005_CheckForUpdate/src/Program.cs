@@ -12,6 +12,7 @@ namespace CheckForUpdate
     public static class Program
     {
         public static readonly string Pwd = "<update-service-password>";
+        public static readonly string Server = System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "http://updates.example";
         private const string RegionTag = "Region";
 
         private static string IP { get; set; }
@@ -40,7 +41,7 @@ namespace CheckForUpdate
                 return;
             }
 
-            Stream readerDB = new MemoryStream(File.ReadAllBytes("../libs/dbip-country-lite-2018-10.mmdb"));
+            Stream readerDB = File.OpenRead("../libs/dbip-country-lite-2018-10.mmdb");
 
             if (args.Length == 0)
             {
@@ -166,7 +167,7 @@ namespace CheckForUpdate
             {
                 using (var client = new WebClient {Credentials = new NetworkCredential("updateuser", Pwd)})
                 {
-                    using (var stream = client.OpenRead("http://updates.example/204.html"))
+                    using (var stream = client.OpenRead(Server + "/204.html"))
                         return true;
                 }
             }

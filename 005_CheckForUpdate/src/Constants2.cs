@@ -1,0 +1,7 @@
+namespace CheckForUpdate
+{
+    internal static class Constants2
+    {
+        public const string S = "";
+    }
+}

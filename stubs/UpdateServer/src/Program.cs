@@ -1,0 +1,24 @@
+// Stand-in for the update web servers: starts UpdateServer on 127.0.0.1:<port> with the release list of a file.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace UpdateServer
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            if (args.Length != 2 || !int.TryParse(args[0], out var port))
+            {
+                Console.WriteLine("Usage: UpdateServer <port> <release-list-file>");
+                return;
+            }
+            var server = new UpdateServer(port);
+            server.AddCheckForUpdateRoutes(Release.Read(File.ReadAllLines(args[1])));
+            server.Start();
+            Console.WriteLine($"Update server stand-in on http://127.0.0.1:{port}/");
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
