@@ -132,5 +132,7 @@ namespace Zenledex.Core {
         /// </summary>
         /// <returns>A tuple of two points, representing a 3D AABB coordinate system. All children are recursively incorporated in the calculation.</returns>
         (Point min, Point max) GetBounds();
+
+        void RefreshGraphics();
     }
 }

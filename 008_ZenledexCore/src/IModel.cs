@@ -82,5 +82,8 @@ namespace Zenledex.Core
         IPlane AddPlane(ISketchPoint point1, ISketchPoint point2, ISketchPoint point3);
         IConfiguration GetActiveConfiguration();
         IEnumerable<IConfiguration> GetConfigurations();
+        void ClearSelections();
+        void ClearSelections(SelectionType type);
+        void Select(ISet<INamedObject> namedObjects, int mark, bool append);
     }
 }

@@ -13,6 +13,7 @@ namespace Zenledex.Core.Enums
         ThroughAllBoth,
         UpToSelection,
         UpToNext,
-        ThroughNext
+        ThroughNext,
+        ToNextGeometry
     }
 }

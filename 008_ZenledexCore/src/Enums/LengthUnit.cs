@@ -15,6 +15,18 @@ namespace Zenledex.Core.Enums
         Nanometer,
         Micron,
         Mil,
-        Microinch
+        Microinch,
+
+        // Other spellings of the members above (007, 029).
+        Milli = Millimeter,
+        Zenti = Centimeter,
+        Feet = Foot,
+        FeetFractInch = FootInch,
+        Micro = Micron,
+        Micro_Inch = Microinch,
+        Feet_And_Inches = FootInch,
+        Decimal_Feet = Foot,
+        Decimal_Line = Inch,
+        Fractional_Inch = Inch
     }
 }

@@ -8,5 +8,6 @@ namespace Zenledex.Core.Enums
         None,
         Part,
         Assembly,
+        PartDocument = Part,
     }
 }

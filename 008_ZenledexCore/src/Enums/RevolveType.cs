@@ -9,5 +9,7 @@ namespace Zenledex.Core.Enums
         OneDirection,
         MidPlane,
         TwoDirection,
+        BlindFromStart = OneDirection,
+        BlindFromEnd = TwoDirection,
     }
 }

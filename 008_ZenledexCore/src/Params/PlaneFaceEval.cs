@@ -22,5 +22,15 @@ namespace Zenledex.Core.Params {
         public PlaneFaceEval(Plane plane) {
             this.plane = plane;
         }
+
+        /// <summary>
+        /// A face matches if it is planar, lies on this plane and has the same normal.
+        /// </summary>
+        public bool Matches(IFace face) {
+            if(face == null)
+                throw new ArgumentNullException(nameof(face));
+            return face is IPlaneFace planeFace && CoreMath.EqualsRoughly(plane.Normal, planeFace.GetNormal())
+                && plane.IsPointOnPlane(planeFace.GetRoot());
+        }
     }
 }

@@ -24,7 +24,11 @@ namespace Zenledex.Core.Common.Geometry
         /// <summary>
         ///     Intersect two bodies and keep the intersection.
         /// </summary>
-        Intersect
+        Intersect,
+
+        Union = Add,
+        Difference = Cut,
+        Intersection = Intersect
     }
 
     /// <summary>

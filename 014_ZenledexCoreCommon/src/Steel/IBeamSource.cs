@@ -26,21 +26,25 @@ namespace Zenledex.Core.Common.Steel
         ///     FL-Beam, or rather flat beam.
         /// </summary>
         FL,
+        Flat = FL,
 
         /// <summary>
         ///     RERO-Beam, or rather a rectangular hollow profile.
         /// </summary>
         RERO,
+        Rero = RERO, RectangularTube = RERO, ReRo = RERO,
 
         /// <summary>
         ///     RURO-Beam, or rather a square hollow profile.
         /// </summary>
         RURO,
+        Ruro = RURO,
 
         /// <summary>
         ///     RUND-Beam, or rather a round hollow profile.
         /// </summary>
         RUND,
+        Rund = RUND, RoundTube = RUND,
 
         /// <summary>
         ///     T-Beam, or rather a T-profile, T-angle, etc.
@@ -51,11 +55,13 @@ namespace Zenledex.Core.Common.Steel
         ///     Sheet, rather a plate.
         /// </summary>
         SHEET,
+        Sheet_Metal = SHEET,
 
         /// <summary>
         ///     Represents the custom beam catalog entry.
         /// </summary>
         CUSTOM,
+        Custom = CUSTOM,
 
         /// <summary>
         /// Rather a wide flange beam.
@@ -76,6 +82,13 @@ namespace Zenledex.Core.Common.Steel
         /// An plate with the tip of the Z is a plane, used for sheathing.
         /// </summary>
         Z_SHEET,
+
+        // Further kinds named by 021 and 010. Other spellings of one kind follow its member above, so that
+        // ToString gives the catalogue's own name (the one declared first) that lookups by type text need.
+        PLATE, KWS, Kastenbiegen,
+        IBeam, Angle, Channel, Tee, FlatBar, Sheet, RoundBar, CSection, ZSection, Rail, SheetPile, Other,
+        Rect, RHSCor, Round, Ro, Tub,
+        CIeeig, ZetStahl, TraeStahl, Rechteck, Rohr, Winkel, Unknown,
     }
 
     /// <summary>

@@ -17,6 +17,15 @@ namespace Zenledex.Types.Beams
         LeftBottom,
         RightCenter,
         RightTop,
-        RightBottom
+        RightBottom,
+        TopLeft = LeftTop,
+        Left = LeftCenter,
+        BottomLeft = LeftBottom,
+        Top = CenterTop,
+        Bottom = CenterBottom,
+        TopRight = RightTop,
+        Right = RightCenter,
+        BottomRight = RightBottom,
+        FrontDown
     }
 }

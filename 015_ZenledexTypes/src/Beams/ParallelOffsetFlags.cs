@@ -15,6 +15,12 @@ namespace Zenledex.Types.Beams
         Left = 1,
         Right = 2,
         Top = 4,
-        Bottom = 8
+        Bottom = 8,
+        None = Center,
+        // The section shift of the X/Y spelling (021 NewBentBeam) equals that of the side flags (021 BeamPathIterator).
+        XPos = Left,
+        XNeg = Right,
+        YNeg = Top,
+        YPos = Bottom
     }
 }
