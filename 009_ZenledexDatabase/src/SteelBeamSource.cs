@@ -87,7 +87,7 @@ namespace Zenledex.Database {
     }
 
     public List<string> GetRegions() {
-      return database.QueryTables(BeamsDomain, new Dictionary<string, string>(), RegionKey, distinct: true);
+      return database.QueryTables(BeamsDomain, new Dictionary<string, string>(), RegionKey);
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ namespace Zenledex.Database {
         throw new ArgumentNullException(TypeKey);
       }
       var filter = new Dictionary<string, string> { { RegionKey, region }, { TypeKey, type } };
-      return database.QueryTables(BeamsDomain, filter, SeriesKey, distinct: true);
+      return database.QueryTables(BeamsDomain, filter, SeriesKey);
     }
 
     public List<string> GetSizes(string region, BeamType type, string series) {
@@ -130,7 +130,7 @@ namespace Zenledex.Database {
         throw new ArgumentNullException(SeriesKey);
       }
       var filter = new Dictionary<string, string> { { RegionKey, region }, { TypeKey, type }, { SeriesKey, series } };
-      return database.QueryEntries(BeamsDomain, filter, distinct: true);
+      return database.QueryEntries(BeamsDomain, filter);
     }
 
     public List<string> GetTypeStrings(string region) {
@@ -146,7 +146,7 @@ namespace Zenledex.Database {
         throw new ArgumentNullException(RegionKey);
       }
       var filter = new Dictionary<string, string> { { RegionKey, region } };
-      var types = database.QueryTables(BeamsDomain, filter, TypeKey, distinct: true);
+      var types = database.QueryTables(BeamsDomain, filter, TypeKey);
       var beamTypes = new List<BeamType>();
       foreach (var type in types) {
         if (Enum.TryParse(type, out BeamType beamType)) {

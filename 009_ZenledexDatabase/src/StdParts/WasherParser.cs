@@ -1,4 +1,3 @@
-using KlCommonTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

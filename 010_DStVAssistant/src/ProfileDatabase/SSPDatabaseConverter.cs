@@ -37,7 +37,7 @@ namespace DStVAssistant.ProfileDatabase
 
             // Walks region, type, series and size, and stores one entry per size that maps to a
             // supported type.
-            IConnection steelConnection = new NewConnection(cachePath);
+            NewConnection steelConnection = new NewConnection(cachePath);
             SteelBeamSource beamSource = new SteelBeamSource(steelConnection);
             ProfileDatabase source = new ProfileDatabase(outputPath);
 
