@@ -156,12 +156,12 @@ namespace ProfileManager.GUI.UserControls
 
         private void SelectBeam(object sender, RoutedEventArgs e)
         {
-            Start.InvokeEvent();
+            Profile.Start.InvokeEvent();
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            Start.InvokeEvent();
+            Profile.Start.InvokeEvent();
         }
 
         #endregion

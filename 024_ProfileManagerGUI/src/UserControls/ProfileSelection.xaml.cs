@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using ProfileManager.GUI.Images.SVG;
 using System.Windows.Input;
 using ProfileManager.GUI.UserControls.PopUp;
-using ProfileManager.GUI.UserControls.PopUp.UserBeams;
 using ProfileManager.Helper;
 
 namespace ProfileManager.GUI.UserControls

@@ -12,7 +12,7 @@ namespace ProfileManager.Service.Access.Helper
         /// <summary>
         /// Deserializes data from a stream to return an IEnumerable of a specific type. 
         /// </summary>
-        public static IEnumerable<T> Deserialize<T>(Stream stream)
+        public static IEnumerable<T> Deserialize<T>(this Stream stream)
         {
             // A plain serializer with default settings. Server-side JSON settings are not applied
             // here.

@@ -12,6 +12,12 @@ namespace ProfileManager.Models.EdgeSheet
 
         Equation,
 
-        String
+        String,
+
+        None,
+
+        Default,
+
+        x
     }
 }

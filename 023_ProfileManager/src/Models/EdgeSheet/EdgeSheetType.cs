@@ -5,6 +5,8 @@ namespace ProfileManager.Models.EdgeSheet
     /// </summary>
     public enum EdgeSheetType
     {
-        None = 0
+        None = 0,
+        Default,
+        Undefined
     }
 }

@@ -9,6 +9,8 @@ namespace ProfileManager.Models.Facade
 
         Equation,
 
-        String
+        String,
+
+        None
     }
 }

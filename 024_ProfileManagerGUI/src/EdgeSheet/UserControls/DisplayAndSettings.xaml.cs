@@ -1,7 +1,6 @@
 using ProfileManager.GUI.Images.SVG;
 using ProfileManager.GUI.UserControls.PopUp;
-using ProfileManager.Objects.Classes.EdgeSheet;
-using ProfileManager.Objects.Interfaces;
+using ProfileManager.Models.EdgeSheet;
 using ProfileManager.Service.Access.EdgeSheet;
 using SharpVectors.Converters;
 using System;

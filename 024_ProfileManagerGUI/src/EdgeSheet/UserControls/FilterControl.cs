@@ -1,4 +1,3 @@
-using ProfileManager.Objects.Classes.EdgeSheet;
 using System.Windows.Controls;
 
 namespace ProfileManager.GUI.EdgeSheet.UserControls

@@ -1,5 +1,4 @@
 using ProfileManager.GUI.Helper;
-using ProfileManager.Library.Helper.ExtensionMethods.Models;
 using ProfileManager.Models.EdgeSheet;
 using ProfileManager.Service.Access.EdgeSheet;
 using System.ComponentModel;

@@ -12,7 +12,6 @@ using System.IO;
 using System.Collections.ObjectModel;
 using ProfileManager.GUI.Helper;
 using ProfileManager.GUI.Properties;
-using ProfileManager.Interfaces.Profile.Access;
 
 namespace ProfileManager.GUI.Profile.UserControls
 {
@@ -40,7 +39,7 @@ namespace ProfileManager.GUI.Profile.UserControls
                 // throws here.
                 foreach (string standard in value.Split(','))
                 {
-                    Beam.BeamIdentifier.BeamStandards.Add(new BeamIdentifierStandard { Standard = new Standard { Name = standard } });
+                    Beam.BeamIdentifier.BeamStandards.Add(new BeamIdentifierStandard { Standard = new Models.Profile.Standard { Name = standard } });
                 }
                 standards = value;
                 ValidateEntries();

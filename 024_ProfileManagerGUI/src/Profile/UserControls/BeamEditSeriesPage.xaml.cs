@@ -1,7 +1,6 @@
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using ProfileManager.GUI.Images.SVG;
-using ProfileManager.GUI.Windows;
 using ProfileManager.Models.Profile;
 using ProfileManager.Service.Access.User;
 using System;
@@ -36,7 +35,7 @@ namespace ProfileManager.GUI.Profile.UserControls {
                 ((BeamIdentifier)SeriesSelection.SelectedItem).BeamStandards.Clear();
                 foreach (string s in value.Split(',')) {
                     ((BeamIdentifier)SeriesSelection.SelectedItem).BeamStandards.Add(new BeamIdentifierStandard() {
-                        Standard = new Standard() {
+                        Standard = new Models.Profile.Standard() {
                             Name = s
                         }
                     });

@@ -8,10 +8,9 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using ProfileManager.Extensions;
 
-using Log = ProfileManager.Service.Access.Logging.Log;
-using LogLevel = ProfileManager.Service.Access.Logging.LogLevel;
+using Log = ProfileManager.Log;
+using LogLevel = ProfileManager.LogLevel;
 using System.Net.Http.Headers;
 
 namespace ProfileManager.Service.Access.Facade.User

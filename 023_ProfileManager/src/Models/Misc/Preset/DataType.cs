@@ -9,6 +9,9 @@ namespace ProfileManager.Models.Misc.Preset
         Int = 1,
         Double = 2,
         Bool = 3,
-        Enum = 4
+        Enum = 4,
+        Integer = Int,
+        Enumeration = Enum,
+        Boolean = Bool
     }
 }

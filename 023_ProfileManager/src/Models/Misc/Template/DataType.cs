@@ -7,6 +7,8 @@ namespace ProfileManager.Models.Misc.Template {
         Int = 1,
         Double = 2,
         Bool = 3,
-        Enum = 4
+        Enum = 4,
+        Integer = Int,
+        Enumeration = Enum
     }
 }
