@@ -33,7 +33,10 @@ namespace Zenledex.NumericalControl.DSTV.BeamHandling
     public enum MarkingType
     {
         Mark,
-        Powder
+        Powder,
+        HoleMarking = Powder,
+        Text = Mark,
+        PowderMarking = Powder
     }
 
     public interface IHasAlternateCutPlanes

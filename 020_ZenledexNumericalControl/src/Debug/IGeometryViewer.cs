@@ -1,6 +1,4 @@
 using Zenledex.Core.Common.Geometry;
-using Zenledex.Core.Common.HoleDescription;
-using Zenledex.Core.Common.General;
 using System;
 using System.Runtime.CompilerServices;
 using System.Security.AccessControl;

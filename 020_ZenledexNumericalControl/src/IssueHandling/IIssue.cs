@@ -1,7 +1,3 @@
-using Zenledex.Core.Common.HoleDescription.HoleFeatures;
-using Zenledex.Core.Common.PartDescription;
-using Zenledex.NumericalControl.BPlate.Parts;
-using Zenledex.NumericalControl.BPlate.Features.HolePatterns;
 
 namespace Zenledex.NumericalControl.IssueHandling
 {

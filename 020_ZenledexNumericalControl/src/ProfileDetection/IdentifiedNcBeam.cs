@@ -50,8 +50,8 @@ namespace Zenledex.NumericalControl.ProfileDetection
         /// here.
         /// </summary>
         public double OuterRadius { get; private set; }
-        public (double start, double end) StartMiterAngles { get; private set; }
-        public (double start, double end) EndMiterAngles { get; private set; }
+        public (double startMiterWeb, double startMiterFlange) StartMiterAngles { get; private set; }
+        public (double endMiterWeb, double endMiterFlange) EndMiterAngles { get; private set; }
         public double WeightPerMeter { get; protected set; }
         public double CoatingArea { get; private set; }
 

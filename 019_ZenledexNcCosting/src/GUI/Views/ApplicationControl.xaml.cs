@@ -1,7 +1,6 @@
 using Zenledex.NcCosting.GUI.ViewModels;
 using Zenledex.NcCosting.Machines;
 using Zenledex.NcCosting.Machines.ProcessingSteps;
-using Zenledex.NcCosting.MarkingDescriptions;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Windows;

@@ -1,6 +1,6 @@
 using Zenledex.Core.Common.Geometry;
 using Zenledex.Core.Numerics;
-using static Zenledex.NumericalControl.DSTV.Utility;
+using static Zenledex.NumericalControl.Utility;
 
 namespace Zenledex.NumericalControl.DSTV.Document
 {

@@ -13,7 +13,10 @@ namespace Zenledex.NumericalControl.DSTV.Document
         None,
         TopEdge,
         BottomEdge,
-        SymmetricAxis
+        SymmetricAxis,
+        Top = TopEdge,
+        Bottom = BottomEdge,
+        Symmetry = SymmetricAxis
     }
 
     public interface ICustomPropertyProvider

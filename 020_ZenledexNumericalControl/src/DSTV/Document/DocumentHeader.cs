@@ -54,7 +54,7 @@ namespace Zenledex.NumericalControl.DSTV.Document
             // Determine the maximum length of the number entries.
             int maxNumberlength = template.HeaderElements.Where(elem => (elem.SourceEntry == SourceEntry.CustomProperty &&
                                                                          elem.EntryType != "PlainText") ||
-                                                                        (elem.SourceEntry == SourceEntry.DefaultProperty &&
+                                                                        (elem.SourceEntry == SourceEntry.Auto &&
                                                                          numberEntries.Contains(elem.HeaderEntry)))
                                                           .Select(elem => GetEntry(elem, template.Settings.DecimalPlaces).Length)
                                                           .Aggregate(0, Math.Max);
@@ -70,7 +70,7 @@ namespace Zenledex.NumericalControl.DSTV.Document
                 // Pad with leading space if required
                 if ((elem.SourceEntry == SourceEntry.CustomProperty &&
                      elem.EntryType != "PlainText") ||
-                    (elem.SourceEntry == SourceEntry.DefaultProperty &&
+                    (elem.SourceEntry == SourceEntry.Auto &&
                      numberEntries.Contains(elem.HeaderEntry)))
                 {
                     // No padding is added when this entry is already the widest.

@@ -9,7 +9,9 @@ namespace Zenledex.NumericalControl.DSTV.Document
         Inner,
         Outer,
         Mark,
-        Powder
+        Powder,
+        Marking = Mark,
+        HoleCircumference = Powder
     }
 
     /// <summary>
@@ -23,6 +25,13 @@ namespace Zenledex.NumericalControl.DSTV.Document
         InnerContours,
         Pulver,
         Marking,
-        Cuts
+        Cuts,
+        BO = Bore,
+        SI = Signature,
+        AK = OuterContours,
+        IK = InnerContours,
+        PU = Pulver,
+        MK = Marking,
+        SC = Cuts
     }
 }

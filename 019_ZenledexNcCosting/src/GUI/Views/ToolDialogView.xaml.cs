@@ -1,0 +1,19 @@
+using Zenledex.NcCosting.GUI.ViewModels;
+using System.Windows;
+
+namespace Zenledex.NcCosting.GUI.Views
+{
+    /// <summary>
+    /// Edits a new tool; OK closes it with a true dialog result.
+    /// </summary>
+    public partial class ToolDialogView : Window
+    {
+        public ToolDialogView(ToolDialogViewModel viewModel)
+        {
+            InitializeComponent();
+            DataContext = viewModel;
+        }
+
+        private void OkClick(object sender, RoutedEventArgs e) => DialogResult = true;
+    }
+}
