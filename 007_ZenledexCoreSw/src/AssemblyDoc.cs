@@ -140,7 +140,7 @@ namespace Zenledex.Core.Sw
 
             // The previous selection is replaced so that FixComponent acts on exactly these
             // components. An empty set selects nothing.
-            Select(set, append: false);
+            Select(set, 1, append: false);
             try { ApiAssemblyDoc.FixComponent(); }
             catch (ExternalException ex) { throw new CadInteropException(ex); }
         }
@@ -168,7 +168,7 @@ namespace Zenledex.Core.Sw
 
             // UnfixComponent acts on the selection, so the selection is replaced rather than
             // appended to.
-            Select(set, append: false);
+            Select(set, 1, append: false);
             try { ApiAssemblyDoc.UnfixComponent(); }
             catch (ExternalException ex) { throw new CadInteropException(ex); }
         }
@@ -181,7 +181,7 @@ namespace Zenledex.Core.Sw
             if (!IsActive()) { throw new ModelContextException(GetTitle(), Instance.GetActiveModel()?.GetTitle()); }
 
             var set = components.Cast<INamedObject>().ToHashSet();
-            Select(set, append: false);
+            Select(set, 1, append: false);
             try { ApiAssemblyDoc.SetComponentTransparent(transparent); }
             catch (ExternalException ex) { throw new CadInteropException(ex); }
         }
@@ -266,7 +266,7 @@ namespace Zenledex.Core.Sw
             return null;
         }
         /// <inheritdoc/>
-        public (Point LowerCorner, Point UpperCorner) GetBounds()
+        public (Point min, Point max) GetBounds()
         {
             try
             {

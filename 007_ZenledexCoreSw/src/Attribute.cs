@@ -4,6 +4,7 @@ using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using Zenledex.Core.Enums;
 using Zenledex.Core.ModelObjects;
+using IAttribute = Zenledex.Core.ModelObjects.IAttribute;
 using Zenledex.Core.Exceptions;
 using Zenledex.Core.Sw.Internal;
 
@@ -11,14 +12,14 @@ namespace Zenledex.Core.Sw
 {
 	public class Attribute : ModelObject, IAttribute
 	{
-		internal Attribute(Feature apiFeature, ModelDoc context) : base(apiFeature, context, ObjectType.Attribute)
+		internal Attribute(SolidWorks.Interop.sldworks.Feature apiFeature, ModelDoc context) : base(apiFeature, context, ObjectType.Attribute)
 		{
 			ApiFeature = apiFeature;
 			ApiAttribute = (SolidWorks.Interop.sldworks.Attribute)apiFeature.GetSpecificFeature2();
 		}
 
 		internal SolidWorks.Interop.sldworks.Attribute ApiAttribute { get; }
-		internal Feature ApiFeature { get; }
+		internal SolidWorks.Interop.sldworks.Feature ApiFeature { get; }
 
 		public string GetContent()
 		{
@@ -62,7 +63,7 @@ namespace Zenledex.Core.Sw
 
 		public IAttributeRef? GetReferencedObject()
 		{
-			bool[]? apiSuppressionStates = (bool[]?)ApiFeature.IsSuppressed2((int)swInConfigurationOpts_e.swThisConfiguration);
+			bool[]? apiSuppressionStates = (bool[]?)ApiFeature.IsSuppressed2((int)swInConfigurationOpts_e.swThisConfiguration, null);
 			if (apiSuppressionStates == null)
 			{
 				throw new CadCallException(nameof(ApiFeature.IsSuppressed2), "Method returned NULL.");
@@ -76,7 +77,7 @@ namespace Zenledex.Core.Sw
 			// is read; a failed unsuppress throws.
 			if (isSuppressed)
 			{
-				if (!ApiFeature.SetSuppression2((int)swFeatureSuppressionAction_e.swUnSuppressFeature, (int)swInConfigurationOpts_e.swThisConfiguration))
+				if (!ApiFeature.SetSuppression2((int)swFeatureSuppressionAction_e.swUnSuppressFeature, (int)swInConfigurationOpts_e.swThisConfiguration, null))
 				{
 					string? featureName = ApiFeature.GetNameForSelection(out string _);
 					throw new SuppressionException(featureName ?? "");
@@ -163,7 +164,7 @@ namespace Zenledex.Core.Sw
 			Component? c = (Component)component;
 			try
 			{
-				Feature? feature = c.ApiComponent.GetCorrespondingEntity(ApiFeature);
+				SolidWorks.Interop.sldworks.Feature? feature = c.ApiComponent.GetCorrespondingEntity(ApiFeature);
 				// Null when the component has no matching feature; COM failures below are wrapped.
 				if (feature == null)
 					return null;

@@ -47,6 +47,64 @@ namespace Zenledex.Core.Sw
 			}
 		}
 
+		public IEdge[] GetEdges()
+		{
+			try
+			{
+				return ((object[])(this.ApiBody.GetEdges() ?? Array.Empty<object>())).Select(o => new Internal.SwObject(o, this.Context) { ThrowUnsupported = false }).Select(o => (IEdge)o.GetObject()).Where(o => o != null).ToArray();
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public IVertex[] GetVertices()
+		{
+			try
+			{
+				return ((object[])(this.ApiBody.GetVertices() ?? Array.Empty<object>())).Select(o => (IVertex)new Vertex((SolidWorks.Interop.sldworks.Vertex)o, this.Context)).ToArray();
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public Numerics.Point GetExtremePoint(Numerics.Vector direction)
+		{
+			try
+			{
+				if (!this.ApiBody.GetExtremePoint(direction.X, direction.Y, direction.Z, out double x, out double y, out double z))
+				{
+					throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(this.ApiBody, "GetExtremePoint"));
+				}
+				return new Numerics.Point(x, y, z);
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public (Numerics.Point, Numerics.Point) GetBox()
+		{
+			try
+			{
+				// The box holds the lower corner in 0 to 2 and the upper corner in 3 to 5.
+				double[] box = this.ApiBody.GetBodyBox();
+				if (box == null || box.Length < 6)
+				{
+					throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(this.ApiBody, "GetBodyBox"));
+				}
+				return (new Numerics.Point(box[0], box[1], box[2]), new Numerics.Point(box[3], box[4], box[5]));
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
 		public Numerics.Matrix? GetCoincidenceTransform(IBody otherBody)
 		{
 			if (otherBody == null)
@@ -116,7 +174,7 @@ namespace Zenledex.Core.Sw
 				{
 					return null;
 				}
-				return new Internal.SwObject(b2, c.Context) { ThrowUnsupported = true }.GetObject();
+				return (IModelObject)new Internal.SwObject(b2, c.Context) { ThrowUnsupported = true }.GetObject();
 			}
 			catch (ExternalException ex)
 			{

@@ -5,7 +5,6 @@ using Zenledex.Core.Sw.Resources;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Params;
 using Zenledex.Core.ModelObjects;
-using Zenledex.Core.Information;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -335,6 +334,100 @@ namespace Zenledex.Core.Sw
             {
                 throw new CadInteropException(ex);
             }
+        }
+
+        public bool IsPatternInstance()
+        {
+            try
+            {
+                return ApiComponent.IsPatternInstance();
+            }
+            catch (ExternalException ex)
+            {
+                throw new CadInteropException(ex);
+            }
+        }
+
+        public bool IsVisible(bool visible)
+        {
+            try
+            {
+                // Sets the visibility and returns the previous value.
+                bool previous = ApiComponent.Visible == (int)swconst.swComponentVisibilityState_e.swComponentVisible;
+                ApiComponent.Visible = (int)(visible ? swconst.swComponentVisibilityState_e.swComponentVisible : swconst.swComponentVisibilityState_e.swComponentHidden);
+                return previous;
+            }
+            catch (ExternalException ex)
+            {
+                throw new CadInteropException(ex);
+            }
+        }
+
+        public void Suppress()
+        {
+            if (IsRoot())
+                throw new InvalidOperationException(InternalStrings.ComponentIsRoot);
+
+            try
+            {
+                if (ApiComponent.SetSuppression2((int)swconst.swComponentSuppressionState_e.swComponentSuppressed) == (int)swconst.swSuppressionError_e.swSuppressionChangeFailed)
+                    throw new SuppressionException(ApiComponent.Name2);
+            }
+            catch (ExternalException ex)
+            {
+                throw new CadInteropException(ex);
+            }
+        }
+
+        public void Dissolve()
+        {
+            if (IsRoot())
+                throw new InvalidOperationException(InternalStrings.ComponentIsRoot);
+
+            // The sub-assembly is selected and then dissolved into its parent.
+            Context.Select(new HashSet<INamedObject>() { this }, 0, false);
+            try
+            {
+                if (!((AssemblyDoc)Context).ApiAssemblyDoc.DissolveSubAssembly())
+                    throw new CadCallException(Functions.GetFullMemberName(((AssemblyDoc)Context).ApiAssemblyDoc, "DissolveSubAssembly"));
+            }
+            catch (ExternalException ex)
+            {
+                throw new CadInteropException(ex);
+            }
+        }
+
+        // The component's feature tree, from FirstFeature through GetNextFeature, as wrapped objects.
+        private IEnumerable<object> GetFeatureObjects()
+        {
+            if (!IsResolved())
+                Resolve(false);
+
+            var objects = new List<object>();
+            try
+            {
+                var apiFeature = (sldworks.Feature)ApiComponent.FirstFeature();
+                while (apiFeature != null)
+                {
+                    objects.Add(new SwObject(apiFeature, Context) { ThrowUnsupported = false }.GetObject());
+                    apiFeature = apiFeature.GetNextFeature();
+                }
+            }
+            catch (ExternalException ex)
+            {
+                throw new CadInteropException(ex);
+            }
+            return objects;
+        }
+
+        public List<IFeature> GetFeatures()
+        {
+            return GetFeatureObjects().OfType<Feature>().Cast<IFeature>().ToList();
+        }
+
+        public IList<IAttribute> GetAttributes()
+        {
+            return GetFeatureObjects().OfType<IAttribute>().ToList();
         }
 
         public IComponent MakeIndependent(FileInfo file)

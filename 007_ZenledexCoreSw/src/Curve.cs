@@ -1,6 +1,5 @@
 using System;
 
-using ErrorHandling;
 using Zenledex.Core.Exceptions;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Sw.Internal;

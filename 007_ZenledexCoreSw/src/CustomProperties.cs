@@ -45,6 +45,21 @@ namespace Zenledex.Core.Sw
 			}
 		}
 
+		public string[] GetEntryKeys(Enums.CustomPropertyType type)
+		{
+			swconst.swCustomInfoType_e apiType = type switch
+			{
+				Enums.CustomPropertyType.Number => swconst.swCustomInfoType_e.swCustomInfoNumber,
+				Enums.CustomPropertyType.Double => swconst.swCustomInfoType_e.swCustomInfoDouble,
+				Enums.CustomPropertyType.YesNo => swconst.swCustomInfoType_e.swCustomInfoYesOrNo,
+				Enums.CustomPropertyType.Text => swconst.swCustomInfoType_e.swCustomInfoText,
+				Enums.CustomPropertyType.Date => swconst.swCustomInfoType_e.swCustomInfoDate,
+				_ => swconst.swCustomInfoType_e.swCustomInfoUnknown,
+			};
+			// Keys keep the order the API lists them in; only those of the given type are returned.
+			return this.GetExistingKeys().Where(key => this.GetKeyType(key) == apiType).ToArray();
+		}
+
 		public void DeleteEntry(string key)
 		{
 			if (key == null)

@@ -23,5 +23,14 @@ namespace Zenledex.Core.Sw
 				throw new Exceptions.CadInteropException(ex);
 			}
 		}
+
+		// CylinderParams: origin 0 to 2, axis 3 to 5, radius 6.
+		private double[] GetParams() => this.GetSurfaceParams(() => this.ApiSurface.CylinderParams, 7, "CylinderParams");
+
+		public Numerics.Point GetRoot() { var p = this.GetParams(); return new Numerics.Point(p[0], p[1], p[2]).Transform(this.GetComponentTransform()); }
+
+		public Numerics.Vector GetAxis() { var p = this.GetParams(); return new Numerics.Vector(p[3], p[4], p[5]).Transform(this.GetComponentTransform()); }
+
+		public double GetRadius() => this.GetParams()[6];
 	}
 }

@@ -13,7 +13,7 @@ namespace Zenledex.Core.Sw
 	{
 		internal SolidWorks.Interop.sldworks.Edge ApiEdge { get; }
 
-		internal Curve ApiCurve { get; }
+		internal SolidWorks.Interop.sldworks.Curve ApiCurve { get; }
 
 		internal Edge(SolidWorks.Interop.sldworks.Edge apiEdge, ModelDoc context, Enums.ObjectType type) : base(apiEdge, context, type)
 		{
@@ -37,6 +37,144 @@ namespace Zenledex.Core.Sw
 			}
 		}
 
+		public override void Select(int mark, bool append)
+		{
+			// Mark must be zero or a single bit, as for faces and bodies.
+			if ((mark & (mark - 1)) != 0)
+			{
+				throw new ArgumentOutOfRangeException(nameof(mark));
+			}
+			SelectionMgr selMgr = this.Context.GetSelectionManager();
+			try
+			{
+				Entity entity = (Entity)this.ApiEdge;
+				SelectData selData = selMgr.CreateSelectData() ?? throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(selMgr, "CreateSelectData"));
+				selData.Mark = mark;
+				if (!entity.Select4(append, selData))
+				{
+					throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(entity, "Select4"));
+				}
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		// Edge geometry is in the component's own space; non-root components map it into assembly space.
+		private Numerics.Matrix GetTransform()
+		{
+			IComponent c = this.GetComponent();
+			return ((c != null) && !c.IsRoot()) ? c.GetTransform() : Numerics.Matrix.Identity;
+		}
+
+		private double[] Evaluate(double u)
+		{
+			try
+			{
+				double[] data = this.ApiEdge.Evaluate2(u, 1);
+				if (data == null || data.Length < 6)
+				{
+					throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(this.ApiEdge, "Evaluate2"));
+				}
+				return data;
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public (double, double) GetUBounds()
+		{
+			try
+			{
+				CurveParamData data = this.ApiEdge.GetCurveParams3() ?? throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(this.ApiEdge, "GetCurveParams3"));
+				return ((double)data.UMinValue, (double)data.UMaxValue);
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public Numerics.Point EvaluatePoint(double u)
+		{
+			double[] d = this.Evaluate(u);
+			return new Numerics.Point(d[0], d[1], d[2]).Transform(this.GetTransform());
+		}
+
+		public Numerics.Vector EvaluateTangent(double u)
+		{
+			double[] d = this.Evaluate(u);
+			return new Numerics.Vector(d[3], d[4], d[5]).Transform(this.GetTransform());
+		}
+
+		public (Numerics.Point, Numerics.Point) GetPoints()
+		{
+			(double uMin, double uMax) = this.GetUBounds();
+			return (this.EvaluatePoint(uMin), this.EvaluatePoint(uMax));
+		}
+
+		public (IVertex, IVertex) GetVertices()
+		{
+			try
+			{
+				// A closed edge has no vertices; its ends are null.
+				object start = this.ApiEdge.GetStartVertex();
+				object end = this.ApiEdge.GetEndVertex();
+				return (start == null ? null : new Vertex((SolidWorks.Interop.sldworks.Vertex)start, this.Context), end == null ? null : new Vertex((SolidWorks.Interop.sldworks.Vertex)end, this.Context));
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public (IFace, IFace) GetAdjacentFaces()
+		{
+			try
+			{
+				object[] faces = this.ApiEdge.GetTwoAdjacentFaces2() ?? Array.Empty<object>();
+				IFace Wrap(int i) => (i < faces.Length && faces[i] != null) ? (IFace)new Internal.SwObject(faces[i], this.Context) { ThrowUnsupported = false }.GetObject() : null;
+				return (Wrap(0), Wrap(1));
+			}
+			catch (ExternalException ex)
+			{
+				throw new Exceptions.CadInteropException(ex);
+			}
+		}
+
+		public IBody GetBody()
+		{
+			(IFace face1, IFace face2) = this.GetAdjacentFaces();
+			return (face1 ?? face2)?.GetBody();
+		}
+
+		public IAttribute AddRefAttribute(string name)
+		{
+			if (name == null)
+			{
+				throw new ArgumentNullException(nameof(name));
+			}
+			// As for faces: the attribute is created in all configurations, attached to this edge,
+			// and looked up by name.
+			if (this.Context.GetApiFeatureByName(name) != null)
+			{
+				throw new ArgumentException($"An attribute or feature named {name} already exists.", nameof(name));
+			}
+			if (this.Context.Instance.ApiXmlAttributeDef.CreateInstance5(this.Context.ApiModelDoc, this.ApiEdge, name, 1, (int)SolidWorks.Interop.swconst.swInConfigurationOpts_e.swAllConfiguration) == null)
+			{
+				throw new Exceptions.CadCallException(nameof(this.Context.Instance.ApiXmlAttributeDef.CreateInstance5), $"Owner = {this.Context.GetTitle()}, Name = {name}");
+			}
+			return this.Context.GetAttributeByName(name);
+		}
+
+		public System.Collections.Generic.IEnumerable<IAttribute> GetRefAttributes()
+		{
+			return Internal.Functions.GetRefAttributes(this);
+		}
+
 		public override IModelObject GetAssemblyObject(IComponent component)
 		{
 			if (component == null)
@@ -53,7 +191,7 @@ namespace Zenledex.Core.Sw
 				{
 					return null;
 				}
-				return new Internal.SwObject(e2, c.Context) { ThrowUnsupported = true }.GetObject();
+				return (IModelObject)new Internal.SwObject(e2, c.Context) { ThrowUnsupported = true }.GetObject();
 			}
 			catch (ExternalException ex)
 			{

@@ -197,7 +197,7 @@ namespace Zenledex.Core.Sw
         /// <returns>A point and a normalized vector.</returns>
         /// <exception cref="CadInteropException">An Interop error occurred.</exception>
         /// <exception cref="CadCallException">An external call failed.</exception>
-        public (Point Point, Vector Normal) Evaluate(double u, double v)
+        public (Point point, Vector direction) Evaluate(double u, double v)
         {
             try
             {
@@ -247,7 +247,7 @@ namespace Zenledex.Core.Sw
         /// <returns>An <see cref="ValueTuple"/> with the U parameter bounds.</returns>
         /// <exception cref="CadInteropException">An Interop error occurred.</exception>
         /// <exception cref="CadCallException">An external call failed.</exception>
-        public (double Min, double Max) GetUBounds()
+        public (double uMin, double uMax) GetUBounds()
         {
             double[] bounds = GetAllBounds();
             return (bounds[0], bounds[1]);
@@ -259,7 +259,7 @@ namespace Zenledex.Core.Sw
         /// <returns>An <see cref="ValueTuple"/> with the V parameter bounds.</returns>
         /// <exception cref="CadInteropException">An Interop error occurred.</exception>
         /// <exception cref="CadCallException">An external call failed.</exception>
-        public (double Min, double Max) GetVBounds()
+        public (double vMin, double vMax) GetVBounds()
         {
             double[] bounds = GetAllBounds();
             return (bounds[2], bounds[3]);
@@ -328,6 +328,86 @@ namespace Zenledex.Core.Sw
         /// <param name="component">The component that the object belongs to.</param>
         /// <returns>A <see cref="IModelObject"/> or <see langword="null"/> if there was no object found.</returns>
         /// <exception cref="ArgumentNullException"><paramref name="component"/> is null.</exception>
+        public double GetArea()
+        {
+            try
+            {
+                return ApiFace.GetArea();
+            }
+            catch (ExternalException exception)
+            {
+                throw new CadInteropException(exception);
+            }
+        }
+
+        public IBody GetBody()
+        {
+            try
+            {
+                SolidWorks.Interop.sldworks.Body2 body = ApiFace.GetBody() ?? throw new CadCallException(Functions.GetFullMemberName(ApiFace, nameof(ApiFace.GetBody)));
+                return new Body(body, Context);
+            }
+            catch (ExternalException exception)
+            {
+                throw new CadInteropException(exception);
+            }
+        }
+
+        public IFeature GetFeature()
+        {
+            try
+            {
+                object feature = ApiFace.GetFeature() ?? throw new CadCallException(Functions.GetFullMemberName(ApiFace, nameof(ApiFace.GetFeature)));
+                return (IFeature)new SwObject(feature, Context) { ThrowUnsupported = false }.GetObject();
+            }
+            catch (ExternalException exception)
+            {
+                throw new CadInteropException(exception);
+            }
+        }
+
+        public ILoop[] GetLoops()
+        {
+            try
+            {
+                object[] loops = ApiFace.GetLoops() ?? throw new CadCallException(Functions.GetFullMemberName(ApiFace, nameof(ApiFace.GetLoops)));
+                return loops.Select(l => (ILoop)new Loop((SolidWorks.Interop.sldworks.Loop2)l, Context)).ToArray();
+            }
+            catch (ExternalException exception)
+            {
+                throw new CadInteropException(exception);
+            }
+        }
+
+        /// <summary>
+        /// Reads a surface parameter array of at least <paramref name="count"/> values.
+        /// </summary>
+        protected double[] GetSurfaceParams(Func<object> read, int count, string name)
+        {
+            try
+            {
+                double[] data = (double[])read();
+                if (data == null || data.Length < count)
+                {
+                    throw new CadCallException(Functions.GetFullMemberName(ApiSurface, name));
+                }
+                return data;
+            }
+            catch (ExternalException exception)
+            {
+                throw new CadInteropException(exception);
+            }
+        }
+
+        /// <summary>
+        /// Surface parameters are in the component's own space; non-root components map them into assembly space.
+        /// </summary>
+        protected Matrix GetComponentTransform()
+        {
+            IComponent component = GetComponent();
+            return component != null && !component.IsRoot() ? component.GetTransform() : Matrix.Identity;
+        }
+
         public override IModelObject GetAssemblyObject(IComponent component)
         {
             if (component == null)
@@ -344,7 +424,7 @@ namespace Zenledex.Core.Sw
                 }
                 // Unlike GetEdges, an unsupported corresponding object throws here rather than
                 // being skipped.
-                return new SwObject(face, c.Context) { ThrowUnsupported = true }.GetObject();
+                return (IModelObject)new SwObject(face, c.Context) { ThrowUnsupported = true }.GetObject();
             }
             catch (ExternalException exception)
             {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ErrorHandling;
 using Zenledex.Core.Enums;
 using Zenledex.Core.Exceptions;
 using Zenledex.Core.ModelObjects;
+using IAttribute = Zenledex.Core.ModelObjects.IAttribute;
+using IFeature = Zenledex.Core.ModelObjects.IFeature;
 using Zenledex.Core.Sw.Internal;
 using Zenledex.Core.Sw.Resources;
 using SolidWorks.Interop.sldworks;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 using Zenledex.Core.Enums;
 using Zenledex.Core.ModelObjects;
+using IAttribute = Zenledex.Core.ModelObjects.IAttribute;
+using IFeature = Zenledex.Core.ModelObjects.IFeature;
 
 using SolidWorks.Interop.sldworks;
 

@@ -655,6 +655,136 @@ namespace Zenledex.Core.Sw
 			return new FeatureFolder(apiSpecificFeature, this);
 		}
 
+		/// <summary>
+		/// Clears the active selections of this model that are of a certain kind.
+		/// </summary>
+		/// <exception cref="CadCallException">A call into the native CAD system failed.</exception>
+		/// <exception cref="CadInteropException">An interop error occurred.</exception>
+		public void ClearSelections(SelectionType type)
+		{
+			var apiSelectionManager = GetSelectionManager();
+			try
+			{
+				// Selections are numbered from 1; mark -1 covers every mark.
+				int count = apiSelectionManager.GetSelectedObjectCount2(-1);
+				if (count < 0)
+					throw new CadCallException(apiSelectionManager.GetFullMemberName(nameof(apiSelectionManager.GetSelectedObjectCount2)));
+				int[] indices = Enumerable.Range(1, count).Where(i => type == SelectionType.Component && apiSelectionManager.GetSelectedObject6(i, -1) is SolidWorks.Interop.sldworks.Component2).ToArray();
+				if (indices.Length > 0 && apiSelectionManager.DeSelect2(indices, -1) != 1)
+					throw new CadCallException(apiSelectionManager.GetFullMemberName(nameof(apiSelectionManager.DeSelect2)));
+			}
+			catch (ExternalException ex)
+			{
+				throw new CadInteropException(ex);
+			}
+		}
+
+		/// <inheritdoc/>
+		public void SuppressObjects(ISet<INamedObject> namedObjects)
+		{
+			Select(namedObjects, 1, false);
+			try
+			{
+				if (!ApiModelDoc.EditSuppress2())
+					throw new CadCallException(ApiModelDoc.GetFullMemberName(nameof(ApiModelDoc.EditSuppress2)));
+			}
+			catch (ExternalException ex)
+			{
+				throw new CadInteropException(ex);
+			}
+		}
+
+		/// <inheritdoc/>
+		public void ResolveObjects(ISet<INamedObject> namedObjects)
+		{
+			Select(namedObjects, 1, false);
+			try
+			{
+				if (!ApiModelDoc.EditUnsuppress2())
+					throw new CadCallException(ApiModelDoc.GetFullMemberName(nameof(ApiModelDoc.EditUnsuppress2)));
+			}
+			catch (ExternalException ex)
+			{
+				throw new CadInteropException(ex);
+			}
+		}
+
+		/// <inheritdoc/>
+		public IList<IAttribute> GetAttributes()
+		{
+			try
+			{
+				var attributes = new List<IAttribute>();
+				var apiFeature = (SolidWorks.Interop.sldworks.Feature)ApiModelDoc.FirstFeature();
+				while (apiFeature is not null)
+				{
+					if (new SwObject(apiFeature, this) { ThrowUnsupported = false }.GetObject() is Attribute attribute)
+						attributes.Add(attribute);
+					apiFeature = (SolidWorks.Interop.sldworks.Feature)apiFeature.GetNextFeature();
+				}
+				return attributes;
+			}
+			catch (ExternalException ex)
+			{
+				throw new CadInteropException(ex);
+			}
+		}
+
+		/// <inheritdoc/>
+		public IEquations GetEquations()
+		{
+			try
+			{
+				SolidWorks.Interop.sldworks.EquationMgr apiEquationMgr = ApiModelDoc.GetEquationMgr() ?? throw new CadCallException(ApiModelDoc.GetFullMemberName(nameof(ApiModelDoc.GetEquationMgr)));
+				return new Equations(apiEquationMgr);
+			}
+			catch (ExternalException ex)
+			{
+				throw new CadInteropException(ex);
+			}
+		}
+
+		/// <inheritdoc/>
+		public IFolder AddFolder(string name, ISet<IFeature> features)
+		{
+			if (name is null)
+				throw new ArgumentNullException(nameof(name));
+			if (name.Any(c => Instance.InvalidNameChars.Contains(c)))
+				throw new ArgumentException("The name contains illegal characters.", nameof(name));
+			if (GetApiFeatureByName(name) is not null)
+				throw new ArgumentException("A feature with the same name already exists.", nameof(name));
+			if (features is null)
+				throw new ArgumentNullException(nameof(features));
+			if (!features.Any())
+				throw new ArgumentException("The collection contains no elements.", nameof(features));
+			foreach (var feature in features)
+			{
+				if (feature is null)
+					throw new ArgumentException("The collection contains NULL elements.", nameof(features));
+				if (!feature.GetContext().Equals(this))
+					throw new ArgumentContextException(nameof(features), GetTitle(), feature.GetContext().GetTitle());
+				if (feature.GetComponent() != null)
+					throw new ArgumentException("One or more features are not direct children of the model.", nameof(features));
+			}
+			// As for attributes: the features alone are selected and the folder is built from the selection.
+			var apiExtension = GetExtension();
+			ApiModelDoc.ClearSelection2(true);
+			foreach (var feature in features)
+			{
+				if (!apiExtension.SelectByID2(feature.GetName(), "BODYFEATURE", 0, 0, 0, true, 1, null, 0))
+					throw new CadCallException(nameof(apiExtension.SelectByID2), feature.GetName());
+			}
+			var apiFeatureManager = GetFeatureManager();
+			var apiFeature = (SolidWorks.Interop.sldworks.Feature)apiFeatureManager.InsertFeatureTreeFolder2((int)SwConst.swFeatureTreeFolderType_e.swFeatureTreeFolder_Containing);
+			if (apiFeature is null)
+				throw new CadCallException(nameof(apiFeatureManager.InsertFeatureTreeFolder2));
+			apiFeature.Name = name;
+			var apiSpecificFeature = (SwFeatureFolder)apiFeature.GetSpecificFeature2();
+			if (apiSpecificFeature is null)
+				throw new CadCallException(nameof(apiFeature.GetSpecificFeature2));
+			return new FeatureFolder(apiSpecificFeature, this);
+		}
+
 		/// <inheritdoc/>
 		/// <exception cref="ArgumentNullException"><paramref name="namedObjects"/> is <see langword="null"/>.
 		/// -or- <paramref name="namedObjects"/> contains <see langword="null"/> elements.</exception>
@@ -886,6 +1016,26 @@ namespace Zenledex.Core.Sw
 					string.Format(CultureInfo.InvariantCulture, "Attribute = {0}, Folder = {1}",
 					attribute.GetName(), folder.GetName()));
 			}
+		}
+
+		/// <inheritdoc/>
+		public void MoveToFolder(IFolder folder, IFeature feature)
+		{
+			if (folder is null)
+				throw new ArgumentNullException(nameof(folder));
+			if (!folder.GetContext().Equals(this))
+				throw new ArgumentContextException(nameof(folder), GetTitle(), folder.GetContext().GetTitle());
+			if (folder.GetComponent() != null)
+				throw new ArgumentException("The folder is not direct a child of the model.", nameof(folder));
+			if (feature is null)
+				throw new ArgumentNullException(nameof(feature));
+			if (!feature.GetContext().Equals(this))
+				throw new ArgumentContextException(nameof(feature), GetTitle(), feature.GetContext().GetTitle());
+			if (feature.GetComponent() != null)
+				throw new ArgumentException("The feature is not direct a child of the model.", nameof(feature));
+			if (!GetExtension().ReorderFeature(feature.GetName(), folder.GetName(), 5))
+				throw new CadCallException(nameof(SolidWorks.Interop.sldworks.ModelDocExtension.ReorderFeature),
+					string.Format(CultureInfo.InvariantCulture, "Feature = {0}, Folder = {1}", feature.GetName(), folder.GetName()));
 		}
 
 		/// <inheritdoc/>

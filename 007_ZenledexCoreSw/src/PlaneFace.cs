@@ -6,9 +6,7 @@ using Zenledex.Core.ModelObjects;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Params;
 using Zenledex.Core.Sw.Internal;
-using Zenledex.Core.Sw.TypeMappers;
 
-using Results;
 
 using Point = Zenledex.Core.Numerics.Point;
 using Vector = Zenledex.Core.Numerics.Vector;

@@ -7,7 +7,6 @@ using Zenledex.Core.ModelObjects;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Sw.Internal;
 
-using Results;
 
 using Point = Zenledex.Core.Numerics.Point;
 
@@ -57,7 +56,7 @@ namespace Zenledex.Core.Sw
          }
       }
 
-      public (Point p1, Point p2) GetLocalPoints()
+      public ValueTuple<Point, Point> GetLocalPoints()
       {
          try
          {
@@ -79,7 +78,7 @@ namespace Zenledex.Core.Sw
          }
       }
 
-      public (Point p1, Point p2) GetPoints()
+      public ValueTuple<Point, Point> GetPoints()
       {
          IComponent? comp = GetComponent();
          // Local end points are mapped by the owning component's transform; the root component or

@@ -97,7 +97,7 @@ namespace Zenledex.Core.Sw
             }
         }
 
-        public (Point Origin, Vector Normal) GetLocalCoords()
+        public ValueTuple<Point, Vector> GetLocalCoords()
         {
             try
             {
@@ -115,7 +115,7 @@ namespace Zenledex.Core.Sw
             }
         }
 
-        public (Point Origin, Vector Normal) GetCoords()
+        public ValueTuple<Point, Vector> GetCoords()
         {
             IComponent comp = GetComponent();
             // Plane geometry is stored in part coordinates; a non-root component's transform maps

@@ -167,6 +167,22 @@ namespace Zenledex.Core.Sw
     }
 
     /// <summary>
+    /// Tells whether this sketch is the one open for editing.
+    /// </summary>
+    public bool IsActive()
+    {
+      try
+      {
+        var activeSketch = Context.GetSketchManager().ActiveSketch;
+        return activeSketch is not null && new Sketch(activeSketch, Context).Equals(this);
+      }
+      catch (System.Runtime.InteropServices.ExternalException ex)
+      {
+        throw new CadInteropException(ex);
+      }
+    }
+
+    /// <summary>
     /// Opens this sketch for editing. If another sketch is already open, it is closed first, so
     /// only one sketch is in edit at a time.
     /// </summary>
@@ -190,7 +206,7 @@ namespace Zenledex.Core.Sw
         }
 
         // EditSketch acts on the current selection, so this sketch must be selected first.
-        Select();
+        Select(0, false);
         Context.ApiModelDoc.EditSketch();
       }
       catch (System.Runtime.InteropServices.ExternalException ex)
@@ -233,7 +249,7 @@ namespace Zenledex.Core.Sw
     /// </summary>
     public void Hide()
     {
-      Context.Select([this]);
+      Context.Select(new HashSet<INamedObject> { this }, 1);
       try 
       { 
         Context.ApiModelDoc.BlankSketch(); 
@@ -250,7 +266,7 @@ namespace Zenledex.Core.Sw
     /// </summary>
     public void Show()
     {
-      Context.Select([this]);
+      Context.Select(new HashSet<INamedObject> { this }, 1);
       try 
       { 
         Context.ApiModelDoc.UnblankSketch(); 

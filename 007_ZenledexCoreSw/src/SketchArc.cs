@@ -4,6 +4,7 @@ using System;
 using Zenledex.Core.Exceptions;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.ModelObjects;
+using ISketchArc = Zenledex.Core.ModelObjects.ISketchArc;
 using Zenledex.Core.Enums;
 
 namespace Zenledex.Core.Sw

@@ -88,6 +88,26 @@ namespace Zenledex.Core.Sw
             }
         }
 
+        /// <summary>
+        /// Deletes the point: it is selected alone and the selection is deleted.
+        /// </summary>
+        public void Delete()
+        {
+            Select(0, false);
+            try
+            {
+                var extension = Context.GetExtension();
+                if (!extension.DeleteSelection2(0))
+                {
+                    throw new CadCallException(Functions.GetFullMemberName(extension, nameof(extension.DeleteSelection2)));
+                }
+            }
+            catch (System.Runtime.InteropServices.ExternalException e)
+            {
+                throw new CadInteropException(e);
+            }
+        }
+
         /// <inheritdoc />
         /// <exception cref="ArgumentOutOfRangeException"><paramref name="mark"/> is not a power of 2.</exception>
         /// <exception cref="CadCallException">An error occurred while calling the CAD application.</exception>

@@ -140,6 +140,20 @@ namespace Zenledex.Core.Sw
             catch (ExternalException e) { throw new CadInteropException(e); }
         }
         /// <inheritdoc/>
+        public ISketchArc Add3DCircle(Point center, double radius, Plane sketchPlane)
+        {
+            if (radius < 1e-6)
+                throw new ArgumentOutOfRangeException(nameof(radius));
+
+            // A full circle is an arc whose start and end coincide, one radius from the centre
+            // in a direction lying in the plane.
+            Vector normal = sketchPlane.Normal.Normalize();
+            Vector inPlane = normal.Cross(Vector.UnitX);
+            if (inPlane.Length() < 1e-6)
+                inPlane = normal.Cross(Vector.UnitY);
+            Point start = center.Translate(inPlane, radius);
+            return AddArc(center, start, start, false);
+        }
         public ISketchArc AddArc(Point center, Point start, Point end, bool clockwise, bool local = false)
         {
             // The radius is taken from the start point. An end point further from the centre than

@@ -22,5 +22,12 @@ namespace Zenledex.Core.Sw
             }
             catch (ExternalException e) { throw new CadInteropException(e); }
         }
+
+        // SphereParams: center 0 to 2, radius 3.
+        private double[] GetParams() => GetSurfaceParams(() => ApiSurface.SphereParams, 4, "SphereParams");
+
+        public Numerics.Point GetCenter() { var p = GetParams(); return new Numerics.Point(p[0], p[1], p[2]).Transform(GetComponentTransform()); }
+
+        public double GetRadius() => GetParams()[3];
     }
 }

@@ -30,5 +30,16 @@ namespace Zenledex.Core.Sw
 				throw new CadInteropException(ex);
 			}
 		}
+
+		// TorusParams: center 0 to 2, axis 3 to 5, major radius 6, minor radius 7.
+		private double[] GetParams() => GetSurfaceParams(() => ApiSurface.TorusParams, 8, "TorusParams");
+
+		public Point GetCenter() { var p = GetParams(); return new Point(p[0], p[1], p[2]).Transform(GetComponentTransform()); }
+
+		public Vector GetAxis() { var p = GetParams(); return new Vector(p[3], p[4], p[5]).Transform(GetComponentTransform()); }
+
+		public double GetMajorRadius() => GetParams()[6];
+
+		public double GetMinorRadius() => GetParams()[7];
 	}
 }

@@ -4,6 +4,7 @@ using System.Resources;
 using Zenledex.Core.Enums;
 using Zenledex.Core.Exceptions;
 using Zenledex.Core.ModelObjects;
+using IAttribute = Zenledex.Core.ModelObjects.IAttribute;
 using Zenledex.Core.Sw.Internal;
 using Zenledex.Core.Sw.Resources;
 using SolidWorks.Interop.sldworks;
@@ -22,7 +23,7 @@ namespace Zenledex.Core.Sw.Internal
         /// <param name="calledObject">The responsible object for the API member.</param>
         /// <param name="memberName">The name of the member being called.</param>
         /// <returns>The fully qualified member name.</returns>
-        internal static string GetFullMemberName(object calledObject, string memberName)
+        internal static string GetFullMemberName(this object calledObject, string memberName)
         {
             // Returns an empty name rather than throwing, since it only builds text for exception
             // messages.

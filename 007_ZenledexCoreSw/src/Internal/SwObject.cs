@@ -7,6 +7,11 @@ using SolidWorks.Interop.swconst;
 
 namespace Zenledex.Core.Sw.Internal
 {
+    // The host's types, not this part's classes of the same names.
+    using Curve = SolidWorks.Interop.sldworks.Curve;
+    using Edge = SolidWorks.Interop.sldworks.Edge;
+    using Feature = SolidWorks.Interop.sldworks.Feature;
+
     /// <summary>
     /// Wraps one raw SolidWorks API object and turns it into the matching managed type, keeping the
     /// owning document as context for the wrappers it creates.

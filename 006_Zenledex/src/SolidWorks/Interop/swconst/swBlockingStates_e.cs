@@ -18,6 +18,7 @@ namespace SolidWorks.Interop.swconst
         swEditSketchBlock,
         swSystemBlock,
         swViewOnlyBlock,
-        swEditSketchAllowExitBlock
+        swEditSketchAllowExitBlock,
+        swBlockingStates_None = swNoBlock
     }
 }

@@ -161,6 +161,7 @@ namespace SolidWorks.Interop.swconst
 		swSelBorder = 254,
 		swSelSELECTIONSETFOLDER = 258,
 		swSelSELECTIONSETNODE = 259,
+		swSelPLANES = swSelDATUMPLANES,
 		/// <summary>
 		/// The negative values sit outside the non-negative object-type range, which keeps them
 		/// from colliding with any object kind.

@@ -4,12 +4,10 @@ using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using System.Windows;
 using System.Windows.Interop;
-using Zenledex.Core.Wrapper.Licensing;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
 using log4net.Layout;
-using Parameters = Zenledex.Core.Wrapper.Licensing.Parameters;
 using DEBUG = System.Diagnostics.Debug;
 
 namespace Zenledex.Core.AddinHandling
@@ -50,7 +48,7 @@ namespace Zenledex.Core.AddinHandling
         /// <param name="thisSW">The currently running SolidWorks session.</param>
         /// <param name="Cookie">The addin cookie.</param>
         /// <returns>True when finished.</returns>
-        public static bool ConnectAddin<T>(ISolidWorksAddin<T> addin, object thisSW, int Cookie) where T : new()
+        public static bool ConnectAddin<T>(this ISolidWorksAddin<T> addin, object thisSW, int Cookie) where T : new()
         {
             //Init Addin
             addin.SwApp = (SldWorks)thisSW;
@@ -93,7 +91,7 @@ namespace Zenledex.Core.AddinHandling
             return true;
         }
 
-        public static bool DisconnectAddin<T>(ISolidWorksAddin<T> addin) where T : new()
+        public static bool DisconnectAddin<T>(this ISolidWorksAddin<T> addin) where T : new()
         {
             try
             {

@@ -31,7 +31,7 @@ namespace Zenledex.Core.ErrorHandling
         /// Makes the SOLIDWORKS main frame the owner, so that CenterOwner centres the dialog on
         /// that window and the dialog stays above it. Call this before the window is shown.
         /// </summary>
-        public static void SetSolidworksAsOwner(Window window)
+        public static void SetSolidworksAsOwner(this Window window)
         {
             WindowInteropHelper windowInteropHelper = new WindowInteropHelper(window);
             Frame frame = Solidworks.SwApp.Frame();

@@ -10,7 +10,7 @@ using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
-using Component = Zenledex.Core.Wrapper.Entities.Component;
+using Component = Zenledex.Core.Wrapper.Component;
 using Feature = Zenledex.Core.Wrapper.Entities.Feature;
 
 namespace Zenledex.Core.Wrapper
@@ -42,6 +42,10 @@ namespace Zenledex.Core.Wrapper
 		{
 			return ModelDoc.Converter.Convert(document.swAssemblyDoc);
 		}
+
+		public string GetTitle() => ((ModelDoc)this).GetTitle();
+
+		public string GetPathName() => ((ModelDoc)this).GetPathName();
 
 		/// <summary>
 		/// On first call this writes a new GUID into the document, which changes the model. Later
@@ -409,7 +413,7 @@ namespace Zenledex.Core.Wrapper
 			// External references are turned off only while the virtual part is inserted, and the
 			// previous state is restored right after. An exception from the insert would skip the
 			// restore.
-			var preferenceState = UserPreferences.DisableExternalReferences();
+			var preferenceState = UserPreferences.DisableExternalReferences(true);
 			
 			var result = swAssemblyDoc.InsertNewVirtualPart(null, out var component);
 			

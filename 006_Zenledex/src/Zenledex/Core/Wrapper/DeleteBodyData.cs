@@ -4,13 +4,9 @@ using System.Linq;
 using System.Text;
 
 using Zenledex.Core.Wrapper.Base;
-using Zenledex.Core.Wrapper.BaseExtension;
 
 using SwConst = SolidWorks.Interop.swconst;
 using SwComp = SolidWorks.Interop.sldworks;
-using SwCad = SolidWorks.Interop.sldcostingapplication;
-using SwCosmos = SolidWorks.Interop.cosmosworks;
-using SwDelt = SolidWorks.Interop.swdocumentmgr;
 using Convert = System.Convert;
 
 namespace Zenledex.Core.Wrapper

@@ -1,9 +1,6 @@
 using System;
 
 using SwComp = SolidWorks.Interop.sldworks;
-using SwCad = SolidWorks.Interop.sldcostingapplication;
-using SwCosmos = SolidWorks.Interop.cosmosworks;
-using SwDelt = SolidWorks.Interop.swdocumentmgr;
 using Convert = System.Convert;
 
 namespace Zenledex.Core.Wrapper

@@ -1,12 +1,8 @@
 using Zenledex.Core.Wrapper.Base;
-using Zenledex.Core.Wrapper.BaseExtension;
 
 using Convert = System.Convert;
-using SwCad = SolidWorks.Interop.sldcostingapplication;
 using SwComp = SolidWorks.Interop.sldworks;
 using SwConst = SolidWorks.Interop.swconst;
-using SwCosmos = SolidWorks.Interop.cosmosworks;
-using SwDelt = SolidWorks.Interop.swdocumentmgr;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,8 +3,6 @@ using System.Linq;
 
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Numerics;
-using Zenledex.Core.Miscellaneous;
-using Zenledex.Core.Logging;
 using Zenledex.Core.Wrapper.Entities;
 using Zenledex.Core.Wrapper.Base;
 

@@ -6,6 +6,7 @@ using Zenledex.Core.Wrapper.Entities;
 
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
+using Feature = Zenledex.Core.Wrapper.Entities.Feature;
 
 namespace Zenledex.Core.Wrapper
 {

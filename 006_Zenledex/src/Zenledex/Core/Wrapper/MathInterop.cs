@@ -1,6 +1,5 @@
 using System.Linq;
 
-using Zenledex.Core.Logging;
 using Zenledex.Core.Numerics;
 
 using SolidWorks.Interop.sldworks;
@@ -16,7 +15,7 @@ namespace Zenledex.Core.Wrapper
 
         // Conversions
 
-        public static Matrix ToMatrix(MathTransform transform)
+        public static Matrix ToMatrix(this MathTransform transform)
         {
             double[] data = transform.ArrayData;
             // The array holds the 3x3 rotation in 0..8, translation in 9..11, the scale in 12 and
@@ -28,7 +27,7 @@ namespace Zenledex.Core.Wrapper
                 data[9], data[10], data[11], data[12]);
         }
 
-        public static MathTransform ToMathTransform(Matrix matrix)
+        public static MathTransform ToMathTransform(this Matrix matrix)
         {
             // Exact inverse of ToMatrix. Changing one layout requires changing the other.
             double[] data = new double[]
@@ -55,24 +54,24 @@ namespace Zenledex.Core.Wrapper
             return data;
         }
 
-        public static Vector ToVector(MathVector vector)
+        public static Vector ToVector(this MathVector vector)
         {
             double[] data = vector.ArrayData;
             return new Vector(data[0], data[1], data[2]);
         }
 
-        public static Point ToPoint(MathPoint point)
+        public static Point ToPoint(this MathPoint point)
         {
             double[] data = point.ArrayData;
             return new Point(data[0], data[1], data[2]);
         }
 
-        public static MathVector ToMathVector(Vector vector)
+        public static MathVector ToMathVector(this Vector vector)
         {
             return MathUtil.CreateVector(MathInterop.ToArray(vector));
         }
 
-        public static MathPoint ToMathPoint(Point point)
+        public static MathPoint ToMathPoint(this Point point)
         {
             return MathUtil.CreatePoint(MathInterop.ToArray(point));
         }

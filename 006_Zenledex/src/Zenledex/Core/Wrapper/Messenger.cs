@@ -1,4 +1,3 @@
-using Zenledex.Core.Logging;
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Wrapper;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Zenledex.Core.Wrapper.Base;
-using Zenledex.Core.Wrapper.BaseExtension;
 using Zenledex.Core.Wrapper.Manipulator;
 
 namespace Zenledex.Core.Wrapper

@@ -54,7 +54,7 @@ namespace Zenledex.Core.Wrapper
             };
 
             var surface = CreateXYSurface(corner1.Z);
-            var trimmedSheet = surface.CreateTrimmedSheet(true, polygon);
+            var trimmedSheet = surface.CreateTrimmedSheet(true, new[] { polygon });
 
             // Example: corner1.Z = 5, corner2.Z = 2 gives depth -3, flipped to 3, so the box
             // covers z 5..8.
@@ -195,7 +195,7 @@ namespace Zenledex.Core.Wrapper
         {
             int nErr = 0;
 
-            object[] swXBods = SwModeler.CreateBodiesFromSheets2(sheets.Select(sheet => sheet.SwBody).ToArray(), (int)options, tolerance, out nErr);
+            object[] swXBods = SwModeler.CreateBodiesFromSheets2(sheets.Select(sheet => sheet.SwBody).ToArray(), (int)options, tolerance, ref nErr);
             if (nErr != 0)
                 throw new LoggedException(GenericErrorHandling.BuildExceptionMessage("Error sewing sheets.", ("Code", nErr), ("options", options), ("tolerance", tolerance)));
 

@@ -4,6 +4,7 @@ using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using System;
 using System.Collections.Generic;
+using Feature = Zenledex.Core.Wrapper.Entities.Feature;
 
 namespace Zenledex.Core.Wrapper
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Wrapper.Base;
-using Solidworks;
 
 namespace Zenledex.Core.Wrapper
 {
@@ -49,7 +48,7 @@ namespace Zenledex.Core.Wrapper
 
         private object GetObjectFromRef(out int errorCode)
         {
-            return SwActiveDocExtension.GetObjectByPersistReference3(swReference, out errorCode);
+            return Solidworks.SwActiveDocExtension.GetObjectByPersistReference3(swReference, out errorCode);
         }
 
         private object GetObjectFromRef(out int errorCode, string assemblyUID)
@@ -219,7 +218,7 @@ namespace Zenledex.Core.Wrapper
         {
             // The dynamic cast turns the returned object into byte[] at run time and throws if it
             // is not a byte array.
-            return (dynamic)SwActiveDocExtension.GetPersistReference3(dispObj);
+            return (dynamic)Solidworks.SwActiveDocExtension.GetPersistReference3(dispObj);
         }
 
         private static byte[] GetPersistRef(object dispObj, AssemblyDoc assemblyDoc)

@@ -54,6 +54,13 @@ namespace Zenledex.Core.Wrapper {
         /// </summary>
         public const int TempSelectionMark = 512;
 
+        /// <summary>
+        /// Type names for SelectById.
+        /// </summary>
+        public static class DocumenTypeSelection {
+            public const string COMPONENT = "COMPONENT";
+        }
+
         private readonly SelectionMgr Instance;
 
         internal SelectionManager(SelectionMgr instance) {
@@ -202,7 +209,7 @@ namespace Zenledex.Core.Wrapper {
         /// The coordinates are zero, so the item is found by name alone. The last two arguments
         /// pass no callout and no select option.
         /// </summary>
-        public static bool SelectById(string name, string type, bool append, int mark) {
+        public static bool SelectById(string name, string type, bool append = false, int mark = Mark.None) {
             return Solidworks.SwActiveDocExtension.SelectByID2(name, type, 0, 0, 0, append, mark, null, 0);
         }
 

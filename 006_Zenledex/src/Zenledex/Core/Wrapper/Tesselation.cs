@@ -167,7 +167,7 @@ namespace Zenledex.Core.Wrapper{
 					double[] vertexParameters = GetVertexParameters(vertexId);
 					// Vertices are rebuilt by evaluating the face at the stored (u, v) parameters
 					// instead of reading vertex coordinates.
-					vertices.Add(face.Evaluate(vertexParameters[0], vertexParameters[1]).point);
+					vertices.Add(face.Evaluate(vertexParameters[0], vertexParameters[1]).Item1);
 				}
 
 				// Any facet that does not come out as exactly three distinct points aborts the

@@ -1,5 +1,4 @@
 using SolidWorks.Interop.swconst;
-using Zenledex.Core.SolidWorks;
 
 namespace Zenledex.Core.Wrapper
 {

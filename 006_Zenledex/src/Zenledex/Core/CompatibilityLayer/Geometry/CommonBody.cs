@@ -45,7 +45,7 @@ namespace Zenledex.Core.CompatibilityLayer.Geometry
             }
         }
 
-        public (Point minPoint, Point maxPoint) GetBoundingBox()
+        public (Point lowestPoint, Point highestPoint) GetBoundingBox()
         {
             // Each bound is read from the extreme point in one axis direction. If any lookup
             // throws, the kernel's own bounds are returned instead.

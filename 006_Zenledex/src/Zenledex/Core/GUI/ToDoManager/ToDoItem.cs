@@ -1,5 +1,3 @@
-using Solidworks;
-using Zenledex.Core.Log.Base;
 using Zenledex.Core.GUI.ToDoManager.Resources;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Base;
@@ -8,9 +6,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using Zenledex.Core.Log.System;
 using System.IO;
 using Component = Zenledex.Core.Wrapper.Component;
+using SolidWorks.Interop.swconst;
 
 namespace Zenledex.Core.GUI.ToDoManager
 {

@@ -6,11 +6,9 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Zenledex.Core.DTOs;
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper.Base;
-using Zenledex.Core.WrapperFactories;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 
@@ -260,7 +258,7 @@ namespace Zenledex.Core.Wrapper.Entities
             // must not be collinear with the centre, or the cross product degenerates.
             Point pointQuarterWay = this.Evaluate(bounds.uMin + bounds.UInterval(3));
 
-            (Point position, Vector xAxis, Vector yAxis, double radius) = this.GetCurve().GetCircleParams();
+            (Point position, Vector xAxis, double radius) = this.GetCurve().GetCircleParams();
 
             Vector vectorStart = pointAtStart.Subtract(position).Normalize();
             Vector vectorQuarter = pointQuarterWay.Subtract(position).Normalize();

@@ -357,13 +357,13 @@ namespace Zenledex.Core.Wrapper.Entities
 			var selectData = SelectionManager.CreateSelectData(512);
 
 			// Edit to the source Component
-			component.SelectStrict(append: false, data: selectData);
+			component.SelectStrict(append: false, selectData: selectData);
 			// The component must be in edit mode before the face is selected, so the sketch is
 			// created inside that part and not in the assembly.
 			assembly.EditSelectedPart();
 
 			// Insert the sketch using the target face as a base plane
-			targetFace.SelectStrict(append: false, data: selectData);
+			targetFace.SelectStrict(append: false, selectData: selectData);
 			// With AddToDB set, segments created by the mapping go straight into the sketch
 			// without snapping or inference. It is reset after the sketch closes.
 			sketchManager.AddToDB = true;
@@ -414,12 +414,12 @@ namespace Zenledex.Core.Wrapper.Entities
 			var selectData = SelectionManager.CreateSelectData(512);
 
 			// Edit to the target Component
-			component.SelectStrict(append: false, data: selectData);
+			component.SelectStrict(append: false, selectData: selectData);
 			// The component selection is replaced, not appended, when the face is selected next.
 			assembly.EditSelectedPart();
 
 			// Insert the sketch using the target face as a base plane
-			this.SelectStrict(append: false, data: selectData);
+			this.SelectStrict(append: false, selectData: selectData);
 			sketchManager.AddToDB = true;
 			sketchManager.InsertSketch(UpdateEditRebuild: true);
 			var projectedSketch = sketchManager.ActiveSketch;

@@ -144,7 +144,7 @@ namespace Zenledex.Core.Wrapper.Entities
             return feature.Select2(append, mark);
         }
 
-        public void SelectStrict(bool append, int mark)
+        public void SelectStrict(bool append = false, int mark = Mark.None)
         {
             // Use this where a failed selection must stop the operation instead of returning
             // false.

@@ -135,14 +135,14 @@ namespace Zenledex.Core.Wrapper.Entities
 			// non-empty.
 			if (edges.Count == circles.Count)
 			{
-				Point center = circles[0].GetCurve().GetCircleParams().point;
+				Point center = circles[0].GetCurve().GetCircleParams().center;
 				bool circlesAreConcentric = true;
 				foreach (Edge circle in circles)
 				{
 					var c = circle.GetCurve().GetCircleParams();
 					// Centres within 1e-6 of the first one count as the same point, so rings of
 					// arcs on one axis are also Holes.
-					if (c.point.DistanceTo(center) > 1e-6)
+					if (c.center.DistanceTo(center) > 1e-6)
 						circlesAreConcentric = false;
 				}
 
@@ -160,7 +160,7 @@ namespace Zenledex.Core.Wrapper.Entities
 				double identity = 1;
 				// The lines must be parallel: |dot| of the unit directions has to be within 1e-6
 				// of 1, so opposite directions also pass.
-				if (identity - Math.Abs(lines[0].GetCurve().GetLineParams().dir.Dot(lines[1].GetCurve().GetLineParams().dir)) > 1e-6)
+				if (identity - Math.Abs(lines[0].GetCurve().GetLineParams().direction.Dot(lines[1].GetCurve().GetLineParams().direction)) > 1e-6)
 					return ContourType.Other;
 
 				// Both arcs must have the same radius within 1e-6; unequal ends make it Other.
@@ -195,7 +195,7 @@ namespace Zenledex.Core.Wrapper.Entities
 				case ContourType.Hole:
 					// only a circle
 					Edge circle = loop.GetEdges().First();
-					Point center = circle.GetCurve().GetCircleParams().point.Transform(transformation);
+					Point center = circle.GetCurve().GetCircleParams().center.Transform(transformation);
 					// The radius is used untransformed, so this assumes the transform does not
 					// scale.
 					double radius = circle.GetCurve().GetCircleParams().radius;
@@ -206,8 +206,8 @@ namespace Zenledex.Core.Wrapper.Entities
 					{
 						var anchorCircles = loop.GetEdges().Where(edge => edge.GetCurve().IsCircle).ToArray();
 						double r = anchorCircles[0].GetCurve().GetCircleParams().radius;
-						Point c1 = anchorCircles[0].GetCurve().GetCircleParams().point;
-						Point c2 = anchorCircles[1].GetCurve().GetCircleParams().point;
+						Point c1 = anchorCircles[0].GetCurve().GetCircleParams().center;
+						Point c2 = anchorCircles[1].GetCurve().GetCircleParams().center;
 						// Midpoint of the two arc centres, e.g. (0,0,0) and (10,0,0) give (5,0,0),
 						// moved into sketch space afterwards.
 						Point c = c1.Add(c2.Subtract(c1).Scale(0.5f)).Transform(transformation);

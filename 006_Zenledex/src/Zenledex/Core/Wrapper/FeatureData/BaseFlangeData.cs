@@ -1,4 +1,3 @@
-using JalteMex.Base;
 using Zenledex.Core.Wrapper.Base;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;

@@ -1,14 +1,11 @@
 #region Usings
 
 using System;
-using Zenledex.Core.IO;
-using Zenledex.Core.Helpers;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;
 using Zenledex.Core.Wrapper.Sketches;
 using SwConst = SolidWorks.Interop.swconst;
 using SwData = SolidWorks.Interop.sldworks;
-using static Zenledex.Core.Log.Logg;
 using static Zenledex.Core.Wrapper.Extensions;
 
 #endregion

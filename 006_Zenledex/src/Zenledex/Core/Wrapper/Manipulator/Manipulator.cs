@@ -1,4 +1,3 @@
-using JalteMex.Base;
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;

@@ -1,4 +1,3 @@
-using JalteMex.Base;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper.Base;
 using SolidWorks.Interop.sldworks;

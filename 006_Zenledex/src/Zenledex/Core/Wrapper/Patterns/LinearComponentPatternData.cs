@@ -1,4 +1,3 @@
-using JalteMex.Base;
 using Zenledex.Core.ErrorHandling;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper.Base;
@@ -9,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using RefAxis = Zenledex.Core.Wrapper.Entities.RefAxis;
 
 namespace Zenledex.Core.Wrapper.Patterns
 {

@@ -100,7 +100,7 @@ namespace Zenledex.Core.Wrapper.Sketches
 
                 // The external sketch is only selected, not opened for editing; the relation is
                 // added through the active sketch.
-                extSketch = SelectionManager.GetSelectedObject<Feature>().GetAsSpecificFeature<Sketch>();
+                extSketch = SelectionManager.GetSelectedObject<Feature>(1).GetAsSpecificFeature<Sketch>();
             }
 
             SketchPoint extPoint = extSketch.GetSketchPoints().FirstOrDefault(p => p.Position.EqualsRoughly(extPointParams));

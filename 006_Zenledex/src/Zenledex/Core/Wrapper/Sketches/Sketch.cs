@@ -11,7 +11,6 @@ using SolidWorks.Interop.swconst;
 using sw               = SolidWorks.Interop.sldworks.Sketch;
 using Feature          = Zenledex.Core.Wrapper.Entities.Feature;
 using Face             = Zenledex.Core.Wrapper.Entities.Face;
-using Dimension        = SolidWorks.Interop.sldworks.Dimension;
 using SwSketchRelation = SolidWorks.Interop.sldworks.SketchRelation;
 using SwFeature        = SolidWorks.Interop.sldworks.Feature;
 using SwEntity         = SolidWorks.Interop.sldworks.Entity;
@@ -19,6 +18,8 @@ using LoggedEx         = Zenledex.Core.ErrorHandling.LoggedException;
 
 namespace Zenledex.Core.Wrapper.Sketches
 {
+    using Dimension        = SolidWorks.Interop.sldworks.Dimension;
+    using DisplayDimension = SolidWorks.Interop.sldworks.DisplayDimension;
     public sealed class Sketch : IWrapper, IHasConverter<Sketch>
     {
         object IWrapper.Data

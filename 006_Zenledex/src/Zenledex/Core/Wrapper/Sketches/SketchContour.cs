@@ -1,9 +1,9 @@
-using Core;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;
 using SolidWorks.Interop.sldworks;
 using System.Collections.Generic;
 using System.Linq;
+using Edge = Zenledex.Core.Wrapper.Entities.Edge;
 
 namespace Zenledex.Core.Wrapper.Sketches
 {

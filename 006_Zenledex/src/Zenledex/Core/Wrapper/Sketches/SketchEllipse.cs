@@ -62,11 +62,11 @@ namespace Zenledex.Core.Wrapper.Sketches
                 // trips to the segment's sketch per read.
                 int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
                 SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-                Matrix block_transform = null;
+                Matrix? block_transform = null;
                 // The transform stays null when no block instance comes back. In that case the
                 // point is returned untransformed.
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-                return (block_transform != null) ? new Point(center.X, center.Y, center.Z).Transform(block_transform) : new Point(center.X, center.Y, center.Z);
+                return (block_transform != null) ? new Point(center.X, center.Y, center.Z).Transform(block_transform.Value) : new Point(center.X, center.Y, center.Z);
             }
             // Writes the raw coordinates to the ellipse's own point. No block transform is
             // applied, so a value from the getter may not round-trip when a block instance exists.
@@ -83,9 +83,9 @@ namespace Zenledex.Core.Wrapper.Sketches
                 SolidWorks.Interop.sldworks.SketchPoint startpt = ellipse.GetStartPoint2();
                 int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
                 SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-                Matrix block_transform = null;
+                Matrix? block_transform = null;
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-                return (block_transform != null) ? new Point(startpt.X, startpt.Y, startpt.Z).Transform(block_transform) : new Point(startpt.X, startpt.Y, startpt.Z);
+                return (block_transform != null) ? new Point(startpt.X, startpt.Y, startpt.Z).Transform(block_transform.Value) : new Point(startpt.X, startpt.Y, startpt.Z);
             }
             set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetStartPoint2()).SetCoords(value.X, value.Y, value.Z);
         }
@@ -99,9 +99,9 @@ namespace Zenledex.Core.Wrapper.Sketches
                 SolidWorks.Interop.sldworks.SketchPoint endpt = ellipse.GetEndPoint2();
                 int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
                 SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-                Matrix block_transform = null;
+                Matrix? block_transform = null;
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-                return (block_transform != null) ? new Point(endpt.X, endpt.Y, endpt.Z).Transform(block_transform) : new Point(endpt.X, endpt.Y, endpt.Z);
+                return (block_transform != null) ? new Point(endpt.X, endpt.Y, endpt.Z).Transform(block_transform.Value) : new Point(endpt.X, endpt.Y, endpt.Z);
             }
             set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetEndPoint2()).SetCoords(value.X, value.Y, value.Z);
         }
@@ -116,9 +116,9 @@ namespace Zenledex.Core.Wrapper.Sketches
                 SolidWorks.Interop.sldworks.SketchPoint majorpt = ellipse.GetMajorPoint2();
                 int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
                 SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-                Matrix block_transform = null;
+                Matrix? block_transform = null;
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-                return (block_transform != null) ? new Point(majorpt.X, majorpt.Y, majorpt.Z).Transform(block_transform) : new Point(majorpt.X, majorpt.Y, majorpt.Z);
+                return (block_transform != null) ? new Point(majorpt.X, majorpt.Y, majorpt.Z).Transform(block_transform.Value) : new Point(majorpt.X, majorpt.Y, majorpt.Z);
             }
             set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMajorPoint2()).SetCoords(value.X, value.Y, value.Z);
         }
@@ -132,9 +132,9 @@ namespace Zenledex.Core.Wrapper.Sketches
                 SolidWorks.Interop.sldworks.SketchPoint minorpt = ellipse.GetMinorPoint2();
                 int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
                 SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-                Matrix block_transform = null;
+                Matrix? block_transform = null;
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-                return (block_transform != null) ? new Point(minorpt.X, minorpt.Y, minorpt.Z).Transform(block_transform) : new Point(minorpt.X, minorpt.Y, minorpt.Z);
+                return (block_transform != null) ? new Point(minorpt.X, minorpt.Y, minorpt.Z).Transform(block_transform.Value) : new Point(minorpt.X, minorpt.Y, minorpt.Z);
             }
             set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMinorPoint2()).SetCoords(value.X, value.Y, value.Z);
         }

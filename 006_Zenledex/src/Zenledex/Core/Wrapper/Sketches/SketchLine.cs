@@ -44,9 +44,9 @@ namespace Zenledex.Core.Wrapper.Sketches
             SolidWorks.Interop.sldworks.SketchPoint point = line.GetStartPoint2();
             int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
             SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-			Numerics.Matrix block_transform = null;
+			Numerics.Matrix? block_transform = null;
             if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-            return (block_transform != null) ? new Numerics.Point(point.X, point.Y, point.Z).Transform(block_transform) : new Numerics.Point(point.X, point.Y, point.Z);
+            return (block_transform != null) ? new Numerics.Point(point.X, point.Y, point.Z).Transform(block_transform.Value) : new Numerics.Point(point.X, point.Y, point.Z);
         }
         /// <summary>
         /// Same mapping as GetStart, applied to the end point.
@@ -56,9 +56,9 @@ namespace Zenledex.Core.Wrapper.Sketches
             SolidWorks.Interop.sldworks.SketchPoint point = line.GetEndPoint2();
             int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
             SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
-			Numerics.Matrix block_transform = null;
+			Numerics.Matrix? block_transform = null;
 			if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
-			return (block_transform != null) ? new Numerics.Point(point.X, point.Y, point.Z).Transform(block_transform) : new Numerics.Point(point.X, point.Y, point.Z);
+			return (block_transform != null) ? new Numerics.Point(point.X, point.Y, point.Z).Transform(block_transform.Value) : new Numerics.Point(point.X, point.Y, point.Z);
         }
         /// <summary>
         /// Writes raw coordinates with no inverse block transform. Positions from GetStart may

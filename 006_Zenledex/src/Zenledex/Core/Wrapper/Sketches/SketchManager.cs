@@ -8,8 +8,8 @@ using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Sketches.Splines;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.ErrorHandling;
-using Core;
 using Zenledex.Core.Wrapper.Entities;
+using SketchSpline = Zenledex.Core.Wrapper.Sketches.Splines.SketchSpline;
 
 namespace Zenledex.Core.Wrapper.Sketches
 {

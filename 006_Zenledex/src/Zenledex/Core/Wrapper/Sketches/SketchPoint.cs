@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Core;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Interfaces;
 using Zenledex.Core.ErrorHandling;

@@ -16,6 +16,16 @@ namespace Zenledex.Core.Wrapper.TaskPane
     {
         internal SldTaskpaneView SwTaskpaneView { get; private set; }
 
+        /// <summary>
+        /// Wraps a host task pane view; its toolbar button clicks run the actions added with AddCustomButton.
+        /// </summary>
+        public static TaskPaneView BuildTaskPaneView(SldTaskpaneView swTaskpaneView)
+        {
+            var view = new TaskPaneView { SwTaskpaneView = swTaskpaneView };
+            swTaskpaneView.TaskPaneToolbarButtonClicked += view.ToolbarButtonClicked;
+            return view;
+        }
+
         public bool DeleteView()
         {
             return SwTaskpaneView.DeleteView();

@@ -41,7 +41,7 @@ namespace Zenledex.Core.CompatibilityLayer.Geometry.Faces
         public double VMax => bounds.vMax;
         public double Area => face.Area;
 
-        public (Point position, Vector normal) Evaluate(double U, double V)
+        public (Point, Vector) Evaluate(double U, double V)
         {
             return face.Evaluate(U, V);
         }

@@ -1,6 +1,4 @@
 using Zenledex.Core.GUI.ToDoManager.Resources;
-using Zenledex.Core.Log.Base;
-using Solidworks;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Linq;

@@ -1,0 +1,4 @@
+namespace Zenledex.Core.Wrapper.Entities
+{
+    public enum FeatureErrorCode { Success, OperationFailed, IncompatibleType }
+}

@@ -1,0 +1,4 @@
+namespace Zenledex.Core.Wrapper
+{
+    public enum SurfaceType { Plane, Cylinder, Cone, Sphere, Torus, Parametric, Foreign }
+}

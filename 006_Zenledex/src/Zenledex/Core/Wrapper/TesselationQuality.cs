@@ -1,0 +1,4 @@
+namespace Zenledex.Core.Wrapper
+{
+    public enum TesselationQuality { Low, Medium, High }
+}

@@ -1,0 +1,67 @@
+// Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): an open document of the stand-in host. It holds its path,
+// title and type; model queries give empty results.
+using System.IO;
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public class ModelDoc2Class : ModelDoc2
+    {
+        private readonly int type;
+
+        public ModelDoc2Class(string pathName, int type, bool readOnly = false)
+        {
+            PathName = pathName;
+            this.type = type;
+            ReadOnly = readOnly;
+        }
+
+        public string PathName { get; }
+        public bool ReadOnly { get; }
+
+        public string GetPathName() => PathName;
+        public string GetTitle() => Path.GetFileName(PathName);
+        public new int GetType() => type;
+        public dynamic IsOpenedReadOnly() => ReadOnly;
+        public dynamic IsOpenedViewOnly() => false;
+        public dynamic GetBlockingState() => (int)swBlockingStates_e.swNoBlock;
+        public dynamic ActivateSelectedFeature() => default;
+        public ModelView ActiveView { get; set; } = new ModelViewClass();
+        public dynamic AddDimension2(object p1, object p2, object p3) => default;
+        public dynamic AddHorizontalDimension2(object p1, object p2, object p3) => default;
+        public dynamic AddVerticalDimension2(object p1, object p2, object p3) => default;
+        public dynamic BlankRefGeom() => default;
+        public dynamic BlankSketch() => default;
+        public dynamic ClearSelection2(bool p1) => default;
+        public ConfigurationManager ConfigurationManager { get; set; }
+        public dynamic EditCopy() => default;
+        public dynamic EditRebuild3() => default;
+        public dynamic EditSketch() => default;
+        public dynamic EditSuppress2() => default;
+        public dynamic EditUndo2(object p1) => default;
+        public dynamic EditUnsuppress2() => default;
+        public ModelDocExtension Extension { get; set; }
+        public FeatureManager FeatureManager { get; set; } = new FeatureManagerClass();
+        public Feature FirstFeature() => default;
+        public dynamic ForceRebuild3(bool p1) => default;
+        public Configuration GetConfigurationByName(string p1) => default;
+        public dynamic GetConfigurationCount() => default;
+        public object[] GetConfigurationNames() => default;
+        public dynamic GetEquationMgr() => default;
+        public dynamic GetUserUnit(object p1) => default;
+        public dynamic HideComponent2() => default;
+        public dynamic LengthUnit { get; set; }
+        public double[] MaterialPropertyValues { get; set; }
+        public dynamic ModelViewManager { get; set; }
+        public dynamic Paste() => default;
+        public bool Save3(int p1, ref int p2, ref int p3) => default;
+        public SelectionMgr SelectionManager { get; set; }
+        public dynamic ShowComponent2() => default;
+        public dynamic ShowConfiguration2(object p1) => default;
+        public dynamic SketchAddConstraints(object p1) => default;
+        public dynamic SketchManager { get; set; }
+        public dynamic UnBlankRefGeom() => default;
+        public dynamic UnblankSketch() => default;
+        public dynamic ViewZoomToSelection() => default;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.sldworks): declares only what the code calls.
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public interface IFlatPatternFolder
+    {
+        dynamic GetFlatPatterns();
+    }
+
+    public interface FlatPatternFolder : IFlatPatternFolder { }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.sldworks): declares only what the code calls.
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public interface IPropertyManagerPageButton
+    {
+        string Caption { get; set; }
+    }
+
+    public interface PropertyManagerPageButton : IPropertyManagerPageButton, PropertyManagerPageControl { }
+}

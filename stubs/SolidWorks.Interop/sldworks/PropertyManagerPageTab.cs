@@ -1,0 +1,13 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.sldworks): declares only what the code calls.
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public interface IPropertyManagerPageTab
+    {
+        bool Activate();
+        string Caption { get; set; }
+    }
+
+    public interface PropertyManagerPageTab : IPropertyManagerPageTab { }
+}

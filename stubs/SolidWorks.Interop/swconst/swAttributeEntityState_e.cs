@@ -1,0 +1,11 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swAttributeEntityState_e
+    {
+        swIsEntityAmbiguous = 0,
+        swIsEntityDeleted = 1,
+        swIsEntityInvalid = 2,
+        swIsEntitySuppressed = 3
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swBodyOperationError_e
+    {
+        swBodyOperationBooleanFail = 0,
+        swBodyOperationNoError = 1,
+        swBodyOperationNonManifold = 2
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swComponentSolvingOption_e
+    {
+        swComponentRigidSolving = 0
+    }
+}

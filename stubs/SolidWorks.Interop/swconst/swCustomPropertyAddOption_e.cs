@@ -1,0 +1,10 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swCustomPropertyAddOption_e
+    {
+        swCustomPropertyDeleteAndAdd = 0,
+        swCustomPropertyOnlyIfNew = 1,
+        swCustomPropertyReplaceValue = 2
+    }
+}

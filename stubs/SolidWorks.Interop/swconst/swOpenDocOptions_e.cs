@@ -1,0 +1,9 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swOpenDocOptions_e
+    {
+        swOpenDocOptions_ReadOnly = 1,
+        swOpenDocOptions_Silent = 2
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swPropertyManagerPageButtons_e
+    {
+        swPropertyManagerPageButton_Back = 0,
+        swPropertyManagerPageButton_Next = 1,
+        swPropertyManagerPageButton_Ok = 2
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swPropertyManagerPageControlLeftAlign_e
+    {
+        swControlAlign_LeftEdge = 1,
+        swControlAlign_Indent = 2,
+        swControlAlign_DoubleIndent = 3
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the SolidWorks API type library (SolidWorks.Interop.swconst): values the code names; values are this stand-in's own.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swUserPreferenceToggle_e
+    {
+        swAlignBreakLinesOnProjectedViews,
+        swAutoNormalToSketchMode,
+        swAutoRotateToNormalViewForNewSketch = swAutoNormalToSketchMode,
+        swEnableSoundsForSolidWorksEvents,
+        swExternalReferencesDisable,
+        swLockRecentDocumentsList,
+        swRecentDocsLocked = swLockRecentDocumentsList
+    }
+}
