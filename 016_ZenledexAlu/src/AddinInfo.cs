@@ -1,4 +1,3 @@
-using SectionLibrary;
 
 namespace Zenledex.Alu
 {

@@ -294,7 +294,7 @@ namespace Zenledex.Alu
                     if (data.MakeVirtual)
                     {
                         // virtual component:
-                        _ = beamComponent.MakeVirtual(true);
+                        beamComponent.MakeVirtual(true);
                         beamComponent.SetName(name);
                     }
                     else
@@ -1161,7 +1161,7 @@ namespace Zenledex.Alu
                     segment.Transform(baseTransform).Create(sketchTools);
                 }
             }
-            _ = sketch.Close();
+            sketch.Close();
 
             // The cut parameters:
             var args = new SimpleDepthCut(sketch, cutData.Depth);

@@ -48,7 +48,7 @@ namespace Zenledex.Alu {
         }
         protected abstract string XmlType { get; }
         public abstract bool Equals(AluAxisData other);
-        public (double x, double y) GetOffset() {
+        public (double, double) GetOffset() {
             // Both offsets are negated, so a location of (2, 3) moves a position by (-2, -3).
             return (x: -Location.tv, y: -Location.th);
         }

@@ -19,14 +19,20 @@ namespace Zenledex.Alu
   public enum BeamCutError
   {
     BeamParallel,
-    BeamTooShort
+    BeamTooShort,
+    Parallel = BeamParallel,
+    TooShort = BeamTooShort
   }
 
   public enum BeamEnd
   {
     Invalid,
     Front,
-    Back
+    // Stored by ToString: this order makes ToString give Back, not its alias End.
+    End = 2,
+    Back = 2,
+    Both,
+    None = Invalid
   }
 
   /// <summary>
@@ -37,6 +43,16 @@ namespace Zenledex.Alu
     None,
     SlotSize,
     GridSize,
-    Beam
+    Beam,
+    none = None,
+    Slot = SlotSize,
+    slot = SlotSize,
+    SlotAndManufacturer = SlotSize,
+    Grid = GridSize,
+    grid = GridSize,
+    NameAndGrid = GridSize,
+    Exact = Beam,
+    exact = Beam,
+    Name = Beam
   }
 }

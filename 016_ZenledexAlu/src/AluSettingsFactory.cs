@@ -126,6 +126,11 @@ namespace Zenledex.Alu
                 settings.EnableJointSharing = enableJointSharing;
             }
 
+            if (TryGetBool("AlwaysShareNewJoints", out var alwaysShareNewJoints))
+            {
+                settings.AlwaysShareNewJoints = alwaysShareNewJoints;
+            }
+
             if (TryGetBool("AutoDownloadSharedJoints", out var autoDownloadSharedJoints))
             {
                 settings.AutoDownloadSharedJoints = autoDownloadSharedJoints;

@@ -1,7 +1,5 @@
 using Zenledex.Core;
 using Zenledex.Core.Exceptions;
-using Zenledex.Core.Geometry;
-using Zenledex.Core.IrregularGeometry;
 using Zenledex.Core.ModelObjects;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Params;

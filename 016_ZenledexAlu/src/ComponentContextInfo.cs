@@ -1,6 +1,5 @@
 using Zenledex.Core.Enums;
 using Zenledex.Core.Exceptions;
-using Zenledex.Core.Listeners;
 using Zenledex.Core.ModelObjects;
 using Zenledex.Core.Numerics;
 

@@ -11,6 +11,11 @@ namespace Zenledex.Alu
     ComponentSuppressed,
     ComponentMissing,
     ComponentInvalid,
-    ConnectionDefective
+    ConnectionDefective,
+    Suppressed = ComponentSuppressed,
+    AttributeSuppressed = ComponentSuppressed,
+    AttributeBroken = ComponentSuppressed,
+    Deleted = ComponentMissing,
+    AttributeIsRef = ComponentMissing
   }
 }

@@ -5,8 +5,13 @@ namespace Zenledex.Alu
 {
     public enum JointType
     {
-        TConnection,
-        Foot
+        // Names are stored by ToString; with aliases of one value, ToString gives the name the
+        // runtime's binary search over the sorted values meets first, hence this order.
+        TJoint = 0,
+        T = 0,
+        TConnection = 0,
+        Foot,
+        FootConnection = Foot
     }
 
     /// <summary>

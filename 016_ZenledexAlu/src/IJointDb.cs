@@ -28,8 +28,8 @@ namespace Zenledex.Alu
         TJointData TJointByName(String name);
         FootData FootByName(String name);
 
-        (TJointData, RawTJointSituation) TJointData(Guid uid);
-        (FootData, AluBeamId) FootData(Guid uid);
+        (TJointData TJointData, RawTJointSituation Situation) TJointData(Guid uid);
+        (FootData FootData, AluBeamId BeamId) FootData(Guid uid);
 
         List<String> JointNamesByPartFileName(String partFileName);
 

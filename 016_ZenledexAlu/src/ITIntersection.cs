@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Position = Zenledex.Core.Numerics.Position;
 
 namespace Zenledex.Alu
 {

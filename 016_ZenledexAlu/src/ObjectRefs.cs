@@ -4,9 +4,6 @@ using Zenledex.Core.Exceptions;
 using Zenledex.Core.ModelObjects;
 using Zenledex.Core.Numerics;
 using Zenledex.Sections;
-using Zenledex.Sections.Measurements;
-using Zenledex.Sections.Segments;
-using Arrays = Zenledex.Sections.Segments.Joined.Arrays;
 
 namespace Zenledex.Alu {
     /// <summary>

@@ -84,7 +84,7 @@ namespace Zenledex.Alu {
             // reached externally are handled too.
             IAttributeRef local = (IAttributeRef)GetParent(refObject).GetLocalObject(refObject);
             // An existing attribute of the same name is overwritten instead of adding a duplicate.
-            IAttributeRef target = local.GetContext().GetAttributeByName(name) ?? local.AddRefAttribute(name);
+            IAttribute target = local.GetContext().GetAttributeByName(name) ?? local.AddRefAttribute(name);
             target.SetContent(xml.ToString());
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 
-using Zenledex.Alu.Sqlite.Properties;
 
 namespace Zenledex.Alu.Sqlite
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Security;
 using System.Text;
 
-using Zenledex.Alu.Sqlite.Properties;
 
 namespace Zenledex.Alu.Sqlite
 {

@@ -7,9 +7,6 @@ using System.IO;
 using System.Security;
 using System.Text;
 
-using Core;
-using Zenledex.Alu.Core;
-using Zenledex.Alu.Data;
 
 namespace Zenledex.Alu.Sqlite
 {

@@ -338,7 +338,7 @@ namespace Zenledex.Alu.Sqlite
 
                 // The attribute is written and the model saved before the copy, so the copied file
                 // already carries the attribute.
-                _ = new AluPartAttribute().Write(part.Model);
+                new AluPartAttribute().Write(part.Model);
                 part.Model.Save();
 
                 // CopyTo without overwrite throws if the target has appeared since the Exists
@@ -1804,9 +1804,8 @@ namespace Zenledex.Alu.Sqlite
             using SQLiteConnection connection = this.database.GetConnection();
             using SQLiteCommand command = connection.CreateCommand();
 
-            // This is a plain INSERT, so a second call fails if meta has a unique key, unlike
-            // SetRemoteUid, which uses INSERT OR REPLACE.
-            command.CommandText = "INSERT INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
+            // meta.key is unique, so the row is replaced on every later call, as in SetRemoteUid.
+            command.CommandText = "INSERT OR REPLACE INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
             command.Parameters.AddWithValue(":allowed", allowed.ToString());
 
             _ = command.ExecuteNonQuery();

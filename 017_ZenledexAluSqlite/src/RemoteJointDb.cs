@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Zenledex.Core.Numerics;
 using Zenledex.Sections;
+using Line = Zenledex.Sections.Line;
 
 namespace Zenledex.Alu.Sqlite
 {

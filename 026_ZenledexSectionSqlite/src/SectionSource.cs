@@ -13,6 +13,7 @@ using Zenledex.SectionSqlite.Resources;
 using Zenledex.Core.Numerics;
 using Zenledex.Sections;
 using Zenledex.Sections.Exceptions;
+using Line = Zenledex.Sections.Line;
 
 namespace Zenledex.SectionSqlite
 {
