@@ -1,8 +1,6 @@
 using Zenledex.FacadeLibrary.Facade.Interface;
 using Zenledex.FacadeLibrary.Geometry;
 using Zenledex.FacadeLibrary.Math;
-using Zenledex.FacadeLibrary.Parser.GUI;
-using Zenledex.FacadeLibrary.Structs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,11 +8,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Controls;
-using static Zenledex.FacadeLibrary.Math.Boolean;
-using static Zenledex.FacadeLibrary.Math.GeoAlgorithms;
-using static Zenledex.FacadeLibrary.Math.Geometry;
 using static Zenledex.FacadeLibrary.Math.Intersection;
-using static Zenledex.FacadeLibrary.Math.Predicates;
 using Zenledex.Core.Numerics;
 using Point = Zenledex.Core.Numerics.Point;
 
@@ -53,7 +47,10 @@ namespace Zenledex.FacadeLibrary.Facade
             orientation.PropertyChanged += Orientation_PropertyChanged;
             OffsetSettings.PropertyChanged += OffsetSettings_PropertyChanged;
             Preview = boltingAreaPreview;
-
+            BuildMasterPolygon();
+            CalculateAreas();
+            Preview?.SetPolygons(centerArea, cornerArea, edgeArea);
+            Preview?.Update();
         }
 
 

@@ -2,6 +2,7 @@ using Zenledex.Core.Numerics;
 using Zenledex.FacadeLibrary.Facade.Interface;
 using Zenledex.FacadeLibrary.Geometry;
 using Zenledex.FacadeLibrary.Math;
+using Intersection = Zenledex.FacadeLibrary.Math.Intersection;
 using ProfileManager.Models.Facade;
 using System;
 using System.Collections.Generic;

@@ -2,19 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Zenledex.FacadeLibrary.Geometry;
-using Zenledex.MeshBuilderLibrary;
-using Zenledex.Core.Mathematics;
 using Zenledex.Core.Numerics;
-using Zenledex.FacadeLibrary.Tools;
 using Zenledex.FacadeLibrary.Math;
-using Zenledex.FacadeLibrary.Rules;
-using Zenledex.FacadeLibrary.Helpers;
+using Intersection = Zenledex.FacadeLibrary.Math.Intersection;
 using System.ComponentModel;
-using ProfileManager.Context;
-using Zenledex.FacadeLibrary.Controls;
 using Zenledex.FacadeLibrary.Facade.Interface;
 using ProfileManager.Models.Facade;
-using Zenledex.Core.Serialize;
 
 namespace Zenledex.FacadeLibrary.Facade
 {

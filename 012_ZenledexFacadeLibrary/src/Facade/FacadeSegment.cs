@@ -306,6 +306,94 @@ namespace Zenledex.FacadeLibrary.Facade
 
 
 
+        /// <summary>
+        /// Fills the strip with tiles from its bottom to its top. A tile ends where an opening begins (the next
+        /// one starts where the opening ends) or at a joint line: the lower tile reaches OverlapOver above the
+        /// joint, the upper one starts OverlapUnder below it. Cut lines then come from openings and outline.
+        /// </summary>
+        public void CalculateTilePositions()
+        {
+            this.Tiles.Clear();
+            this.CutsInSegment.Clear();
+            Vector yDir = this.FacadeContour.YDir;
+            Vector across = this.OuterContourEndBottom - this.OuterContourStartBottom;
+            Plane plane = this.FacadeContour.Plane;
+            var jointLines = this.FacadeContour.JointLines.Select(J => new JointLineEntry
+            {
+                Jointline = J,
+                OffsetDirection = yDir,
+                ProjectedLine = this.CalculateDisplacedLine(new LineSegment(plane.ProjectPointOntoPlane(J.Line.StartPoint), plane.ProjectPointOntoPlane(J.Line.EndPoint)), 0, yDir)
+            }).ToList();
+
+            void AddTile(Point bottom, Point top, List<(LineSegment, Vector)> jointLineCuts)
+            {
+                if ((top - bottom).Dot(yDir) > 1e-06)
+                {
+                    this.Tiles.Add(new FacadeTile(bottom, top + across, yDir, this.FacadeContour.XDir) { JointLineCuts = jointLineCuts.Where(C => C.Item1 != null).ToList() });
+                }
+            }
+
+            Point current = this.OuterContourStartBottom;
+            var cutsAtStart = new List<(LineSegment, Vector)>();
+            // Each pass uses up one opening or one joint line, so the count bounds the loop.
+            for (int i = 0; i <= this.IntersectionPairs.Count + jointLines.Count; i++)
+            {
+                var scanLine = new LineSegment(current, this.OuterContourStartTop);
+                var scanLine2 = new LineSegment(current + across, this.OuterContourEndTop);
+                bool isOpening = this.FindIntersectionInIntersectionPairs(scanLine, scanLine2, this.IntersectionPairs, out double? openingDistance, out Point? openingNear, out Point? openingFar);
+                bool isJoint = this.FindIntersectionInJointLines(scanLine, scanLine2, jointLines, out double? jointDistance, out Point? jointNear, out Point? jointFar, out int? index);
+                if (isOpening && (!isJoint || openingDistance <= jointDistance))
+                {
+                    AddTile(current, openingNear.Value, cutsAtStart);
+                    current = openingFar.Value;
+                    cutsAtStart = new List<(LineSegment, Vector)>();
+                }
+                else if (isJoint)
+                {
+                    JointLineEntry entry = jointLines[index.Value];
+                    entry.IsUsed = true;
+                    double over = entry.Jointline.OverlapOver, under = entry.Jointline.OverlapUnder;
+                    var cutsAtEnd = new List<(LineSegment, Vector)>(cutsAtStart);
+                    cutsAtStart = new List<(LineSegment, Vector)>();
+                    if (entry.Jointline.IsCreateCut)
+                    {
+                        cutsAtEnd.Add((this.CalculateDisplacedLine(entry.ProjectedLine, over, yDir), yDir));
+                        cutsAtStart.Add((this.CalculateDisplacedLine(entry.ProjectedLine, -under, yDir), yDir * -1));
+                    }
+                    AddTile(current, jointFar.Value + yDir.Scale(over), cutsAtEnd);
+                    current = jointNear.Value - yDir.Scale(under);
+                }
+                else
+                {
+                    AddTile(current, this.OuterContourStartTop, cutsAtStart);
+                    break;
+                }
+            }
+
+            if (this.CreateCuts)
+            {
+                this.CalculateCutLines();
+            }
+        }
+
+        /// <summary>
+        /// Strips of one tile width side by side along XDir over the whole contour. The start point is moved to
+        /// the height of the contour's bottom and by whole tile widths to its left edge.
+        /// </summary>
+        internal static List<FacadeSegment> CoverContour(FacadeContour facadeContour, Point start, bool createFittingPlates)
+        {
+            var segments = new List<FacadeSegment>();
+            double width = TileSettings.Width;
+            double left = facadeContour.BottomLeft.ToVector().Dot(facadeContour.XDir);
+            double right = facadeContour.TopRight.ToVector().Dot(facadeContour.XDir);
+            start = start + facadeContour.YDir.Scale((facadeContour.BottomLeft - start).Dot(facadeContour.YDir));
+            start = start + facadeContour.XDir.Scale(System.Math.Floor((left - start.ToVector().Dot(facadeContour.XDir)) / width + 1e-09) * width);
+            for (; width > 0 && start.ToVector().Dot(facadeContour.XDir) < right - 1e-06; start = start + facadeContour.XDir.Scale(width))
+            {
+                segments.Add(new FacadeSegment(facadeContour, start, 0, 0, createFittingPlates));
+            }
+            return segments;
+        }
 
 
 

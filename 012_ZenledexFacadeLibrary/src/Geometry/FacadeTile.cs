@@ -1,13 +1,8 @@
 using Zenledex.FacadeLibrary.Facade;
-using Zenledex.FacadeLibrary.Structs;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using static Zenledex.FacadeLibrary.Math.Boolean;
-using static Zenledex.FacadeLibrary.Math.GeoAlgorithms;
-using static Zenledex.FacadeLibrary.Math.Geometry;
 using static Zenledex.FacadeLibrary.Math.Intersection;
-using static Zenledex.FacadeLibrary.Math.Predicates;
 using Size = System.Windows.Size;
 using Zenledex.Core.Numerics;
 
@@ -164,8 +159,8 @@ namespace Zenledex.FacadeLibrary.Geometry
 
             // E.g. corners (0,0) and (4,2) with YDir (0,1) and XDir (1,0) give Height 2 and Width
             // 4.
-            Height = DistanceInDirection(BottomLeft, TopRight, YDir);
-            Width = DistanceInDirection(BottomLeft, TopRight, XDir);
+            Height = BottomLeft.DistanceInDirection(TopRight, YDir);
+            Width = BottomLeft.DistanceInDirection(TopRight, XDir);
 
             Polygon = new Polygon(new List<LineSegment>
             {

@@ -1,9 +1,7 @@
-using Zenledex.Core.Geometry.Factory.Curves;
 using Zenledex.Core.Numerics;
-using Zenledex.FacadeLibrary.Core;
-using Zenledex.FacadeLibrary.Core.Interface;
 using Zenledex.FacadeLibrary.Facade.Interface;
 using Zenledex.FacadeLibrary.Math;
+using Intersection = Zenledex.FacadeLibrary.Math.Intersection;
 using System;
 using System.Collections.Generic;
 using System.Linq;

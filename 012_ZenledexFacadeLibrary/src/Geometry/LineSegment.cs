@@ -1,5 +1,4 @@
 using Zenledex.Core.Numerics;
-using Zenledex.FacadeLibrary.Geometry.Factory;
 using Zenledex.FacadeLibrary.Math;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Zenledex.FacadeLibrary.Language;
 using Zenledex.FacadeLibrary.Properties;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,0 +1,9 @@
+namespace Zenledex.FacadeLibrary.EdgeSheet
+{
+    /// <summary>
+    /// Manages one edge sheet; handed to its builder and parts.
+    /// </summary>
+    public class EdgeSheetManager
+    {
+    }
+}
