@@ -104,14 +104,14 @@ namespace Zenledex.AluBom
     /// <summary>
     /// Writes custom properties to components for all beams and parts.
     /// </summary>
-    /// <param name="bomFile">File for definitions of custom properties.</param>
-    /// <param name="setConfNames">Set to <c>true</c> to also set configuration names to the position numbers.</param>
-    public void WriteCustomProperties( string bomFile, bool setConfNames )
+    /// <param name="filepathTemplate">File for definitions of custom properties.</param>
+    /// <param name="setConfigurationNames">Set to <c>true</c> to also set configuration names to the position numbers.</param>
+    public void WriteCustomProperties( string filepathTemplate, bool setConfigurationNames )
     {
       // GetRootEntity runs Update before writing, so the written properties match the numbers
       // stored in the model.
-      BoMHandler.WriteMetaData( GetRootEntity(), "kl", bomFile );
-      if ( setConfNames )
+      BoMHandler.WriteMetaData( GetRootEntity(), "kl", filepathTemplate );
+      if ( setConfigurationNames )
       {
         // Runs after GetRootEntity has refreshed the beam groups, so the names use the current
         // numbers.
@@ -123,11 +123,11 @@ namespace Zenledex.AluBom
     /// Writes custom properties to components for all beams and parts.
     /// Uses built-in standard properties.
     /// </summary>
-    /// <param name="setConfNames">Set to <c>true</c> to also set configuration names to the position numbers.</param>
-    public void WriteDefaultCustomProperties( bool setConfNames )
+    /// <param name="setConfigurationNames">Set to <c>true</c> to also set configuration names to the position numbers.</param>
+    public void WriteDefaultCustomProperties( bool setConfigurationNames )
     {
       BoMHandler.WriteStandardMetaData( GetRootEntity(), "kl" );
-      if ( setConfNames )
+      if ( setConfigurationNames )
       {
         SetConfNames();
       }

@@ -66,7 +66,7 @@ namespace Zenledex.AluBom
 
       // With no stored value, only a key without a predefined accessor falls back to the assembly
       // title; any other key yields an empty string.
-      return key.Accessor == PublicAccessKey.PredefinedAccessors.None ? assembly.GetTitle() : string.Empty;
+      return key.Accessor == PublicAccessKey.PredefinedAccessors.Other ? assembly.GetTitle() : string.Empty;
     }
 
     public string GetHeaderData( HeaderDataKey key )

@@ -82,14 +82,14 @@ namespace Zenledex.AluBom
     /// <summary>
     /// Creates a new instance of <see cref="AluPosNumbers" />.
     /// </summary>
-    /// <param name="assembly">The assembly.</param>
-    /// <param name="eqDetection">Sets the type detection class.</param>
-    /// <param name="beamDatabase">Sets the beam database.</param>
-    public AluPosNumbers( IAssemblyModel assembly, IAluEqDetection eqDetection, IBeamDb beamDatabase )
+    /// <param name="model">The assembly.</param>
+    /// <param name="assemblyEqDetection">Sets the type detection class.</param>
+    /// <param name="beamDb">Sets the beam database.</param>
+    public AluPosNumbers( IAssemblyModel model, IAluEqDetection assemblyEqDetection, IBeamDb beamDb )
     {
-      this.eqDetection = eqDetection ?? throw new ArgumentNullException( nameof( eqDetection ) );
-      this.beamDatabase = beamDatabase ?? throw new ArgumentNullException( nameof( beamDatabase ) );
-      this.assembly = assembly ?? throw new ArgumentNullException( nameof( assembly ) );
+      this.eqDetection = assemblyEqDetection ?? throw new ArgumentNullException( nameof( assemblyEqDetection ) );
+      this.beamDatabase = beamDb ?? throw new ArgumentNullException( nameof( beamDb ) );
+      this.assembly = model ?? throw new ArgumentNullException( nameof( model ) );
     }
 
     /// <summary>

@@ -46,9 +46,9 @@ namespace Zenledex.AluBom
             var culture = CultureInfo.InvariantCulture;
             switch (key.Accessor)
             {
-                case PublicAccessKey.PredefinedAccessors.TemplateType:
+                case PublicAccessKey.PredefinedAccessors.Type:
                     return beam.GetTemplate().Id.ToString();
-                case PublicAccessKey.PredefinedAccessors.BeamLength:
+                case PublicAccessKey.PredefinedAccessors.Length:
                     // The bounded length is scaled by 1000, e.g. 0.35 becomes "350"; the same
                     // factor applies to width, height and mass.
                     return (beam.GetBoundedLength() * 1000).ToString(culture);
@@ -58,11 +58,11 @@ namespace Zenledex.AluBom
                     return (beam.GetTemplate().SectionSize.Item2 * 1000).ToString(culture);
                 case PublicAccessKey.PredefinedAccessors.Name:
                     return beam.Component.GetName();
-                case PublicAccessKey.PredefinedAccessors.MaterialName:
+                case PublicAccessKey.PredefinedAccessors.Material:
                     // Missing material yields an empty string rather than null, matching the other
                     // empty results.
                     return (beam.Component.GetModel() as IPartModel).GetMaterialName() ?? string.Empty;
-                case PublicAccessKey.PredefinedAccessors.Mass:
+                case PublicAccessKey.PredefinedAccessors.Weight:
                     var mProperty = beam.Component.GetModel().GetMassProperties();
                     // Models without mass properties report an empty string instead of zero so no
                     // mass is implied.

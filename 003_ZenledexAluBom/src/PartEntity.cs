@@ -43,12 +43,12 @@ namespace Zenledex.AluBom
             var culture = CultureInfo.InvariantCulture;
             switch (key.Accessor)
             {
-                case PublicAccessKey.PredefinedAccessors.TemplateType:
+                case PublicAccessKey.PredefinedAccessors.Type:
                     // The type is the model title without its file extension.
                     return Path.GetFileNameWithoutExtension(part.Component.GetModel().GetTitle());
-                case PublicAccessKey.PredefinedAccessors.MaterialName:
+                case PublicAccessKey.PredefinedAccessors.Material:
                     return (part.Component.GetModel() as IPartModel).GetMaterialName() ?? string.Empty;
-                case PublicAccessKey.PredefinedAccessors.Mass:
+                case PublicAccessKey.PredefinedAccessors.Weight:
                     var mProperty = part.Component.GetModel().GetMassProperties();
                     if (mProperty is null)
                         return string.Empty;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zenledex.Alu;
-using Zenledex.Section;
 using Zenledex.AluArchive.Resources;
 
 namespace Zenledex.AluArchive.Internal
