@@ -134,7 +134,7 @@ namespace Zenledex.Part
         {
           _ = SelectSketch(sketch.ToFeature().GetNameForSelection(out string _));
           ActiveDoc.DeleteSelection(true, true);
-          _ = ClearSelection();
+          ClearSelection();
           sketch = null;
         }
         return sketch;
@@ -144,15 +144,16 @@ namespace Zenledex.Part
         _ = SetAutoNormalToSketch(prevAutoNormalToSketchSettingIsEnabled);
         if (editTarget == null)
         {
-          _ = ClearSelection();
-          _ = assembly.EditAssembly();
+          ClearSelection();
+          assembly.EditAssembly();
         }
         else if (!editTargetIsRoot)
         {
           editTarget.SelectStrict();
-          _ = editTarget.GetModelDoc().GetDocumentType() == swDocPART
-            ? assembly.EditSelectedPart(true)
-            : assembly.EditAssembly();
+          if (editTarget.GetModelDoc().GetDocumentType() == swDocPART)
+            assembly.EditSelectedPart(true);
+          else
+            assembly.EditAssembly();
         }
       }
     }
@@ -179,7 +180,7 @@ namespace Zenledex.Part
       ModelDoc model;
       if (assembly != null)
       {
-        model = assembly;
+        model = (ModelDoc)assembly;
       }
       else
       {
@@ -278,7 +279,7 @@ namespace Zenledex.Part
         }
         else if (segments.Length > alreadyUsedA.Count)
         {
-          _ = model.ClearSelection();
+          model.ClearSelection();
           SelectData selectData = model.GetSelectionManager().CreateSelectDataInstance();
           for (int a = 0; a < segments.Length; a++)
           {
@@ -287,7 +288,7 @@ namespace Zenledex.Part
               segments[a].SelectStrict(true, selectData);
             }
           }
-          _ = model.DeleteSelectionStrict();
+          model.DeleteSelectionStrict();
         }
         sketchManager.AddToDB = false;
         sketchManager.InsertSketch(true);
@@ -301,7 +302,7 @@ namespace Zenledex.Part
         else if (cutFeature.GetErrorCode(out bool isWarning) != 0 && !isWarning)
         {
           cutFeature.SelectStrict();
-          _ = model.DeleteSelectionStrict();
+          model.DeleteSelectionStrict();
           CreateCutFeature();
         }
       }
@@ -310,15 +311,16 @@ namespace Zenledex.Part
         _ = SetAutoNormalToSketch(prevAutoNormalToSketchSettingIsEnabled);
         if (editTarget == null)
         {
-          _ = model.ClearSelection();
-          _ = assembly.EditAssembly();
+          model.ClearSelection();
+          assembly.EditAssembly();
         }
         else if (!editTargetIsRoot)
         {
           editTarget.SelectStrict(false, model.GetSelectionManager().CreateSelectDataInstance());
-          _ = editTarget.GetModelDoc().GetDocumentType() == swDocPART
-            ? assembly.EditSelectedPart(true)
-            : assembly.EditAssembly();
+          if (editTarget.GetModelDoc().GetDocumentType() == swDocPART)
+            assembly.EditSelectedPart(true);
+          else
+            assembly.EditAssembly();
         }
       }
       void CreateCutFeature()
@@ -381,10 +383,10 @@ namespace Zenledex.Part
           if (cutFeature != null)
           {
             cutFeature.SelectStrict();
-            _ = model.DeleteSelectionStrict();
+            model.DeleteSelectionStrict();
           }
           sketchFeature.SelectStrict();
-          _ = model.BlankSketch();
+          model.BlankSketch();
         }
         else
         {
@@ -396,22 +398,23 @@ namespace Zenledex.Part
           {
             sketchFeature.SelectStrict();
           }
-          _ = model.DeleteSelectionStrict(true, true);
+          model.DeleteSelectionStrict(true, true);
         }
       }
       finally
       {
         if (editTarget == null)
         {
-          _ = model.ClearSelection();
-          _ = assembly.EditAssembly();
+          model.ClearSelection();
+          assembly.EditAssembly();
         }
         else if (!editTargetIsRoot)
         {
           editTarget.SelectStrict();
-          _ = editTarget.GetModelDoc().GetDocumentType() == swDocPART
-            ? assembly.EditSelectedPart(true)
-            : assembly.EditAssembly();
+          if (editTarget.GetModelDoc().GetDocumentType() == swDocPART)
+            assembly.EditSelectedPart(true);
+          else
+            assembly.EditAssembly();
         }
       }
     }
@@ -508,7 +511,7 @@ namespace Zenledex.Part
         if (cutFeature != null)
         {
           cutFeature.SelectStrict();
-          _ = model.DeleteSelectionStrict();
+          model.DeleteSelectionStrict();
         }
         return;
       }
@@ -531,7 +534,7 @@ namespace Zenledex.Part
         model.EditSketch();
         SketchManager sketchManager = model.GetSketchManager();
         sketchManager.AddToDB = true;
-        _ = ClearSelection();
+        ClearSelection();
         SelectData selectData = CreateSelectData();
         foreach (SketchArc arc in arcs)
         {
@@ -546,15 +549,16 @@ namespace Zenledex.Part
         // this again.
         if (editTarget == null)
         {
-          _ = ClearSelection();
-          _ = assembly.EditAssembly();
+          ClearSelection();
+          assembly.EditAssembly();
         }
         else
         {
           editTarget.SelectStrict();
-          _ = editTarget.GetModelDoc().GetDocumentType() == swDocPART
-            ? assembly.EditSelectedPart(true)
-            : assembly.EditAssembly();
+          if (editTarget.GetModelDoc().GetDocumentType() == swDocPART)
+            assembly.EditSelectedPart(true);
+          else
+            assembly.EditAssembly();
         }
       }
       finally
@@ -562,15 +566,16 @@ namespace Zenledex.Part
         _ = SetAutoNormalToSketch(prevAutoNormalToSketchSettingIsEnabled);
         if (editTarget == null)
         {
-          _ = ClearSelection();
-          _ = assembly.EditAssembly();
+          ClearSelection();
+          assembly.EditAssembly();
         }
         else if (!editTargetIsRoot)
         {
           editTarget.SelectStrict();
-          _ = editTarget.GetModelDoc().GetDocumentType() == swDocPART
-            ? assembly.EditSelectedPart(true)
-            : assembly.EditAssembly();
+          if (editTarget.GetModelDoc().GetDocumentType() == swDocPART)
+            assembly.EditSelectedPart(true);
+          else
+            assembly.EditAssembly();
         }
       }
     }

@@ -68,21 +68,15 @@ namespace CheckForUpdate.Tests
         public CheckForUpdateTests(UpdateCheckSetup setup) => this.setup = setup;
 
         [Theory]
-        [InlineData("2.0.0", "TRUE 2.1.0")]
-        [InlineData("2.1.0", "FALSE")]
-        public void AnswersOnTheConsoleAs010AsksIt(string current, string expected)
+        [InlineData("/version=2020 /currentsspversion=2.0.0", "TRUE 2.1.0")]               // as 010 asks it: a newer release
+        [InlineData("/version=2020 /currentsspversion=2.1.0", "FALSE")]                    // as 010 asks it: up to date
+        [InlineData("/version=2017 /currentsspversion=1.8.0", "TRUE 1.9.0")]               // only releases for that year; the client's country matches
+        [InlineData("/version=2030 /currentsspversion=1.8.0", "FALSE")]                    // no release for that year
+        [InlineData("/version=2020 /currentsspversion=2.1.0 /showbetas", "TRUE 2.2.0b")]   // betas only on request
+        [InlineData("/version=2020 /currentsspversion=2.2.0 /showbetas", "FALSE")]         // a beta is older than its release
+        public void AnswersOnTheConsoleWithTheNewestReleaseForTheClient(string arguments, string expected)
         {
-            Assert.Equal(expected, setup.Run($"/program=solidworks /version=2020 /currentsspversion={current} /console"));
-        }
-
-        [Theory]
-        [InlineData("/version=2017 /currentsspversion=1.8.0", "TRUE 1.9.0")]           // only releases for that year; the client's country matches
-        [InlineData("/version=2030 /currentsspversion=1.8.0", "FALSE")]                // no release for that year
-        [InlineData("/version=2020 /currentsspversion=2.1.0 /showbetas", "TRUE 2.2.0b")] // betas only on request
-        [InlineData("/version=2020 /currentsspversion=2.2.0 /showbetas", "FALSE")]       // a beta is older than its release
-        public void ChoosesTheNewestReleaseForTheClient(string arguments, string expected)
-        {
-            Assert.Equal(expected, setup.Run("/program=solidworks /console " + arguments));
+            Assert.Equal(expected, setup.Run("/program=solidworks " + arguments + " /console"));
         }
 
         [Theory]

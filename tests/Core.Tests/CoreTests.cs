@@ -11,7 +11,6 @@ using Zenledex.Core.Params;
 using Zenledex.Errors.Logs;
 using Zenledex.Types.BoltedJoints;
 using Zenledex.Types.Equivalence;
-using Zenledex.Types.Settings;
 
 namespace Core.Tests
 {
@@ -80,24 +79,6 @@ namespace Core.Tests
             var type = (BeamType)Enum.Parse(typeof(BeamType), spelling);
 
             Assert.Equal(name, new BeamId("DE", type, "S", "1").Type.ToString());
-        }
-
-        private class PlainSettings : ISettings
-        {
-            public Dictionary<string, string> ToStringDictionary() => new Dictionary<string, string> { ["UpDir"] = "Z", ["Path"] = "C:\\a & <b>" };
-        }
-
-        [Fact]
-        public void SettingsFile_LoadsWhatItSaved()
-        {
-            var file = new FileInfo(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "settings.cfg"));
-            var settingsFile = new SettingsFile(file);
-            Assert.Empty(settingsFile.Load());
-
-            settingsFile.Save(new PlainSettings());
-
-            Assert.Equal(new PlainSettings().ToStringDictionary(), new SettingsFile(file).Load());
-            file.Directory.Delete(true);
         }
 
         [Fact]

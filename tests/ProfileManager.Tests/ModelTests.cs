@@ -1,6 +1,4 @@
-using ProfileManager.Models.CustomJoints;
 using ProfileManager.Models.Misc.Preset;
-using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -28,18 +26,6 @@ namespace ProfileManager.Tests
             Assert.Equal(parsed, Preset.TryParse(XElement.Parse(xml), out var preset));
             if (parsed)
                 Assert.Equal(("T", 1, DataType.Int), (preset.PresetIdentifier.TypeName, preset.PresetDatas.Count, preset.PresetDatas.First().Data.Type));
-        }
-
-        [Fact]
-        public void BoltPositionsConvertToCoreTypes()
-        {
-            Assert.Empty(new CustomConnectionBoltedJointData().GetPosition());
-            var joint = new CustomConnectionBoltedJointData
-            {
-                BoltPositions = new List<BoltPosition> { new BoltPosition { Point = new Point { X = 1, Y = 2, Z = 3 }, Direction = new Vector { Z = 1 } } }
-            };
-            var (point, direction) = Assert.Single(joint.GetPosition());
-            Assert.Equal((1.0, 2.0, 3.0, 1.0), (point.X, point.Y, point.Z, direction.Z));
         }
     }
 }

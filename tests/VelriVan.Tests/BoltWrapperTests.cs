@@ -31,7 +31,11 @@ namespace VelriVan.Tests
             var cache = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zenledex", "AllaRel parametric", "schrbdlg");
             foreach (var file in new[] { "SCHUBDat.xml", "SCHUBDat_EN.xml" })
             {
-                File.Delete(Path.Combine(cache, file));
+                // The service copies its data into this cache once; a copy older than bolts.sql is stale. A fresh one
+                // may be in use by the Part tests' service (same data), so it stays.
+                var cached = Path.Combine(cache, file);
+                if (File.Exists(cached) && File.GetLastWriteTimeUtc(cached) < File.GetLastWriteTimeUtc(Path.Combine(output, "bolts.sql")))
+                    File.Delete(cached);
                 using (var connection = new SQLiteConnection($"Data Source=\"{Path.Combine(basePath, file)}\""))
                 using (var command = new SQLiteCommand(File.ReadAllText(Path.Combine(output, "bolts.sql")), connection))
                 {

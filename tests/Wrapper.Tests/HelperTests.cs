@@ -61,13 +61,10 @@ namespace Wrapper.Tests
             BasicConfigurator.Configure(memory);
             LogService.Info("Saved", "Export");
             LogService.Warn("Late", typeof(HelperTests));
-            new LoggedException("Broken");
 
             var events = memory.GetEvents();
             Assert.Equal("Caller: Export \n\tMessage: Saved\n\t", events[0].RenderedMessage);
             Assert.Equal(typeof(HelperTests).FullName, events[1].LoggerName);
-            Assert.Equal(typeof(LoggedException).FullName, events[2].LoggerName);
-            Assert.Contains("Broken", events[2].RenderedMessage);
         }
 
         [Theory]

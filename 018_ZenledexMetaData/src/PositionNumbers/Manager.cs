@@ -397,7 +397,7 @@ namespace Zenledex.MetaData.PositionNumbers
                     .Members
                     .Select(mem => (mem.Value.LibrayId, mem.Value)))
                 .Distinct(new BoltComparer())
-                .ToDictionary(pair => pair.LibrayId, pair => pair.Value);
+                .ToDictionary(pair => pair.Item1, pair => pair.Item2);
 
             foreach (var id in toCheck.Keys)
             {

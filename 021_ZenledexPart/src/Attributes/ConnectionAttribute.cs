@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenledex.Core;
 using Zenledex.Core.ErrorHandling;
-using Zenledex.Core.SWAttributes;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;

@@ -1,12 +1,10 @@
 using System;
 using Zenledex.Core;
-using Zenledex.Core.Manager;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Entities;
 using Zenledex.Part.Attributes;
 using Zenledex.Part.Geometry;
-using Zenledex.Part.Properties;
 
 namespace Zenledex.Part.Beams
 {

@@ -323,7 +323,7 @@ namespace Zenledex.Part.BoltedJoints
             var sb = new StringBuilder();
             foreach (var order in boltDocument.Order)
             {
-                var ind = order.compID;
+                var ind = order.Item1;
                 sb.Append("● ");
                 if (ind == boltDocument.GapId)
                 {
@@ -521,7 +521,7 @@ namespace Zenledex.Part.BoltedJoints
             int ind = 1;
             foreach (var order in boltDocument.Order)
             {
-                var id = order.compID;
+                var id = order.Item1;
                 if (id == boltDocument.GapId)
                 {
                     // This stores the gap's 1-based place in Order, which the preset constructor

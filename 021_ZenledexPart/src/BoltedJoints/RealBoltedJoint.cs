@@ -169,7 +169,7 @@ namespace Zenledex.Part.BoltedJoints
             // When the joint belongs to a subassembly found by uid, that document is activated so
             // components are inserted there. It is closed again and the previous document is
             // reactivated afterwards.
-            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, ref component))
+            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, out component))
             {
                 foreignTitle = component.GetModelDoc().GetTitle();
                 DocumentHandler.ActivateDoc(foreignTitle);
@@ -225,7 +225,7 @@ namespace Zenledex.Part.BoltedJoints
             var previousTitle = Solidworks.ActiveDoc.GetTitle();
             string foreignTitle = null;
             Component component = default;
-            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, ref component))
+            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, out component))
             {
                 foreignTitle = component.GetModelDoc().GetTitle();
                 DocumentHandler.ActivateDoc(foreignTitle);
@@ -620,7 +620,7 @@ namespace Zenledex.Part.BoltedJoints
             var previousTitle = doc.GetTitle();
             string foreignTitle = null;
             Component comp = default;
-            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, ref comp))
+            if (AssemblyDoc.TryGetUidComponent(AssemblyUid, out comp))
             {
                 foreignTitle = comp.GetModelDoc().GetTitle();
                 doc = DocumentHandler.ActivateDoc(foreignTitle);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
+using Zenledex.Types.Equivalence;
 using SolidWorks.Interop.swconst;
 
 namespace Zenledex.Part.Equivalence
@@ -10,7 +11,7 @@ namespace Zenledex.Part.Equivalence
     /// <summary>
     /// Equivalence relation for <see cref="Component"/>s that resolves geometric equality.
     /// </summary>
-    public class ComponentGeoEqRelation
+    public class ComponentGeoEqRelation : IEqRelation<Component>
     {
         /// <summary>
         /// Reports if two components share the same *.SLDPRT file.
@@ -57,7 +58,7 @@ namespace Zenledex.Part.Equivalence
         private static bool AreTransformedBodiesEqual(Body body1, Body body2)
         {
             Matrix? coincidenceTransform = null;
-            if (body1.TryGetCoincidenceTransform(body2, ref coincidenceTransform))
+            if (body1.TryGetCoincidenceTransform(body2, out coincidenceTransform))
             {
                 // Body2 is copied so the transform is applied to the copy and never moves the
                 // original body.

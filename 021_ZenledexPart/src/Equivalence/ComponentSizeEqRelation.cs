@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenledex.Core.Wrapper;
 using Zenledex.FacadeLibrary.Geometry;
+using Zenledex.Types.Equivalence;
 
 namespace Zenledex.Part.Equivalence
 {
     /// <summary>
     /// Equivalence relation for <see cref="Component"/>s that is based on the length.
     /// </summary>
-    public class ComponentSizeEqRelation
+    public class ComponentSizeEqRelation : IEqRelation<Component>
     {
         /// <summary>
         /// Resolves if two components are equal in length and size.

@@ -7,7 +7,7 @@ namespace Zenledex.Part.Equivalence
     /// <summary>
     /// Determines whether <see cref="Component"/>s are equal via checking whether the have the same file path.
     /// </summary>
-    public class FilePathEqRelation
+    public class FilePathEqRelation : IEqRelation<Component>
     {
         private static bool AreModelFilesEqual(Component component1, Component component2)
         {

@@ -4,7 +4,7 @@ using Zenledex.Types.Equivalence;
 
 namespace Zenledex.Part.Equivalence
 {
-    public class StandardPartEqRelation
+    public class StandardPartEqRelation : IEqRelation<Component>
     {
         private static bool IsStandardPart(Component component)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zenledex.Core;
-using Zenledex.Core.Common.Profiles;
 using Zenledex.Core.Common.Steel;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
@@ -13,7 +12,6 @@ using Zenledex.Part.NewBeam.Dimensions;
 using Zenledex.Part.WCAs;
 using Zenledex.Types.Beams;
 using CoordinateSystem = Zenledex.Core.Numerics.CoordinateSystem;
-using Grid = Zenledex.Part.Geometry.Grid;
 using Kl = Zenledex.Core.Numerics;
 
 namespace Zenledex.Part.NewBeam

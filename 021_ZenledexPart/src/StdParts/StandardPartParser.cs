@@ -56,7 +56,7 @@ namespace Zenledex.Part.StdParts
                 {
                     XmlAttribute.CreateAttributeInModelDoc(modelDoc, StandardPartUtility.AttributeName);
 
-                    if (!modelDoc.SaveDocument(ref saveError, ref saveWarning, false))
+                    if (!modelDoc.SaveDocument(out saveError, out saveWarning, false))
                     {
                         messages.Add("File could not be saved: " + saveError.ToString());
                     }
@@ -158,7 +158,7 @@ namespace Zenledex.Part.StdParts
 
                 // Rebuild before saving so the changed attribute is stored with the document.
                 modelDoc.EditRebuild();
-                modelDoc.SaveDocument(ref saveError, ref saveWarning, false);
+                modelDoc.SaveDocument(out saveError, out saveWarning, false);
                 DocumentHandler.CloseDoc(file);
 
                 progress?.StepFinished();

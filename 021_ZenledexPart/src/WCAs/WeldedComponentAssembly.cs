@@ -182,7 +182,7 @@ namespace Zenledex.Part.WCAs
 									StandardParts = {
 										[item3.connectionRole] = item2
 									}
-								}.WriteAttribute(overwrite: false);
+								}.WriteAttribute(writeReferences: false);
 							}
 						}
 						list2.Add(item2);
@@ -378,7 +378,7 @@ namespace Zenledex.Part.WCAs
 					{
 					}
 				}
-				if (!AssemblyDoc.TryGetUidComponent(item.Key, ref assignedComponent))
+				if (!AssemblyDoc.TryGetUidComponent(item.Key, out assignedComponent))
 				{
 					assignedComponent = assemblyDoc.GetEditTargetComponent();
 				}
@@ -424,7 +424,7 @@ namespace Zenledex.Part.WCAs
 									StandardParts = {
 										[item5.connectionRole] = item4
 									}
-								}.WriteAttribute(overwrite: false);
+								}.WriteAttribute(writeReferences: false);
 							}
 							asa.AddParts(item5.connectionIndex.Value, item4);
 						}

@@ -1,5 +1,5 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): an attribute definition of the stand-in host. It keeps its
-// parameters; its instances go into the feature tree of a stand-in part document.
+// parameters; its instances go into the feature tree of a stand-in part or assembly document.
 using System.Collections.Generic;
 
 namespace SolidWorks.Interop.sldworks
@@ -28,6 +28,7 @@ namespace SolidWorks.Interop.sldworks
         /// <summary>
         /// Adds an instance to a stand-in part document's feature tree; other documents hold no features.
         /// </summary>
-        public dynamic CreateInstance5(ModelDoc2 p1, object p2, string p3, int p4, int p5) => (p1 as PartDocClass)?.AddAttribute(this, p2, p3);
+        public dynamic CreateInstance5(ModelDoc2 p1, object p2, string p3, int p4, int p5) =>
+            (p1 as PartDocClass)?.AddAttribute(this, p2, p3) ?? (p1 as AssemblyDocClass)?.AddAttribute(this, p2, p3);
     }
 }

@@ -107,7 +107,9 @@ namespace SolidWorks.Interop.sldworks
                     p5 = (int)swFileLoadError_e.swFileWithSameTitleAlreadyOpen;
                     return null;
                 }
-                open = new ModelDoc2Class(p1, p2, (p3 & (int)swOpenDocOptions_e.swOpenDocOptions_ReadOnly) != 0);
+                bool readOnly = (p3 & (int)swOpenDocOptions_e.swOpenDocOptions_ReadOnly) != 0;
+                open = p2 == (int)swDocumentTypes_e.swDocASSEMBLY ? new AssemblyDocClass(p1, readOnly)
+                    : p2 == (int)swDocumentTypes_e.swDocPART ? new PartDocClass(p1, readOnly) : new ModelDoc2Class(p1, p2, readOnly);
                 Documents.Add(open);
             }
             p5 = 0;

@@ -6,6 +6,7 @@ namespace SolidWorks.Interop.sldworks
     public interface ISelectData
     {
         dynamic Mark { get; set; }
+        dynamic Callout { get; set; }
     }
 
     public interface SelectData : ISelectData { }

@@ -20,6 +20,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Component = Zenledex.Core.Wrapper.Component;
 
 namespace Zenledex.MetaData.PositionNumbers.GUI
 {

@@ -48,7 +48,7 @@ namespace Zenledex.MetaData.ProjectManagement.GUI
             {
                 ValueChangeDialog orderNumberChangeDialog = new ValueChangeDialog(itemAsTextBox.Text);
 
-                ErrorHandling.WPFHelper.SetSolidworksAsOwner(orderNumberChangeDialog);
+                Core.ErrorHandling.WPFHelper.SetSolidworksAsOwner(orderNumberChangeDialog);
 
                 if (orderNumberChangeDialog.ShowDialog() == true)
                 {
@@ -65,7 +65,7 @@ namespace Zenledex.MetaData.ProjectManagement.GUI
             {
                 ChooseAssemblyDialog chooseAssemblyDialog = new ChooseAssemblyDialog();
 
-                ErrorHandling.WPFHelper.SetSolidworksAsOwner(chooseAssemblyDialog);
+                Core.ErrorHandling.WPFHelper.SetSolidworksAsOwner(chooseAssemblyDialog);
 
                 if (chooseAssemblyDialog.ShowDialog() == true)
                 {
@@ -87,7 +87,7 @@ namespace Zenledex.MetaData.ProjectManagement.GUI
             {
                 ChooseAssemblyDialog chooseAssemblyDialog = new ChooseAssemblyDialog();
 
-                ErrorHandling.WPFHelper.SetSolidworksAsOwner(chooseAssemblyDialog);
+                Core.ErrorHandling.WPFHelper.SetSolidworksAsOwner(chooseAssemblyDialog);
 
                 if (chooseAssemblyDialog.ShowDialog() == true)
                 {

@@ -3,7 +3,6 @@ using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Entities;
 using Zenledex.Part.Attributes;
 using Zenledex.Part.Geometry;
-using Zenledex.Part.Parts;
 using Zenledex.Types.Beams;
 using System;
 using System.Collections.Generic;

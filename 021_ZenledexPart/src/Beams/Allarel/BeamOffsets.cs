@@ -162,6 +162,6 @@ namespace Zenledex.Part.Beams.Allarel
         /// Defaults to the shared part settings; the second item serves as the reference up
         /// direction for the cross products.
         /// </summary>
-        public (Vector, Vector, Vector) Coordinates { get; set; } = PartSettings.Coordinates;
+        public (Vector rightDir, Vector topDir, Vector frontDir) Coordinates { get; set; } = PartSettings.Coordinates;
     }
 }

@@ -253,7 +253,7 @@ namespace Zenledex.Part.Beams.Bent
         {
             var dimensions = this.Identifier.BaseDimensions.Dimensions;
             // Dimensions are marked used so this sketch can tell which ones it has been given.
-            if (!SetSketchDimensions("Section", dimensions, markDimensionsUsed: true))
+            if (!SetSketchDimensions("Section", dimensions))
             {
                 throw new LoggedException("Could not set dimension values");
             }

@@ -6,14 +6,10 @@ using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Base;
 using Zenledex.Core.Wrapper.Entities;
-using Zenledex.Core.Wrapper.Entities.Normal;
-using Zenledex.Core.Wrapper.Features;
 using Zenledex.Core.Wrapper.Sketches;
-using Zenledex.FlexTree;
 using Zenledex.Part.Beams.Bent.New;
 using Zenledex.Part.Beams.Allarel;
 using Zenledex.Part.WCAs;
-using Zenledex.PersistentFileId;
 using Zenledex.Types;
 
 namespace Zenledex.Part.Beams.Bent

@@ -4,8 +4,6 @@ using Zenledex.Core;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Entities;
-using Zenledex.Core.Wrapper.Entities.Normal;
-using Zenledex.Core.Wrapper.Features;
 using Zenledex.Core.Wrapper.Sketches;
 using Zenledex.Core.Wrapper.Sketches.Splines;
 

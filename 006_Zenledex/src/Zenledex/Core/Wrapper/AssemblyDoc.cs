@@ -323,7 +323,7 @@ namespace Zenledex.Core.Wrapper
 				.ToArray();
 		}
 
-		public Component[] GetComponents(bool topLevelOnly)
+		public Component[] GetComponents(bool topLevelOnly = false)
 		{
 			return GetComponents(topLevelOnly, true);
 		}
@@ -500,7 +500,7 @@ namespace Zenledex.Core.Wrapper
 				swAssemblyDoc.DissolveSubAssembly();
 		}
 
-		public bool ReorganizeComponents(IEnumerable<Component> components, Component assembly)
+		public bool ReorganizeComponents(IEnumerable<Component> components, Component assembly = null)
 		{
 			PersistReference? CreateGrouping(Component component)
 			{

@@ -384,7 +384,7 @@ namespace Zenledex.Core.Wrapper
         /// <param name="copyThis"></param>
         /// <param name="copyTool"></param>
         /// <returns></returns>
-        public Body[] PerformOperationUnsafe(Body tool, swBodyOperationType_e type, bool copyThis, bool copyTool)
+        public Body[] PerformOperationUnsafe(Body tool, swBodyOperationType_e type, bool copyThis = true, bool copyTool = true)
         {
             var body = copyThis ? Copy() : this;
             var toolBody = copyTool ? tool.Copy() : tool;

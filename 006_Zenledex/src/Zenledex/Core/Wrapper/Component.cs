@@ -273,7 +273,7 @@ namespace Zenledex.Core.Wrapper
         /// </summary>
         /// <param name="recursive">Whether it should return all children recursively.</param>
         /// <returns>The child components.</returns>
-        public Component[] GetChildren(bool recursive)
+        public Component[] GetChildren(bool recursive = false)
         {
 
             // The API returns null rather than an empty array when there are no children, so null
@@ -511,7 +511,7 @@ namespace Zenledex.Core.Wrapper
         /// <returns>True if selected, false if not.</returns>
         public bool Select(bool append, SelectData selectData)
         {
-            return this.SwComponent.Select4(append, selectData.selectData, false);
+            return this.SwComponent.Select4(append, selectData?.selectData, false);
         }
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace Zenledex.Core.Wrapper
         /// Could not select Component
         /// {context}
         /// </exception>
-        public void SelectStrict(bool append, SelectData selectData)
+        public void SelectStrict(bool append = false, SelectData selectData = null)
         {
             if (!this.Select(append, selectData))
             {
@@ -864,7 +864,7 @@ namespace Zenledex.Core.Wrapper
         /// Resolves the component.
         /// </summary>
         /// <param name="full">If true the component will be fully resolved, otherwise resolved.</param>
-        public void Resolve(bool full)
+        public void Resolve(bool full = false)
         {
             // Does nothing when the component is already resolved or fully resolved. Example: a
             // resolved component stays resolved even when full is true. The result of

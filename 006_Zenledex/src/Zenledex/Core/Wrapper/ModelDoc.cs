@@ -435,6 +435,8 @@ namespace Zenledex.Core.Wrapper
         /// This saves under the current name and path and returns the API result. It does not throw
         /// on failure.
         /// </summary>
+        public bool SaveDocument() => SaveDocument(out _, out _);
+
         public bool SaveDocument(
             out swFileSaveError_e errors,
             out swFileSaveWarning_e warnings,

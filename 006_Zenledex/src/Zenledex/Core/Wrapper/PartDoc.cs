@@ -61,7 +61,7 @@ namespace Zenledex.Core.Wrapper
             return document.ToModelDoc();
         }
 
-        public IEnumerable<Body> GetBodies(swBodyType_e bodyType, bool visibleOnly)
+        public IEnumerable<Body> GetBodies(swBodyType_e bodyType, bool visibleOnly = false)
         {
             return Body.Converter.Convert((object[])partDoc.GetBodies2((int)bodyType, visibleOnly));
         }

@@ -36,6 +36,20 @@ namespace Zenledex.Core.Wrapper {
         }
 
         /// <summary>
+        /// Whether the selection shows a callout; false removes the callout.
+        /// </summary>
+        public bool Callout {
+            get {
+                return selectData.Callout != null;
+            }
+
+            set {
+                if (!value)
+                    selectData.Callout = null;
+            }
+        }
+
+        /// <summary>
         /// Returns null for a null input, so callers must check the result rather than expect an
         /// empty wrapper.
         /// </summary>
@@ -252,7 +266,7 @@ namespace Zenledex.Core.Wrapper {
             return SelectById(name, "AXIS", append, mark);
         }
 
-        public static bool SelectSketch(string name, bool append, int mark) {
+        public static bool SelectSketch(string name, bool append = false, int mark = Mark.None) {
             return SelectById(name, "SKETCH", append, mark);
         }
 
@@ -300,7 +314,7 @@ namespace Zenledex.Core.Wrapper {
             return objects;
         }
 
-        public SelectData CreateSelectDataInstance(int mark) {
+        public SelectData CreateSelectDataInstance(int mark = Mark.None) {
             SolidWorks.Interop.sldworks.SelectData selectData = Instance.CreateSelectData();
             selectData.Mark = mark;
             return SelectData.Convert(selectData);

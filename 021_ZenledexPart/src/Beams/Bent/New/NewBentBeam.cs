@@ -7,11 +7,9 @@ using static Zenledex.Core.Solidworks;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Entities;
 using Zenledex.Core.Wrapper.Sketches;
-using Zenledex.Part.Beams.Bent.New.Attribute;
 using Zenledex.Part.Beams.Allarel;
 using Zenledex.Types.Beams;
 using Feature = Zenledex.Core.Wrapper.Entities.Feature;
-using static Zenledex.Core.ErrorHandling.Assert;
 
 namespace Zenledex.Part.Beams.Bent.New
 {

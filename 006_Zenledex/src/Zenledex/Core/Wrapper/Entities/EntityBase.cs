@@ -27,10 +27,10 @@ namespace Zenledex.Core.Wrapper.Entities
         public bool Select(bool append, SelectData selectData)
         {
             return this.GetEntity()
-                       .Select4(append, selectData.selectData);
+                       .Select4(append, selectData?.selectData);
         }
 
-        public void SelectStrict(bool append, SelectData selectData)
+        public void SelectStrict(bool append = false, SelectData selectData = null)
         {
             // Turns a failed selection into an exception for callers that cannot continue without
             // it.

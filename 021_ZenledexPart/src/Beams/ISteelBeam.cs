@@ -1,0 +1,6 @@
+namespace Zenledex.Part.Beams
+{
+    public interface ISteelBeam : IModifiableBeam, IHasBeamIdentifier
+    {
+    }
+}

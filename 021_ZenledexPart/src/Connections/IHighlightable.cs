@@ -1,0 +1,9 @@
+namespace Zenledex.Part.Connections
+{
+    public interface IHighlightable
+    {
+        void Highlight();
+
+        void RemoveHighlight();
+    }
+}

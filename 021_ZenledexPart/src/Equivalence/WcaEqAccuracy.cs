@@ -1,0 +1,9 @@
+namespace Zenledex.Part.Equivalence
+{
+    public enum WcaEqAccuracy
+    {
+        SameModelDoc,
+        Simple,
+        PositionBased
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenledex.Part
+{
+    public interface IUpdateable
+    {
+        void Update();
+    }
+}
