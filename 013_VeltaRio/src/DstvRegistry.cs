@@ -115,7 +115,7 @@ namespace VeltaRio {
         RegistryKey softwareKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64);
         RegistryKey regSW = softwareKey.OpenSubKey(@"SOFTWARE\SolidWorks" + @"\AddInsStartup", true);
         regSW.DeleteSubKey(dstvGUIDKey, false);
-        VeltaRio.WriteValueToCurrentUserRegistry(@"SOFTWARE\SolidWorks\AddInsStartup\" + dstvGUIDKey, null, "1", true);
+        VeltaRio.WriteValueToCurrentUserRegistry(@"SOFTWARE\SolidWorks\AddInsStartup\" + dstvGUIDKey, null, "1", true, true, true);
       } catch(Exception e) {
         Log.SWError(e);
       }
@@ -265,8 +265,8 @@ namespace VeltaRio {
           string[] subKeyNames = swKey.GetSubKeyNames();
             if(subKeyNames != null && subKeyNames.Length != 0) {
               foreach(String subKeyN in subKeyNames) {
-                // The match is exact and case-sensitive.
-                if(subKeyN.Equals(subKeyName)) {
+                // Registry key names are compared without case, as Windows does.
+                if(subKeyN.Equals(subKeyName, StringComparison.OrdinalIgnoreCase)) {
                   swKey.DeleteSubKey(subKeyN, false);
                 }
               }

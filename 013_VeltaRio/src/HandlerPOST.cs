@@ -12,9 +12,15 @@ namespace VeltaRio
             UseProxy = false
         };
         private static readonly HttpClient httpClient = new HttpClient(handler);
-        private const string SWUpdaterURL = "http://uploader.example/swupdater.php";
-        private const string InstUpdaterURL = "http://uploader.example/instupdater.php";
-        private const string NXUpdaterURL = "http://uploader.example/nxupdater.php";
+        // The update server (setting UploaderServer of VeltaRio.exe.config; unset: uploader.example).
+        internal static readonly string Server = Setting("UploaderServer", "http://uploader.example");
+        private static readonly string SWUpdaterURL = Server + "/swupdater.php";
+        private static readonly string InstUpdaterURL = Server + "/instupdater.php";
+        private static readonly string NXUpdaterURL = Server + "/nxupdater.php";
+
+        /// <summary>A setting of the program's own VeltaRio.exe.config, also when another program hosts it.</summary>
+        internal static string Setting(string key, string unset) =>
+            System.Configuration.ConfigurationManager.OpenExeConfiguration(typeof(HandlerPOST).Assembly.Location).AppSettings.Settings[key]?.Value ?? unset;
 
         public static async Task RunPostSW(Dictionary<string, string> postData)
         {

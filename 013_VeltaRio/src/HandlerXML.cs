@@ -6,8 +6,8 @@ using System.Net;
 
 namespace VeltaRio {
 	internal static class HandlerXML {
-		private const string XMLFile = "http://autouploader.example/anfragen/{0}.xml";
-		public static string XML { get; set; } = "http://autouploader.example/anfragen/{0}.xml";
+		private static readonly string XMLFile = HandlerPOST.Setting("AutoUploaderServer", "http://autouploader.example") + "/anfragen/{0}.xml";
+		public static string XML { get; set; } = XMLFile;
 
 		public static string GetXMLContent(string id) {
 			var stream = XMLOpenRead(string.Format(CultureInfo.InvariantCulture, XMLFile, id));

@@ -7,6 +7,7 @@ using System.IO;
 using System.Windows.Forms;
 using VeltaRio;
 
+using static VeltaRio.VeltaRio;
 namespace VeltaRio {
     /// <summary> Sprachen aus separater SQLite-Datei abrufen. </summary>
     public static class LangStuff {
@@ -15,7 +16,7 @@ namespace VeltaRio {
         /// A relative path, so it is resolved against the current working directory, not the folder
         /// holding the executable.
         /// </summary>
-        const string sqLiteFile = @"locale\Inst.sqlite";
+        const string sqLiteFile = "locale/Inst.sqlite";
 
         static string systemLang;
 

@@ -7,6 +7,7 @@ using System.Net;
 using System.Windows.Forms;
 using VeltaRio;
 
+using static VeltaRio.VeltaRio;
 namespace VeltaRio {
 
     [SuppressMessage("Microsoft.Design", "CA1055:UriReturnValuesShouldNotBeStrings")]
@@ -16,7 +17,7 @@ namespace VeltaRio {
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         [SuppressMessage("Microsoft.Security", "CA2100:Review SQL queries for security vulnerabilities")]
         public static string GetIPAddress() {
-            WebRequest myWebRequest = WebRequest.Create("http://checkip.dyndns.org");
+            WebRequest myWebRequest = WebRequest.Create(HandlerPOST.Setting("CheckIpUrl", "http://checkip.dyndns.org"));
             string ipAddress = "";
             try {
                 WebResponse myWebResponse = myWebRequest.GetResponse();

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 
+using static VeltaRio.VeltaRio;
 namespace VeltaRio
 {
     /// <summary>

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 
+using static VeltaRio.VeltaRio;
 namespace VeltaRio
 {
     /// <summary>

@@ -231,11 +231,11 @@ internal class VeltaRio
     static int Main(string[] args)
     {
         // find main directory and set as current explicitly
-        char backSlash = '\\';
+        char backSlash = Path.DirectorySeparatorChar;
         string newDir = Application.ExecutablePath;
         // Cuts the executable file name after the last backslash and keeps the trailing separator,
         // so "C:\Inst\setup.exe" becomes "C:\Inst\". Relative paths such as "libs" depend on this.
-        string curDir = newDir.Substring(0, newDir.LastIndexOf(backSlash)) + "\\";
+        string curDir = newDir.Substring(0, newDir.LastIndexOf(backSlash)) + backSlash;
         Environment.CurrentDirectory = curDir;
 
         Application.EnableVisualStyles();

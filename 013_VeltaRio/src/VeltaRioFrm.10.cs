@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices.ComTypes;
 using System.Net.Http;
 using System.IO.Compression;
-using Define = VeltaRio.VeltaRioDefinitions;
 using VeltaRio.Properties;
 using System.ServiceProcess;
 using System.Management;

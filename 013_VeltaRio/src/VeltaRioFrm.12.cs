@@ -8,7 +8,6 @@ using System.ServiceProcess;
 using System.Data.SQLite;
 using System.Net.Http;
 using System.Management; // Add reference to 'System.Management.dll'
-using WebPacket_Interface;
 
 
 namespace VeltaRio

@@ -1,20 +1,12 @@
-using VeltaRio.Helper;
-using VeltaRio.Helper.MyAssembly;
 using VeltaRio.Helper.MyAssembly.BaseClassLib;
-using VeltaRio.NX;
 using VeltaRio.Properties;
-using VeltaRio.SW;
-using Mime;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static VeltaRio.Browser;
-using static VeltaRio.Helper.CustomFonts;
 using static VeltaRio.Helper.MyAssembly.BaseClassLib.NativeMethods;
 using Message = System.Windows.Forms.Message;
-using WinformsControls;
 using System.Data.SQLite;
 
 namespace VeltaRio

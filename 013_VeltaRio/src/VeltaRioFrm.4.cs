@@ -10,7 +10,6 @@ using System.Security.Principal;
 using System.Xml.Linq;
 using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
-using Microsoft.Win32.TaskScheduler;
 using System.Management;
 using System.Linq;
 using System.ComponentModel;
@@ -18,6 +17,7 @@ using Microsoft.CSharp.RuntimeBinder;
 using System.ServiceProcess;
 using System.Security.Policy;
 
+using static VeltaRio.VeltaRio;
 namespace VeltaRio
 {
     public partial class VeltaRioFrm : Form

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using static VeltaRio.ModifyCreatePropertyJournal;
-using static VeltaRio.CreateJournalFile;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;

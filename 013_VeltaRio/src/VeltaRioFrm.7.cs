@@ -12,7 +12,7 @@ namespace VeltaRio
     using System.Security.Principal;
     using System.ServiceProcess;
     using System.Windows.Forms;
-    using CreateSampleKeyFiles;
+    using static global::VeltaRio.Helper.MyAssembly.BaseClassLib.NativeMethods;
     public partial class VeltaRioFrm : Form
     {
 
@@ -391,7 +391,7 @@ namespace VeltaRio
             // base location. Collapsing moves it back to that base location.
             Point newLoc = new Point(teamCenterOptionsExpandBtnLoc.X, teamCenterOptionsExpandBtnLoc.Y + 67);
             teamCenterOptionsExpandBtn.Location = newLoc;
-            teamCenterOptionsExpandBtn.Image = VeltaRio.Properties.Resources.Collapse;
+            teamCenterOptionsExpandBtn.Image = global::VeltaRio.Properties.Resources.Collapse;
             teamCenterOptionsSplitContainer.Panel2Collapsed = false;
         }
 
@@ -399,7 +399,7 @@ namespace VeltaRio
         {
             Point newLoc = new Point(teamCenterOptionsExpandBtnLoc.X, teamCenterOptionsExpandBtnLoc.Y);
             teamCenterOptionsExpandBtn.Location = newLoc;
-            teamCenterOptionsExpandBtn.Image = VeltaRio.Properties.Resources.Expand;
+            teamCenterOptionsExpandBtn.Image = global::VeltaRio.Properties.Resources.Expand;
             teamCenterOptionsSplitContainer.Panel2Collapsed = true;
         }
 

@@ -9,7 +9,6 @@ using System.Net.Http;
 using System.Windows.Forms;
 using System.Diagnostics.Eventing.Reader;
 using System.IO.Compression;
-using VeltaRio.LicenseWeb;
 
 namespace VeltaRio
 {

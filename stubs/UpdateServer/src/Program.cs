@@ -16,6 +16,7 @@ namespace UpdateServer
             }
             var server = new UpdateServer(port);
             server.AddCheckForUpdateRoutes(Release.Read(File.ReadAllLines(args[1])));
+            server.AddVeltaRioRoutes(Release.Read(File.ReadAllLines(args[1])), port);
             server.Start();
             Console.WriteLine($"Update server stand-in on http://127.0.0.1:{port}/");
             Thread.Sleep(Timeout.Infinite);

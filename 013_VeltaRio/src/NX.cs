@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+
+namespace VeltaRio
+{
+    using static VeltaRio;
+
+    /// <summary>
+    /// State and steps of the SSP for NX installation: the chosen NX and SSP versions, paths and
+    /// licence server, and install, language copy and uninstall of a version.
+    /// </summary>
+    public static class NX
+    {
+        public static string NXVersion { get; set; } = "";
+
+        /// <summary>Text before the first '.' of NXVersion, e.g. "1899" of "1899.0".</summary>
+        public static string NXVersionMajor { get; set; } = "";
+
+        public static string SSPVersion { get; set; } = "";
+
+        public static string SSPInstallPath { get; set; } = "";
+
+        /// <summary>Version chosen on the version page (or by a command line switch).</summary>
+        public static string SelectedVersion { get; set; }
+
+        public static string SSPPublicFolderPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zenledex", "Kl_SSP") + @"\";
+
+        public static string VersionToOverwriteSSPIn { get; set; } = "";
+
+        public static string VersionToUninstallSSPFrom { get; set; } = "";
+
+        public static string SSPVersionToUninstall { get; set; } = "";
+
+        /// <summary>SSP version with the "_n" suffix of a fresh install beside an existing one.</summary>
+        public static string FreshInstSSPVersion { get; set; } = "";
+
+        public static string CustomProfilePath { get; set; } = "";
+
+        public static string SSPLicServHost { get; set; } = "";
+
+        public static string SSPLicServPort { get; set; } = "";
+
+        public static bool OverwriteProfileDir { get; set; } = true;
+
+        public static bool UninstallMultipleVersions { get; set; }
+
+        public static List<string> SSPVersionsToUninstall { get; set; } = new List<string>();
+
+        public static List<string> NXVersionsToUninstallFrom { get; set; } = new List<string>();
+
+        /// <summary>
+        /// Info file the getNXInfo tool writes from inside NX (UGII_* variables of the running NX).
+        /// </summary>
+        public static string AllaRelInfoFile => Path.Combine(Path.GetTempPath(), "AllaRelNXInfo.txt");
+
+        /// <summary>The installed SSP version as a version number ("0.0" when none is chosen).</summary>
+        public static string VersionString
+        {
+            get
+            {
+                string version = (SSPVersion ?? "").Split('_')[0];
+                return Version.TryParse(version, out _) ? version : "0.0";
+            }
+        }
+
+        /// <summary>
+        /// Profile folder recorded for an SSP version of the current NX version, "" when none.
+        /// </summary>
+        public static string GetProfilePathForSSPVersion(string version)
+        {
+            if (string.IsNullOrEmpty(version)) return "";
+            string regPath = string.Format(CultureInfo.InvariantCulture, NXRegistry.sspRegFolderPathTemplate, NXVersion, version);
+            return ReadValueFromRegistry(regPath, "profilePath", false) ?? "";
+        }
+
+        /// <summary>
+        /// Writes the licence server as "port@host" into the SSP data folder, where NX reads it.
+        /// </summary>
+        public static void WriteLicserverToDataPath()
+        {
+            try
+            {
+                string dataPath = Path.Combine(SSPInstallPath, "data");
+                Directory.CreateDirectory(dataPath);
+                File.WriteAllText(Path.Combine(dataPath, "licserver.txt"), SSPLicServPort + "@" + SSPLicServHost);
+                Log.InstallLog("Licence server '" + SSPLicServPort + "@" + SSPLicServHost + "' written to " + dataPath);
+            }
+            catch (Exception e)
+            {
+                Log.NXError(e);
+            }
+        }
+
+        /// <summary>
+        /// Languages of the SSP (folders below "lang" of the install path), German first.
+        /// </summary>
+        public static List<string> GetSSPLangs()
+        {
+            string langPath = Path.Combine(SSPInstallPath ?? "", "lang");
+            var langs = Directory.Exists(langPath)
+                ? Directory.GetDirectories(langPath).Select(Path.GetFileName).ToList()
+                : new List<string> { "german", "english" };
+            return langs.OrderBy(l => l.Equals("german", StringComparison.OrdinalIgnoreCase) ? 0 : 1).ThenBy(l => l).ToList();
+        }
+
+        /// <summary>
+        /// SSP versions the package zip beside the installer holds (its top-level folders); with an NX
+        /// major, only those with a folder for it ("NX {major}") or with no NX folders at all.
+        /// </summary>
+        public static List<string> GetAvailableSSPVersions(string forNXMajor = null)
+        {
+            var versions = new List<string>();
+            string zipPath = LangStuff.GetVarValue("SSP Zip Name");
+            if (!File.Exists(zipPath)) return versions;
+            try
+            {
+                using (ZipArchive archive = ZipFile.OpenRead(zipPath))
+                {
+                    var paths = archive.Entries.Select(e => e.FullName.Replace('\\', '/').Split('/')).Where(p => p.Length > 1).ToList();
+                    foreach (string version in paths.Select(p => p[0]).Distinct())
+                    {
+                        var nxFolders = paths.Where(p => p[0] == version && p.Length > 2 && p[1].StartsWith("NX ", StringComparison.OrdinalIgnoreCase)).Select(p => p[1]).ToList();
+                        if (string.IsNullOrEmpty(forNXMajor) || nxFolders.Count == 0 || nxFolders.Contains("NX " + forNXMajor, StringComparer.OrdinalIgnoreCase))
+                            versions.Add(version);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Log.NXError(e);
+            }
+            versions.Sort(new CustomVersionStringComparer(StringComparer.CurrentCulture));
+            return versions;
+        }
+
+        /// <summary>
+        /// The SSP version installed in the given folder, "" when the folder holds none.
+        /// </summary>
+        public static string CheckPathForExistingSSPInstall(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return "";
+            return NXRegistry.GetSSPVersionFromInstallPath(path) ?? "";
+        }
+
+        /// <summary>
+        /// Name of a running NX process (ugraf), "" when NX is not running.
+        /// </summary>
+        public static string NXProcessRunning()
+        {
+            foreach (string name in new[] { "ugraf", "nx", "ugs_router" })
+            {
+                Process process = Process.GetProcessesByName(name).FirstOrDefault();
+                if (process != null) return process.ProcessName;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Copies the language files of the chosen SSP language (lang\{language}) into the install folder.
+        /// </summary>
+        public static void CopySSPLangFiles(bool overwrite)
+        {
+            try
+            {
+                string lang = NXEnv.SSPLang;
+                if (string.IsNullOrEmpty(lang)) return;
+                var source = new DirectoryInfo(Path.Combine(SSPInstallPath, "lang", lang));
+                if (!source.Exists) return;
+                CopyFilesRecursively(source, new DirectoryInfo(SSPInstallPath), overwrite);
+                Log.InstallLog("Language files '" + lang + "' copied to " + SSPInstallPath);
+            }
+            catch (Exception e)
+            {
+                Log.NXError(e);
+            }
+        }
+
+        /// <summary>
+        /// Installs the chosen SSP version: unpacks it, writes registry, uninstall entry, environment,
+        /// languages, reuse library entry and licence server, reporting to the form's progress bar.
+        /// </summary>
+        public static void InstallSSP()
+        {
+            try
+            {
+                KLForm.SetSSPProgress(10, "");
+                NXZip.ExtractSSPCabPublicFolderFile();
+                NXZip.CopyZIPFileToPublicFolder();
+                NXZip.SSPUnpackZip();
+                KLForm.SetSSPProgress(50, "");
+                NXRegistry.SSPWriteRegistry();
+                NXRegistry.SSPWriteUninstallRegistry();
+                KLForm.SetSSPProgress(70, "");
+                NXEnv.WriteEnvVars(true);
+                CopySSPLangFiles(true);
+                if (!string.IsNullOrEmpty(NXReuse.PathToReuseLibFile))
+                {
+                    NXReuse.AddValueToReuseLibFile("SSP " + SSPVersion, string.IsNullOrEmpty(CustomProfilePath) ? SSPInstallPath : CustomProfilePath);
+                    NXRegistry.WriteReuseLibFilePathToRegistry();
+                }
+                WriteLicserverToDataPath();
+                Log.InstallLog(string.Format(CultureInfo.InvariantCulture, "SSP {0} for NX {1} installed in {2}", SSPVersion, NXVersion, SSPInstallPath));
+                KLForm.SetSSPProgress(100, "");
+            }
+            catch (Exception e)
+            {
+                Log.NXError(e);
+                Log.InstallLog("FAILED: SSP install. " + e.Message);
+                KLForm.SetSSPProgress(100, e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Uninstalls SSPVersionToUninstall from NX VersionToUninstallSSPFrom: folder, registry keys,
+        /// uninstall entry and environment variables.
+        /// </summary>
+        public static void UninstallSSP()
+        {
+            KLForm.SetSSPUninstallCaption(LangStuff.GetText(171));
+            KLForm.SetSSPUninstallProgress(10, "");
+            UninstallOneSSP(VersionToUninstallSSPFrom, SSPVersionToUninstall);
+            KLForm.SetSSPUninstallProgress(100, "");
+        }
+
+        /// <summary>
+        /// Uninstalls each SSPVersionsToUninstall[i] from NXVersionsToUninstallFrom[i].
+        /// </summary>
+        public static void UninstallMultipleSSPNX()
+        {
+            KLForm.SetSSPUninstallCaption(LangStuff.GetText(171));
+            for (int i = 0; i < SSPVersionsToUninstall.Count && i < NXVersionsToUninstallFrom.Count; i++)
+            {
+                KLForm.SetSSPUninstallProgress(Math.Min(99, 10 + i * 80 / SSPVersionsToUninstall.Count), "");
+                UninstallOneSSP(NXVersionsToUninstallFrom[i], SSPVersionsToUninstall[i]);
+            }
+            KLForm.SetSSPUninstallProgress(100, "");
+        }
+
+        private static void UninstallOneSSP(string nxVersion, string sspVersion)
+        {
+            try
+            {
+                VersionToUninstallSSPFrom = nxVersion;
+                SSPVersionToUninstall = sspVersion;
+                NXVersion = nxVersion;
+                NXVersionMajor = nxVersion.Contains(".") ? nxVersion.Substring(0, nxVersion.IndexOf(".", StringComparison.Ordinal)) : nxVersion;
+                string installPath = NXRegistry.GetSSPInstallPathForVersion(sspVersion);
+                string regSSPPath = string.Format(CultureInfo.InvariantCulture, NXRegistry.sspRegFolderPathTemplate, nxVersion, sspVersion);
+
+                // the environment points at the removed version: take the SSP variables out of the env file
+                string activePath = NXEnv.GetEnvVarForNXVersion(nxVersion, "KL_NX_APPLICATION_PATH");
+                if (!string.IsNullOrEmpty(installPath) && !string.IsNullOrEmpty(activePath) &&
+                    activePath.TrimEnd('\\').Equals(installPath.TrimEnd('\\'), StringComparison.OrdinalIgnoreCase))
+                {
+                    NXEnv.DeleteAllEnvVarsFromEnvFile(nxVersion);
+                }
+
+                NXRegistry.DeleteSSPUninstallKeysFromRegistry();
+                NXRegistry.DeleteSSPProgramKeyFromRegistry(regSSPPath, false);
+                if (!string.IsNullOrEmpty(installPath) && Directory.Exists(installPath))
+                {
+                    Directory.Delete(installPath, true);
+                }
+                Log.InstallLog(string.Format(CultureInfo.InvariantCulture, "SSP {0} for NX {1} uninstalled ({2})", sspVersion, nxVersion, installPath));
+            }
+            catch (Exception e)
+            {
+                Log.NXError(e);
+                Log.InstallLog("FAILED: SSP uninstall. " + e.Message);
+            }
+        }
+    }
+}
