@@ -5,7 +5,6 @@ namespace VeltaRio
 {
     public static class MessageBoxManager
     {
-        public static string OK = "&OK";
         public static string Cancel = "&Cancel";
         public static string Yes = "&Yes";
         public static string No = "&No";
