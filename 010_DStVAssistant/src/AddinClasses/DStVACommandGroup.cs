@@ -66,7 +66,7 @@ namespace DStVAssistant.AddinClasses
             var neededIDs = Enum.GetValues(typeof(CommandButton)).Cast<int>().ToArray();
 
             int[] existingIDs = null;
-            var existingIDsFound = commandManager.GetGroupDataFromRegistry(CommandGroupId, ref existingIDs);
+            var existingIDsFound = commandManager.GetGroupDataFromRegistry(CommandGroupId, out existingIDs);
             // Overrides the saved layout only when one exists and its IDs differ from the current
             // ones.
             ignorePrevious = existingIDsFound && !CommandManager.EqualGroupIds(existingIDs, neededIDs);

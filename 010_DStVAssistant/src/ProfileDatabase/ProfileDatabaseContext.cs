@@ -1,5 +1,5 @@
 using Zenledex.Database;
-using Zenledex.Database.SQLite.Services;
+using Zenledex.NcCosting.Database;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using System.Data.Entity;
 using System.Data.SQLite;
@@ -9,6 +9,7 @@ namespace DStVAssistant.ProfileDatabase
     /// <summary>
     /// DbContext representation of .sqlite database of profiles.
     /// </summary>
+    [DbConfigurationType(typeof(SQLiteDbConfiguration))]
     public class ProfileDatabaseContext : DbContext
     {
         /// <summary>

@@ -1,6 +1,5 @@
 using Zenledex.Core.Common.Steel;
 using Zenledex.Database;
-using Zenledex.Database.Services;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.Part.Beams.Allarel;
 using Zenledex.Part.Beams.Specific;

@@ -27,7 +27,38 @@ namespace Zenledex.NumericalControl.DSTV.BeamHandling
         C,
         M,
         T,
-        Custom
+        Custom,
+        // The DStV Assistant's (010) spellings of the profiles above
+        IProfile = I,
+        Tube = RO,
+        Round = RU,
+        RoundBar = RU,
+        UProfile = U,
+        Channel = U,
+        Plate = B,
+        Flat = B,
+        LProfile = L,
+        Angle = L,
+        CProfile = C,
+        ReRo = M,
+        TProfile = T,
+        Special = Custom,
+        Other = Custom,
+        // Types of the DStV Assistant (010) of their own
+        ROR,
+        B1,
+        B2,
+        K,
+        R,
+        O,
+        V,
+        P,
+        S,
+        ZetStahl,
+        TraeStahl,
+        Default,
+        /// <summary>No type chosen (010); never offered as a type.</summary>
+        COUNT
     }
 
     public enum MarkingType

@@ -40,7 +40,10 @@ namespace SolidWorks.Interop.sldworks
             }
         }
 
-        public dynamic CustomPropertyManager => this[string.Empty];
+        /// <summary>
+        /// CustomPropertyManager[configuration] as the interop gives it: the manager of that configuration.
+        /// </summary>
+        public dynamic CustomPropertyManager => this;
 
         public dynamic BreakAllExternalFileReferences2(params object[] args) => false;
         public dynamic ChangeSketchPlane(params object[] args) => false;

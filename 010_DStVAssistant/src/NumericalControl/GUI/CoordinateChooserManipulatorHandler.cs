@@ -2,7 +2,6 @@ using Zenledex.Core.Numerics;
 using static Zenledex.Core.Solidworks;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Manipulator;
-using Zenledex.GUI.Toolkit;
 
 namespace DStVAssistant.NumericalControl.GUI
 {

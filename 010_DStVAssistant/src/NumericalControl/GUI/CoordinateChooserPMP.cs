@@ -463,7 +463,7 @@ namespace DStVAssistant.NumericalControl.GUI
 				}
 				else
 				{
-					EnableBuiltinButton(SolidWorks.Interop.swconst.swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Ok);
+					EnableBuiltinButton(SolidWorks.Interop.swconst.swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Ok, true);
 				}
 			}
 			else
@@ -478,7 +478,7 @@ namespace DStVAssistant.NumericalControl.GUI
 				}
 				else
 				{
-					EnableBuiltinButton(SolidWorks.Interop.swconst.swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Ok);
+					EnableBuiltinButton(SolidWorks.Interop.swconst.swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Ok, true);
 				}
 			}
 		}

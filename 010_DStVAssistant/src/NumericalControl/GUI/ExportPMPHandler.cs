@@ -107,19 +107,19 @@ namespace DStVAssistant.NumericalControl.GUI
                         if (exportPmp.ExportAllaRelProfiles)
                         {
                             exportBeams.AddRange(exportPmp.AnalyzedAssembly.WrappedBeams.Select(
-                                pair => (pair.component, (INcBeam) pair.beam)));
+                                pair => (pair.Comp, (INcBeam) pair.Beam)));
                         }
 
                         if (exportPmp.ExportIdentifiedProfiles)
                         {
                             exportBeams.AddRange(exportPmp.AnalyzedAssembly.IdentifiedBeams.Select(
-                                triple => (triple.component, (INcBeam) triple.beam)));
+                                triple => (triple.Comp, (INcBeam) triple.Beam)));
                         }
 
                         if (exportPmp.ExportUserDefinedProfiles)
                         {
                             exportBeams.AddRange(exportPmp.AnalyzedAssembly.UserInfoProvided.Select(
-                                triple => (triple.component, (INcBeam) triple.beam)));
+                                triple => (triple.Comp, (INcBeam) triple.Beam)));
                         }
 
                         break;
@@ -130,7 +130,7 @@ namespace DStVAssistant.NumericalControl.GUI
 
         protected override void Execute()
         {
-            Debug.DebugData.GeometryViewerCreator = DebugViewer.CreateDebugViewer;
+            Debug.DebugData.GeometryViewerCreator = DebugClasses.DebugViewer.CreateDebugViewer;
             // The user is only warned here; the method carries on, and CreateDirectory below makes
             // the missing folders.
             if (!Directory.Exists(exportPath))

@@ -4,7 +4,6 @@ using Zenledex.NumericalControl;
 using Zenledex.NumericalControl.DSTV;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.Part.Beams.Allarel;
-using Zenledex.Part.Beams.Allarel.SteelBeamBodies;
 using System;
 using System.Collections.Generic;
 using System.Linq;

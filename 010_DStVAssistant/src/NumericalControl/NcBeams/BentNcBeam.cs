@@ -86,7 +86,7 @@ namespace DStVAssistant.NumericalControl.NcBeams {
                     bool isLastSegment = index == curves.Count - 1;
 
                     if (previousCurve != null && previousCurve.IsLine) {
-                        var dotProduct = Math.Abs(previousCurve.GetLineParams().vector.Normalize().Dot(curve.GetLineParams().vector.Normalize()));
+                        var dotProduct = Math.Abs(previousCurve.GetLineParams().direction.Normalize().Dot(curve.GetLineParams().direction.Normalize()));
 
                         // Collinear straight pieces (dot product within 1e-6 of 1, in either
                         // direction) merge into the previous segment, so one straight run yields
@@ -224,8 +224,8 @@ namespace DStVAssistant.NumericalControl.NcBeams {
         /// <summary>
         /// Bent beams are exported without miter cuts at either end.
         /// </summary>
-        public (Double startA, Double startB) StartMiterAngles => (0, 0);
-        public (Double endA, Double endB) EndMiterAngles => (0, 0);
+        public (Double startMiterWeb, Double startMiterFlange) StartMiterAngles => (0, 0);
+        public (Double endMiterWeb, Double endMiterFlange) EndMiterAngles => (0, 0);
 
         public Double WeightPerMeter => bentBeam.Identifier.Dimensions.Mass;
 

@@ -247,12 +247,12 @@ public class DStVNcBeam : INcBeam, Zenledex.NumericalControl.DSTV.Document.ICust
     /// <summary>
     /// The angles of the start miter cuts.
     /// </summary>
-    public (double Web, double Flange) StartMiterAngles => (new MiterAngles(steelBeam).FrontWebAngle, new MiterAngles(steelBeam).FrontFlangeAngle);
+    public (double startMiterWeb, double startMiterFlange) StartMiterAngles => (new MiterAngles(steelBeam).FrontWebAngle, new MiterAngles(steelBeam).FrontFlangeAngle);
 
     /// <summary>
     /// The angles of the end miter cuts.
     /// </summary>
-    public (double Web, double Flange) EndMiterAngles => (new MiterAngles(steelBeam).EndWebAngle, new MiterAngles(steelBeam).EndFlangeAngle);
+    public (double endMiterWeb, double endMiterFlange) EndMiterAngles => (new MiterAngles(steelBeam).EndWebAngle, new MiterAngles(steelBeam).EndFlangeAngle);
 
     /// <summary>
     /// Gets the weight of the beam in kg/m

@@ -14,7 +14,6 @@ using Zenledex.Core.Wrapper.Sketches;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.NumericalControl.DSTV.Document;
 using Zenledex.Part;
-using swxfRefPlane = Zenledex.Core.Wrapper.Entities.Plane;
 
 namespace DStVAssistant.NumericalControl.NcBeams
 {

@@ -8,12 +8,9 @@ using Zenledex.Core.Common.Geometry;
 using Zenledex.Core.Numerics;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Sketches;
-using Zenledex.MetaData.CustomProperties.Service;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.NumericalControl.DSTV.Document;
-using Zenledex.NumericalControl.Marking;
 using Zenledex.NumericalControl.ProfileDetection;
-using Zenledex.NumericalControl.Signatures;
 
 namespace DStVAssistant.NumericalControl.NcBeams
 {

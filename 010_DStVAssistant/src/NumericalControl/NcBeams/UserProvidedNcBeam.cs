@@ -14,6 +14,7 @@ using Zenledex.Core.Wrapper.Sketches;
 using Zenledex.MetaData.PositionNumbers;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.NumericalControl.DSTV.Document;
+using Component = Zenledex.Core.Wrapper.Component;
 
 namespace DStVAssistant.NumericalControl.NcBeams
 {

@@ -4,19 +4,12 @@ using DStVAssistant.Settings;
 using Zenledex.Core;
 using Zenledex.Core.CompatibilityLayer.Geometry;
 using Zenledex.Core.Common.Geometry;
-using Zenledex.Core.Exceptions;
 using Zenledex.Core.GUI.Progress;
 using Zenledex.Core.Wrapper;
 using Zenledex.Core.Wrapper.Entities;
-using Zenledex.Core.Wrapper.M3DFeature;
 using Zenledex.MetaData.PositionNumbers;
 using Zenledex.NumericalControl;
-using Zenledex.NumericalControl.DSTV.DataTypes;
-using Zenledex.NumericalControl.DSTV.DataTypes.BentDataTypes;
 using Zenledex.NumericalControl.DSTV.Document;
-using Zenledex.NumericalControl.DSTV.DstVfile;
-using Zenledex.NumericalControl.DSTV.Holes.Parameter;
-using Zenledex.NumericalControl.DSTV.Holes.Visitor;
 using Zenledex.NumericalControl.ProfileDetection;
 using Zenledex.Part;
 using Zenledex.Part.Beams;
@@ -26,7 +19,6 @@ using Zenledex.Part.Beams.Allarel;
 using Zenledex.Part.Equivalence;
 using Zenledex.Part.StdParts;
 using Zenledex.Types.Equivalence;
-using Numerics;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -153,8 +145,8 @@ namespace DStVAssistant.NumericalControl.Preparation
                     {
                         SteelBeam beam = BeamUtility.LoadBeam(compWithBody.Key) as SteelBeam;
                         DStVNcBeam dstvBeam = AlternateCutDStVNcBeam.HasAlternateCutPlanes(beam)
-                            ? new AlternateCutDStVNcBeam(beam)
-                            : new DStVNcBeam(beam);
+                            ? new AlternateCutDStVNcBeam(beam, false)
+                            : new DStVNcBeam(beam, false);
                         dstvBeam.NcPartData = CreatePartData(compWithBody.Key, GetAssignedPosNumber(compWithBody.Key, assembly), 1);
 
                         wrappedBeams.Add((dstvBeam, compWithBody.Key));
@@ -175,8 +167,8 @@ namespace DStVAssistant.NumericalControl.Preparation
                     {
                         NewBentBeam beam = new NewBentBeam(compWithBody.Key);
                         BentNcBeam bentBeam = AlternateCutBentNcBeam.HasAlternateCutPlanes(beam)
-                            ? new AlternateCutBentNcBeam(beam)
-                            : new BentNcBeam(beam);
+                            ? new AlternateCutBentNcBeam(beam, false)
+                            : new BentNcBeam(beam, false);
                         bentBeam.NcPartData = CreatePartData(compWithBody.Key, GetAssignedPosNumber(compWithBody.Key, assembly), 1);
 
                         wrappedBentBeams.Add((bentBeam, compWithBody.Key));
@@ -193,7 +185,7 @@ namespace DStVAssistant.NumericalControl.Preparation
                 {
                     try
                     {
-                        DStVNcPlate dstvPlate = new DStVNcPlate(new Zenledex.Part.Plate(compWithBody.Key));
+                        DStVNcPlate dstvPlate = new DStVNcPlate(new Zenledex.Part.Plate(compWithBody.Key), false);
                         dstvPlate.NcPartData = CreatePartData(compWithBody.Key, GetAssignedPosNumber(compWithBody.Key, assembly), 1);
 
                         wrappedPlates.Add((dstvPlate, compWithBody.Key));
@@ -214,7 +206,7 @@ namespace DStVAssistant.NumericalControl.Preparation
                         // shape detection.
                         if (NCAttribute.HasNCAttribute(b))
                         {
-                            userProvidedInfo.Add((new UserProvidedNcBeam(comp, b), b, comp));
+                            userProvidedInfo.Add((new UserProvidedNcBeam(comp, b, 1), b, comp));
                         }
                         else
                         {
@@ -251,7 +243,7 @@ namespace DStVAssistant.NumericalControl.Preparation
                     {
                         if (NCAttribute.HasNCAttribute(b))
                         {
-                            userProvidedInfo.Add((new UserProvidedNcBeam(comp, b), b, comp));
+                            userProvidedInfo.Add((new UserProvidedNcBeam(comp, b, 1), b, comp));
                         }
                         else
                         {

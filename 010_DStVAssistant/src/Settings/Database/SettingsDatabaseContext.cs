@@ -2,10 +2,11 @@ namespace DStVAssistant.Settings.Database
 {
     using System;
     using System.IO;
-    using Zenledex.Database.SQLite.Services;
+    using Zenledex.NcCosting.Database;
     using System.Data.Entity;
     using System.Data.SQLite;
 
+    [DbConfigurationType(typeof(SQLiteDbConfiguration))]
     public class SettingsDatabaseContext : DbContext
     {
         public DbSet<SimpleDatabaseEntry> SimpleSettings { get; set; }

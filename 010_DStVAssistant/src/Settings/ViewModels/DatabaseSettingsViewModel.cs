@@ -11,8 +11,6 @@ using System.Globalization;
 using System.Collections.Generic;
 
 using DStVAssistant.GUI.Commands;
-using DStVAssistant.GUI.ViewModels;
-using DStVAssistant.GUI.Views;
 using DStVAssistant.ProfileDatabase.GUI.ViewModels;
 using DStVAssistant.ProfileDatabase.GUI.Views;
 using DStVAssistant.Settings.Icons;

@@ -1,4 +1,3 @@
-using DStVAssistant.Settings.ViewModels.NonObservableViewModels;
 
 namespace DStVAssistant.Settings.ViewModels
 {

@@ -1,5 +1,4 @@
 using DStVAssistant.Resources;
-using MetaDataLibrary;
 
 
 namespace DStVAssistant.Settings.ViewModels

@@ -1,9 +1,10 @@
-using Zenledex.Database.SQLite.Services;
+using Zenledex.NcCosting.Database;
 using System.Data.Entity;
 using System.Data.SQLite;
 
 namespace DStVAssistant.WeldWarp.Database
 {
+    [DbConfigurationType(typeof(SQLiteDbConfiguration))]
     public class WeldWarpDatabaseContext : DbContext
     {
         /// <summary>

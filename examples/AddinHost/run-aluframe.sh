@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# Starts the AluFrame Assistant add-in (029) in the example host on the SolidWorks stand-in, as SolidWorks does:
+# writes the add-in's registry keys (Mono's machine registry), starts the licence server stand-in (it refuses every
+# request), connects the add-in, lists its commands and runs the callbacks named on the command line, e.g.
+#   examples/AddinHost/run-aluframe.sh            (start only)
+#   examples/AddinHost/run-aluframe.sh Frame.SLDASM OpenFlyout(bom)
+set -euo pipefail
+cd "$(dirname "$0")/../.."
+dotnet build 029_ZenledexAluFrame/ZenledexAluFrame.csproj -v q -nologo -clp:ErrorsOnly
+dotnet build stubs/LicenseServer/LicenseServer.csproj -v q -nologo -clp:ErrorsOnly
+dotnet build examples/AddinHost/AddinHost.csproj -v q -nologo -clp:ErrorsOnly
+out="$PWD/029_ZenledexAluFrame/bin/Debug/net48"
+host="$PWD/examples/AddinHost/bin/Debug/net48/AddinHost.exe"
+port=47391
+
+# HKLM\SOFTWARE\Zenledex GmbH\AluFrameSw: the licence server (this machine) and, for host year 2023 (the stand-in's
+# revision 31), the activated development install whose Data folder and SQL scripts sit beside the add-in.
+key="${MONO_REGISTRY_MACHINE:-/etc/mono/registry/LocalMachine}/software/zenledex gmbh/aluframesw"
+mkdir -p "$key/sw 2023/dev"
+printf '<values>\n<value name="Server"\ntype="string">127.0.0.1</value>\n<value name="Port"\ntype="string">%s</value>\n<value name="EnableBeamParsing"\ntype="int">1</value>\n</values>\n' "$port" > "$key/values.xml"
+printf '<values>\n<value name="Activated"\ntype="int">1</value>\n<value name="InstallPath"\ntype="string">%s</value>\n</values>\n' "$out" > "$key/sw 2023/dev/values.xml"
+
+# The licence server stand-in, stopped when the host is done.
+mono stubs/LicenseServer/bin/Debug/net48/LicenseServer.exe "$port" 600 >/dev/null 2>&1 &
+server=$!
+trap 'kill $server 2>/dev/null || true' EXIT
+
+cd "$out"
+xvfb-run -a mono "$host" ZenledexAluFrame.dll Zenledex.AluFrame.Addin "$@"
