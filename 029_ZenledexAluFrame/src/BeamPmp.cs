@@ -3,7 +3,6 @@ using Zenledex.Core.Sw.Pmps;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using static Zenledex.Alu.JointUtility;
 
 namespace Zenledex.AluFrame
 {
@@ -91,7 +90,7 @@ namespace Zenledex.AluFrame
         /// The title, the non-pinnable mode and the host application come from the add-in, which
         /// must be non-null before the base constructor reads addin.SldWorks.
         /// </summary>
-        internal BeamPmp(Addin addin) : base(Strings.Profiles, isPmp: true, isPinnable: false, addin.SldWorks)
+        internal BeamPmp(Addin addin) : base(Strings.Profiles, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
         {
             this.addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }
@@ -115,7 +114,7 @@ namespace Zenledex.AluFrame
             };
             // Single-select box limited to sketch entities, so placement works from one sketch
             // line pick at a time.
-            SelectLines = SelectLinesGroup.AddSelectionbox(selectLinesParams, Strings.SelectLinesHint, mark: SelectLinesMark, multipleSelect: false);
+            SelectLines = SelectLinesGroup.AddSelectionbox(selectLinesParams, Strings.SelectLinesHint, mark: SelectLinesMark, single: true);
             SelectLines.SetColor(SelectionColor.Red);
             SelectLines.SetFilter(new HashSet<SelectionBoxType> { SelectionBoxType.Sketches });
             SelectLines.SetIcon(ControlIcon.SelectlineSketch);
@@ -128,7 +127,7 @@ namespace Zenledex.AluFrame
                 SmallGapAbove = false
             };
             // Profiles are picked as bodies; the handler receives them as components.
-            SelectBeams = SelectBeamsGroup.AddSelectionbox(selectBeamsParams, Strings.SelectProfilesHint, mark: SelectBeamsMark, multipleSelect: false);
+            SelectBeams = SelectBeamsGroup.AddSelectionbox(selectBeamsParams, Strings.SelectProfilesHint, mark: SelectBeamsMark, single: true);
             SelectBeams.SetColor(SelectionColor.Green);
             SelectBeams.SetFilter(new HashSet<SelectionBoxType> { SelectionBoxType.Bodies });
             SelectBeams.SetIcon(ControlIcon.SelectlineComponent);
@@ -152,7 +151,7 @@ namespace Zenledex.AluFrame
             };
             // Geometric is the default offset mode; only one of the three options is selected at
             // start.
-            GeoOffsetOption = OffsetGroup.AddOption(geoOffsetOptionParams, Strings.Geometric, Strings.GeometricHint, isSelected: true);
+            GeoOffsetOption = OffsetGroup.AddOption(geoOffsetOptionParams, Strings.Geometric, Strings.GeometricHint, first: true);
             var geoOffsetBoxXParams = new ControlParams
             {
                 Id = GeoOffsetBoxXId,
@@ -179,7 +178,7 @@ namespace Zenledex.AluFrame
             {
                 Id = SlotOffsetOptionId
             };
-            SlotOffsetOption = OffsetGroup.AddOption(slotOffsetOptionParams, Strings.Slots, Strings.SlotOffsetHint, isSelected: false);
+            SlotOffsetOption = OffsetGroup.AddOption(slotOffsetOptionParams, Strings.Slots, Strings.SlotOffsetHint, first: false);
 
             var slotOffsetBoxParams = new ControlParams
             {
@@ -195,7 +194,7 @@ namespace Zenledex.AluFrame
             {
                 Id = ChannelOffsetOptionId
             };
-            ChannelOffsetOption = OffsetGroup.AddOption(channelOffsetOptionParams, Strings.Channels, Strings.ChannelOffsetHint, isSelected: false);
+            ChannelOffsetOption = OffsetGroup.AddOption(channelOffsetOptionParams, Strings.Channels, Strings.ChannelOffsetHint, first: false);
 
             var channelOffsetBoxParams = new ControlParams
             {

@@ -77,13 +77,13 @@ namespace Zenledex.AluFrame
 				// reset it manually in case the state of the selection groups doesn't change
 				switch (currentTab)
 				{
-					case BeamPmp.INSERT_TAB_ID:
+					case BeamPmp.InsertTabId:
 						pmp.InsertTab.Activate();
 						break;
-					case BeamPmp.CHANGE_TAB_ID:
+					case BeamPmp.ChangeTabId:
 						pmp.ChangeTab.Activate();
 						break;
-					case BeamPmp.DELETE_TAB_ID:
+					case BeamPmp.RemoveTabId:
 						pmp.RemoveTab.Activate();
 						break;
 				}
@@ -91,7 +91,7 @@ namespace Zenledex.AluFrame
 			else
 			{
 				data = new BeamPmpData(addin);
-				currentTab = BeamPmp.INSERT_TAB_ID;
+				currentTab = BeamPmp.InsertTabId;
 			}
 
 			SetTab(currentTab);
@@ -261,15 +261,15 @@ namespace Zenledex.AluFrame
 		{
 			switch (currentTab)
 			{
-				case BeamPmp.INSERT_TAB_ID:
+				case BeamPmp.InsertTabId:
 					ExecuteInsert();
 					break;
 
-				case BeamPmp.DELETE_TAB_ID:
+				case BeamPmp.RemoveTabId:
 					ExecuteDelete();
 					break;
 
-				case BeamPmp.CHANGE_TAB_ID:
+				case BeamPmp.ChangeTabId:
 					ExecuteChange();
 					break;
 			}
@@ -282,7 +282,7 @@ namespace Zenledex.AluFrame
 		{
 			switch (id)
 			{
-				case BeamPmp.INSERT_TAB_ID:
+				case BeamPmp.InsertTabId:
 					pmp.BeamChooserGroup.SetVisible(true);
 					pmp.OffsetGroup.SetVisible(true);
 
@@ -291,13 +291,13 @@ namespace Zenledex.AluFrame
 
 					pmp.SettingsGroup.SetVisible(true);
 
-					pmp.SetFocus(BeamPmp.SELECTION_BOX_LINES);
+					pmp.SetFocus(BeamPmp.SelectLinesId);
 
 					currentTab = id;
 
 					return true;
 
-				case BeamPmp.DELETE_TAB_ID:
+				case BeamPmp.RemoveTabId:
 					pmp.BeamChooserGroup.SetVisible(false);
 					pmp.OffsetGroup.SetVisible(false);
 
@@ -306,13 +306,13 @@ namespace Zenledex.AluFrame
 
 					pmp.SettingsGroup.SetVisible(false);
 
-					pmp.SetFocus(BeamPmp.SELECTION_BOX_BEAMS);
+					pmp.SetFocus(BeamPmp.SelectBeamsId);
 
 					currentTab = id;
 
 					return true;
 
-				case BeamPmp.CHANGE_TAB_ID: // currently shares most of the controls with the delete tab
+				case BeamPmp.ChangeTabId: // currently shares most of the controls with the delete tab
 
 					pmp.BeamChooserGroup.SetVisible(false);
 					pmp.OffsetGroup.SetVisible(true);
@@ -322,7 +322,7 @@ namespace Zenledex.AluFrame
 
 					pmp.SettingsGroup.SetVisible(true);
 
-					pmp.SetFocus(BeamPmp.SELECTION_BOX_BEAMS);
+					pmp.SetFocus(BeamPmp.SelectBeamsId);
 
 					currentTab = id;
 
@@ -398,22 +398,22 @@ namespace Zenledex.AluFrame
 			// cannot change pmp state before PMP has been executed
 			switch (id)
 			{
-				case BeamPmp.GEO_OFFSET_BOX_X:
+				case BeamPmp.GeoOffsetBoxXId:
 					data.HorizontalOffset = (HorizontalOffset)item;
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.GEO_OFFSET_BOX_Y:
+				case BeamPmp.GeoOffsetBoxYId:
 					data.VerticalOffset = (VerticalOffset)item;
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.SLOT_OFFSET_BOX:
+				case BeamPmp.SlotBoxId:
 					data.SelectedSlot = pmp.SlotOffsetBox.GetSelectedItem();
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.CHANNEL_OFFSET_BOX:
+				case BeamPmp.ChannelBoxId:
 					data.SelectedChannel = pmp.ChannelOffsetBox.GetSelectedItem();
 					UpdatePreviews();
 					break;
@@ -424,17 +424,17 @@ namespace Zenledex.AluFrame
 		{
 			switch (id)
 			{
-				case BeamPmp.ROTATION_ANGLE:
+				case BeamPmp.RotationAngleId:
 					data.Rotation = value;
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.STANDARD_OFFSET_FRONT:
+				case BeamPmp.FrontOffsetId:
 					data.FrontOffset = value;
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.STANDARD_OFFSET_BACK:
+				case BeamPmp.BackOffsetId:
 					data.BackOffset = value;
 					UpdatePreviews();
 					break;
@@ -445,21 +445,21 @@ namespace Zenledex.AluFrame
 		{
 			switch (id)
 			{
-				case BeamPmp.GEO_OFFSET_OPTION:
+				case BeamPmp.GeoOffsetOptionId:
 
 					data.OffsetType = OffsetType.Section;
 					UpdateOffsetType();
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.SLOT_OFFSET_OPTION:
+				case BeamPmp.SlotOffsetOptionId:
 
 					data.OffsetType = OffsetType.Slot;
 					UpdateOffsetType();
 					UpdatePreviews();
 					break;
 
-				case BeamPmp.CHANNEL_OFFSET_OPTION:
+				case BeamPmp.ChannelOffsetOptionId:
 
 					data.OffsetType = OffsetType.Channel;
 					UpdateOffsetType();
@@ -474,7 +474,7 @@ namespace Zenledex.AluFrame
 
 			switch (id)
 			{
-				case BeamPmp.SELECTION_BOX_LINES:
+				case BeamPmp.SelectLinesId:
 
 					SketchLine line = selection as SketchLine;
 
@@ -497,7 +497,7 @@ namespace Zenledex.AluFrame
 					}
 					break;
 
-				case BeamPmp.SELECTION_BOX_BEAMS:
+				case BeamPmp.SelectBeamsId:
 
 					Component comp = selection as Component;
 
@@ -512,7 +512,7 @@ namespace Zenledex.AluFrame
 					{
 						AluBeam beam = new AluBeam(comp, addin.BeamDb);
 
-						if (currentTab == BeamPmp.DELETE_TAB_ID)
+						if (currentTab == BeamPmp.RemoveTabId)
 						{
 							// just remember the selection and wait for confirmation
 							deleteBeams.Add(beam);
@@ -583,7 +583,7 @@ namespace Zenledex.AluFrame
 		{
 			switch (id)
 			{
-				case BeamPmp.SELECTION_BOX_LINES:
+				case BeamPmp.SelectLinesId:
 
 					if (count == 0)
 					{
@@ -623,7 +623,7 @@ namespace Zenledex.AluFrame
 					}
 					break;
 
-				case BeamPmp.SELECTION_BOX_BEAMS:
+				case BeamPmp.SelectBeamsId:
 
 					if (count == 0)
 					{
@@ -641,7 +641,7 @@ namespace Zenledex.AluFrame
 							// populate data object and display data from intial beam during change
 							// do not update data if change tab is active but more than one beam is
 							// selected, it will otherwise be overridden when the selection changes
-							if (currentTab == BeamPmp.CHANGE_TAB_ID && count == 1)
+							if (currentTab == BeamPmp.ChangeTabId && count == 1)
 							{
 								// With exactly one beam in the box, the dictionary holds only the
 								// first submitted beam, because OnSubmitSelection stores the base
@@ -703,7 +703,7 @@ namespace Zenledex.AluFrame
 							// relies on AluBeam equality to match beams across instances; the same
 							// equality is assumed when deselected change beams are found with
 							// Contains.
-							if (currentTab == BeamPmp.DELETE_TAB_ID)
+							if (currentTab == BeamPmp.RemoveTabId)
 							{
 								// renew entire set, it may have changed due to new selection (not just clearing it)
 								deleteBeams = pmp.SelectBeams.GetSelectedObjects()
@@ -853,13 +853,13 @@ namespace Zenledex.AluFrame
 		{
 			switch (currentTab)
 			{
-				case BeamPmp.INSERT_TAB_ID:
+				case BeamPmp.InsertTabId:
 
 					UpdateCreatePreviews();
 
 					break;
 
-				case BeamPmp.CHANGE_TAB_ID:
+				case BeamPmp.ChangeTabId:
 
 					UpdateChangePreviews();
 

@@ -2,7 +2,6 @@ using Zenledex.Core.Sw;
 using Zenledex.Core.Sw.Pmps;
 using System;
 using System.Collections.Generic;
-using static Zenledex.Alu.JointUtility;
 
 namespace Zenledex.AluFrame
 {
@@ -32,7 +31,7 @@ namespace Zenledex.AluFrame
 
         internal Group SelectCrossBeamsGroup { get; private set; }
         internal Selectionbox SelectCrossBeams { get; private set; }
-        internal CutBeamsPmp(Addin addin) : base(Strings.CutProfiles, isPmp: true, isPinnable: false, addin.SldWorks)
+        internal CutBeamsPmp(Addin addin) : base(Strings.CutProfiles, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
         {
             this.addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }
@@ -50,7 +49,7 @@ namespace Zenledex.AluFrame
             {
                 Id = SelectCutBeamsId
             };
-            SelectCutBeams = SelectCutBeamsGroup.AddSelectionbox(SelectCutBeamsParams, Strings.SelectCutProfilesHint, mark: SelectCutBeamsMark, multipleSelect: false);
+            SelectCutBeams = SelectCutBeamsGroup.AddSelectionbox(SelectCutBeamsParams, Strings.SelectCutProfilesHint, mark: SelectCutBeamsMark, single: true);
             SelectCutBeams.SetColor(SelectionColor.Red);
             SelectCutBeams.SetFilter(nonConnectableBeamFilter);
             SelectCutBeams.SetIcon(ControlIcon.SelectlineComponent);
@@ -59,7 +58,7 @@ namespace Zenledex.AluFrame
             // The same params object is reused with a new id after the first box is built, so any
             // other field set on it applies to both boxes.
             SelectCutBeamsParams.Id = SelectCrossBeamsId;
-            SelectCrossBeams = SelectCrossBeamsGroup.AddSelectionbox(SelectCutBeamsParams, Strings.SelectCutAgainstProfilesHint, mark: SelectCrossBeamsMark, multipleSelect: false);
+            SelectCrossBeams = SelectCrossBeamsGroup.AddSelectionbox(SelectCutBeamsParams, Strings.SelectCutAgainstProfilesHint, mark: SelectCrossBeamsMark, single: true);
             SelectCrossBeams.SetColor(SelectionColor.Green);
             SelectCrossBeams.SetFilter(nonConnectableBeamFilter);
             SelectCrossBeams.SetIcon(ControlIcon.SelectlineComponent);

@@ -54,18 +54,18 @@ namespace Zenledex.AluFrame
             highlightStack = new Stack<int>();
             // The assembly is taken from the active model at activation and is used by every later
             // event.
-            assembly = new AluAssembly(addin.SldWorks.GetActiveModel());
+            assembly = new AluAssembly((Core.IAssemblyModel)addin.SldWorks.GetActiveModel());
         }
 
         /// <summary>
-        /// If <paramref name="id"/> is <c>DeleteConnPmp.SelectBeamProfileId</c>, finds all connections involving the given beam in <paramref name="selection"/> and displays a list of their names.
+        /// If <paramref name="id"/> is <c>DeleteConnPmp.SelectBeamId</c>, finds all connections involving the given beam in <paramref name="selection"/> and displays a list of their names.
         /// </summary>
         /// <seealso cref="Handler.OnSubmitSelection(int, ModelObject)"/>
         public override bool OnSubmitSelection(int id, ModelObject selection)
         {
             // Programmatic selects made by SetTransparent and SetOpaque would re-enter here, so
             // the flag makes them pass through.
-            if (id != DeleteConnPmp.SelectBeamProfileId || blockSelectionHandler)
+            if (id != DeleteConnPmp.SelectBeamId || blockSelectionHandler)
                 return true;
             var comp = (Component)selection;
             try
@@ -106,12 +106,12 @@ namespace Zenledex.AluFrame
         }
 
         /// <summary>
-        /// Handles <c>DeleteConnPmp.SelectBeamProfileId</c> with <c>SwComponent</c>s.
+        /// Handles <c>DeleteConnPmp.SelectBeamId</c> with <c>SwComponent</c>s.
         /// </summary>
         /// <seealso cref="Handler.OnSelectionboxListChanged(int, int)"/>
         public override void OnSelectionboxListChanged(int id, int count)
         {
-            if (id != DeleteConnPmp.SelectBeamProfileId || blockSelectionHandler)
+            if (id != DeleteConnPmp.SelectBeamId || blockSelectionHandler)
                 return;
             // The previous profile is made opaque again before the new one becomes transparent.
             if (selectedBeam != null)

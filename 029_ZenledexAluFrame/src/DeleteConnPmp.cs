@@ -49,7 +49,7 @@ namespace Zenledex.AluFrame {
 
             var listBoxParams = new ControlParams() { Id = ConnListId };
             // Multiselect lets several connections be removed in one run.
-            ConnList = ConnListGroup.AddListbox(listBoxParams, allowMultiselect: true);
+            ConnList = ConnListGroup.AddListbox(listBoxParams, multiSelect: true);
         }
 
         public override Handler GetHandler() => new DeleteConnHandler(this, addin);

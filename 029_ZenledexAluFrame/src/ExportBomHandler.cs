@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Zenledex.AluBom;
 using Zenledex.Core;
 using Zenledex.Core.Sw;
+using Zenledex.Core.Sw.Pmps;
 using Zenledex.Types.Equivalence.Sw;
 
 using NativeWindow = System.Windows.Forms.NativeWindow;

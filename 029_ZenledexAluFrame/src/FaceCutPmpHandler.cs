@@ -61,9 +61,9 @@ namespace Zenledex.AluFrame {
         public override void Execute(bool isPinned) {
             FaceCut Connection(AluBeam beam) {
                 switch (previews.CutParams.SrcType) {
-                    case Enums.ObjectType.PlaneFace:
+                    case Core.Enums.ObjectType.PlaneFace:
                         return new FaceCut((IPlaneFace)previews.CutParams.SrcObject, reverse, beam, previews.CutParams.Beams[beam], addin.BeamDb);
-                    case Enums.ObjectType.Plane:
+                    case Core.Enums.ObjectType.Plane:
                         return new FaceCut((IPlane)previews.CutParams.SrcObject, reverse, beam, previews.CutParams.Beams[beam], addin.BeamDb);
                     default:
                         throw new System.Exception("Invalid model object type.");
@@ -84,8 +84,8 @@ namespace Zenledex.AluFrame {
                 // The first selection box.
                 case FaceCutPmp.SelectFaceId:
                     var param = selection.GetObjectType() switch {
-                        Enums.ObjectType.PlaneFace => new FaceCutParams((IPlaneFace)(selection), reverse),
-                        Enums.ObjectType.Plane => new FaceCutParams((IPlane)(selection), reverse),
+                        Core.Enums.ObjectType.PlaneFace => new FaceCutParams((IPlaneFace)(selection), reverse),
+                        Core.Enums.ObjectType.Plane => new FaceCutParams((IPlane)(selection), reverse),
                         _ => (FaceCutParams)null
                     };
                     // Returning false rejects the selection in the box.
@@ -198,8 +198,8 @@ namespace Zenledex.AluFrame {
                 // Previews depend on the reverse flag, so they are rebuilt from the current face
                 // and the profiles are cleared.
                 var param = selectedObject.GetObjectType() switch {
-                    Enums.ObjectType.PlaneFace => new FaceCutParams((IPlaneFace)selectedObject, reverse),
-                    Enums.ObjectType.Plane => new FaceCutParams((IPlane)selectedObject, reverse),
+                    Core.Enums.ObjectType.PlaneFace => new FaceCutParams((IPlaneFace)selectedObject, reverse),
+                    Core.Enums.ObjectType.Plane => new FaceCutParams((IPlane)selectedObject, reverse),
                     _ => throw new System.Exception("Invalid model object type.")
                 };
                 previews = new FaceCutPreviews(param, addin, previewBinding);

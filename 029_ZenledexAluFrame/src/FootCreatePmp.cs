@@ -128,7 +128,7 @@ namespace Zenledex.AluFrame
         /// </summary>
         /// <param name="addin">The add-in.</param>
         /// <exception cref="ArgumentNullException">If <paramref name="addin"/> is <see langword="null"/>.</exception>
-        internal FootCreatePmp(Addin addin) : base(Strings.CreateEndCap, isPinnable: true, isModal: false, addin.SldWorks)
+        internal FootCreatePmp(Addin addin) : base(Strings.CreateEndCap, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
         {
             Addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }
@@ -182,7 +182,7 @@ namespace Zenledex.AluFrame
                 SmallGapAbove = true
             };
             // The handler only reacts to changes made through this id, NameTextId.
-            NameText = SettingsGroup.AddTextbox(NameTextParams, Strings.EndCapNameHint, multiline: false, readOnly: false);
+            NameText = SettingsGroup.AddTextbox(NameTextParams, Strings.EndCapNameHint, multiLine: false, readOnly: false);
             // Set beam end
             ControlParams BeamFrontOptionParams = new()
             {

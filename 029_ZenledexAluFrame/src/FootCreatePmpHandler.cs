@@ -126,7 +126,7 @@ namespace Zenledex.AluFrame
                     foreach (IExtrudeCut cut in Cuts!.CutFeatures()) objects.Add(cut);
                     // This runs before any remote upload, so the model is cleaned up even when
                     // sharing later fails.
-                    Model!.DeleteObjects(objects, closeOpenDocs: true, silent: true);
+                    Model!.DeleteObjects(objects, includeChildren: true, includeAbsorbed: true);
 
                     // Upload to remote joint database
                     if (ShareNewJoint && !errorOccurred())

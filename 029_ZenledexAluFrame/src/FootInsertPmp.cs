@@ -146,7 +146,7 @@ namespace Zenledex.AluFrame
         /// </summary>
         /// <param name="addin">The add-in.</param>
         /// <exception cref="ArgumentNullException">If <paramref name="addin"/> is <see langword="null"/>.</exception>
-        public FootInsertPmp(Addin addin) : base(Strings.InsertEndCap, isPinnable: true, isModal: false, addin.SldWorks)
+        public FootInsertPmp(Addin addin) : base(Strings.InsertEndCap, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
         {
             this.addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }
@@ -180,13 +180,13 @@ namespace Zenledex.AluFrame
             // Front is checked by default; the two options form the front/back choice for the end
             // cap position.
             OptionBeamEndFront = GroupSetBeamEnd.AddOption(
-                OptionBeamEndFrontParams, Strings.FrontEnd, Strings.EndCapFrontEndHint, checkState: true);
+                OptionBeamEndFrontParams, Strings.FrontEnd, Strings.EndCapFrontEndHint, first: true);
             ControlParams OptionBeamEndBackParams = new()
             {
                 Id = OptionBeamEndBackId
             };
             OptionBeamEndBack = GroupSetBeamEnd.AddOption(
-                OptionBeamEndBackParams, Strings.BackEnd, Strings.EndCapBackEndHint, checkState: false);
+                OptionBeamEndBackParams, Strings.BackEnd, Strings.EndCapBackEndHint, first: false);
 
             // Joint filtering
             GroupFilter = AddGroup(Strings.JointFilter, GroupFilterId);
@@ -196,7 +196,7 @@ namespace Zenledex.AluFrame
             };
             // Starts with no filter, so all joints are listed.
             OptionFilterNone = GroupFilter.AddOption(
-                OptionFilterNoneParams, Strings.JointFilterNone, Strings.JointFilterNoneHint, checkState: true);
+                OptionFilterNoneParams, Strings.JointFilterNone, Strings.JointFilterNoneHint, first: true);
             ControlParams OptionFilterSlotParams = new()
             {
                 Id = OptionFilterSlotId,
@@ -205,21 +205,21 @@ namespace Zenledex.AluFrame
             // Each filter option adds a small gap above it to separate it visually from the one
             // before.
             OptionFilterSlot = GroupFilter.AddOption(
-                OptionFilterSlotParams, Strings.JointFilterSlot, Strings.JointFilterSlotHint, checkState: false);
+                OptionFilterSlotParams, Strings.JointFilterSlot, Strings.JointFilterSlotHint, first: false);
             ControlParams OptionFilterGridParams = new()
             {
                 Id = OptionFilterGridId,
                 SmallGapAbove = true
             };
             OptionFilterGrid = GroupFilter.AddOption(
-                OptionFilterGridParams, Strings.JointFilterGrid, Strings.JointFilterGridHint, checkState: false);
+                OptionFilterGridParams, Strings.JointFilterGrid, Strings.JointFilterGridHint, first: false);
             ControlParams OptionFilterExactParams = new()
             {
                 Id = OptionFilterExactId,
                 SmallGapAbove = true
             };
             OptionFilterExact = GroupFilter.AddOption(
-                OptionFilterExactParams, Strings.JointFilterExact, Strings.JointFilterExactHint, checkState: false);
+                OptionFilterExactParams, Strings.JointFilterExact, Strings.JointFilterExactHint, first: false);
 
             // Available joints select
             GroupAvailableJoints = AddGroup(Strings.AvailableJoints, GroupAvailableJointsId);
@@ -228,7 +228,7 @@ namespace Zenledex.AluFrame
                 Id = ListAvailableJointsId
             };
             // Single selection, so the add button acts on one available joint at a time.
-            ListAvailableJoints = GroupAvailableJoints.AddListbox(ListAvailableJointsParams, allowMultipleSelection: false);
+            ListAvailableJoints = GroupAvailableJoints.AddListbox(ListAvailableJointsParams, multiSelect: false);
             ControlParams ButtonAddJointParams = new()
             {
                 Id = ButtonAddJointId,
@@ -243,7 +243,7 @@ namespace Zenledex.AluFrame
                 Id = ListChosenJointsId
             };
             // Single selection, so the remove button acts on one chosen joint at a time.
-            ListChosenJoints = GroupChosenJoints.AddListbox(ListChosenJointsParams, allowMultipleSelection: false);
+            ListChosenJoints = GroupChosenJoints.AddListbox(ListChosenJointsParams, multiSelect: false);
             ControlParams ButtonRemoveJointParams = new()
             {
                 Id = ButtonRemoveJointId,

@@ -111,8 +111,8 @@ namespace Zenledex.AluFrame {
         public override void Execute(bool isPinned) {
             // Locked and restored in finally so inserting parts doesn't change the
             // recent-documents list or turn the view, even when insertion throws.
-            addin.SldWorks.LockRecentDocumentsList(lock_: true);
-            var wasAutoNormalToSketch = addin.SldWorks.AutoNormalToSketch(newvalue: false);
+            addin.SldWorks.LockRecentDocumentsList(value: true);
+            var wasAutoNormalToSketch = addin.SldWorks.AutoNormalToSketch(value: false);
             bool someCutFacesMissing = false;
             try {
                 var assembly_ = new AluAssembly(model);
@@ -122,27 +122,27 @@ namespace Zenledex.AluFrame {
                     assembly_.InsertFoot(
                         situation: joints[index].situation,
                         data: joints[index].data,
-                        createModels: addin.Settings.ConnectionSubAssemblies,
-                        cutFacesMissing: out bool cutFacesMissing
+                        connectionSubAssemblies: addin.Settings.ConnectionSubAssemblies,
+                        cutFaceNotFound: out bool cutFacesMissing
                     );
                     if( cutFacesMissing ) {
                         someCutFacesMissing = true;
                     }
                 }
             } catch( ModelFileNameException ) {
-                addin.SldWorks.ShowErrorMessage(msg: Strings.InsertPartFileNameError);
+                addin.SldWorks.ShowErrorMessage(message: Strings.InsertPartFileNameError);
             } catch( ModelFileVersionException ) {
-                addin.SldWorks.ShowErrorMessage(msg: Strings.InsertPartFileVersionError);
+                addin.SldWorks.ShowErrorMessage(message: Strings.InsertPartFileVersionError);
             } finally {
-                addin.SldWorks.LockRecentDocumentsList(lock_: false);
-                addin.SldWorks.AutoNormalToSketch(newvalue: wasAutoNormalToSketch);
+                addin.SldWorks.LockRecentDocumentsList(value: false);
+                addin.SldWorks.AutoNormalToSketch(value: wasAutoNormalToSketch);
             }
             // The end and filter choices are saved even when insertion failed.
             addin.AluDatabase.SaveUserInput("InsertFootPmp", "BeamEnd", string.Empty, beamEnd.ToString());
             addin.AluDatabase.SaveUserInput("InsertFootPmp", "BeamIdFilter", string.Empty, beamIdFilter.ToString());
             // One warning covers all inserted feet instead of one per foot.
             if( someCutFacesMissing ) {
-                addin.SldWorks.ShowWarningMessage(msg: Strings.JointCutFaceMissing);
+                addin.SldWorks.ShowWarningMessage(message: Strings.JointCutFaceMissing);
             }
         }
 
@@ -170,18 +170,18 @@ namespace Zenledex.AluFrame {
                     if (beamAttr == null) {
                         pmp.SelectBeam.ShowBubbleTooltip(
                             title: Strings.InvalidSelection,
-                            message: Strings.ComponentNotProfileMessage,
-                            icon: addin.ErrorBitmapFile
+                            text: Strings.ComponentNotProfileMessage,
+                            bitmap: addin.ErrorBitmapFile
                         );
                         return false;
                     }
-                    var beam_ = new AluBeam(subAssembly: beamSubAssembly_, beamDb: addin.BeamDb);
+                    var beam_ = new AluBeam(component: beamSubAssembly_, storage: addin.BeamDb);
                     var situations_ = beam_.FootSituations(beamEnd: beamEnd);
                     if (!situations_.Any()) {
                         pmp.SelectBeam.ShowBubbleTooltip(
                             title: Strings.InvalidSelection,
-                            message: Strings.ProfileNoChannelsMessage,
-                            icon: addin.ErrorBitmapFile
+                            text: Strings.ProfileNoChannelsMessage,
+                            bitmap: addin.ErrorBitmapFile
                         );
                         return false;
                     }
@@ -342,7 +342,7 @@ namespace Zenledex.AluFrame {
             } else {
                 var joints_ = new List<JointSituation>();
                 foreach( var situation_ in situations ) {
-                    foreach( var data_ in addin.JointDb.MatchingFeet(situation: situation_, idFilter: beamIdFilter) ) {
+                    foreach( var data_ in addin.JointDb.MatchingFeet(situation: situation_, beamIdFilter: beamIdFilter) ) {
                         joints_.Add(new JointSituation() {
                             label = data_.Name(),
                             situation = situation_,
@@ -443,8 +443,8 @@ namespace Zenledex.AluFrame {
             if( previewBinding == null ) {
                 pmp.ButtonAddJoint.ShowBubbleTooltip(
                     title: Strings.PreviewError,
-                    message: Strings.PreviewErrorMsg,
-                    icon: null
+                    text: Strings.PreviewErrorMsg,
+                    bitmap: null
                 );
                 return;
             }
@@ -453,9 +453,9 @@ namespace Zenledex.AluFrame {
                 var joint_ = joints[index_];
                 var jointPreview_ = new List<PreviewBody>();
                 foreach( var part_ in joint_.data.Parts().Values ) {
-                    var body_ = preview_.CreatePreview(data: part_, jointCoords: joint_.situation.Coords);
+                    var body_ = preview_.CreatePreview(part: part_, transform: joint_.situation.Coords);
                     body_.Color = Color.FromKnownColor(color: KnownColor.LightGreen);
-                    body_.Display(parent: previewBinding);
+                    body_.Display(binding: previewBinding);
                     jointPreview_.Add(item: body_);
                 }
                 chosenJointPreviews[index_] = jointPreview_;
@@ -470,17 +470,17 @@ namespace Zenledex.AluFrame {
             if( previewBinding == null ) {
                 pmp.ListAvailableJoints.ShowBubbleTooltip(
                     title: Strings.PreviewError,
-                    message: Strings.PreviewErrorMsg,
-                    icon: null
+                    text: Strings.PreviewErrorMsg,
+                    bitmap: null
                 );
                 return;
             }
             var joint_ = joints[index];
             var preview_ = new PartPreview(addin: addin);
             foreach( var part_ in joint_.data.Parts().Values ) {
-                var body_ = preview_.CreatePreview(data: part_, jointCoords: joint_.situation.Coords);
+                var body_ = preview_.CreatePreview(part: part_, transform: joint_.situation.Coords);
                 body_.Color = Color.FromKnownColor(color: KnownColor.OrangeRed);
-                body_.Display(parent: previewBinding);
+                body_.Display(binding: previewBinding);
                 selectedJointPreview.Add(item: body_);
             }
         }

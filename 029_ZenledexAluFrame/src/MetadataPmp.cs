@@ -24,7 +24,7 @@ namespace Zenledex.AluFrame {
         internal Checkbox ToggleConfNames { get; private set; }
 
         internal MetadataPmp(Addin addin)
-          : base(title: Strings.BeamMetadata, allowCloseWithoutSubmit: false, bitmapTransparent: false, swApp: addin.SldWorks) {
+          : base(title: Strings.BeamMetadata, hasPin: false, handleKeyboardInput: false, swInstance: addin.SldWorks) {
             this.Addin = addin;
         }
 
@@ -34,14 +34,14 @@ namespace Zenledex.AluFrame {
                 controlParams: new ControlParams() {
                     Id = ToggleUseDefaultsId
                 },
-                name: Strings.UseDefaultMetadata,
-                description: Strings.UseDefaultMetadataHint
+                caption: Strings.UseDefaultMetadata,
+                hint: Strings.UseDefaultMetadataHint
             );
             ChooseTemplate = GroupTemplate.AddCombobox(
                 controlParams: new ControlParams() {
                     Id = ChooseTemplateId
                 },
-                description: Strings.SelectBomConfigHint
+                hint: Strings.SelectBomConfigHint
             );
 
             GroupOptions = AddGroup(title: Strings.Options, id: GroupOptionsId);
@@ -49,8 +49,8 @@ namespace Zenledex.AluFrame {
                 controlParams: new ControlParams() {
                     Id = ToggleConfNamesId
                 },
-                name: Strings.SetConfNames,
-                description: Strings.SetConfNamesHint
+                caption: Strings.SetConfNames,
+                hint: Strings.SetConfNamesHint
             );
         }
 

@@ -51,9 +51,9 @@ namespace Zenledex.AluFrame {
                 // The stored template is shared with the export dialog under its command key, so
                 // both remember the same choice.
                 var lastBomTemplate = Addin.AluDatabase.LoadUserInput(
-                    command: nameof( ExportBomPmp ),
-                    element: "BomTemplate",
-                    defaultValue: ""
+                    context: nameof( ExportBomPmp ),
+                    control: "BomTemplate",
+                    precondition: ""
                 );
                 if (lastBomTemplate != null) {
                     for (int index = 0; index != BomTemplates.Count; ++index) {
@@ -68,33 +68,33 @@ namespace Zenledex.AluFrame {
                 if (!ChosenBomTemplate.HasValue) {
                     ChosenBomTemplate = 0;
                 }
-                Pmp.ChooseTemplate.SetCurrentSelection(item: ChosenBomTemplate.Value);
+                Pmp.ChooseTemplate.SetCurrentSelection(index: ChosenBomTemplate.Value);
             }
 
             // A missing or unreadable stored value means unchecked.
             if (bool.TryParse(
                         value: Addin.AluDatabase.LoadUserInput(
-                            command: nameof( MetadataPmp ),
-                            element: nameof( SetConfNames ),
+                            context: nameof( MetadataPmp ),
+                            control: nameof( SetConfNames ),
                             ""
                         ),
                         result: out SetConfNames
             ) == false) {
                 SetConfNames = false;
             }
-            Pmp.ToggleConfNames.SetChecked(check: SetConfNames);
+            Pmp.ToggleConfNames.SetChecked(Checked: SetConfNames);
 
             if (bool.TryParse(
                         value: Addin.AluDatabase.LoadUserInput(
-                            command: nameof( MetadataPmp ),
-                            element: nameof( UseDefaults ),
+                            context: nameof( MetadataPmp ),
+                            control: nameof( UseDefaults ),
                             ""
                         ),
                         result: out UseDefaults
             ) == false) {
                 UseDefaults = false;
             }
-            Pmp.ToggleUseDefaults.SetChecked(check: UseDefaults);
+            Pmp.ToggleUseDefaults.SetChecked(Checked: UseDefaults);
             // With no templates and defaults off, ChosenBomTemplate stays null and OK is disabled.
             UpdateControlStates();
         }
@@ -120,23 +120,23 @@ namespace Zenledex.AluFrame {
                 // The template is remembered only when one was used; choosing defaults leaves the
                 // stored template unchanged.
                 Addin.AluDatabase.SaveUserInput(
-                    command: nameof( ExportBomPmp ),
-                    element: "BomTemplate",
-                    value: "",
-                    valueString: bomName
+                    context: nameof( ExportBomPmp ),
+                    control: "BomTemplate",
+                    precondition: "",
+                    value: bomName
                 );
             }
             Addin.AluDatabase.SaveUserInput(
-                command: nameof( MetadataPmp ),
-                element: nameof( SetConfNames ),
-                value: "",
-                valueString: SetConfNames.ToString()
+                context: nameof( MetadataPmp ),
+                control: nameof( SetConfNames ),
+                precondition: "",
+                value: SetConfNames.ToString()
             );
             Addin.AluDatabase.SaveUserInput(
-                command: nameof( MetadataPmp ),
-                element: nameof( UseDefaults ),
-                value: "",
-                valueString: UseDefaults.ToString()
+                context: nameof( MetadataPmp ),
+                control: nameof( UseDefaults ),
+                precondition: "",
+                value: UseDefaults.ToString()
             );
         }
 
@@ -176,10 +176,10 @@ namespace Zenledex.AluFrame {
         {
             if (UseDefaults) {
                 Pmp.ChooseTemplate.SetEnabled(false);
-                Pmp.SetButtonState(button: BuiltInButton.Ok, state: true);
+                Pmp.SetButtonState(builtInButton: BuiltInButton.Ok, enable: true);
             } else {
                 Pmp.ChooseTemplate.SetEnabled(true);
-                Pmp.SetButtonState(button: BuiltInButton.Ok, state: ChosenBomTemplate.HasValue);
+                Pmp.SetButtonState(builtInButton: BuiltInButton.Ok, enable: ChosenBomTemplate.HasValue);
             }
         }
     }

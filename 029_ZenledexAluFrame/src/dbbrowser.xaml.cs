@@ -306,7 +306,7 @@ namespace Zenledex.AluFrame
                 // Collects Local joints from the visible, filtered list only, not from every joint
                 // in the database.
                 var jointNames = ConnectionList.Items.Cast<JointEntry>().Where(f => f.State == Strings.Local).Select(h => h.Name).ToList();
-                _ = Addin.ShareJoints(this, jointNames);
+                Addin.ShareJoints(this, jointNames);
                 LoadJoints(GetTypeFilter((ComboBoxItem)ConnectionTypeBox.SelectedItem));
             }
             catch (System.Exception ex)
@@ -320,7 +320,7 @@ namespace Zenledex.AluFrame
             try
             {
                 var selected = (JointEntry)ConnectionList.SelectedItem;
-                _ = Addin.ShareJoints(this, [selected.Name]);
+                Addin.ShareJoints(this, [selected.Name]);
                 LoadJoints(GetTypeFilter((ComboBoxItem)ConnectionTypeBox.SelectedItem));
             }
             catch (System.Exception ex)

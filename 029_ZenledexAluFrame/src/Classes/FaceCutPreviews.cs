@@ -38,6 +38,31 @@ namespace Zenledex.AluFrame.Classes
             Previews.Clear();
         }
 
+        /// <summary>
+        /// Adds the beam to the cut parameters (which throw for a parallel or too short beam) and
+        /// shows its section projected along the beam axis onto the cut plane.
+        /// </summary>
+        internal void AddBeam(AluBeam beam)
+        {
+            CutParams.AddBeam(beam);
+
+            (double w, double h) = beam.GetTemplate().SectionSize;
+            CoordinateSystem coords = beam.Component.GetTransform().GetCoordinateSystem();
+            var corners = new List<Point>();
+            foreach ((double x, double y) in new[] { (-1.0, -1.0), (1.0, -1.0), (1.0, 1.0), (-1.0, 1.0) })
+            {
+                Point corner = coords.Origin.Translate(coords.XAxis, x * w / 2.0).Translate(coords.YAxis, y * h / 2.0);
+                corners.Add(CutPlane.Intersect(new Line(corner, coords.ZAxis)).Value);
+            }
+            var preview = new PreviewBody(Addin.SldWorks.Modeler.CreatePlanarSheet(corners))
+            {
+                Color = Addin.Settings.AxisPreviewColor,
+                Transparency = Addin.Settings.CutPreviewTransparency
+            };
+            preview.Display(Binding);
+            Previews[beam] = preview;
+        }
+
         internal void RemoveBeam(AluBeam beam)
         {
             // The beam leaves the cut parameters even when it has no preview.

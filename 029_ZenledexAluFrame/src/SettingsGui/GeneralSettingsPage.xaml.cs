@@ -32,11 +32,11 @@ namespace Zenledex.AluFrame.SettingsGui
             // back to English.
             switch (this.settings.Language)
             {
-                case Language.English:
+                case Alu.Language.English:
                     EnglishItem.IsSelected = true;
                     break;
 
-                case Language.German:
+                case Alu.Language.German:
                     GermanItem.IsSelected = true;
                     break;
             }
@@ -49,9 +49,9 @@ namespace Zenledex.AluFrame.SettingsGui
             settings.UpDir = (UpDir)UpDirBox.SelectedIndex;
             settings.UseLanguage = LanguageToggle.IsChecked!.Value;
             if (GermanItem.IsSelected)
-                settings.Language = Language.German;
+                settings.Language = Alu.Language.German;
             else
-                settings.Language = Language.English;
+                settings.Language = Alu.Language.English;
         }
 
         private void UpDirBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
