@@ -90,7 +90,7 @@ namespace Zenledex.AluFrame
         /// The title, the non-pinnable mode and the host application come from the add-in, which
         /// must be non-null before the base constructor reads addin.SldWorks.
         /// </summary>
-        internal BeamPmp(Addin addin) : base(Strings.Profiles, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
+        internal BeamPmp(Addin addin) : base(Strings.Profiles, hasPin: false, handleKeyboardInput: false, addin.SldWorks)
         {
             this.addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }

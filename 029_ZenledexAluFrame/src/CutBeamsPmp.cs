@@ -31,7 +31,7 @@ namespace Zenledex.AluFrame
 
         internal Group SelectCrossBeamsGroup { get; private set; }
         internal Selectionbox SelectCrossBeams { get; private set; }
-        internal CutBeamsPmp(Addin addin) : base(Strings.CutProfiles, hasPin: true, handleKeyboardInput: false, addin.SldWorks)
+        internal CutBeamsPmp(Addin addin) : base(Strings.CutProfiles, hasPin: false, handleKeyboardInput: false, addin.SldWorks)
         {
             this.addin = addin ?? throw new ArgumentNullException(nameof(addin));
         }

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the DStV Assistant add-in (010) in the example host on the SolidWorks stand-in, as SolidWorks does:
 # writes the add-in's registry keys (Mono's machine registry), connects it, lists its commands and runs the callbacks
-# named on the command line on an open (empty) stand-in part, e.g.  examples/AddinHost/run-dstv.sh ShowStartAssistantPMP
+# named on the command line on an open (empty) stand-in assembly, e.g.  examples/AddinHost/run-dstv.sh ShowStartAssistantPMP
 set -euo pipefail
 cd "$(dirname "$0")/../.."
 dotnet build 010_DStVAssistant/DStVAssistant.csproj -v q -nologo -clp:ErrorsOnly
@@ -20,5 +20,5 @@ printf '<values>\n<value name="Activated"\ntype="int">1</value>\n<value name="In
 # working folder, the add-in's output folder.
 cd "$out"
 unset MONO_IOMAP
-: > Example.SLDPRT
-exec xvfb-run -a mono "$host" DStVAssistant.dll DStVAssistant.DStVAssistantAddin Example.SLDPRT "$@"
+: > Example.SLDASM
+exec xvfb-run -a mono "$host" DStVAssistant.dll DStVAssistant.DStVAssistantAddin Example.SLDASM "$@"

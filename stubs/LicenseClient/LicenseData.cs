@@ -6,14 +6,8 @@ namespace Zenledex.Core.AddinHandling.Networking
         public LicenseData(string applicationName, string secret, string applicationId, string prefix)
         {
             ApplicationName = applicationName;
-            Secret = secret;
-            ApplicationId = applicationId;
-            Prefix = prefix;
         }
 
         public string ApplicationName { get; }
-        public string Secret { get; }
-        public string ApplicationId { get; }
-        public string Prefix { get; }
     }
 }

@@ -3,13 +3,11 @@ namespace Zenledex.License.Client
 {
     public class ProductInfo
     {
-        public string PartnerKey { get; }
         public string ProductCode { get; }
         public string Version { get; }
 
         public ProductInfo(string partnerKey, string productCode, string version)
         {
-            PartnerKey = partnerKey;
             ProductCode = productCode;
             Version = version;
         }

@@ -1,7 +1,12 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using SolidWorks.Interop.sldworks;
 using Xunit;
+using Zenledex.Alu;
+using Zenledex.Alu.Sqlite;
+using Zenledex.Core;
 
 namespace AluFrame.Tests
 {
@@ -40,6 +45,43 @@ namespace AluFrame.Tests
                 string text = null;
                 Assert.False(page.Handler.OnSubmitSelection(box, component, 20, ref text));
                 Assert.Equal(message, ((PropertyManagerPageControlClass)page.Controls[box]).Tooltip);
+                page.Close(false);
+            }
+        }
+
+        /// <summary>
+        /// Joints and end caps sit on a profile's slots and channels, which come from its template
+        /// in the beam database: a profile without them gets neither.
+        /// </summary>
+        [Theory]
+        [InlineData("Insert end cap", new[] { 101 }, "Invalid selection: Profile no channels message")]
+        [InlineData("Create end cap", new[] { 101 }, "Invalid selection: Profile no channels message")]
+        [InlineData("Insert joint", new[] { 201, 101 }, "Invalid selection: Profiles no axis intersection message")]
+        public void AProfileWithoutSlotsOrChannelsGetsNoJoint(string title, int[] boxes, string message)
+        {
+            using (var host = new AddinHost())
+            {
+                var assembly = host.OpenAssembly();
+                var id = new AluBeamId("Alu", "8", "40", "Flat");
+                string file = Path.Combine(host.DocumentFolder.FullName, "Flat.SLDPRT");
+                File.WriteAllText(file, "part");
+                ((BeamDb)host.Addin.BeamDb).InsertTemplate(new AluTemplateData(id, (0.04, 0.01), new List<AluChannelData>(),
+                    new List<AluSlotData>(), new Dictionary<string, string>()), new FileInfo(file));
+                var component = new ComponentClass(new PartDocClass(file), "Flat-1")
+                {
+                    Transform2 = new MathTransformClass { ArrayData = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0 } },
+                };
+                assembly.Components.Add(component);
+                ((IAssemblyModel)host.Addin.SldWorks.GetActiveModel()).GetComponentByName("Flat-1").AddAttribute("KlAluBeam")
+                    .SetContent(new XElement("AluBeam", id.ToXml()).ToString());
+
+                var page = host.App.Pages.Single(p => p.Title == title);
+                page.Show2(0);
+                string text = null;
+                foreach (int box in boxes.Take(boxes.Length - 1))
+                    Assert.True(page.Handler.OnSubmitSelection(box, component, 20, ref text));
+                Assert.False(page.Handler.OnSubmitSelection(boxes.Last(), component, 20, ref text));
+                Assert.Equal(message, ((PropertyManagerPageControlClass)page.Controls[boxes.Last()]).Tooltip);
                 page.Close(false);
             }
         }

@@ -9,6 +9,7 @@ using DStVAssistant.Settings;
 using DStVAssistant.Settings.ViewModels;
 using NumericalControl.Tests;
 using SolidWorks.Interop.sldworks;
+using SolidWorks.Interop.swconst;
 using Xunit;
 using Zenledex.Core.Wrapper;
 using Zenledex.NcCosting.Database;
@@ -33,8 +34,13 @@ namespace DStVAssistant.Tests
             Assert.Equal(new[] { "StartDStVAssistantWindow", "ShowNCExportPMP", "ShowStartAssistantPMP", "OpenCostingDatabase", "OpenSettings" },
                 group.Items.Select(item => item.Callback));
             Assert.Equal("DStV Assistant", Assert.Single(App.CommandManager.Tabs).Name);
-            // A part is open: the licence stand-in refuses, so only the commands without a licence check are on.
+            // An assembly is active: the licence stand-in refuses, so only the commands without a licence check are on.
+            string assembly = Path.Combine(Started.Folder, "Frame.SLDASM");
+            File.WriteAllText(assembly, "");
+            int errors = 0, warnings = 0;
+            Assert.NotNull(App.OpenDoc6(assembly, (int)swDocumentTypes_e.swDocASSEMBLY, 0, "", ref errors, ref warnings));
             Assert.Equal(new object[] { 0, 0, 0, 1, 1 }, group.Items.Select(item => App.CallAddinCallback(item.EnableMethod)));
+            App.CloseDoc(assembly);
 
             App.CallAddinCallback("ShowStartAssistantPMP");
             Assert.Contains(App.Pages, page => page.Shown && page.Handler is StartAssistantPMPHandler);
@@ -139,6 +145,25 @@ namespace DStVAssistant.Tests
             }
             Assert.Equal(counts ? Started.Folder : null, addin.InstallPath);
             Assert.Equal(counts ? "1.0.0" : null, addin.FullVersionAsString);
+        }
+
+        /// <summary>
+        /// The start-assistant analysis opens a WPF progress window before its first step, so it cannot run here: this
+        /// begins at the filter it puts each component of the assemblies through.
+        /// </summary>
+        [Theory]
+        [InlineData(true, "Bought", false)]
+        [InlineData(true, "Made", true)]
+        [InlineData(false, "Bought", true)]
+        public void AnalysisLeavesOutTheComponentsTheCustomPropertyFilterMatches(bool filter, string value, bool analysed)
+        {
+            Assert.True(Started.Connected);
+            var (component, fake) = FakeComponent.Create("Beam-5");
+            fake.Properties.Add3("Supply", 30, value, 1);
+            FilterSettings settings = FilterSettings.Instance;
+            (settings.FilterCustomProperty, settings.CustomProperty, settings.CustomPropertyValue) = (filter, "Supply", "Bought");
+            Assert.Equal(analysed, settings.ApplyFilter(component));
+            settings.LoadFromDatabase();
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace NumericalControl.Tests
 {
     public class CostingTests
     {
-        static CostingTests() => WpfTypesForMono.Register();
+        static CostingTests() => AddinHost.WpfTypesForMono.Register(typeof(CostingDbContext).Assembly.Location);
 
         [Fact]
         public void PricesTheNcFileWithTheSavedMachines()

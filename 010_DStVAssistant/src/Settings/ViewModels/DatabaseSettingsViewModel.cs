@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Globalization;
 using System.Collections.Generic;
 
-using DStVAssistant.GUI.Commands;
+using Zenledex.NcCosting.GUI.Commands;
 using DStVAssistant.ProfileDatabase.GUI.ViewModels;
 using DStVAssistant.ProfileDatabase.GUI.Views;
 using DStVAssistant.Settings.Icons;

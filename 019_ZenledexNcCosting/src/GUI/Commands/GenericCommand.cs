@@ -8,10 +8,10 @@ namespace Zenledex.NcCosting.GUI.Commands
     /// </summary>
     public class GenericCommand : ICommand
     {
-        private readonly Predicate<object> canExecute;
+        private readonly Func<object, bool> canExecute;
         private readonly Action<object> execute;
 
-        public GenericCommand(Predicate<object> canExecute, Action<object> execute)
+        public GenericCommand(Func<object, bool> canExecute, Action<object> execute)
         {
             this.canExecute = canExecute;
             this.execute = execute;

@@ -1,4 +1,4 @@
-using DStVAssistant.GUI.Commands;
+using Zenledex.NcCosting.GUI.Commands;
 using DStVAssistant.ProfileDatabase.GUI.Views;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using DStVAssistant.GUI.Commands;
+using Zenledex.NcCosting.GUI.Commands;
 
 namespace DStVAssistant.ProfileDatabase.GUI.ViewModels
 {
