@@ -37,32 +37,10 @@ namespace Zenledex.Core.Sw
 			}
 		}
 
-		public override void Select(int mark, bool append)
-		{
-			// Mark must be zero or a single bit, as for faces and bodies.
-			if ((mark & (mark - 1)) != 0)
-			{
-				throw new ArgumentOutOfRangeException(nameof(mark));
-			}
-			SelectionMgr selMgr = this.Context.GetSelectionManager();
-			try
-			{
-				Entity entity = (Entity)this.ApiEdge;
-				SelectData selData = selMgr.CreateSelectData() ?? throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(selMgr, "CreateSelectData"));
-				selData.Mark = mark;
-				if (!entity.Select4(append, selData))
-				{
-					throw new Exceptions.CadCallException(Internal.Functions.GetFullMemberName(entity, "Select4"));
-				}
-			}
-			catch (ExternalException ex)
-			{
-				throw new Exceptions.CadInteropException(ex);
-			}
-		}
+		public override void Select(int mark, bool append) => Internal.Functions.SelectEntity(this, mark, append);
 
 		// Edge geometry is in the component's own space; non-root components map it into assembly space.
-		private Numerics.Matrix GetTransform()
+		protected Numerics.Matrix GetTransform()
 		{
 			IComponent c = this.GetComponent();
 			return ((c != null) && !c.IsRoot()) ? c.GetTransform() : Numerics.Matrix.Identity;
@@ -151,24 +129,7 @@ namespace Zenledex.Core.Sw
 			return (face1 ?? face2)?.GetBody();
 		}
 
-		public IAttribute AddRefAttribute(string name)
-		{
-			if (name == null)
-			{
-				throw new ArgumentNullException(nameof(name));
-			}
-			// As for faces: the attribute is created in all configurations, attached to this edge,
-			// and looked up by name.
-			if (this.Context.GetApiFeatureByName(name) != null)
-			{
-				throw new ArgumentException($"An attribute or feature named {name} already exists.", nameof(name));
-			}
-			if (this.Context.Instance.ApiXmlAttributeDef.CreateInstance5(this.Context.ApiModelDoc, this.ApiEdge, name, 1, (int)SolidWorks.Interop.swconst.swInConfigurationOpts_e.swAllConfiguration) == null)
-			{
-				throw new Exceptions.CadCallException(nameof(this.Context.Instance.ApiXmlAttributeDef.CreateInstance5), $"Owner = {this.Context.GetTitle()}, Name = {name}");
-			}
-			return this.Context.GetAttributeByName(name);
-		}
+		public IAttribute AddRefAttribute(string name) => Internal.Functions.AddRefAttribute(this, name);
 
 		public System.Collections.Generic.IEnumerable<IAttribute> GetRefAttributes()
 		{

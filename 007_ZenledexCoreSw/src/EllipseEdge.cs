@@ -41,12 +41,6 @@ namespace Zenledex.Core.Sw
 			}
 		}
 
-		private Numerics.Matrix GetTransform()
-		{
-			IComponent c = this.GetComponent();
-			return ((c != null) && !c.IsRoot()) ? c.GetTransform() : Numerics.Matrix.Identity;
-		}
-
 		public Numerics.Point GetCenter() { var p = this.GetParams(); return new Numerics.Point(p[0], p[1], p[2]).Transform(this.GetTransform()); }
 
 		public (Numerics.Vector, Numerics.Vector) GetAxes()

@@ -680,28 +680,19 @@ namespace Zenledex.Core.Sw
 		}
 
 		/// <inheritdoc/>
-		public void SuppressObjects(ISet<INamedObject> namedObjects)
-		{
-			Select(namedObjects, 1, false);
-			try
-			{
-				if (!ApiModelDoc.EditSuppress2())
-					throw new CadCallException(ApiModelDoc.GetFullMemberName(nameof(ApiModelDoc.EditSuppress2)));
-			}
-			catch (ExternalException ex)
-			{
-				throw new CadInteropException(ex);
-			}
-		}
+		public void SuppressObjects(ISet<INamedObject> namedObjects) => EditSelected(namedObjects, () => ApiModelDoc.EditSuppress2(), nameof(SwDoc.EditSuppress2));
 
 		/// <inheritdoc/>
-		public void ResolveObjects(ISet<INamedObject> namedObjects)
+		public void ResolveObjects(ISet<INamedObject> namedObjects) => EditSelected(namedObjects, () => ApiModelDoc.EditUnsuppress2(), nameof(SwDoc.EditUnsuppress2));
+
+		// Selects the objects alone (mark 1), then runs an edit call that acts on that selection.
+		private void EditSelected(ISet<INamedObject> namedObjects, Func<bool> edit, string memberName)
 		{
 			Select(namedObjects, 1, false);
 			try
 			{
-				if (!ApiModelDoc.EditUnsuppress2())
-					throw new CadCallException(ApiModelDoc.GetFullMemberName(nameof(ApiModelDoc.EditUnsuppress2)));
+				if (!edit())
+					throw new CadCallException(ApiModelDoc.GetFullMemberName(memberName));
 			}
 			catch (ExternalException ex)
 			{

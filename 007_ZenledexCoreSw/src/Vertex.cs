@@ -38,29 +38,9 @@ namespace Zenledex.Core.Sw
             catch (ExternalException ex) { throw new CadInteropException(ex); }
         }
 
-        public override void Select(int mark, bool append)
-        {
-            if ((mark & (mark - 1)) != 0) throw new ArgumentOutOfRangeException(nameof(mark));
-            var selectionMgr = Context.GetSelectionManager();
-            try
-            {
-                var selectData = selectionMgr.CreateSelectData() ?? throw new CadCallException(selectionMgr.GetFullMemberName(nameof(selectionMgr.CreateSelectData)));
-                selectData.Mark = mark;
-                var entity = (SolidWorks.Interop.sldworks.Entity)ApiVertex;
-                if (!entity.Select4(append, selectData)) throw new CadCallException(entity.GetFullMemberName(nameof(entity.Select4)));
-            }
-            catch (ExternalException ex) { throw new CadInteropException(ex); }
-        }
+        public override void Select(int mark, bool append) => Functions.SelectEntity(this, mark, append);
 
-        public IAttribute AddRefAttribute(string name)
-        {
-            if (name == null) throw new ArgumentNullException(nameof(name));
-            if (Context.GetApiFeatureByName(name) != null)
-                throw new ArgumentException($"An attribute or feature named {name} already exists.", nameof(name));
-            if (Context.Instance.ApiXmlAttributeDef.CreateInstance5(Context.ApiModelDoc, ApiVertex, name, 1, (int)SolidWorks.Interop.swconst.swInConfigurationOpts_e.swAllConfiguration) == null)
-                throw new CadCallException(nameof(Context.Instance.ApiXmlAttributeDef.CreateInstance5), $"Owner = {Context.GetTitle()}, Name = {name}");
-            return Context.GetAttributeByName(name);
-        }
+        public IAttribute AddRefAttribute(string name) => Functions.AddRefAttribute(this, name);
 
         public IEnumerable<IAttribute> GetRefAttributes() => Functions.GetRefAttributes(this);
 

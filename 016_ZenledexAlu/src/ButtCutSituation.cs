@@ -46,8 +46,8 @@ namespace Zenledex.Alu
             beamEnd = ForceBeamEnd ?? (crossLine.DistanceToLine(front) <= crossLine.DistanceToLine(back) ? BeamEnd.Front : BeamEnd.Back);
 
             // The direction from the cross beam's axis to the part of the cut beam that stays.
-            Vector toRest = (beamEnd == BeamEnd.Front ? back : front).Subtract(cross.Coords.Origin);
-            toRest = toRest.Add(crossAxis.Scale(-toRest.Dot(crossAxis)));
+            Vector toRest = new Plane(cross.Coords.Origin, crossAxis)
+                .ProjectVectorOntoPlane((beamEnd == BeamEnd.Front ? back : front).Subtract(cross.Coords.Origin));
 
             (double width, double height) = crossBeam.GetTemplate().SectionSize;
             Vector x = cross.Coords.XAxis.Normalize();

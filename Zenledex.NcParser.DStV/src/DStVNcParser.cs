@@ -137,10 +137,18 @@ namespace Zenledex.NcParser.DStV
             return true;
         }
 
-        private static bool TryReadNumbers(string[] tokens, int lineNumber, List<Error> errors, out double[] values, out char[] suffixes)
+        /// <summary>
+        /// Reads the view letter of a block line and the numbers after it.
+        /// </summary>
+        private static bool TryReadPoint(string[] tokens, int lineNumber, List<Error> errors, out ViewDirection viewDirection, out double[] values, out char[] suffixes)
         {
             values = new double[tokens.Length - 1];
             suffixes = new char[tokens.Length - 1];
+            if (!TryGetViewDirection(tokens[0], out viewDirection))
+            {
+                errors.Add(new Error(lineNumber, $"Unknown view direction \"{tokens[0]}\""));
+                return false;
+            }
             for (int i = 1; i < tokens.Length; i++)
             {
                 if (!TryReadNumber(tokens[i], out values[i - 1], out suffixes[i - 1]))
@@ -157,12 +165,7 @@ namespace Zenledex.NcParser.DStV
         /// </summary>
         private static void ReadContourLine(Contour contour, string[] tokens, int lineNumber, List<Error> errors)
         {
-            if (!TryGetViewDirection(tokens[0], out ViewDirection viewDirection))
-            {
-                errors.Add(new Error(lineNumber, $"Unknown view direction \"{tokens[0]}\""));
-                return;
-            }
-            if (!TryReadNumbers(tokens, lineNumber, errors, out double[] values, out char[] suffixes)) return;
+            if (!TryReadPoint(tokens, lineNumber, errors, out ViewDirection viewDirection, out double[] values, out char[] suffixes)) return;
             if (values.Length < 2 || values.Length > 3 && values.Length % 2 == 0)
             {
                 errors.Add(new Error(lineNumber, "Contour point needs X, Q, radius and pairs of weld preparation values"));
@@ -187,12 +190,7 @@ namespace Zenledex.NcParser.DStV
         /// </summary>
         private static void ReadBoreLine(NcDocument document, string[] tokens, int lineNumber, List<Error> errors)
         {
-            if (!TryGetViewDirection(tokens[0], out ViewDirection viewDirection))
-            {
-                errors.Add(new Error(lineNumber, $"Unknown view direction \"{tokens[0]}\""));
-                return;
-            }
-            if (!TryReadNumbers(tokens, lineNumber, errors, out double[] values, out char[] suffixes)) return;
+            if (!TryReadPoint(tokens, lineNumber, errors, out ViewDirection viewDirection, out double[] values, out char[] suffixes)) return;
             if (values.Length < 3)
             {
                 errors.Add(new Error(lineNumber, "Hole needs X, Q and diameter"));

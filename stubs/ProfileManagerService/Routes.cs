@@ -36,9 +36,15 @@ namespace ProfileManagerService
             });
         }
 
-        private static List<T> ReadJsonFiles<T>(string directory) =>
-            Directory.GetFiles(directory, "*.json", SearchOption.AllDirectories).OrderBy(F => F)
-                .SelectMany(F => JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(F), Server.JsonSettings)).ToList();
+        /// <summary>Adds the items of every JSON file under the folder of the first argument; 404 when there is no such folder.</summary>
+        private static Reply ImportFolder<T>(Request r, Action<T> add)
+        {
+            if (!Directory.Exists(r.Path(0)))
+                return new Reply(404);
+            Directory.GetFiles(r.Path(0), "*.json", SearchOption.AllDirectories).OrderBy(F => F)
+                .SelectMany(F => JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(F), Server.JsonSettings)).ToList().ForEach(add);
+            return Reply.NoContent;
+        }
 
         private static void RegisterBeams(Server s, Store db)
         {
@@ -71,13 +77,7 @@ namespace ProfileManagerService
                 db.Beams.RemoveAll(B => B.IdentifierID == r.Int(0));
                 return db.BeamIdentifiers.RemoveAll(BI => BI.ID == r.Int(0)) > 0 ? Reply.NoContent : new Reply(404);
             });
-            s.Map("POST", "api/user/import/ReadBeamsFromDirectory/{}", r =>
-            {
-                if (!Directory.Exists(r.Path(0)))
-                    return new Reply(404);
-                ReadJsonFiles<Beam>(r.Path(0)).ForEach(B => db.AddBeam(B));
-                return Reply.NoContent;
-            });
+            s.Map("POST", "api/user/import/ReadBeamsFromDirectory/{}", r => ImportFolder<Beam>(r, B => db.AddBeam(B)));
 
             s.Map("GET", "api/user/beam/ByName/{}", r => Reply.Ok(db.Beams.Where(B => byName(B, r[0]))));
             s.Map("GET", "api/user/beam/FavoriteByName/{}", r => Reply.Ok(db.Beams.Where(B => B.IsFavorite && byName(B, r[0]))));
@@ -250,13 +250,7 @@ namespace ProfileManagerService
             s.Map("GET", "api/facade/user/Category/GetCategories", r => Reply.Ok(db.FacadeIdentifiers.Select(FI => FI.Category).Distinct()));
             s.Map("GET", "api/facade/user/Standard/GetStandards", r => Reply.Ok(db.FacadeIdentifiers.Select(FI => FI.Standard).Distinct()));
             s.Map("GET", "api/facade/user/Type/GetTypes", r => Reply.Ok(db.FacadeIdentifiers.Select(FI => FI.FacadeSheetType.ToString()).Distinct()));
-            s.Map("POST", "api/facade/user/import/ReadFacadesFromDirectory/{}", r =>
-            {
-                if (!Directory.Exists(r.Path(0)))
-                    return new Reply(404);
-                ReadJsonFiles<FacadeElement>(r.Path(0)).ForEach(FE => db.AddFacade(FE));
-                return Reply.NoContent;
-            });
+            s.Map("POST", "api/facade/user/import/ReadFacadesFromDirectory/{}", r => ImportFolder<FacadeElement>(r, FE => db.AddFacade(FE)));
         }
 
         private static void RegisterEdgeSheets(Server s, Store db)
@@ -309,13 +303,7 @@ namespace ProfileManagerService
                 db.EdgeSheetElements.RemoveAll(ES => ES.IdentifierID == r.Int(0));
                 return db.EdgeSheetIdentifiers.RemoveAll(EI => EI.ID == r.Int(0)) > 0 ? Reply.NoContent : new Reply(404);
             });
-            s.Map("POST", "api/edgesheet/import/ReadEdgesheetsFromDirectory/{}", r =>
-            {
-                if (!Directory.Exists(r.Path(0)))
-                    return new Reply(404);
-                ReadJsonFiles<EdgeSheetElement>(r.Path(0)).ForEach(ES => db.AddEdgeSheet(ES));
-                return Reply.NoContent;
-            });
+            s.Map("POST", "api/edgesheet/import/ReadEdgesheetsFromDirectory/{}", r => ImportFolder<EdgeSheetElement>(r, ES => db.AddEdgeSheet(ES)));
         }
 
         private static void RegisterBracings(Server s, Store db)

@@ -14,6 +14,9 @@ namespace FacadeLibrary.Tests
     {
         public static Point P(double x, double y) => new Point(x, y, 0);
 
+        /// <summary>Length up (Y), width across (X), normal Z, at the origin.</summary>
+        public static FacadeOrientation Orientation() => new FacadeOrientation { LengthDirection = Vector.UnitY, WidthDirection = Vector.UnitX, NormalDirection = Vector.UnitZ, Origin = Point.Zero };
+
         public static Polygon Rect(double x0, double y0, double x1, double y1)
         {
             List<LineSegment> lines = FacadeContourSelection.Closed(P(x0, y0), P(x1, y0), P(x1, y1), P(x0, y1));
@@ -29,7 +32,6 @@ namespace FacadeLibrary.Tests
     {
         private static (FacadeBuilder, List<Zenledex.FacadeLibrary.Facade.Interface.IFacadePart>) Build(double[] contour, Action<FacadeContourSelection, JointLineManager> add = null)
         {
-            var orientation = new FacadeOrientation { LengthDirection = Vector.UnitY, WidthDirection = Vector.UnitX, NormalDirection = Vector.UnitZ, Origin = Point.Zero };
             var selection = new FacadeContourSelection();
             selection.ContourSelection.AddRange(FacadeContourSelection.Closed(Enumerable.Range(0, contour.Length / 2).Select(i => Shapes.P(contour[2 * i], contour[2 * i + 1])).ToArray()));
             var jointLines = new JointLineManager();
@@ -37,7 +39,7 @@ namespace FacadeLibrary.Tests
             var element = new FacadeElement { Size = "1000" };
             element.FacadeDimensions.Add(new FacadeDimension { Name = "Width", Value = "1000" });
             var builder = new FacadeBuilder();
-            var manager = new FacadeManager2(orientation, builder, jointLines, selection, new SketchSettings()) { FacadeElement = element };
+            var manager = new FacadeManager2(Shapes.Orientation(), builder, jointLines, selection, new SketchSettings()) { FacadeElement = element };
             return (builder, manager.Execute());
         }
 
@@ -80,11 +82,10 @@ namespace FacadeLibrary.Tests
         [InlineData(100, 50, 20, 10, "60000|30000|100000|50000", "")]
         public void BoltingAreasOfTheUnitedPolygons(double positivWidth, double negativWidth, double positivLength, double negativLength, string edgeAreas, string centerAreas)
         {
-            var orientation = new FacadeOrientation { LengthDirection = Vector.UnitY, WidthDirection = Vector.UnitX, NormalDirection = Vector.UnitZ, Origin = Point.Zero };
             var settings = new SketchSettings { PositivWidthOffset = positivWidth, NegativWidthOffset = negativWidth, PositivLengthOffset = positivLength, NegativLengthOffset = negativLength };
             var preview = new BoltingAreaPreview();
 
-            new BoltCalculator(new Dictionary<string, Polygon> { ["A"] = Shapes.Rect(0, 0, 2000, 1000), ["B"] = Shapes.Rect(1000, 0, 3000, 1000) }, orientation, settings, preview);
+            new BoltCalculator(new Dictionary<string, Polygon> { ["A"] = Shapes.Rect(0, 0, 2000, 1000), ["B"] = Shapes.Rect(1000, 0, 3000, 1000) }, Shapes.Orientation(), settings, preview);
 
             Assert.Equal(edgeAreas, string.Join("|", preview.EdgePolygons.Select(P => System.Math.Round(P.Area))));
             Assert.Equal(centerAreas, string.Join("|", preview.CenterPolygons.Select(P => System.Math.Round(P.Area))));

@@ -57,6 +57,40 @@ namespace Zenledex.Core.Sw.Internal
         }
 
         /// <summary>
+        /// Selects an entity object (edge, vertex) with a mark that is zero or a single bit.
+        /// </summary>
+        internal static void SelectEntity(ModelObject modelObject, int mark, bool append)
+        {
+            if ((mark & (mark - 1)) != 0)
+                throw new System.ArgumentOutOfRangeException(nameof(mark));
+            SelectionMgr selectionMgr = modelObject.Context.GetSelectionManager();
+            try
+            {
+                var selectData = selectionMgr.CreateSelectData() ?? throw new CadCallException(selectionMgr.GetFullMemberName(nameof(selectionMgr.CreateSelectData)));
+                selectData.Mark = mark;
+                var entity = (Entity)modelObject.apiObject;
+                if (!entity.Select4(append, selectData))
+                    throw new CadCallException(entity.GetFullMemberName(nameof(entity.Select4)));
+            }
+            catch (System.Runtime.InteropServices.ExternalException ex) { throw new CadInteropException(ex); }
+        }
+
+        /// <summary>
+        /// As for faces: the attribute is created in all configurations, attached to the entity object, and looked up by name.
+        /// </summary>
+        internal static IAttribute AddRefAttribute(ModelObject modelObject, string name)
+        {
+            if (name == null)
+                throw new System.ArgumentNullException(nameof(name));
+            var context = modelObject.Context;
+            if (context.GetApiFeatureByName(name) != null)
+                throw new System.ArgumentException($"An attribute or feature named {name} already exists.", nameof(name));
+            if (context.Instance.ApiXmlAttributeDef.CreateInstance5(context.ApiModelDoc, modelObject.apiObject, name, 1, (int)swInConfigurationOpts_e.swAllConfiguration) == null)
+                throw new CadCallException(nameof(context.Instance.ApiXmlAttributeDef.CreateInstance5), $"Owner = {context.GetTitle()}, Name = {name}");
+            return context.GetAttributeByName(name);
+        }
+
+        /// <summary>
         /// Returns a collection of Attributes representing the referenced object when instantiating a CustomAttributeManager for a Component object.
         /// </summary>
         /// <param name="refObject">The reference object.</param>

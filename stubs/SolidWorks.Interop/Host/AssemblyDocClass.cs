@@ -21,23 +21,6 @@ namespace SolidWorks.Interop.sldworks
         public ComponentClass Root { get; }
 
         public List<Component2> Components { get; } = new List<Component2>();
-        public List<FeatureClass> Features { get; } = new List<FeatureClass>();
-
-        public new Feature FirstFeature() => Features.FirstOrDefault();
-
-        /// <summary>
-        /// Adds an instance of the definition as an "Attribute" feature; null when the name is taken.
-        /// </summary>
-        internal AttributeClass AddAttribute(AttributeDefClass definition, object entity, string name)
-        {
-            if (FeatureByName(name) != null)
-                return null;
-            var attribute = new AttributeClass(name, entity, definition.Parameters.Keys);
-            var feature = new FeatureClass(Features, name, "Attribute", attribute);
-            attribute.Feature = feature;
-            Features.Add(feature);
-            return attribute;
-        }
 
         public object[] GetComponents(bool p1) => Components.Cast<object>().ToArray();
         public Component2 GetComponentByName(string p1) => Components.FirstOrDefault(c => c.Name2 == p1);
@@ -53,7 +36,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic EditPart2(bool p1, bool p2, ref int p3) => default;
         public dynamic EnableAssemblyRebuild { get; set; } = true;
         public dynamic ExitIsolate() => false;
-        public Feature FeatureByName(string p1) => Features.FirstOrDefault(f => f.Name == p1);
         public dynamic FixComponent() => default;
         public double[] GetBox(int p1) => null;
         public dynamic GetEditTarget() => this;

@@ -52,7 +52,7 @@ namespace SolidWorks.Interop.sldworks
 
         public FlyoutGroup CreateFlyoutGroup2(int p1, string p2, string p3, string p4, string[] p5, string[] p6, string p7, string p8)
         {
-            var flyout = new FlyoutGroupClass(p1, NextCommandId(), p2, p7, p8);
+            var flyout = new FlyoutGroupClass(p1, NextCommandId(), p2, p7);
             Flyouts.Add(flyout);
             return flyout;
         }

@@ -18,8 +18,8 @@ namespace SolidWorks.Interop.sldworks
         public Component2 Parent { get; set; }
         public bool Suppressed { get; set; }
 
-        public Feature FeatureByName(string p1) => document is PartDocClass part ? part.FeatureByName(p1) : (document as AssemblyDocClass)?.FeatureByName(p1);
-        public dynamic FirstFeature() => document is PartDocClass part ? part.Features.FirstOrDefault() : (document as AssemblyDocClass)?.Features.FirstOrDefault();
+        public Feature FeatureByName(string p1) => document?.FeatureByName(p1);
+        public dynamic FirstFeature() => document?.FirstFeature();
         public ModelDoc2 GetModelDoc2() => document;
         public dynamic GetPathName() => document.PathName;
         public Component2 GetParent() => Parent;

@@ -5,19 +5,17 @@ namespace SolidWorks.Interop.sldworks
 {
     public class FlyoutGroupClass : FlyoutGroup
     {
-        internal FlyoutGroupClass(int userId, int commandId, string title, string callback, string updateCallback)
+        internal FlyoutGroupClass(int userId, int commandId, string title, string callback)
         {
             UserId = userId;
             CmdID = commandId;
             Title = title;
             Callback = callback;
-            UpdateCallback = updateCallback;
         }
 
         public int UserId { get; }
         public string Title { get; }
         public string Callback { get; }
-        public string UpdateCallback { get; }
         public List<(string Name, string Callback, string EnableMethod)> Items { get; } = new List<(string, string, string)>();
 
         public int ButtonCount => Items.Count;

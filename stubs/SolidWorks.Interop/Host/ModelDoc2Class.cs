@@ -1,6 +1,8 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): an open document of the stand-in host. It holds its path,
-// title and type; model queries give empty results.
+// title and type, and its feature tree (the attribute features added to it); model queries give empty results.
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using SolidWorks.Interop.swconst;
 
 namespace SolidWorks.Interop.sldworks
@@ -18,6 +20,24 @@ namespace SolidWorks.Interop.sldworks
 
         public string PathName { get; }
         public bool ReadOnly { get; }
+        public List<FeatureClass> Features { get; } = new List<FeatureClass>();
+
+        public Feature FirstFeature() => Features.FirstOrDefault();
+        public Feature FeatureByName(string p1) => Features.FirstOrDefault(f => f.Name == p1);
+
+        /// <summary>
+        /// Adds an instance of the definition as an "Attribute" feature; null when the name is taken.
+        /// </summary>
+        internal AttributeClass AddAttribute(AttributeDefClass definition, object entity, string name)
+        {
+            if (FeatureByName(name) != null)
+                return null;
+            var attribute = new AttributeClass(name, entity, definition.Parameters.Keys);
+            var feature = new FeatureClass(Features, name, "Attribute", attribute);
+            attribute.Feature = feature;
+            Features.Add(feature);
+            return attribute;
+        }
 
         public string GetPathName() => PathName;
         public string GetTitle() => Path.GetFileName(PathName);
@@ -42,7 +62,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic EditUnsuppress2() => default;
         public ModelDocExtension Extension { get; set; }
         public FeatureManager FeatureManager { get; set; } = new FeatureManagerClass();
-        public Feature FirstFeature() => default;
         public dynamic ForceRebuild3(bool p1) => default;
         public Configuration GetConfigurationByName(string p1) => default;
         public dynamic GetConfigurationCount() => default;

@@ -94,8 +94,7 @@ namespace SolidWorks.Interop.sldworks
 
         public int Id { get; }
         public string Caption { get; set; }
-        public bool Active { get; private set; }
 
-        public bool Activate() => Active = true;
+        public bool Activate() => true;
     }
 }

@@ -11,18 +11,15 @@ namespace SolidWorks.Interop.sldworks
     {
         public PropertyManagerPage2Class Page { get; private set; }
         public int Id { get; private set; }
-        public short ControlType { get; private set; }
         public short LeftAlign { get; private set; }
         public int Options { get; private set; }
         public string Tip { get; private set; }
-        public int PictureLabel { get; private set; } = -1;
         public string Tooltip { get; private set; }
 
-        internal void Init(PropertyManagerPage2Class page, int id, short type, string caption, short leftAlign, int options, string tip)
+        internal void Init(PropertyManagerPage2Class page, int id, string caption, short leftAlign, int options, string tip)
         {
             Page = page;
             Id = id;
-            ControlType = type;
             Caption = caption;
             LeftAlign = leftAlign;
             Options = options;
@@ -39,11 +36,7 @@ namespace SolidWorks.Interop.sldworks
         public bool Visible { get; set; }
         public short Width { get; set; }
 
-        public bool SetStandardPictureLabel(int p1)
-        {
-            PictureLabel = p1;
-            return true;
-        }
+        public bool SetStandardPictureLabel(int p1) => true;
 
         public void ShowBubbleTooltip(string p1, string p2, string p3) => Tooltip = p1 + ": " + p2;
     }
@@ -95,29 +88,19 @@ namespace SolidWorks.Interop.sldworks
         public short Height { get; set; }
         public int Style { get; set; }
         public string Text { get; set; } = string.Empty;
-
-        public void UserType(string text)
-        {
-            Text = text;
-            Page.Handler.OnTextboxChanged(Id, text);
-        }
     }
 
     public class PropertyManagerPageNumberboxClass : PropertyManagerPageControlClass, PropertyManagerPageNumberbox
     {
         public int DisplayedUnit { get; set; }
         public double Value { get; set; }
-        public int UnitType { get; private set; }
         public double Minimum { get; private set; } = double.MinValue;
         public double Maximum { get; private set; } = double.MaxValue;
-        public double Increment { get; private set; }
 
         public bool SetRange2(int p1, double p2, double p3, bool p4, double p5, double p6, double p7)
         {
-            UnitType = p1;
             Minimum = p2;
             Maximum = p3;
-            Increment = p5;
             return true;
         }
 

@@ -13,7 +13,6 @@ namespace SolidWorks.Interop.sldworks
             Id = id;
             Caption = caption;
             Options = options;
-            HasCheckbox = (options & (int)swAddGroupBoxOptions_e.swGroupBoxOptions_Checkbox) != 0;
             Checked = (options & (int)swAddGroupBoxOptions_e.swGroupBoxOptions_Checked) != 0;
             Expanded = (options & (int)swAddGroupBoxOptions_e.swGroupBoxOptions_Expanded) != 0;
             Visible = (options & (int)swAddGroupBoxOptions_e.swGroupBoxOptions_Visible) != 0;
@@ -22,7 +21,6 @@ namespace SolidWorks.Interop.sldworks
         public PropertyManagerPage2Class Page { get; }
         public int Id { get; }
         public int Options { get; }
-        public bool HasCheckbox { get; }
         public List<PropertyManagerPageControlClass> Controls { get; } = new List<PropertyManagerPageControlClass>();
 
         public string Caption { get; set; }
@@ -50,7 +48,7 @@ namespace SolidWorks.Interop.sldworks
                 case swPropertyManagerPageControlType_e.swControlType_WindowFromHandle: control = new PropertyManagerPageWindowFromHandleClass(); break;
                 default: return null;
             }
-            control.Init(Page, p1, p2, p3, p4, p5, p6);
+            control.Init(Page, p1, p3, p4, p5, p6);
             Controls.Add(control);
             return control;
         }

@@ -25,7 +25,6 @@ namespace SolidWorks.Interop.sldworks
         public Dictionary<int, bool> Toggles { get; } = new Dictionary<int, bool>();
         public Dictionary<int, int> IntegerPreferences { get; } = new Dictionary<int, int>();
         public Dictionary<int, string> StringPreferences { get; } = new Dictionary<int, string>();
-        public Dictionary<int, bool> DocumentTypeVisible { get; } = new Dictionary<int, bool>();
         public List<string> Messages { get; } = new List<string>();
 
         /// <summary>
@@ -146,7 +145,7 @@ namespace SolidWorks.Interop.sldworks
         private ModelDoc2Class FindDocument(string name) => Documents.FirstOrDefault(d =>
             string.Equals(d.PathName, name, StringComparison.OrdinalIgnoreCase) || string.Equals(d.GetTitle(), name, StringComparison.OrdinalIgnoreCase));
 
-        public void DocumentVisible(bool p1, int p2) => DocumentTypeVisible[p2] = p1;
+        public void DocumentVisible(bool p1, int p2) { }
 
         public void GetBuildNumbers2(out string p1, out string p2, out string p3)
         {

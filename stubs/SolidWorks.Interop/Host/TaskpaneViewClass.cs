@@ -1,5 +1,5 @@
-// Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): a task pane of the stand-in host. It keeps its window
-// handle and buttons; ClickButton raises the toolbar event as a click in the host does.
+// Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): a task pane of the stand-in host. It keeps its buttons;
+// ClickButton raises the toolbar event as a click in the host does.
 using System.Collections.Generic;
 
 namespace SolidWorks.Interop.sldworks
@@ -14,7 +14,6 @@ namespace SolidWorks.Interop.sldworks
 
         public string[] Images { get; }
         public string Tooltip { get; }
-        public long WindowHandle { get; private set; }
         public bool Visible { get; private set; } = true;
         public bool Deleted { get; private set; }
         public List<string> Buttons { get; } = new List<string>();
@@ -29,17 +28,9 @@ namespace SolidWorks.Interop.sldworks
             return true;
         }
 
-        public bool DisplayWindowFromHandle(int p1)
-        {
-            WindowHandle = p1;
-            return true;
-        }
+        public bool DisplayWindowFromHandle(int p1) => true;
 
-        public bool DisplayWindowFromHandlex64(long p1)
-        {
-            WindowHandle = p1;
-            return true;
-        }
+        public bool DisplayWindowFromHandlex64(long p1) => true;
 
         public object GetControl() => null;
         public bool ShowView() => Visible = true;

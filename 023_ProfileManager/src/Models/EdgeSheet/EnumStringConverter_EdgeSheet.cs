@@ -12,29 +12,15 @@ namespace ProfileManager.Models.EdgeSheet
         }
     }
 
+    /// <summary>
+    /// The texts of the facade dimension types: Basic, Equation and String have the same names and values in both enums.
+    /// </summary>
     public static class EnumStringConverter_DimensionTypeEdgeSheet
     {
-        public static string GetLocalString(DimensionType_EdgeSheet type)
-        {
-            switch (type)
-            {
-                case DimensionType_EdgeSheet.Equation:
-                    return Properties.Resources.DimensionType_Equation;
-                case DimensionType_EdgeSheet.String:
-                    return Properties.Resources.DimensionType_String;
-                default:
-                    return Properties.Resources.DimensionType_Basic;
-            }
-        }
+        public static string GetLocalString(DimensionType_EdgeSheet type) =>
+            Facade.EnumStringConverter_DimenionType.GetLocalString((Facade.DimensionType_Facade)type);
 
-        public static DimensionType_EdgeSheet GetTypeByString(string type)
-        {
-            if (Properties.Resources.DimensionType_Equation == type || "Equation" == type)
-                return DimensionType_EdgeSheet.Equation;
-            else if (Properties.Resources.DimensionType_String == type || "String" == type)
-                return DimensionType_EdgeSheet.String;
-            else
-                return DimensionType_EdgeSheet.Basic;
-        }
+        public static DimensionType_EdgeSheet GetTypeByString(string type) =>
+            (DimensionType_EdgeSheet)Facade.EnumStringConverter_DimenionType.GetTypeByString(type);
     }
 }
