@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 
 namespace VeltaRio
@@ -112,31 +111,8 @@ namespace VeltaRio
         /// SSP versions the package zip beside the installer holds (its top-level folders); with an NX
         /// major, only those with a folder for it ("NX {major}") or with no NX folders at all.
         /// </summary>
-        public static List<string> GetAvailableSSPVersions(string forNXMajor = null)
-        {
-            var versions = new List<string>();
-            string zipPath = LangStuff.GetVarValue("SSP Zip Name");
-            if (!File.Exists(zipPath)) return versions;
-            try
-            {
-                using (ZipArchive archive = ZipFile.OpenRead(zipPath))
-                {
-                    var paths = archive.Entries.Select(e => e.FullName.Replace('\\', '/').Split('/')).Where(p => p.Length > 1).ToList();
-                    foreach (string version in paths.Select(p => p[0]).Distinct())
-                    {
-                        var nxFolders = paths.Where(p => p[0] == version && p.Length > 2 && p[1].StartsWith("NX ", StringComparison.OrdinalIgnoreCase)).Select(p => p[1]).ToList();
-                        if (string.IsNullOrEmpty(forNXMajor) || nxFolders.Count == 0 || nxFolders.Contains("NX " + forNXMajor, StringComparer.OrdinalIgnoreCase))
-                            versions.Add(version);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                Log.NXError(e);
-            }
-            versions.Sort(new CustomVersionStringComparer(StringComparer.CurrentCulture));
-            return versions;
-        }
+        public static List<string> GetAvailableSSPVersions(string forNXMajor = null) =>
+            SWXZip.GetVersionsInZip(LangStuff.GetVarValue("SSP Zip Name"), "NX ", forNXMajor, Log.NXError);
 
         /// <summary>
         /// The SSP version installed in the given folder, "" when the folder holds none.

@@ -17,16 +17,13 @@ namespace VeltaRio
         public static List<string> DeleteAndUnregisterAllSWProgramFiles()
         {
             var errors = new List<string>();
-            int chosen = SWX.SWVersionToInstallFor;
             foreach (var sw in SWX.InstalledSWVersions)
             {
-                SWX.SWVersionToInstallFor = sw.Item1;
                 foreach (string path in GetInstallPaths(SWXRegistry.RegistrySWRootPath, sw.Item1))
                     DeleteFolder(path, errors);
                 foreach (string path in GetInstallPaths(DstvRegistry.RegistrySWRootPath, sw.Item1))
                     DeleteFolder(path, errors);
             }
-            SWX.SWVersionToInstallFor = chosen;
             return errors;
         }
 

@@ -44,7 +44,14 @@ namespace VeltaRio
         /// Top-level folders (versions) of a package zip; with a release, only those with a "SW {release}"
         /// folder or with no release folders at all.
         /// </summary>
-        public static List<string> GetVersionsInZip(string zipPath, int forSWVersion)
+        public static List<string> GetVersionsInZip(string zipPath, int forSWVersion) =>
+            GetVersionsInZip(zipPath, "SW ", forSWVersion == -1 ? null : forSWVersion.ToString(CultureInfo.InvariantCulture), Log.SWError);
+
+        /// <summary>
+        /// Top-level folders (versions) of a package zip; with a release, only those with a
+        /// "{folderPrefix}{release}" folder or with no such release folders at all.
+        /// </summary>
+        public static List<string> GetVersionsInZip(string zipPath, string folderPrefix, string release, Action<object> logError)
         {
             var versions = new List<string>();
             if (string.IsNullOrEmpty(zipPath) || !File.Exists(zipPath)) return versions;
@@ -55,15 +62,15 @@ namespace VeltaRio
                     var paths = archive.Entries.Select(e => e.FullName.Replace('\\', '/').Split('/')).Where(p => p.Length > 1).ToList();
                     foreach (string version in paths.Select(p => p[0]).Distinct())
                     {
-                        var swFolders = paths.Where(p => p[0] == version && p.Length > 2 && p[1].StartsWith("SW ", StringComparison.OrdinalIgnoreCase)).Select(p => p[1]).ToList();
-                        if (forSWVersion == -1 || swFolders.Count == 0 || swFolders.Contains("SW " + forSWVersion.ToString(CultureInfo.InvariantCulture), StringComparer.OrdinalIgnoreCase))
+                        var releaseFolders = paths.Where(p => p[0] == version && p.Length > 2 && p[1].StartsWith(folderPrefix, StringComparison.OrdinalIgnoreCase)).Select(p => p[1]).ToList();
+                        if (string.IsNullOrEmpty(release) || releaseFolders.Count == 0 || releaseFolders.Contains(folderPrefix + release, StringComparer.OrdinalIgnoreCase))
                             versions.Add(version);
                     }
                 }
             }
             catch (Exception e)
             {
-                Log.SWError(e);
+                logError(e);
             }
             versions.Sort(new CustomVersionStringComparer(StringComparer.CurrentCulture));
             return versions;

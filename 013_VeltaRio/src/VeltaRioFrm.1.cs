@@ -530,32 +530,18 @@ namespace VeltaRio
             }
         }
 
-        private void swSSPChoosePathTxtBox_TextChanged(object sender, EventArgs e)
-        {
-            if (!CheckIfPathIsValid(swSSPChoosePathTxtBox.Text))
-            {
-                swSSPChoosePathNextBtn.Enabled = false;
-                swSSPChoosePathTxtBox.BackColor = Color.LightCoral;
-            }
-            else
-            {
-                swSSPChoosePathNextBtn.Enabled = true;
-                swSSPChoosePathTxtBox.BackColor = Color.White;
-            }
-        }
+        private void swSSPChoosePathTxtBox_TextChanged(object sender, EventArgs e) =>
+            ShowPathValidity(swSSPChoosePathTxtBox, swSSPChoosePathNextBtn);
 
-        private void sspChoosePathTxtBox_TextChanged(object sender, EventArgs e)
+        private void sspChoosePathTxtBox_TextChanged(object sender, EventArgs e) =>
+            ShowPathValidity(sspChoosePathTxtBox, sspChoosePathNextBtn);
+
+        /// <summary>As ChoosePathTxtBox_TextChanged: Next only for a valid path, a red box otherwise.</summary>
+        private static void ShowPathValidity(TextBox pathBox, Button nextBtn)
         {
-            if (!CheckIfPathIsValid(sspChoosePathTxtBox.Text))
-            {
-                sspChoosePathNextBtn.Enabled = false;
-                sspChoosePathTxtBox.BackColor = Color.LightCoral;
-            }
-            else
-            {
-                sspChoosePathNextBtn.Enabled = true;
-                sspChoosePathTxtBox.BackColor = Color.White;
-            }
+            bool valid = CheckIfPathIsValid(pathBox.Text);
+            nextBtn.Enabled = valid;
+            pathBox.BackColor = valid ? Color.White : Color.LightCoral;
         }
 
         private void nxReuseTabNextBtn_Click(object sender, EventArgs e)

@@ -15,8 +15,9 @@ namespace UpdateServer
                 return;
             }
             var server = new UpdateServer(port);
-            server.AddCheckForUpdateRoutes(Release.Read(File.ReadAllLines(args[1])));
-            server.AddVeltaRioRoutes(Release.Read(File.ReadAllLines(args[1])), port);
+            var releases = Release.Read(File.ReadAllLines(args[1]));
+            server.AddCheckForUpdateRoutes(releases);
+            server.AddVeltaRioRoutes(releases, port);
             server.Start();
             Console.WriteLine($"Update server stand-in on http://127.0.0.1:{port}/");
             Thread.Sleep(Timeout.Infinite);

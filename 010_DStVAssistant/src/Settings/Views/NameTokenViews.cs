@@ -33,15 +33,19 @@ namespace DStVAssistant.Settings.Views
             var text = new TextBlock();
             text.SetBinding(TextBlock.TextProperty, new Binding(nameof(SourceNameTokenViewModel.TokenType)) { Converter = new TokenTypeToStringConverter() });
             Content = text;
-            MouseMove += (sender, e) =>
-            {
-                if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
-                {
-                    var data = new DataObject("View", this);
-                    data.SetData("Model", DataContext);
-                    DragDrop.DoDragDrop(this, data, DragDropEffects.Copy);
-                }
-            };
+            MouseMove += (sender, e) => DragOnPress(this, e, DragDropEffects.Copy);
+        }
+
+        /// <summary>
+        /// Starts dragging the token while the left button is down: the view under "View", its model under "Model".
+        /// </summary>
+        internal static void DragOnPress(UserControl view, System.Windows.Input.MouseEventArgs e, DragDropEffects effects)
+        {
+            if (e.LeftButton != System.Windows.Input.MouseButtonState.Pressed)
+                return;
+            var data = new DataObject("View", view);
+            data.SetData("Model", view.DataContext);
+            DragDrop.DoDragDrop(view, data, effects);
         }
     }
 
@@ -55,15 +59,7 @@ namespace DStVAssistant.Settings.Views
             var text = new TextBlock();
             text.SetBinding(TextBlock.TextProperty, new Binding(nameof(TargetNameTokenViewModel.Value)));
             Content = text;
-            MouseMove += (sender, e) =>
-            {
-                if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
-                {
-                    var data = new DataObject("View", this);
-                    data.SetData("Model", DataContext);
-                    DragDrop.DoDragDrop(this, data, DragDropEffects.Move);
-                }
-            };
+            MouseMove += (sender, e) => SourceNameTokenView.DragOnPress(this, e, DragDropEffects.Move);
         }
     }
 
