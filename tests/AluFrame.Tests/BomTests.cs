@@ -16,7 +16,7 @@ namespace AluFrame.Tests
                 var assembly = host.OpenAssembly();
                 host.Call("OpenFlyout(bom)");
                 host.Call("ShowExportBomPmp");
-                var page = host.App.Pages.Single(p => p.Title == "Export bom");
+                var page = host.App.Pages.Single(p => p.Title == "Export BOM");
                 Assert.True(page.Shown);
                 page.Close(true);
 

@@ -9,8 +9,8 @@ namespace AluFrame.Tests
     public class LicenceTests
     {
         [Theory]
-        [InlineData(false, "License connection failed message")]
-        [InlineData(true, "No license message")]
+        [InlineData(false, "The connection to the license server failed.")]
+        [InlineData(true, "No license is available for the AluFrame Assistant.")]
         public void AssemblyCommandsStayDisabledWithoutALicence(bool serverRuns, string message)
         {
             using (var server = serverRuns ? new LicenseServer(AddinHost.LicensePort) : null)

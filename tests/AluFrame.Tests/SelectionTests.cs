@@ -17,16 +17,16 @@ namespace AluFrame.Tests
     public class SelectionTests
     {
         [Theory]
-        [InlineData("ShowBeamPmp", "Profiles", 101, "Invalid selection: Sketch segment not line message")]
-        [InlineData("ShowCutBeamsPmp", "Cut profiles", 101, "Invalid selection: Component not profile or root")]
+        [InlineData("ShowBeamPmp", "Profiles", 101, "Invalid selection: The selected sketch segment is not a line.")]
+        [InlineData("ShowCutBeamsPmp", "Cut profiles", 101, "Invalid selection: The selected component is not a profile, or it is the assembly itself.")]
         [InlineData("ShowFaceCutPmp", "Face cut", 201, null)]
         // ShowStdConnInsertPmp and ShowFootInsertPmp also hold the (WPF) wait dialog of the optional
         // sync, which Mono cannot compile: the host page is shown as those callbacks show it.
-        [InlineData(null, "Insert joint", 101, "Invalid selection: Component not profile message")]
-        [InlineData(null, "Insert end cap", 101, "Invalid selection: Component not profile message")]
-        [InlineData("ShowStdConnCreatePmp", "Create joint", 101, "Invalid selection: Component not profile message")]
-        [InlineData("ShowFootCreatePmp", "Create end cap", 101, "Invalid selection: Component not profile message")]
-        [InlineData("ShowDeleteConnPmp", "Delete connections", 101, "Invalid selection: Component not profile or root")]
+        [InlineData(null, "Insert joint", 101, "Invalid selection: The selected component is not a profile.")]
+        [InlineData(null, "Insert end cap", 101, "Invalid selection: The selected component is not a profile.")]
+        [InlineData("ShowStdConnCreatePmp", "Create joint", 101, "Invalid selection: The selected component is not a profile.")]
+        [InlineData("ShowFootCreatePmp", "Create end cap", 101, "Invalid selection: The selected component is not a profile.")]
+        [InlineData("ShowDeleteConnPmp", "Delete connections", 101, "Invalid selection: The selected component is not a profile, or it is the assembly itself.")]
         public void APartThatIsNoProfileIsRefused(string callback, string title, int box, string message)
         {
             using (var host = new AddinHost())
@@ -54,9 +54,9 @@ namespace AluFrame.Tests
         /// in the beam database: a profile without them gets neither.
         /// </summary>
         [Theory]
-        [InlineData("Insert end cap", new[] { 101 }, "Invalid selection: Profile no channels message")]
-        [InlineData("Create end cap", new[] { 101 }, "Invalid selection: Profile no channels message")]
-        [InlineData("Insert joint", new[] { 201, 101 }, "Invalid selection: Profiles no axis intersection message")]
+        [InlineData("Insert end cap", new[] { 101 }, "Invalid selection: The selected profile has no channels.")]
+        [InlineData("Create end cap", new[] { 101 }, "Invalid selection: The selected profile has no channels.")]
+        [InlineData("Insert joint", new[] { 201, 101 }, "Invalid selection: The axes of the selected profiles do not meet.")]
         public void AProfileWithoutSlotsOrChannelsGetsNoJoint(string title, int[] boxes, string message)
         {
             using (var host = new AddinHost())
