@@ -1,8 +1,10 @@
 // Does the host's part for an add-in on the SolidWorks stand-in, as SolidWorks does at start and on a click:
 // AddinHost <add-in assembly> <add-in class> [document to open] [callback ...]
-// A document argument is a file path (opened as the active document); a callback is "Method" or "Method(argument)".
+// A document argument is a file path (opened as the active document); a callback is "Method" or "Method(argument)",
+// run only when its command item's enable method, where it has one, answers non-zero (SolidWorks offers no click otherwise).
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -65,6 +67,14 @@ namespace AddinHost
             {
                 try
                 {
+                    string enable = app.CommandManager.Groups.SelectMany(g => g.Items).Where(item => item.Callback == args[i]).Select(item => item.EnableMethod)
+                        .Concat(app.CommandManager.Flyouts.SelectMany(f => f.Items).Where(item => item.Callback == args[i]).Select(item => item.EnableMethod))
+                        .FirstOrDefault();
+                    if (!string.IsNullOrEmpty(enable) && Convert.ToInt32(app.CallAddinCallback(enable)) == 0)
+                    {
+                        Console.WriteLine($"{args[i]}: disabled ({enable} = 0), not run");
+                        continue;
+                    }
                     Console.WriteLine($"{args[i]}: {app.CallAddinCallback(args[i]) ?? "done"}");
                 }
                 catch (TargetInvocationException e)

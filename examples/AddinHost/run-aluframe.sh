@@ -1,9 +1,12 @@
 #!/usr/bin/env bash
 # Starts the AluFrame Assistant add-in (029) in the example host on the SolidWorks stand-in, as SolidWorks does:
 # writes the add-in's registry keys (Mono's machine registry), starts the licence server stand-in (it refuses every
-# request), connects the add-in, lists its commands and runs the callbacks named on the command line, e.g.
-#   examples/AddinHost/run-aluframe.sh            (start only)
-#   examples/AddinHost/run-aluframe.sh Frame.SLDASM OpenFlyout(bom)
+# request) and connects the add-in:  examples/AddinHost/run-aluframe.sh
+# The start runs up to its task pane, a WPF control: WPF doesn't run under Mono, so the host prints "ConnectToSW: False"
+# and "DisconnectFromSW: True", and the add-in's error log (/usr/share/Zenledex/AluFrame Assistant/errors.log) gets
+# "System.NotSupportedException: WPF is not available under Mono". Its cleanup has removed the toolbar and nulled the
+# add-in's fields, so no command items are listed and no callback can run here (one named fails with a
+# NullReferenceException); the add-in's jobs are run in tests/AluFrame.Tests.
 set -euo pipefail
 cd "$(dirname "$0")/../.."
 dotnet build 029_ZenledexAluFrame/ZenledexAluFrame.csproj -v q -nologo -clp:ErrorsOnly
@@ -15,7 +18,8 @@ port=47391
 
 # HKLM\SOFTWARE\Zenledex GmbH\AluFrameSw: the licence server (this machine) and, for host year 2023 (the stand-in's
 # revision 31), the activated development install whose Data folder and SQL scripts sit beside the add-in.
-key="${MONO_REGISTRY_MACHINE:-/etc/mono/registry/LocalMachine}/software/zenledex gmbh/aluframesw"
+export MONO_REGISTRY_PATH="$(realpath -m "${MONO_REGISTRY_PATH:-/etc/mono/registry}")"
+key="$MONO_REGISTRY_PATH/LocalMachine/software/zenledex gmbh/aluframesw"
 mkdir -p "$key/sw 2023/dev"
 printf '<values>\n<value name="Server"\ntype="string">127.0.0.1</value>\n<value name="Port"\ntype="string">%s</value>\n<value name="EnableBeamParsing"\ntype="int">1</value>\n</values>\n' "$port" > "$key/values.xml"
 printf '<values>\n<value name="Activated"\ntype="int">1</value>\n<value name="InstallPath"\ntype="string">%s</value>\n</values>\n' "$out" > "$key/sw 2023/dev/values.xml"

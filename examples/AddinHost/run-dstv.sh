@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the DStV Assistant add-in (010) in the example host on the SolidWorks stand-in, as SolidWorks does:
 # writes the add-in's registry keys (Mono's machine registry), connects it, lists its commands and runs the callbacks
-# named on the command line on an open (empty) stand-in assembly, e.g.  examples/AddinHost/run-dstv.sh ShowStartAssistantPMP
+# named on the command line on an open (empty) stand-in assembly, e.g.  examples/AddinHost/run-dstv.sh OpenSettings
+# (the licensed commands, EnableInAssembly = 0 as the licence stand-in refuses, are disabled and not run).
 set -euo pipefail
 cd "$(dirname "$0")/../.."
 dotnet build 010_DStVAssistant/DStVAssistant.csproj -v q -nologo -clp:ErrorsOnly
@@ -11,7 +12,8 @@ host="$PWD/examples/AddinHost/bin/Debug/net48/AddinHost.exe"
 
 # HKLM\SOFTWARE\Zenledex GmbH\DStVAssistant: the licence server (this machine; the stand-in client never connects)
 # and one activated install whose DeployData/Icons the command bar loads.
-key="${MONO_REGISTRY_MACHINE:-/etc/mono/registry/LocalMachine}/software/zenledex gmbh/dstvassistant"
+export MONO_REGISTRY_PATH="$(realpath -m "${MONO_REGISTRY_PATH:-/etc/mono/registry}")"
+key="$MONO_REGISTRY_PATH/LocalMachine/software/zenledex gmbh/dstvassistant"
 mkdir -p "$key/dstva 1.0.0"
 printf '<values>\n<value name="Server"\ntype="string">127.0.0.1</value>\n<value name="Port"\ntype="string">47392</value>\n</values>\n' > "$key/values.xml"
 printf '<values>\n<value name="Activated"\ntype="int">1</value>\n<value name="InstallPath"\ntype="string">%s</value>\n</values>\n' "$out" > "$key/dstva 1.0.0/values.xml"
