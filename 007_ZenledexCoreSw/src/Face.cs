@@ -322,12 +322,6 @@ namespace Zenledex.Core.Sw
             return Functions.GetRefAttributes(this);
         }
 
-        /// <summary>
-        /// Gets the assembly object that corresponds to this part object.
-        /// </summary>
-        /// <param name="component">The component that the object belongs to.</param>
-        /// <returns>A <see cref="IModelObject"/> or <see langword="null"/> if there was no object found.</returns>
-        /// <exception cref="ArgumentNullException"><paramref name="component"/> is null.</exception>
         public double GetArea()
         {
             try
@@ -408,6 +402,12 @@ namespace Zenledex.Core.Sw
             return component != null && !component.IsRoot() ? component.GetTransform() : Matrix.Identity;
         }
 
+        /// <summary>
+        /// Gets the assembly object that corresponds to this part object.
+        /// </summary>
+        /// <param name="component">The component that the object belongs to.</param>
+        /// <returns>A <see cref="IModelObject"/> or <see langword="null"/> if there was no object found.</returns>
+        /// <exception cref="ArgumentNullException"><paramref name="component"/> is null.</exception>
         public override IModelObject GetAssemblyObject(IComponent component)
         {
             if (component == null)

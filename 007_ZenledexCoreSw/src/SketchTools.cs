@@ -154,6 +154,7 @@ namespace Zenledex.Core.Sw
             Point start = center.Translate(inPlane, radius);
             return AddArc(center, start, start, false);
         }
+        /// <inheritdoc/>
         public ISketchArc AddArc(Point center, Point start, Point end, bool clockwise, bool local = false)
         {
             // The radius is taken from the start point. An end point further from the centre than

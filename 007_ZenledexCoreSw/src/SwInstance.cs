@@ -418,7 +418,7 @@ public class SwInstance : ICadInstance {
     public IList<DirectoryInfo> GetDesignLibraryFolders() {
         try {
             int preferenceId = (int)swconst.swUserPreferenceStringValue_e.swFileLocationsDesignLibraryFolders;
-            var value = (string)this.ApiInstance.GetUserPreferenceStringValue(preferenceId);
+            var value = this.ApiInstance.GetUserPreferenceStringValue(preferenceId);
             if (value == null) {
                 return Array.Empty<DirectoryInfo>();
             }

@@ -1804,8 +1804,9 @@ namespace Zenledex.Alu.Sqlite
             using SQLiteConnection connection = this.database.GetConnection();
             using SQLiteCommand command = connection.CreateCommand();
 
-            // meta.key is unique, so the row is replaced on every later call, as in SetRemoteUid.
-            command.CommandText = "INSERT OR REPLACE INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
+            // This is a plain INSERT, so a second call fails if meta has a unique key, unlike
+            // SetRemoteUid, which uses INSERT OR REPLACE.
+            command.CommandText = "INSERT INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
             command.Parameters.AddWithValue(":allowed", allowed.ToString());
 
             _ = command.ExecuteNonQuery();

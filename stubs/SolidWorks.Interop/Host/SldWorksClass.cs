@@ -175,7 +175,7 @@ namespace SolidWorks.Interop.sldworks
         public ModelerClass Modeler { get; } = new ModelerClass();
 
         public dynamic GetUserPreferenceIntegerValue(object p1) => IntegerPreferences.TryGetValue(Convert.ToInt32(p1), out var value) ? value : 0;
-        public dynamic GetUserPreferenceStringValue(int p1) => StringPreferences.TryGetValue(p1, out var value) ? value : string.Empty;
+        public string GetUserPreferenceStringValue(int p1) => StringPreferences.TryGetValue(p1, out var value) ? value : string.Empty;
         public bool GetUserPreferenceToggle(int p1) => Toggles.TryGetValue(p1, out var value) && value;
         public void SetUserPreferenceToggle(int p1, bool p2) => Toggles[p1] = p2;
 

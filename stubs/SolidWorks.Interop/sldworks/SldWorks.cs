@@ -22,7 +22,7 @@ namespace SolidWorks.Interop.sldworks
         dynamic GetProcessID();
         void GetRunningCommandInfo(out int p1, out string p2, out bool p3);
         dynamic GetUserPreferenceIntegerValue(object p1);
-        dynamic GetUserPreferenceStringValue(int p1);
+        string GetUserPreferenceStringValue(int p1);
         bool GetUserPreferenceToggle(int p1);
         dynamic NewDocument(object p1, object p2, object p3, object p4);
         ModelDoc2 OpenDoc6(string p1, int p2, int p3, string p4, ref int p5, ref int p6);

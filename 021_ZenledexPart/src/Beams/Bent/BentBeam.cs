@@ -252,7 +252,6 @@ namespace Zenledex.Part.Beams.Bent
         private void SetDimensions()
         {
             var dimensions = this.Identifier.BaseDimensions.Dimensions;
-            // Dimensions are marked used so this sketch can tell which ones it has been given.
             if (!SetSketchDimensions("Section", dimensions))
             {
                 throw new LoggedException("Could not set dimension values");
