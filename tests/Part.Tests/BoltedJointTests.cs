@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using VelriVan.Tests;
 using Xunit;
+using Zenledex.Core.Numerics;
 using Zenledex.Database;
 using Zenledex.Database.StdParts;
 using Zenledex.Part.BoltedJoints;
@@ -40,16 +42,26 @@ namespace Part.Tests
 
             factory.SaveAsPreset("M16", "Steel", fixture.Database);
             var loaded = new RealBoltedJointFactory(fixture.Wrapper, fixture.PartDatabase);
-            loaded.LoadPreset("M16", "Steel", 0.05, fixture.Database);
+            loaded.LoadPreset("M16", "Steel", 0.072, fixture.Database);
 
-            // Screw, gap, washer and nut of the standard set, in stack order; the preset keeps the parts and takes the new grip.
+            // Screw, gap, washer and nut of the standard set, in stack order; the preset keeps the parts and takes the new grip,
+            // with the screw for it (72 + 3 + 13 mm: the 90 mm one).
             string Stack(RealBoltedJointFactory f) => string.Join(" ", f.document.Order.Select(o =>
                 o.Item1 == f.document.GapId ? "gap" : f.document.Members[o.Item1].GetType().Name + f.document.Members[o.Item1].LibrayId));
             Assert.Equal("Screw3 gap Washer1 Nut1", Stack(factory));
-            Assert.Equal(Stack(factory), Stack(loaded));
+            Assert.Equal("Screw6 gap Washer1 Nut1", Stack(loaded));
             Assert.Equal(0.03, factory.GetGripLength());
-            Assert.Equal(0.05, loaded.GetGripLength());
+            Assert.Equal(0.072, loaded.GetGripLength());
             Assert.False(loaded.HolesOnly);
+
+            // After a new grip or a loaded preset the joint is built with the thread the service names, and its screw.
+            factory.SetGripLength(0.05);
+            foreach (var (f, screw) in new[] { (factory, 0.07), (loaded, 0.09) })
+            {
+                f.BasePositions = new List<(Point, Vector)> { (new Point(0, 0, 0), new Vector(0, 0, 1)) };
+                var joint = f.GetBoltedJoint();
+                Assert.Equal(("M16", screw), (f.document.Thread.Name, joint.NominalScrews.Single().Key.Length));
+            }
         }
     }
 }

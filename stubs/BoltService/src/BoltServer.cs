@@ -131,10 +131,12 @@ namespace BoltService
         {
             var grip = double.Parse(args[0], Ic);
             var init = XElement.Load(args[1]);
+            if (init.Element("CONNECTION") == null)
+                return "nil";
             var parts = init.Element("CONNECTION").Elements().Select(o => init.Elements()
                 .First(e => e.Element("ID")?.Value == o.Value && (Extra.ContainsKey(e.Name.LocalName) || e.Name.LocalName == "GAP")))
                 .Select(e => (int.Parse(e.Element("ID").Value, Ic), e.Name.LocalName, e.Element("LIBID")?.Value)).ToList();
-            return Build(parts, grip, init.Element("HOLEDIAKEY")?.Value ?? "D1", null);
+            return Build(parts, grip, init.Element("HOLEDIAKEY")?.Value ?? "D1", init.Element("THREAD")?.Element("NAME")?.Value);
         }
 
         /// <summary>MAKE_SET &lt;klid&gt; &lt;Dn&gt; &lt;thread&gt; &lt;mm&gt; ...: screw, gap, washer and nut of the screw's standard set.</summary>
@@ -160,7 +162,8 @@ namespace BoltService
             var space = rest.IndexOf(' ');
             var list = XElement.Parse(rest.Substring(space + 1));
             var parts = list.Elements("VAL").Select(v => (int.Parse(v.Element("ID").Value, Ic), v.Element("TYPE").Value, v.Element("LIBID")?.Value)).ToList();
-            return Build(parts, null, rest.Substring(0, space), null);
+            var gap = parts.Where(p => p.Item2 == "GAP").Select(p => p.Item3).FirstOrDefault();
+            return Build(parts, gap == null ? (double?)null : double.Parse(gap, Ic), rest.Substring(0, space), null);
         }
 
         /// <summary>SQLSELECT &lt;sql&gt;: one VAL per row, one child per column.</summary>
@@ -210,8 +213,10 @@ namespace BoltService
                     rows[screwId] = Row(connection, "SCREW", libId);
                 }
             }
-            if (thread != null)
-                doc.Add(List("THREAD", true, Value("NAME", "STRING", thread), Number("DIAMETER", rows.Values.First()["diameter"])));
+            var first = rows.Values.FirstOrDefault();
+            if (first != null)
+                doc.Add(List("THREAD", true, Value("NAME", "STRING", thread ?? "M" + Convert.ToString(first["diameter"], Ic)),
+                    Number("DIAMETER", first["diameter"])));
             var order = List("CONNECTION", false);
             var offsets = List("OFFSETS", false);
             var offset = 0d;
