@@ -52,7 +52,7 @@ namespace ProfileManager.GUI.Preset.ViewModels
                 window.ShowDialog();
                 if (window.IsAccepted)
                 {
-                    PresetController.GetPresetByTypeAndName(type, name);
+                    await PresetController.DeletePreset(await PresetController.GetPresetByTypeAndName(type, name));
                     // The callback runs only after the user accepts; the list passes LoadPresets
                     // here so the rows are rebuilt.
                     notifyDelete?.Invoke();

@@ -26,12 +26,12 @@ namespace ProfileManager.GUI.Profile.ViewModels
         /// <summary>
         /// BaseCommand which open a folder browse dialog
         /// </summary>
-        private BaseCommand Browse { get; set; }
+        public BaseCommand Browse { get; set; }
 
         /// <summary>
         /// BaseCommand starts the import of the beams of the given directory into the database
         /// </summary>
-        private BaseCommand CreateDatabase { get; set; }
+        public BaseCommand CreateDatabase { get; set; }
 
         /// <summary>
         /// Propterty to present and propagate the given path

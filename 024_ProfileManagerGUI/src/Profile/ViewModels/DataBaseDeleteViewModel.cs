@@ -10,7 +10,7 @@ using System.Windows;
 
 namespace ProfileManager.GUI.Profile.ViewModels
 {
-    class DataBaseDeleteViewModel : ViewModelBase
+    public class DataBaseDeleteViewModel : ViewModelBase
     {
         #region public members
 
@@ -109,7 +109,7 @@ namespace ProfileManager.GUI.Profile.ViewModels
         /// <summary>
         /// BaseCommand to delete the selected view model
         /// </summary>
-        private BaseCommand Delete { get; set; }
+        public BaseCommand Delete { get; set; }
         private Action InformOnDeletion { get; set; }
 
         /// <summary>
