@@ -1,7 +1,12 @@
-using System;
+using System.IO;
 using System.Linq;
+using Moq;
+using SolidWorks.Interop.sldworks;
 using Xunit;
 using Zenledex.Alu;
+using Zenledex.Core;
+using Zenledex.Core.Sw;
+using Zenledex.Errors;
 using Zenledex.Types.Equivalence.Sw;
 
 namespace AluBom.Tests
@@ -27,13 +32,24 @@ namespace AluBom.Tests
         }
 
         [Fact]
-        public void BeamsAreComparedByTheirHostGeometryOnly()
+        public void BeamsOfOneModelInTheHostFormOneClass()
         {
-            var frame = new FakeFrame();
-            frame.Beam("Beam1", new AluBeamId("Alu", "8", "40", "40x40"), 0.5);
-            frame.Beam("Beam2", new AluBeamId("Alu", "8", "40", "40x40"), 0.5);
+            // Two components of one beam model in the host's assembly; the model carries the beam attribute.
+            var app = new SldWorksClass();
+            var cad = new SwInstance(app, Mock.Of<IHandleException>(), 1);
+            var model = new PartDocClass(Path.Combine(Path.GetTempPath(), "Beam.SLDPRT"));
+            var frame = new AssemblyDocClass(Path.Combine(Path.GetTempPath(), "Frame.SLDASM"));
+            frame.Components.AddRange(new[] { new ComponentClass(model, "Beam-1"), new ComponentClass(model, "Beam-2") });
+            app.Documents.Add(frame);
+            int error = 0;
+            app.ActivateDoc3(frame.GetTitle(), false, 0, ref error);
+            var assembly = (IAssemblyModel)cad.GetActiveModel();
+            assembly.GetComponents(true).First().AddAttribute("KlAluBeam").SetContent("<AluBeam />");
 
-            Assert.Throws<ArgumentException>(() => new SwAluAssemblyEqDetection().GetEqBeams(frame.Assembly.Object, frame.BeamDb.Object).ToList());
+            var beams = new SwAluAssemblyEqDetection().GetEqBeams(assembly, Mock.Of<IBeamDb>())
+                .Select(c => string.Join(",", c.Select(b => b.Component.GetName())));
+
+            Assert.Equal(new[] { "Beam-1,Beam-2" }, beams);
         }
     }
 }

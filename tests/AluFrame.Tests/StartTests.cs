@@ -10,7 +10,7 @@ namespace AluFrame.Tests
         {
             using (var host = new AddinHost(enableBeamParsing: true))
             {
-                Assert.True(host.Connected || host.WpfMissing);
+                Assert.IsType<Zenledex.AluFrame.CallbackTarget>(host.App.CallbackObject);
                 Assert.Equal(10, host.App.Pages.Count);
                 var group = host.App.CommandManager.Groups.Single(g => g.UserId == 4107);
                 Assert.Equal(new[] { "ShowBeamPmp", "ShowCutBeamsPmp", "ShowFaceCutPmp", "ShowStdConnInsertPmp", "ShowFootInsertPmp",
