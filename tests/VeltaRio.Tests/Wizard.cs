@@ -16,6 +16,8 @@ namespace VeltaRio.Tests
     public sealed class WizardFixture : IDisposable
     {
         private const int Port = 18413;
+        /// <summary>The folder the stand-in serves its packages from (downloads/{program}/{version}/{file}).</summary>
+        public static readonly string Packages = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "packages");
         private readonly UpdateServer.UpdateServer server;
 
         public WizardFixture()
@@ -30,7 +32,7 @@ namespace VeltaRio.Tests
             var releases = UpdateServer.Release.Read(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "releases.txt")));
             server = new UpdateServer.UpdateServer(Port);
             server.AddCheckForUpdateRoutes(releases);
-            server.AddVeltaRioRoutes(releases, Port);
+            server.AddVeltaRioRoutes(releases, Port, Packages);
             server.Start();
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -106,6 +107,26 @@ namespace VeltaRio.Tests
             SWX.SWVersionToInstallFor = 2020;
             form.Call("RefreshInstalledAndAvailableVersionsForSW", 2020);
             Assert.Equal(new[] { "2.1.0", "2.0.0" }, FirstColumn(form.Get<DataGridView>("swSSPVersionTable")));
+        }
+
+        [Fact]
+        public void AnOnlineVersionFirstFetchesTheNewestInstaller()
+        {
+            string package = Path.Combine(Directory.CreateDirectory(Path.Combine(WizardFixture.Packages, "installer", "4.0.7")).FullName, "Inst.zip");
+            File.Delete(package);
+            using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
+                zip.CreateEntryFromFile(typeof(VeltaRioFrm).Assembly.Location, "VeltaRio.exe");
+            LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
+            form = Wizard.Open("/toswversion=sw2020ssp2.1.0");
+            form.Press("swSSPVersNextBtn");
+            var downloaded = typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.InstDownloader").GetProperty("DownloadedVersionPath");
+            string installer = Path.Combine((string)downloaded.GetValue(null), "VeltaRio.exe");
+            for (int i = 0; i < 100 && !File.Exists(installer); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+            SWX.SelectedVersion = null;
+            SWX.JumpToVersion = false;
+            Assert.Equal("downloadSWSSPVersionTab", form.Page());
+            Assert.True(File.Exists(installer));
+            Directory.Delete(Path.GetDirectoryName(installer), true);
         }
 
         [Theory]

@@ -11,8 +11,8 @@ using System.Web;
 
 namespace UpdateServer
 {
-    /// <summary>A handler's answer: status code and body.</summary>
-    public delegate (int Status, string Body) Handler(string path, NameValueCollection form, HttpListenerRequest request);
+    /// <summary>A handler's answer: status code and body (a text, or the bytes of a file).</summary>
+    public delegate (int Status, object Body) Handler(string path, NameValueCollection form, HttpListenerRequest request);
 
     public sealed partial class UpdateServer : IDisposable
     {
@@ -55,7 +55,7 @@ namespace UpdateServer
             try
             {
                 context.Response.StatusCode = answer.Status;
-                var bytes = Encoding.UTF8.GetBytes(answer.Body ?? "");
+                var bytes = answer.Body as byte[] ?? Encoding.UTF8.GetBytes((string)answer.Body ?? "");
                 if (bytes.Length > 0)
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -70,8 +70,10 @@ namespace UpdateServer
         {
             if (Routes.TryGetValue(path, out var handler))
                 return handler;
-            var dir = path.Substring(0, path.LastIndexOf('/') + 1);
-            return Routes.TryGetValue(dir, out handler) ? handler : null;
+            for (var end = path.LastIndexOf('/'); end >= 0; end = end > 0 ? path.LastIndexOf('/', end - 1) : -1)
+                if (Routes.TryGetValue(path.Substring(0, end + 1), out handler))
+                    return handler;
+            return null;
         }
 
         public void Dispose() => listener.Close();
