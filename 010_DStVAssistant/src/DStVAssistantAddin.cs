@@ -219,6 +219,7 @@ namespace DStVAssistant
             bool results = this.ConnectAddin(ThisSW, Cookie);
             SetupSSPDatabase();
             DStVAssistant.ProfileDatabase.ProfileDatabase.InitializeDatabase();
+            Zenledex.Core.ErrorHandling.ErrorReportDialog.InjectIconLocation(Path.Combine(InstallPath, "DeployData", "Icons", "nc_export_32.png"));
             CommandBar = new CommandBar();
 			log.Info(string.Format(CultureInfo.InvariantCulture, "Startup successfull:\n{0}", LicenseClient.StatusString));
             return results;

@@ -115,10 +115,10 @@ namespace Zenledex.NcParser.DStV
         {
             switch (token)
             {
-                case "o": viewDirection = ViewDirection.FlangeTop; return true;
-                case "v": viewDirection = ViewDirection.WebInside; return true;
-                case "u": viewDirection = ViewDirection.FlangeBottom; return true;
-                case "h": viewDirection = ViewDirection.WebOutside; return true;
+                case "o": viewDirection = ViewDirection.WebInside; return true;
+                case "v": viewDirection = ViewDirection.FlangeTop; return true;
+                case "u": viewDirection = ViewDirection.WebOutside; return true;
+                case "h": viewDirection = ViewDirection.FlangeBottom; return true;
                 default: viewDirection = ViewDirection.FlangeTop; return false;
             }
         }

@@ -30,7 +30,8 @@ namespace Zenledex.NcParser.DStV
     }
 
     /// <summary>
-    /// The faces of a profile: o = FlangeTop, v = WebInside, u = FlangeBottom, h = WebOutside.
+    /// The faces of a profile as the costing reads them: o = WebInside, u = WebOutside (sheet Height high, FlangeThickness
+    /// thick), v = FlangeTop, h = FlangeBottom (sheet Width high, WebThickness thick: a plate's face).
     /// The parser gives only these four; Frontal, Top, Back and Bottom are display names never read from a file.
     /// </summary>
     public enum ViewDirection

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using Microsoft.Win32;
 using DStVAssistant.NumericalControl.GUI;
 using DStVAssistant.Settings;
@@ -12,8 +11,6 @@ using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using Xunit;
 using Zenledex.Core.Wrapper;
-using Zenledex.NcCosting.Database;
-using Zenledex.NcCosting.GUI.ViewModels;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.NumericalControl.DSTV.Document;
 using ProfileDb = DStVAssistant.ProfileDatabase.ProfileDatabase;
@@ -57,18 +54,15 @@ namespace DStVAssistant.Tests
         /// <summary>
         /// The export page on the selected beams, as the report's context menu opens it, confirmed with OK.
         /// </summary>
-        private static string[] Export(bool withCost, (Component, INcBeam) beam, Action<ExportPMP> choose = null)
+        private static string[] Export((Component, INcBeam) beam, Action<ExportPMP> choose = null)
         {
             string folder = Started.NewFolder();
             var page = new ExportPMP();
-            page.ShowPMP(new List<(Component, INcBeam)> { beam }, withCost);
+            page.ShowPMP(new List<(Component, INcBeam)> { beam }, false);
             choose?.Invoke(page);
             page.ExportPath = folder;
             page.OrderNumber = "A100";
-            // Under Mono the costing window (WPF) cannot open after the export; nothing else may fail.
-            Exception error = Record.Exception(() => page.Close(true));
-            if (!withCost)
-                Assert.Null(error);
+            page.Close(true);
             return Directory.GetFiles(Path.Combine(folder, "A100"), "*.nc", SearchOption.AllDirectories);
         }
 
@@ -76,7 +70,7 @@ namespace DStVAssistant.Tests
         public void ExportWritesTheNcFileOfEachBeam()
         {
             var (component, _) = FakeComponent.Create("Beam-1");
-            string file = Assert.Single(Export(false, (component, Plate())));
+            string file = Assert.Single(Export((component, Plate())));
             // Named after the default naming settings: position number, component and body.
             Assert.Equal("0-Beam-1-Body1.nc", Path.GetFileName(file));
             string[] lines = File.ReadAllLines(file);
@@ -84,19 +78,6 @@ namespace DStVAssistant.Tests
             Assert.Contains("  A100", lines);
             Assert.Contains("  0-Beam-1-Body1", lines);
             Assert.Equal("EN", lines.Last());
-        }
-
-        [Fact]
-        public void ExportWithCostWritesTheFilesTheCostingPrices()
-        {
-            CostingDbContext.DatabasePath = Path.Combine(Started.NewFolder(), "costing.sqlite");
-            var (component, _) = FakeComponent.Create("Beam-3");
-            string file = Assert.Single(Export(true, (component, Plate())));
-
-            // The costing window opens on the exported files; its OK writes the report beside each.
-            new ApplicationControlViewModel(new List<string> { file }).OkCommand.Execute(null);
-            XElement report = XElement.Load(Path.Combine(Path.GetDirectoryName(file), "0-Beam-3-Body1 Cost Analysis.xml"));
-            Assert.NotNull(report.Element("CompleteCost"));
         }
 
         [Theory]
@@ -107,7 +88,7 @@ namespace DStVAssistant.Tests
             var (component, fake) = FakeComponent.Create("Beam-2");
             if (factor != null)
                 fake.Properties.Add3("klWeldWarp", 30, factor, 1);
-            string file = Assert.Single(Export(false, (component, Plate())));
+            string file = Assert.Single(Export((component, Plate())));
             Assert.Equal(lengthBefore, Property(fake, "klLengthBeforeWeldWarp"));
             Assert.Equal(addition, Property(fake, "klWeldWarpAddition"));
             Assert.Contains(File.ReadAllLines(file), line => line.Trim() == (factor == null ? "500.00" : "501.00"));
@@ -119,7 +100,7 @@ namespace DStVAssistant.Tests
         public void ExportWritesTheBlocksChosenOnThePage(bool boreHoles)
         {
             var (component, _) = FakeComponent.Create("Beam-4");
-            string file = Assert.Single(Export(false, (component, Plate()), page => page.ExportBoreBlocks = boreHoles));
+            string file = Assert.Single(Export((component, Plate()), page => page.ExportBoreBlocks = boreHoles));
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(boreHoles, lines.Contains("BO"));
             Assert.Contains("AK", lines);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 using Zenledex.NcCosting.Database;
@@ -14,20 +13,28 @@ namespace NumericalControl.Tests
     {
         static CostingTests() => AddinHost.WpfTypesForMono.Register(typeof(CostingDbContext).Assembly.Location);
 
-        [Fact]
-        public void PricesTheNcFileWithTheSavedMachines()
+        /// <summary>
+        /// By hand: bores cost 0.5 per mm of diameter and go through the sheet they are on; one setup of 5 per 300 mm of X
+        /// from 0 to the last hole. The profiles' edges are the stock's own: nothing is burnt. Net cost is 1.5 times gross.
+        /// </summary>
+        [Theory]
+        [InlineData("Plate", 10.0, 11 + 9 + 2 * 5)]
+        [InlineData("Tube", 4.0, 6.5 + 5)]
+        public void PricesTheNcFileWithTheSavedMachines(string name, double boreDepth, double grossCost)
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             CostingDbContext.DatabasePath = Path.Combine(folder, "costing.sqlite");
-            string ncPath = Path.Combine(folder, "Plate.nc");
-            File.WriteAllText(ncPath, NcExportTests.Export(NcExportTests.Plate()));
+            string ncPath = Path.Combine(folder, name + ".nc");
+            File.WriteAllText(ncPath, NcExportTests.Export(name == "Plate" ? NcExportTests.Plate() : NcExportTests.Tube()));
 
             MachineManager.LoadFromDatabase();
             var drill = new Machine { Name = "Drill" };
             MachineManager.AddMachine(drill);
             MachineManager.AddTool(drill, new Tool { Name = "Bit 10-30", ProcessingStepType = ProcessingStepType.Bore, DomainType = DomainType.Diameter, LowerLimit = 10, UpperLimit = 30,
                 FactorDomain = DomainType.Diameter, CostingFactor = 0.5, TimeDomain = DomainType.Diameter, TimeFactor = 0.1 });
+            MachineManager.AddTool(drill, new Tool { Name = "Torch", ProcessingStepType = ProcessingStepType.Burn, DomainType = DomainType.Thickness, LowerLimit = 1, UpperLimit = 50,
+                FactorDomain = DomainType.Distance, CostingFactor = 0.01, TimeDomain = DomainType.Distance, TimeFactor = 0.01 });
             MachineManager.AddRule(drill, new SetupRule { RuleType = SetupRuleType.XCoordinateRange, RuleValue = 300, Cost = 5, Time = 2 });
             MachineManager.SaveChanges();
 
@@ -35,15 +42,11 @@ namespace NumericalControl.Tests
             var viewModel = new ApplicationControlViewModel(new List<string> { ncPath }) { CorrectionFactor = 1.5 };
             viewModel.OkCommand.Execute(null);
 
-            XElement report = XElement.Load(Path.Combine(folder, "Plate Cost Analysis.xml"));
-            XElement web = report.Element("WebInside");
-            Assert.Equal(new[] { 11.0, 9.0 }, web.Elements("CostingStep").Select(step => (double)step.Element("Cost")));
-            // Holes at X 100 and 400: two setups of 300 mm.
-            Assert.Equal(10.0, (double)web.Element("SetupCost").Element("CompleteSetupCost"));
-            Assert.Equal(30.0, (double)report.Element("CompleteCost").Element("GrossCost"));
-            Assert.Equal(45.0, (double)report.Element("CompleteCost").Element("NetCost"), 6);
-            // The burnt right-hand edge finds no tool.
-            Assert.Equal("Burn", (string)web.Element("Error").Element("ProcessingStep").Element("Type"));
+            XElement report = XElement.Load(Path.Combine(folder, name + " Cost Analysis.xml"));
+            Assert.All(report.Descendants("ProcessingStep"), step => Assert.Equal(("Bore", boreDepth), ((string)step.Element("Type"), (double)step.Element("Thickness"))));
+            Assert.Equal(grossCost, (double)report.Element("CompleteCost").Element("GrossCost"), 6);
+            Assert.Equal(grossCost * 1.5, (double)report.Element("CompleteCost").Element("NetCost"), 6);
+            Assert.Null(report.Element("TotalErrors"));
             Directory.Delete(folder, true);
         }
     }

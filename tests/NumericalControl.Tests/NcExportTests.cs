@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 using Zenledex.Core.Numerics;
 using Zenledex.NumericalControl;
@@ -54,6 +55,21 @@ namespace NumericalControl.Tests
             Assert.Equal(expected, text.Replace("\r\n", "\n").Split('\n'));
         }
     
+        [Theory]
+        [InlineData("IPE100", NcBeamType.I, "  I")]
+        [InlineData("RO100*4", NcBeamType.RO, "  RO")]
+        public void HeaderCarriesTheDstvCodeOfTheProfile(string size, NcBeamType type, string code)
+        {
+            var beam = new UncutBeam { BeamBody = Tube().BeamBody, ProfileSize = size, TypeAbbreviation = type, Length = 1.0 };
+            Assert.Equal(new[] { "  " + size, code }, Export(beam).Replace("\r\n", "\n").Split('\n').Skip(13).Take(2));
+        }
+
+        /// <summary>A beam as 010's alternate-cut beams give it when the model names no cut planes: no sheet is cut out.</summary>
+        private class UncutBeam : FakeBeam, IHasAlternateCutPlanes
+        {
+            public Dictionary<ViewDirection, List<Plane>> AlternateCutPlanes { get; } = new Dictionary<ViewDirection, List<Plane>>();
+        }
+
         [Theory]
         [InlineData("Template.xml", "  ORDER-1", "  500.0")]
         [InlineData("BadTemplate.xml", "  A100", "  Z1")]

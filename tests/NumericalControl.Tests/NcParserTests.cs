@@ -20,11 +20,11 @@ namespace NumericalControl.Tests
             Assert.True(Parse(NcExportTests.Export(NcExportTests.Tube()), out NcDocument document, out var errors), string.Join("; ", errors.Select(e => e.Description)));
 
             Assert.Equal(("M", 1000.0, 100.0, 60.0, 4.0, 4.0), (document.Header.ProfileType, document.Header.Length, document.Header.Width, document.Header.Height, document.Header.FlangeThickness, document.Header.WebThickness));
-            Assert.Equal(new[] { ViewDirection.WebInside, ViewDirection.WebOutside, ViewDirection.FlangeTop, ViewDirection.FlangeBottom }, document.Contours.Select(c => c.ViewDirection).ToArray());
+            Assert.Equal(new[] { ViewDirection.FlangeTop, ViewDirection.FlangeBottom, ViewDirection.WebInside, ViewDirection.WebOutside }, document.Contours.Select(c => c.ViewDirection).ToArray());
             Assert.All(document.Contours, c => Assert.Equal(ContourType.Notched, c.ContourType));
             Assert.Equal(new[] { 1000.0, 100.0 }, new[] { document.Contours[0].ContourEntries[2].XCoordinate, document.Contours[0].ContourEntries[2].QCoordinate });
             var hole = Assert.IsType<ThroughBore>(Assert.Single(document.BoreHoles));
-            Assert.Equal((ViewDirection.WebInside, 300.0, 50.0, 13.0), (hole.ViewDirection, hole.XCoordinate, hole.QCoordinate, hole.Diameter));
+            Assert.Equal((ViewDirection.FlangeTop, 300.0, 50.0, 13.0), (hole.ViewDirection, hole.XCoordinate, hole.QCoordinate, hole.Diameter));
         }
 
         [Theory]

@@ -80,31 +80,31 @@ namespace DStVAssistant.ProfileDatabase
             // both become Tube), so the standard and dimensions are what tell them apart.
             entry.BeamType = beamId.Type switch
             {
-                BeamType.IBeam => NcBeamType.IProfile,
-                BeamType.RoundTube => NcBeamType.Tube,
-                BeamType.FlatBar => NcBeamType.Plate,
-                BeamType.RoundBar => NcBeamType.RoundBar,
-                BeamType.CSection => NcBeamType.CProfile,
-                BeamType.Angle => NcBeamType.LProfile,
-                BeamType.Channel => NcBeamType.UProfile,
-                BeamType.Tee => NcBeamType.TProfile,
-                BeamType.ZSection => NcBeamType.Special,
-                BeamType.Rail => NcBeamType.Special,
-                BeamType.SheetPile => NcBeamType.Special,
-                BeamType.RectangularTube => NcBeamType.Tube,
-                BeamType.Sheet => NcBeamType.Plate,
-                BeamType.Other => NcBeamType.Special,
+                BeamType.IBeam => NcBeamType.I,
+                BeamType.RoundTube => NcBeamType.RO,
+                BeamType.FlatBar => NcBeamType.B,
+                BeamType.RoundBar => NcBeamType.RU,
+                BeamType.CSection => NcBeamType.C,
+                BeamType.Angle => NcBeamType.L,
+                BeamType.Channel => NcBeamType.U,
+                BeamType.Tee => NcBeamType.T,
+                BeamType.ZSection => NcBeamType.Custom,
+                BeamType.Rail => NcBeamType.Custom,
+                BeamType.SheetPile => NcBeamType.Custom,
+                BeamType.RectangularTube => NcBeamType.RO,
+                BeamType.Sheet => NcBeamType.B,
+                BeamType.Other => NcBeamType.Custom,
                 _ => throw new ArgumentException($"Invalid beam type", nameof(beamId))
             };
 
             // Special-type profiles are skipped entirely and never reach the database.
-            if (entry.BeamType == NcBeamType.Special)
+            if (entry.BeamType == NcBeamType.Custom)
                 return null;
             
             // Width and height are swapped against the catalogue axes for every type except round
             // bars, where X and Y are kept as they are.
-            entry.Width = entry.BeamType == NcBeamType.RoundBar ? beamId.Dimensions.WidthInX : beamId.Dimensions.HeightInY;
-            entry.Height = entry.BeamType == NcBeamType.RoundBar ? beamId.Dimensions.HeightInY : beamId.Dimensions.WidthInX;
+            entry.Width = entry.BeamType == NcBeamType.RU ? beamId.Dimensions.WidthInX : beamId.Dimensions.HeightInY;
+            entry.Height = entry.BeamType == NcBeamType.RU ? beamId.Dimensions.HeightInY : beamId.Dimensions.WidthInX;
 
             switch (beamId.Dimensions)
             {

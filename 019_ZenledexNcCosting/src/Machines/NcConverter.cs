@@ -360,9 +360,9 @@ namespace Zenledex.NcCosting.Machines
                 // A segment counts as axis-aligned only if its unit direction is within epsilon of
                 // parallel to X or Y. Diagonals and arcs always return false.
                 if (1 - Math.Abs(l.Direction.Normalize().Dot(Vector.UnitX)) < epsilon)
-                    return l.Start.Y < epsilon || l.Start.Y > sheetHeight;
+                    return l.Start.Y < epsilon || l.Start.Y > sheetHeight - epsilon;
                 if (1 - Math.Abs(l.Direction.Normalize().Dot(Vector.UnitY)) < epsilon)
-                    return l.Start.X < epsilon || l.Start.X > NcDocument.Header.Length;
+                    return l.Start.X < epsilon || l.Start.X > NcDocument.Header.Length - epsilon;
             }
             return false;
         }

@@ -34,9 +34,9 @@ namespace DStVAssistant.NumericalControl.NcBeams {
         /// reversed path in GetBeamSegments.
         /// </summary>
         public CoordinateSystem NcCoordinates => TypeAbbreviation switch {
-            NcBeamType.Angle => new CoordinateSystem(Vector.UnitZ, Vector.UnitX, Vector.UnitY, Point.Zero),
-            NcBeamType.Round => new CoordinateSystem(Vector.UnitZ, Vector.UnitX, Vector.UnitY.Scale(-1), Point.Zero),
-            NcBeamType.Flat or NcBeamType.Channel => new CoordinateSystem(Vector.UnitZ.Scale(-1), Vector.UnitY, Vector.UnitX, Point.Zero),
+            NcBeamType.L => new CoordinateSystem(Vector.UnitZ, Vector.UnitX, Vector.UnitY, Point.Zero),
+            NcBeamType.RU => new CoordinateSystem(Vector.UnitZ, Vector.UnitX, Vector.UnitY.Scale(-1), Point.Zero),
+            NcBeamType.B or NcBeamType.U => new CoordinateSystem(Vector.UnitZ.Scale(-1), Vector.UnitY, Vector.UnitX, Point.Zero),
             _ => new CoordinateSystem(Vector.UnitZ, Vector.UnitY, Vector.UnitX.Scale(-1), Point.Zero)
         };
 
@@ -66,7 +66,7 @@ namespace DStVAssistant.NumericalControl.NcBeams {
             // For channel and flat profiles the path is walked from the other end: each curve is
             // reversed and the list order flipped. This keeps segment offsets running from the end
             // that matches their NC coordinate system, which flips the Z axis.
-            if (TypeAbbreviation == NcBeamType.Channel || TypeAbbreviation == NcBeamType.Flat) {
+            if (TypeAbbreviation == NcBeamType.U || TypeAbbreviation == NcBeamType.B) {
                 curves = curves.Select(curve => curve.ReverseCurve()).ToList();
                 curves.Reverse();
             }
@@ -154,16 +154,16 @@ namespace DStVAssistant.NumericalControl.NcBeams {
 
 
         public NcBeamType TypeAbbreviation => bentBeam.Identifier.Type switch {
-            BeamType.CIeeig => NcBeamType.Channel,
+            BeamType.CIeeig => NcBeamType.U,
             BeamType.ZetStahl => NcBeamType.ZetStahl,
             BeamType.TraeStahl => NcBeamType.TraeStahl,
-            BeamType.Rechteck => NcBeamType.Flat,
-            BeamType.Unknown => NcBeamType.Other,
-            BeamType.Rund => NcBeamType.Round,
-            BeamType.ReRo => NcBeamType.ReRo,
-            BeamType.Rohr => NcBeamType.Tube,
-            BeamType.Winkel => NcBeamType.Angle,
-            _ => NcBeamType.Other
+            BeamType.Rechteck => NcBeamType.B,
+            BeamType.Unknown => NcBeamType.Custom,
+            BeamType.Rund => NcBeamType.RU,
+            BeamType.ReRo => NcBeamType.M,
+            BeamType.Rohr => NcBeamType.RO,
+            BeamType.Winkel => NcBeamType.L,
+            _ => NcBeamType.Custom
         };
 
         /// <summary>
