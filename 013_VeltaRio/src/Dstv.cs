@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace VeltaRio
@@ -41,8 +42,10 @@ namespace VeltaRio
 
         public static int GetInstalledVersionsCount() => GetInstalledVersions().Count;
 
-        public static string GetInstallPathForVersion(string version) =>
-            ReadValueFromRegistry(string.Format(CultureInfo.InvariantCulture, DstvRegistry.RegFolderPathTemplate, SWX.SWVersionToInstallFor, version), "installPath", false) ?? "";
+        public static string GetInstallPathForVersion(string version) => GetInstallPathForVersion(SWX.SWVersionToInstallFor, version);
+
+        public static string GetInstallPathForVersion(int swVersion, string version) =>
+            ReadValueFromRegistry(string.Format(CultureInfo.InvariantCulture, DstvRegistry.RegFolderPathTemplate, swVersion, version), "installPath", false) ?? "";
 
         public static string GetVersionFromInstallPath(string path) =>
             SWXRegistry.GetVersionFromInstallPath(DstvRegistry.RegistrySWRootPath, SWX.SWVersionToInstallFor, path);
@@ -54,14 +57,16 @@ namespace VeltaRio
 
         /// <summary>
         /// Installs Version for SWX.SWVersionToInstallFor into InstallPath: setup copy, unpacking,
-        /// program key, uninstall entry and add-in registration, reporting to the form.
+        /// program key, uninstall entry and add-in registration, reporting to the form. Returns at the
+        /// setup copy, which runs in the background: the page disables its buttons, SetSWProgress(100)
+        /// then enables Finish; a failure is shown as an error message.
         /// </summary>
-        public static void InstallDstvForSW()
+        public static async void InstallDstvForSW()
         {
             try
             {
                 KLForm.SetSWProgress(10, "");
-                DstvZIP.ExtractSWDstvCabPublicFolderFile();
+                await Task.Run(DstvZIP.ExtractSWDstvCabPublicFolderFile);
                 DstvZIP.SWCopyZIPFileToPublicFolder();
                 DstvZIP.UnpackZip();
                 KLForm.SetSWProgress(50, "");
@@ -75,7 +80,7 @@ namespace VeltaRio
             {
                 Log.SWError(e);
                 Log.InstallLog("FAILED: DStV install. " + e.Message);
-                KLForm.SetSWProgress(100, e.Message);
+                MessageBox.Show("Error: \n\r" + e.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

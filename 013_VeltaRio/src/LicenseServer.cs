@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.ServiceProcess;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
@@ -231,17 +232,22 @@ namespace VeltaRio
 
         /// <summary>
         /// Installs the licence server into InstallPath for InstallMac: copies the server, records it
-        /// in the registry and as installed program, registers and starts the service.
+        /// in the registry and as installed program, registers and starts the service. Returns at the
+        /// copy, which runs in the background: the page disables its buttons, SetProgress(100) then
+        /// enables Finish; a failure is shown as an error message.
         /// </summary>
-        public static void InstallLicServer()
+        public static async void InstallLicServer()
         {
             try
             {
                 KLForm.SetProgress(10, "");
-                Directory.CreateDirectory(InstallPath);
+                // the setup carries Kl_LS.exe beside the installer; without it the copy throws and the install fails
                 string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ServiceName + ".exe");
-                if (File.Exists(source))
+                await Task.Run(() =>
+                {
+                    Directory.CreateDirectory(InstallPath);
                     File.Copy(source, Path.Combine(InstallPath, ServiceName + ".exe"), true);
+                });
                 KLForm.SetProgress(40, "");
                 WriteValueToRegistry(InstallPathValue, InstallPath);
                 WriteValueToRegistry(VersionValue, InstProgramVersion);
@@ -255,13 +261,14 @@ namespace VeltaRio
                 InstallService();
                 if (IsServiceRegistered()) StartService();
                 Log.InstallLog("Licence server installed in " + InstallPath);
+                KLForm.SetProgress(100, "");
             }
             catch (Exception e)
             {
                 Log.Error(e);
                 Log.InstallLog("FAILED: licence server install. " + e.Message);
+                MessageBox.Show("Error: \n\r" + e.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            KLForm.SetProgress(100, "");
         }
 
         /// <summary>

@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 
 namespace VeltaRio
 {
@@ -109,10 +111,10 @@ namespace VeltaRio
 
         /// <summary>
         /// SSP versions the package zip beside the installer holds (its top-level folders); with an NX
-        /// major, only those with a folder for it ("NX {major}") or with no NX folders at all.
+        /// major, only those with a folder for it ("NX{major}", as NXZip unpacks) or with no NX folders at all.
         /// </summary>
         public static List<string> GetAvailableSSPVersions(string forNXMajor = null) =>
-            SWXZip.GetVersionsInZip(LangStuff.GetVarValue("SSP Zip Name"), "NX ", forNXMajor, Log.NXError);
+            SWXZip.GetVersionsInZip(LangStuff.GetVarValue("SSP Zip Name"), "NX", forNXMajor, Log.NXError);
 
         /// <summary>
         /// The SSP version installed in the given folder, "" when the folder holds none.
@@ -159,14 +161,19 @@ namespace VeltaRio
         /// <summary>
         /// Installs the chosen SSP version: unpacks it, writes registry, uninstall entry, environment,
         /// languages, reuse library entry and licence server, reporting to the form's progress bar.
+        /// Returns at the setup copy, which runs in the background: the page disables its buttons,
+        /// SetSSPProgress(100) then enables Finish; a failure is shown as an error message.
         /// </summary>
-        public static void InstallSSP()
+        public static async void InstallSSP()
         {
             try
             {
                 KLForm.SetSSPProgress(10, "");
-                NXZip.ExtractSSPCabPublicFolderFile();
-                NXZip.CopyZIPFileToPublicFolder();
+                await Task.Run(() =>
+                {
+                    NXZip.ExtractSSPCabPublicFolderFile();
+                    NXZip.CopyZIPFileToPublicFolder();
+                });
                 NXZip.SSPUnpackZip();
                 KLForm.SetSSPProgress(50, "");
                 NXRegistry.SSPWriteRegistry();
@@ -187,7 +194,7 @@ namespace VeltaRio
             {
                 Log.NXError(e);
                 Log.InstallLog("FAILED: SSP install. " + e.Message);
-                KLForm.SetSSPProgress(100, e.Message);
+                MessageBox.Show("Error: \n\r" + e.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

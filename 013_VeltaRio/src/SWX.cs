@@ -6,6 +6,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
@@ -82,7 +83,13 @@ namespace VeltaRio
             }
         }
 
-        public static bool Exists() => InstalledSWVersions.Count > 0;
+        /// <summary>SOLIDWORKS is installed; with one release, that is the release to install for.</summary>
+        public static bool Exists()
+        {
+            List<Tuple<int, string>> versions = InstalledSWVersions;
+            if (versions.Count == 1) SWVersionToInstallFor = versions[0].Item1;
+            return versions.Count > 0;
+        }
 
         /// <summary>SSP versions installed for the chosen SOLIDWORKS release (or for every release).</summary>
         public static List<string> GetInstalledVersions(bool allSWVersions)
@@ -99,8 +106,10 @@ namespace VeltaRio
 
         public static int GetInstalledVersionsCount() => GetInstalledVersions(false).Count;
 
-        public static string GetInstallPathForVersion(string version) =>
-            ReadValueFromRegistry(string.Format(CultureInfo.InvariantCulture, SWXRegistry.RegFolderPathTemplate, SWVersionToInstallFor, version), "installPath", false) ?? "";
+        public static string GetInstallPathForVersion(string version) => GetInstallPathForVersion(SWVersionToInstallFor, version);
+
+        public static string GetInstallPathForVersion(int swVersion, string version) =>
+            ReadValueFromRegistry(string.Format(CultureInfo.InvariantCulture, SWXRegistry.RegFolderPathTemplate, swVersion, version), "installPath", false) ?? "";
 
         public static string GetProfilePathForSSPVersion(string version) =>
             string.IsNullOrEmpty(version) ? "" :
@@ -123,14 +132,19 @@ namespace VeltaRio
         /// <summary>
         /// Installs SSP version Version for SWVersionToInstallFor into InstallPath: unpacks it, records
         /// it in the registry (program key, uninstall entry, licence server), reporting to the form.
+        /// Returns at the setup copy and unpacking, which run in the background: the page disables its buttons,
+        /// SetSWProgress(100) then enables Finish; a failure is shown as an error message.
         /// </summary>
-        public static void InstallSSPForSW()
+        public static async void InstallSSPForSW()
         {
             try
             {
                 KLForm.SetSWProgress(10, "");
-                SWXZip.ExtractSWSSPCabPublicFolderFile();
-                InstallPath = SWXZip.UnpackVersion(LangStuff.GetVarValue("SW SSP Zip Name"), Version, InstallPath, IsFreshInst);
+                InstallPath = await Task.Run(() =>
+                {
+                    SWXZip.ExtractSWSSPCabPublicFolderFile();
+                    return SWXZip.UnpackVersion(LangStuff.GetVarValue("SW SSP Zip Name"), Version, InstallPath, IsFreshInst);
+                });
                 KLForm.SetSWProgress(50, "");
                 SWXRegistry.WriteRegistry();
                 SWXRegistry.WriteLicServerToRegistry();
@@ -141,7 +155,7 @@ namespace VeltaRio
             {
                 Log.SWError(e);
                 Log.InstallLog("FAILED: SSP install. " + e.Message);
-                KLForm.SetSWProgress(100, e.Message);
+                MessageBox.Show("Error: \n\r" + e.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

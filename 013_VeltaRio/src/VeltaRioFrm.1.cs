@@ -567,7 +567,7 @@ namespace VeltaRio
                 string active = SWXRegistry.GetActiveVersionPath(swVersion);
                 foreach (string version in Dstv.DstvMode ? Dstv.GetInstalledVersions(swVersion) : SWX.GetInstalledVersions(swVersion, false))
                 {
-                    string path = (Dstv.DstvMode ? Dstv.GetInstallPathForVersion(version) : SWX.GetInstallPathForVersion(version)).TrimEnd('\\');
+                    string path = (Dstv.DstvMode ? Dstv.GetInstallPathForVersion(swVersion, version) : SWX.GetInstallPathForVersion(swVersion, version)).TrimEnd('\\');
                     swSSPVersionVerwaltTable.Rows.Add(swVersion.ToString(CultureInfo.InvariantCulture), version, path,
                         path.Equals(active) ? "true" : "false");
                 }

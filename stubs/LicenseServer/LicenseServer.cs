@@ -1,4 +1,4 @@
-// Stand-in for the AluFrame licence server: answers every request line with a refusal. It grants no licence.
+// Stand-in for the AluFrame licence server (installed by 013 VeltaRio as Kl_LS.exe): answers every request line with a refusal. It grants no licence.
 using System;
 using System.IO;
 using System.Net;

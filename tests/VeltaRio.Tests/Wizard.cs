@@ -80,6 +80,13 @@ namespace VeltaRio.Tests
 
         public static void GoTo(this VeltaRioFrm form, string page) =>
             form.Get<TabControl>("installTabCtrl").SelectedTab = form.Get<TabPage>(page);
+
+        /// <summary>Lets the wizard run (an install goes on after its click) until the condition holds.</summary>
+        public static void WaitFor(Func<bool> done)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < until; System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+        }
     }
 
     /// <summary>

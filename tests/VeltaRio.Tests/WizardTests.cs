@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -30,9 +31,17 @@ namespace VeltaRio.Tests
             Directory.Delete(temp, true);
             RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
             hklm.DeleteSubKeyTree(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\SolidWorks\SOLIDWORKS 2021", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\DStVAssistant", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_SW2020DStVAssistant1.5", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_LS", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_SW2020SSP2.1.0", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelSW", false);
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Zenledex GmbH\KLls", false);
+            File.Delete("SSP.zip");
+            File.Delete("SSP4SWX.zip");
             SWX.SWVersionToInstallFor = -1;
+            SWX.LastSelectedSWVersion = -1;
             Dstv.DstvMode = false;
             File.Delete(NX.AllaRelInfoFile);
         }
@@ -62,7 +71,7 @@ namespace VeltaRio.Tests
         }
 
         [Fact]
-        public void MacPageTakesTheMacOfTheChosenAdapterToTheInstallPage()
+        public void MacPageTakesTheMacOfTheChosenAdapterToTheInstallWhichEndsWithFinish()
         {
             form = Wizard.Open();
             form.GoTo("lcServMacTab");
@@ -79,6 +88,14 @@ namespace VeltaRio.Tests
             form.Press("macNextBtn");
             Assert.Equal("lcServInstTab", form.Page());
             Assert.Equal("02FC00000001", LicenseServer.InstallMac);
+
+            LicenseServer.InstallPath = Path.Combine(temp, "LS");
+            form.Press("installBtn");
+            var finish = form.Get<Button>("installBtn");
+            Wizard.WaitFor(() => finish.Enabled);
+            Assert.True(finish.Enabled);
+            Assert.Equal(LangStuff.GetText(17), finish.Text);
+            Assert.True(File.Exists(Path.Combine(temp, "LS", "Kl_LS.exe")));
         }
 
         [Theory]
@@ -96,16 +113,46 @@ namespace VeltaRio.Tests
         [Fact]
         public void VersionPagesListTheVersionsTheUpdateServerOffers()
         {
+            // a package built for NX12 only is not offered for NX 1953
+            using (ZipArchive zip = ZipFile.Open("SSP.zip", ZipArchiveMode.Create))
+                zip.CreateEntry("1.3.0/NX12/SSP.dll");
+            LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
             form = Wizard.Open();
             NX.NXVersion = "1953.0";
             NX.NXVersionMajor = "1953";
             form.Call("RefreshInstalledAndAvailableVersions", true);
             Assert.Equal(new[] { "1.5.0", "1.4.0" }, FirstColumn(form.Get<DataGridView>("sspVersionTable")));
 
-            LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
-            SWX.SWVersionToInstallFor = 2020;
-            form.Call("RefreshInstalledAndAvailableVersionsForSW", 2020);
+            // with one SOLIDWORKS installed, choosing the product asks the server for its versions
+            form.GoTo("installChoiceTab");
+            var products = form.Get<GListBox>("progListBoxImg");
+            products.SelectedIndex = products.Items.Cast<GListBoxItem>().ToList().FindIndex(i => i.Text == LangStuff.GetText(143));
+            form.Press("progNextBtn");
+            Assert.Equal("swSSPVers", form.Page());
             Assert.Equal(new[] { "2.1.0", "2.0.0" }, FirstColumn(form.Get<DataGridView>("swSSPVersionTable")));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SWInstallEndsWithFinishOrWithTheFailureMessage(bool broken)
+        {
+            if (broken) File.WriteAllText("SSP4SWX.zip", "not a zip");
+            else using (ZipArchive zip = ZipFile.Open("SSP4SWX.zip", ZipArchiveMode.Create)) zip.CreateEntry("2.1.0/SSP4SWX.dll");
+            form = Wizard.Open();
+            SWX.SWVersionToInstallFor = 2020;
+            SWX.Version = "2.1.0";
+            SWX.InstallPath = Path.Combine(temp, "SSP4SWX");
+            form.GoTo("swSSPInstTab");
+            boxes.Shown.Clear();
+            form.Press("swSSPInstBtn");
+            var finish = form.Get<Button>("swSSPInstBtn");
+            Wizard.WaitFor(() => finish.Enabled || boxes.Shown.Count > 0);
+
+            Assert.Equal(!broken, finish.Enabled);
+            Assert.Equal(!broken, form.Get<Label>("swSSPActionDoneLbl").Text.Contains(LangStuff.GetText(59)));
+            Assert.Equal(broken, boxes.Shown.Any(t => t.StartsWith("Error")));
+            Assert.Equal(!broken, File.Exists(Path.Combine(temp, "SSP4SWX", "SSP4SWX.dll")));
         }
 
         [Theory]
@@ -181,6 +228,29 @@ namespace VeltaRio.Tests
             Assert.Empty(Dstv.GetInstalledVersions(2020));
             Assert.Null(LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_SW2020DStVAssistant1.5"));
             Assert.Equal(100, form.Get<ProgressBar>("uninstallSWSSPProgressBar").Value);
+        }
+
+        [Fact]
+        public void SWManagementShowsThePathOfEachRelease()
+        {
+            foreach (string sw in new[] { "2020", "2021" })
+            {
+                LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS " + sw).Dispose();
+                using (var key = LocalMachine.CreateSubKey(@"SOFTWARE\Zenledex GmbH\AllaRelSW\SW " + sw + @"\2.1.0"))
+                    key.SetValue("installPath", Path.Combine(temp, sw));
+            }
+            form = Wizard.Open("/modifyswssp");
+            var rows = form.Get<DataGridView>("swSSPVersionVerwaltTable").Rows.Cast<DataGridViewRow>();
+            Assert.Equal(new[] { Path.Combine(temp, "2020"), Path.Combine(temp, "2021") }, rows.Select(r => r.Cells[2].Value));
+        }
+
+        [Fact]
+        public void NXSwitchPicksItsVersionOnTheVersionPage()
+        {
+            form = Wizard.Open("/tonxversion=nx1953.0ssp1.4.0");
+            form.Press("instChoiceNextBtn");
+            Assert.Equal("sspVers", form.Page());
+            Assert.Equal("1.4.0", form.Get<DataGridView>("sspVersionTable").SelectedRows[0].Cells[0].Value);
         }
 
         [Theory]
