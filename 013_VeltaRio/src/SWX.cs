@@ -132,8 +132,8 @@ namespace VeltaRio
         /// <summary>
         /// Installs SSP version Version for SWVersionToInstallFor into InstallPath: unpacks it, records
         /// it in the registry (program key, uninstall entry, licence server), reporting to the form.
-        /// Returns at the setup copy and unpacking, which run in the background: the page disables its buttons,
-        /// SetSWProgress(100) then enables Finish; a failure is shown as an error message.
+        /// Returns at the setup copy and unpacking, which run in the background: the page disables its
+        /// buttons, SetSWProgress(100) then enables Finish; a failure is shown as an error message.
         /// </summary>
         public static async void InstallSSPForSW()
         {
