@@ -172,6 +172,8 @@ namespace VeltaRio
                 await Task.Run(() =>
                 {
                     NXZip.ExtractSSPCabPublicFolderFile();
+                    // the copy leaves creating its target folder to its caller
+                    Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zenledex", "Kl_SSP"));
                     NXZip.CopyZIPFileToPublicFolder();
                 });
                 NXZip.SSPUnpackZip();

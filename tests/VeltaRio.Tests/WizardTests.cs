@@ -37,6 +37,8 @@ namespace VeltaRio.Tests
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_LS", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_SW2020SSP2.1.0", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelSW", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelNX", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Zenledex GmbH\KLls", false);
             File.Delete("SSP.zip");
             File.Delete("SSP4SWX.zip");
@@ -44,6 +46,11 @@ namespace VeltaRio.Tests
             SWX.LastSelectedSWVersion = -1;
             Dstv.DstvMode = false;
             File.Delete(NX.AllaRelInfoFile);
+            typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.VeltaRio").GetProperty("IsFreshInst").SetValue(null, false);
+            // the NX install's copies in the public folder
+            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zenledex");
+            foreach (string folder in new[] { Path.Combine(common, "Kl_SSP"), Path.Combine(common, "Kl_SSP_gt13x") })
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
         }
 
         private static RegistryKey LocalMachine => RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
@@ -153,26 +160,37 @@ namespace VeltaRio.Tests
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void SWInstallEndsWithFinishOrWithTheFailureMessage(bool broken)
+        [InlineData("swSSP", false)]
+        [InlineData("swSSP", true)]
+        [InlineData("ssp", false)]
+        public void InstallEndsWithFinishOrWithTheFailureMessage(string page, bool broken)
         {
-            if (broken) File.WriteAllText("SSP4SWX.zip", "not a zip");
-            else using (ZipArchive zip = ZipFile.Open("SSP4SWX.zip", ZipArchiveMode.Create)) zip.CreateEntry("2.1.0/SSP4SWX.dll");
+            bool nx = page == "ssp";
+            string package = nx ? "SSP.zip" : "SSP4SWX.zip";
+            if (broken) File.WriteAllText(package, "not a zip");
+            else using (ZipArchive zip = ZipFile.Open(package, ZipArchiveMode.Create)) zip.CreateEntry(nx ? "1.3.0/NX12/SSP.dll" : "2.1.0/SSP4SWX.dll");
+            // NX's env file, as the info file written from inside NX names it; a fresh install, as chosen on the version page
+            File.WriteAllText(Path.Combine(temp, "ugii_env.dat"), "");
+            File.WriteAllText(NX.AllaRelInfoFile, "UGII_ENV_FILE=" + Path.Combine(temp, "ugii_env.dat") + "\n");
+            typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.VeltaRio").GetProperty("IsFreshInst").SetValue(null, nx);
             form = Wizard.Open();
             SWX.SWVersionToInstallFor = 2020;
             SWX.Version = "2.1.0";
             SWX.InstallPath = Path.Combine(temp, "SSP4SWX");
-            form.GoTo("swSSPInstTab");
+            NX.NXVersion = "12.0";
+            NX.NXVersionMajor = "12";
+            NX.SSPVersion = "1.3.0";
+            NX.SSPInstallPath = Path.Combine(temp, "SSP");
+            form.GoTo(page + "InstTab");
             boxes.Shown.Clear();
-            form.Press("swSSPInstBtn");
-            var finish = form.Get<Button>("swSSPInstBtn");
+            form.Press(page + "InstBtn");
+            var finish = form.Get<Button>(page + "InstBtn");
             Wizard.WaitFor(() => finish.Enabled || boxes.Shown.Count > 0);
 
             Assert.Equal(!broken, finish.Enabled);
-            Assert.Equal(!broken, form.Get<Label>("swSSPActionDoneLbl").Text.Contains(LangStuff.GetText(59)));
+            Assert.Equal(!broken, form.Get<Label>(page + "ActionDoneLbl").Text.Contains(LangStuff.GetText(59)));
             Assert.Equal(broken, boxes.Shown.Any(t => t.StartsWith("Error")));
-            Assert.Equal(!broken, File.Exists(Path.Combine(temp, "SSP4SWX", "SSP4SWX.dll")));
+            Assert.Equal(!broken, File.Exists(nx ? Path.Combine(temp, "SSP", "SSP.dll") : Path.Combine(temp, "SSP4SWX", "SSP4SWX.dll")));
         }
 
         [Theory]
