@@ -176,7 +176,7 @@ namespace VeltaRio
                     Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zenledex", "Kl_SSP"));
                     NXZip.CopyZIPFileToPublicFolder();
                 });
-                NXZip.SSPUnpackZip();
+                if (!NXZip.SSPUnpackZip()) return; // the failure has been shown; Finish stays off
                 KLForm.SetSSPProgress(50, "");
                 NXRegistry.SSPWriteRegistry();
                 NXRegistry.SSPWriteUninstallRegistry();

@@ -39,9 +39,10 @@ namespace VeltaRio
         /// <summary>
         /// Extracts the entries for the current package and CAD version from the package zip into
         /// NX.SSPInstallPath. An update moves the old folder aside first. A fresh install into a
-        /// non-empty folder goes to a new folder with a numeric suffix.
+        /// non-empty folder goes to a new folder with a numeric suffix. Returns false when the unpack
+        /// failed (the error has been shown).
         /// </summary>
-        public static void SSPUnpackZip()
+        public static bool SSPUnpackZip()
         {
             string zipPath = LangStuff.GetVarValue("SSP Zip Name");
 
@@ -216,12 +217,14 @@ namespace VeltaRio
                         VeltaRio.CopyFilesRecursively(sourceDIr, destDIr, NX.OverwriteProfileDir);
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 Log.NXError(ex);
                 Log.InstallLog("FAILED: Unpack ZIP File to Target Dir. See Log file for error(s).");
                 MessageBox.Show("Error occured while copying the files. Is the target directory still opened somewhere?\n\nPlease restart the installation.", @"ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 

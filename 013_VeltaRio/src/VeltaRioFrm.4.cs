@@ -917,7 +917,7 @@ namespace VeltaRio
                         if (!String.IsNullOrEmpty(foundItem) && (availableSSPVersions.Contains(NX.SelectedVersion) || onlineAvailableSSPVersions.Contains(NX.SelectedVersion)) && foundItem.Equals(NX.SelectedVersion))
                         {
                             sspVersionTable.Rows[i].Selected = true;
-                            SSPNXVersionTable_CellClick(sspVersionTable, new DataGridViewCellEventArgs(0, i));
+                            SSPNXVersionTable_CellClick(sspVersionTable, new DataGridViewCellEventArgs(sspChangelogBtnColumn.Index, i));
                             break;
                         }
                     }

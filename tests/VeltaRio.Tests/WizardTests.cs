@@ -163,6 +163,7 @@ namespace VeltaRio.Tests
         [InlineData("swSSP", false)]
         [InlineData("swSSP", true)]
         [InlineData("ssp", false)]
+        [InlineData("ssp", true)]
         public void InstallEndsWithFinishOrWithTheFailureMessage(string page, bool broken)
         {
             bool nx = page == "ssp";
@@ -191,6 +192,7 @@ namespace VeltaRio.Tests
             Assert.Equal(!broken, form.Get<Label>(page + "ActionDoneLbl").Text.Contains(LangStuff.GetText(59)));
             Assert.Equal(broken, boxes.Shown.Any(t => t.StartsWith("Error")));
             Assert.Equal(!broken, File.Exists(nx ? Path.Combine(temp, "SSP", "SSP.dll") : Path.Combine(temp, "SSP4SWX", "SSP4SWX.dll")));
+            Assert.Equal(!broken, LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_" + (nx ? "NX12SSP130" : "SW2020SSP2.1.0")) != null);
         }
 
         [Theory]
@@ -289,6 +291,8 @@ namespace VeltaRio.Tests
             form.Press("instChoiceNextBtn");
             Assert.Equal("sspVers", form.Page());
             Assert.Equal("1.4.0", form.Get<DataGridView>("sspVersionTable").SelectedRows[0].Cells[0].Value);
+            Assert.Equal("1.4.0", NX.SSPVersion);
+            Assert.True(form.Get<Button>("SSPVersNextBtn").Enabled);
         }
 
         [Theory]
