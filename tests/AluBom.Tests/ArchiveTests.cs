@@ -137,7 +137,7 @@ namespace AluBom.Tests
         }
 
         [Theory]
-        [InlineData("missing column", "Missing columns in File '{0}';")]
+        [InlineData("missing column", "Missing columns in file;")]
         [InlineData("size with comma", "Section size not in proper format;")]
         [InlineData("override without separator", "File has no colon separator specified;")]
         [InlineData("template without outline", "Sketch 'Outside' must be named;")]

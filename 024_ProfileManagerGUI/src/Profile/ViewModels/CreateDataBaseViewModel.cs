@@ -59,8 +59,6 @@ namespace ProfileManager.GUI.Profile.ViewModels
         /// </summary>
         public CreateDataBaseViewModel()
         {            
-            // Both commands are private properties, so a view binding can only reach them if the
-            // binding system sees non-public members.
             Browse = new BaseCommand(OnBrowse);
             CreateDatabase = new BaseCommand(OnCreateDatabase);
         }
