@@ -31,12 +31,12 @@ namespace Zenledex.NcCosting.Machines
             {
                 case "I":
                 case "U":
-                    ProfileSection = flangeSection + webSection - 2 * overlapSection;
+                    ProfileSection = 2 * flangeSection + webSection - 2 * overlapSection;
                     break;
                 case "RO":
                     // Tube section as the outer disc minus a disc whose diameter is the width
-                    // minus one wall thickness, FlangeThickness.
-                    ProfileSection = Math.PI * Math.Pow(profileHeader.Width / 2, 2) - Math.PI * Math.Pow((profileHeader.Width - profileHeader.FlangeThickness) / 2, 2);
+                    // minus two wall thicknesses, FlangeThickness.
+                    ProfileSection = Math.PI * Math.Pow(profileHeader.Width / 2, 2) - Math.PI * Math.Pow((profileHeader.Width - 2 * profileHeader.FlangeThickness) / 2, 2);
                     break;
                 case "RU":
                     ProfileSection = Math.PI * Math.Pow(profileHeader.Width / 2, 2);
@@ -45,7 +45,7 @@ namespace Zenledex.NcCosting.Machines
                     ProfileSection = webSection;
                     break;
                 case "C":
-                    ProfileSection = flangeSection + webSection - 2 * overlapSection;
+                    ProfileSection = 2 * flangeSection + webSection - 2 * overlapSection;
                     break;
                 case "L":
                 case "T":

@@ -46,8 +46,9 @@ namespace Zenledex.NcCosting.Report
 				}
 
 				// Volume is summed only over included steps. Excluding a step type therefore also
-				// shrinks the volume passed to the profile data.
-				profileVolume += processingSteps.Aggregate(0.0, (acc, next) => acc + next.Volume);
+				// shrinks the volume passed to the profile data. The -1 of steps without a volume
+				// is left out, as ProcessingStep.ToXML does.
+				profileVolume += processingSteps.Where(step => step.Volume > 0).Aggregate(0.0, (acc, next) => acc + next.Volume);
 			}
 
 			generalCosts = new XElement("CompleteCost");

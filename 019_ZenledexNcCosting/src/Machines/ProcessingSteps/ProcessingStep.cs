@@ -50,15 +50,15 @@ namespace Zenledex.NcCosting.Machines.ProcessingSteps
         public double MinQ { get; }
         public double MaxQ { get; }
         /// <summary>
-        /// A diameter of 10 gives radius 5 and Volume 5*5*PI*2, about 157.1, independent of
-        /// boreDepth. Distance is the circumference, about 31.4.
+        /// A diameter of 10 and a boreDepth of 2 give radius 5 and Volume 5*5*PI*2, about 157.1.
+        /// Distance is the circumference, about 31.4.
         /// </summary>
         public Bore(double boreDiameter, double boreDepth, double minX, double maxX, double minQ, double maxQ)
         {
             double radius = boreDiameter / 2;
             Diameter = boreDiameter;
             Thickness = boreDepth;
-            Volume = radius * radius * Math.PI * 2;
+            Volume = radius * radius * Math.PI * boreDepth;
             Distance = Diameter * Math.PI;
             // Section does not apply to bores and is set to -1.
             Section = -1;

@@ -78,6 +78,7 @@ namespace Zenledex.NumericalControl.DSTV.Document
             // zeros are dropped, unlike hole lines.
             signature.Append(Math.Round(Position.X * 1000, Settings.DecimalPoints).ToString(CultureInfo.InvariantCulture));
             signature.Append(Utility.GetDimensionReferenceDescriptor(ViewDirection));
+            signature.Append(' ');
             signature.Append(Math.Round(Position.Q * 1000, Settings.DecimalPoints).ToString(CultureInfo.InvariantCulture));
             signature.Append(' ');
             signature.Append(Math.Round((Angle / Math.PI) * 180, Settings.DecimalPoints).ToString(CultureInfo.InvariantCulture));
