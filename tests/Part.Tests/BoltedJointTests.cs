@@ -39,6 +39,7 @@ namespace Part.Tests
         {
             var factory = new RealBoltedJointFactory(fixture.Wrapper, fixture.PartDatabase);
             factory.LoadStandardSetKlid("160220400002", "M16", 0.03);
+            Assert.DoesNotContain("● \r\n", factory.GetUserText(false));
 
             factory.SaveAsPreset("M16", "Steel", fixture.Database);
             var loaded = new RealBoltedJointFactory(fixture.Wrapper, fixture.PartDatabase);

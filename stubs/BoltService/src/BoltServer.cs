@@ -1,7 +1,8 @@
 // Stand-in for the outside bolt dialog/calculation service that 030 VelriVan's BoltWrapper reaches over TCP on localhost.
 // One command per connection, ending in "\r\n\r\n"; the reply goes back in one write. Data come from the SQLite data file
 // named at the start or by SETENVIRONMENT: tables data(id, klid, standard, standard_old), screw(id, dataid, diameter, length,
-// material, surface), washer(... thickness), nut(... height) and stdset(screw_klid, washer_klid, nut_klid); lengths in mm.
+// material, surface, description), washer(... thickness, description), nut(... height, description) and stdset(screw_klid,
+// washer_klid, nut_klid); lengths in mm.
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -234,7 +235,8 @@ namespace BoltService
                     size = type == "SCREW" ? 0 : Convert.ToDouble(row["extra"], Ic);
                     var element = List(type, true, Value("ID", "INTEGER", id.ToString(Ic)), Value("NORM", "SYMBOL", row["klid"]),
                         Value("STANDARD", "STRING", row["standard"]), Number("DIAMETER", row["diameter"]), Value("MATERIAL", "STRING", row["material"]),
-                        Value("SURFACE", "STRING", row["surface"]), Value("LIBID", "STRING", row["id"]));
+                        Value("SURFACE", "STRING", row["surface"]), Value("LIBID", "STRING", row["id"]),
+                        Value("DESCRIPTION", "STRING", row["description"]));
                     if (type == "SCREW")
                         element.Add(Number("LENGTH", row["extra"]));
                     else if (type == "WASHER")
@@ -257,7 +259,7 @@ namespace BoltService
                 return null;
             var table = type.ToLowerInvariant();
             using (var command = new SQLiteCommand($"SELECT {table}.id, {table}.diameter, {table}.material, {table}.surface, {table}.{extra} AS extra, " +
-                $"data.klid, data.standard FROM {table} JOIN data ON data.id = {table}.dataid WHERE {table}.id = @id", connection))
+                $"{table}.description, data.klid, data.standard FROM {table} JOIN data ON data.id = {table}.dataid WHERE {table}.id = @id", connection))
             {
                 command.Parameters.AddWithValue("@id", libId);
                 using (var reader = command.ExecuteReader())
