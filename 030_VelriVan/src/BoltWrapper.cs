@@ -38,7 +38,7 @@ namespace VelriVan
 			{
 				// Ports below 1024 are rejected along with anything above 65535, so the accepted
 				// range is 1024 to 65535 inclusive.
-				throw new ArgumentOutOfRangeException("Invalid port number.", nameof(port));
+				throw new ArgumentOutOfRangeException(nameof(port), "Invalid port number.");
 			}
 			this.port = port;
 
