@@ -318,7 +318,7 @@ WHERE
             {
                 try
                 {
-                    var transaction = connection.BeginTransaction();
+                    using var transaction = connection.BeginTransaction();
                     InsertBeam(beam, templateFile, connection, uid);
                     // Only reached if every insert succeeded; on an exception the transaction is
                     // not committed and the rows are not kept.

@@ -134,6 +134,9 @@ namespace AluBom.Tests
             var section = sectionDb.GetSection(beamDb.GetUid(other).Value);
             Assert.Equal(4, section.Contours.Single().Segments.Count);
             cad.Verify(c => c.CloseModel(It.IsAny<IModel>()), Times.Exactly(3));
+
+            // Imported again, each beam is reported as already stored, and the import goes on to the end.
+            Assert.Equal(Enumerable.Repeat("A beam with this id already exists.", 3), Import().TemplateFiles.Select(s => s.Message));
         }
 
         [Theory]
