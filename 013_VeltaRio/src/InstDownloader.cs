@@ -17,6 +17,9 @@ namespace VeltaRio
 
         public static string DownloadedVersionPath { get; set; }
 
+        /// <summary>Done when the setup last fetched is unpacked (or has failed): a package downloaded with it waits for its libs folder.</summary>
+        public static System.Threading.Tasks.Task Unpacked { get; private set; } = System.Threading.Tasks.Task.CompletedTask;
+
         private static string DownloadedVersionZIPFile { get; set; }
 
         public static bool Busy
@@ -60,6 +63,8 @@ namespace VeltaRio
 
             Uri.TryCreate(url, UriKind.Absolute, out Uri uri);
             string targetFile = Path.GetFullPath(targetPath + uri.AbsolutePath.Substring(uri.AbsolutePath.LastIndexOf('/')));
+            var unpacked = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            Unpacked = unpacked.Task;
             
             try
             {
@@ -74,6 +79,7 @@ namespace VeltaRio
             {
                 VeltaRio.Log.Error(ex);
             }
+            unpacked.SetResult(true);
         }
 
         private static void ExtractFile(string filePath, string targetPath)

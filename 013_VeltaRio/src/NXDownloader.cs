@@ -74,6 +74,8 @@ namespace VeltaRio
 
                 Thread.Sleep(200);
 
+                // the setup downloaded with the package is unpacked first: the package goes into its libs folder
+                await InstDownloader.Unpacked;
                 MoveSSPFile(targetPath, ZIPFileName);
                 NXUpdater.UpdateStats(version);
             }

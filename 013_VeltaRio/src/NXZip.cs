@@ -25,7 +25,8 @@ namespace VeltaRio
             // This is a relative path, resolved against the current working directory.
             string sspZipFileProgPath = sspZipFile;
 
-            string sspZipFilePublicPath = Path.Combine(KL_PUBPath, sspZipFile);
+            // the configured name may be a path (libs/...): the copy goes into the public folder itself
+            string sspZipFilePublicPath = Path.Combine(KL_PUBPath, Path.GetFileName(sspZipFile));
 
             if (!File.Exists(sspZipFilePublicPath))
             {

@@ -40,8 +40,8 @@ namespace VeltaRio.Tests
             hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelNX", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Zenledex GmbH\KLls", false);
-            File.Delete("SSP.zip");
-            File.Delete("SSP4SWX.zip");
+            File.Delete(LangStuff.GetVarValue("SSP Zip Name"));
+            File.Delete(LangStuff.GetVarValue("SW SSP Zip Name"));
             SWX.SWVersionToInstallFor = -1;
             SWX.LastSelectedSWVersion = -1;
             Dstv.DstvMode = false;
@@ -121,7 +121,7 @@ namespace VeltaRio.Tests
         public void VersionPagesListTheVersionsTheUpdateServerOffers()
         {
             // a package built for NX12 only is not offered for NX 1953
-            using (ZipArchive zip = ZipFile.Open("SSP.zip", ZipArchiveMode.Create))
+            using (ZipArchive zip = ZipFile.Open(LangStuff.GetVarValue("SSP Zip Name"), ZipArchiveMode.Create))
                 zip.CreateEntry("1.3.0/NX12/SSP.dll");
             LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
             form = Wizard.Open();
@@ -139,24 +139,55 @@ namespace VeltaRio.Tests
             Assert.Equal(new[] { "2.1.0", "2.0.0" }, FirstColumn(form.Get<DataGridView>("swSSPVersionTable")));
         }
 
-        [Fact]
-        public void AnOnlineVersionFirstFetchesTheNewestInstaller()
+        [Theory]
+        [InlineData("/toswversion=sw2020ssp2.1.0", "solidworks/2.1.0/AllaRel_SW.zip", "2.1.0/SSP4SWX.dll")]
+        [InlineData("/tonxversion=nx1953.0ssp1.4.0", "nx/1.4.0/AllaRel_NX.zip", "1.4.0/NX1847/SSP.dll")]
+        public void AnOnlineVersionIsFetchedWithTheNewestSetupWhichFindsIt(string toVersion, string package, string entry)
         {
-            string package = Path.Combine(Directory.CreateDirectory(Path.Combine(WizardFixture.Packages, "installer", "4.0.7")).FullName, "Inst.zip");
+            // the setup as served: the program, its language file and its libs folder; and the version's package
+            string setup = Path.Combine(Directory.CreateDirectory(Path.Combine(WizardFixture.Packages, "installer", "4.0.7")).FullName, "Inst.zip");
+            package = Path.Combine(WizardFixture.Packages, package);
+            Directory.CreateDirectory(Path.GetDirectoryName(package));
+            File.Delete(setup);
             File.Delete(package);
+            using (var zip = ZipFile.Open(setup, ZipArchiveMode.Create))
+            {
+                foreach (string file in new[] { "VeltaRio.exe", "locale/Inst.sqlite", "libs/Communicator.dll" })
+                    zip.CreateEntryFromFile(file, file);
+                // a setup larger than the package: the package's download often ends before the setup is unpacked
+                using (var big = zip.CreateEntry("big.bin", CompressionLevel.NoCompression).Open())
+                    big.Write(new byte[20 << 20], 0, 20 << 20);
+            }
             using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
-                zip.CreateEntryFromFile(typeof(VeltaRioFrm).Assembly.Location, "VeltaRio.exe");
+                zip.CreateEntry(entry);
             LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
-            form = Wizard.Open("/toswversion=sw2020ssp2.1.0");
-            form.Press("swSSPVersNextBtn");
-            var downloaded = typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.InstDownloader").GetProperty("DownloadedVersionPath");
-            string installer = Path.Combine((string)downloaded.GetValue(null), "VeltaRio.exe");
-            for (int i = 0; i < 100 && !File.Exists(installer); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
-            SWX.SelectedVersion = null;
+            bool nx = toVersion.StartsWith("/tonx");
+            form = Wizard.Open(toVersion);
+            if (nx)
+            {
+                form.Press("instChoiceNextBtn");
+                // the version the switch picked, as a click on its row sets it
+                NX.SSPVersion = "1.4.0";
+                form.Call("SSPVersNextBtn_Click", null, EventArgs.Empty);
+            }
+            else form.Press("swSSPVersNextBtn");
+            Assert.Equal(nx ? "downloadSSPVersionTab" : "downloadSWSSPVersionTab", form.Page());
+            string folder = (string)typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.InstDownloader").GetProperty("DownloadedVersionPath").GetValue(null);
+            Wizard.WaitFor(() => File.Exists(Path.Combine(folder, "libs", Path.GetFileName(package))));
+            SWX.SelectedVersion = NX.SelectedVersion = null;
             SWX.JumpToVersion = false;
-            Assert.Equal("downloadSWSSPVersionTab", form.Page());
-            Assert.True(File.Exists(installer));
-            Directory.Delete(Path.GetDirectoryName(installer), true);
+
+            // the setup started from the download folder looks for its package from there (NX 1953: the NX1847 folders)
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                Assert.Equal(new[] { entry.Split('/')[0] }, nx ? NX.GetAvailableSSPVersions("1847") : SWX.GetAvailableVersions(2020));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                Directory.Delete(folder, true);
+            }
         }
 
         [Theory]
@@ -166,7 +197,7 @@ namespace VeltaRio.Tests
         public void InstallEndsWithFinishOrWithTheFailureMessage(string page, bool broken)
         {
             bool nx = page == "ssp";
-            string package = nx ? "SSP.zip" : "SSP4SWX.zip";
+            string package = LangStuff.GetVarValue(nx ? "SSP Zip Name" : "SW SSP Zip Name");
             if (broken) File.WriteAllText(package, "not a zip");
             else using (ZipArchive zip = ZipFile.Open(package, ZipArchiveMode.Create)) zip.CreateEntry(nx ? "1.3.0/NX12/SSP.dll" : "2.1.0/SSP4SWX.dll");
             // NX's env file, as the info file written from inside NX names it; a fresh install, as chosen on the version page
