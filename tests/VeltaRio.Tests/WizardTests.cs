@@ -166,9 +166,7 @@ namespace VeltaRio.Tests
             if (nx)
             {
                 form.Press("instChoiceNextBtn");
-                // the version the switch picked, as a click on its row sets it
-                NX.SSPVersion = "1.4.0";
-                form.Call("SSPVersNextBtn_Click", null, EventArgs.Empty);
+                form.Press("SSPVersNextBtn");
             }
             else form.Press("swSSPVersNextBtn");
             Assert.Equal(nx ? "downloadSSPVersionTab" : "downloadSWSSPVersionTab", form.Page());
