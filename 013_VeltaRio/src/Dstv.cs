@@ -66,6 +66,7 @@ namespace VeltaRio
             try
             {
                 KLForm.SetSWProgress(10, "");
+                await Task.Yield(); // returns to the page even when the work below is done at its await
                 await Task.Run(DstvZIP.ExtractSWDstvCabPublicFolderFile);
                 DstvZIP.SWCopyZIPFileToPublicFolder();
                 DstvZIP.UnpackZip();

@@ -241,6 +241,7 @@ namespace VeltaRio
             try
             {
                 KLForm.SetProgress(10, "");
+                await Task.Yield(); // returns to the page even when the copy below is done at its await
                 // the setup carries Kl_LS.exe beside the installer; without it the copy throws and the install fails
                 string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ServiceName + ".exe");
                 await Task.Run(() =>

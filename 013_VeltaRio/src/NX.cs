@@ -169,6 +169,7 @@ namespace VeltaRio
             try
             {
                 KLForm.SetSSPProgress(10, "");
+                await Task.Yield(); // returns to the page even when the work below is done at its await
                 await Task.Run(() =>
                 {
                     NXZip.ExtractSSPCabPublicFolderFile();

@@ -127,7 +127,7 @@ namespace VeltaRio
             SWXZip.GetVersionsInZip(LangStuff.GetVarValue("SW SSP Zip Name"), forSWVersion);
 
         public static bool SWProcessRunning() =>
-            Process.GetProcesses().Any(p => p.ProcessName.Equals("SLDWORKS", StringComparison.OrdinalIgnoreCase));
+            Process.GetProcessesByName("SLDWORKS").Any();
 
         /// <summary>
         /// Installs SSP version Version for SWVersionToInstallFor into InstallPath: unpacks it, records
@@ -140,6 +140,7 @@ namespace VeltaRio
             try
             {
                 KLForm.SetSWProgress(10, "");
+                await Task.Yield(); // returns to the page even when the work below is done at its await
                 InstallPath = await Task.Run(() =>
                 {
                     SWXZip.ExtractSWSSPCabPublicFolderFile();

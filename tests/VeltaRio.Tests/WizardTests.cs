@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using VeltaRio.Hilfsklassen;
@@ -96,13 +99,18 @@ namespace VeltaRio.Tests
             Assert.Equal("lcServInstTab", form.Page());
             Assert.Equal("02FC00000001", LicenseServer.InstallMac);
 
-            LicenseServer.InstallPath = Path.Combine(temp, "LS");
-            form.Press("installBtn");
             var finish = form.Get<Button>("installBtn");
-            Wizard.WaitFor(() => finish.Enabled);
-            Assert.True(finish.Enabled);
+            // the small server's copy is often done before the install awaits it: each install ends with Finish
+            for (int run = 0; run < 10; run++)
+            {
+                form.Get<ProgressBar>("installProgressBar").Value = 0;
+                LicenseServer.InstallPath = Path.Combine(temp, "LS" + run);
+                form.Press("installBtn");
+                Wizard.WaitFor(() => finish.Enabled);
+                Assert.True(finish.Enabled);
+                Assert.True(File.Exists(Path.Combine(LicenseServer.InstallPath, "Kl_LS.exe")));
+            }
             Assert.Equal(LangStuff.GetText(17), finish.Text);
-            Assert.True(File.Exists(Path.Combine(temp, "LS", "Kl_LS.exe")));
         }
 
         [Theory]
@@ -162,6 +170,9 @@ namespace VeltaRio.Tests
                 zip.CreateEntry(entry);
             LocalMachine.CreateSubKey(@"SOFTWARE\SolidWorks\SOLIDWORKS 2020").Dispose();
             bool nx = toVersion.StartsWith("/tonx");
+            // processes end while the setup looks for a running CAD program, as the wizard that starts it does
+            bool jumped = false;
+            var ending = Task.Run(() => { while (!Volatile.Read(ref jumped)) Process.Start("true").WaitForExit(); });
             form = Wizard.Open(toVersion);
             if (nx)
             {
@@ -169,6 +180,8 @@ namespace VeltaRio.Tests
                 form.Press("SSPVersNextBtn");
             }
             else form.Press("swSSPVersNextBtn");
+            Volatile.Write(ref jumped, true);
+            ending.Wait();
             Assert.Equal(nx ? "downloadSSPVersionTab" : "downloadSWSSPVersionTab", form.Page());
             string folder = (string)typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.InstDownloader").GetProperty("DownloadedVersionPath").GetValue(null);
             Wizard.WaitFor(() => File.Exists(Path.Combine(folder, "libs", Path.GetFileName(package))));
