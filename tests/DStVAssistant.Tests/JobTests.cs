@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Microsoft.Win32;
 using DStVAssistant.NumericalControl.GUI;
+using DStVAssistant.NumericalControl.GUI.Report;
 using DStVAssistant.Settings;
 using DStVAssistant.Settings.ViewModels;
 using NumericalControl.Tests;
@@ -13,6 +15,7 @@ using Xunit;
 using Zenledex.Core.Wrapper;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 using Zenledex.NumericalControl.DSTV.Document;
+using Zenledex.NumericalControl.ProfileDetection;
 using ProfileDb = DStVAssistant.ProfileDatabase.ProfileDatabase;
 using ProfileEntry = DStVAssistant.ProfileDatabase.ProfileDatabaseEntry;
 
@@ -92,6 +95,17 @@ namespace DStVAssistant.Tests
             Assert.Equal(lengthBefore, Property(fake, "klLengthBeforeWeldWarp"));
             Assert.Equal(addition, Property(fake, "klWeldWarpAddition"));
             Assert.Contains(File.ReadAllLines(file), line => line.Trim() == (factor == null ? "500.00" : "501.00"));
+        }
+
+        [Fact]
+        public void WeldWarpAssignedInTheReportIsReadByTheExport()
+        {
+            var (component, fake) = FakeComponent.Create("Beam-6");
+            // The node's beam is not read: the factor goes to the component owning it.
+            var beam = (IdentifiedNcBeam)FormatterServices.GetUninitializedObject(typeof(IdentifiedNcBeam));
+            ReportControlViewModel.AssignWeldWarp(new IdentifiedProfileNode(component, null, beam), () => 2);
+            Export((component, Plate()));
+            Assert.Equal("0.501", Property(fake, "klLengthBeforeWeldWarp"));
         }
 
         [Theory]

@@ -20,6 +20,8 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
             var menu = new ContextMenu();
             menu.Items.Add(MenuItem(ResReport.exportContextMenuHeader, () => Export(false)));
             menu.Items.Add(MenuItem(ResReport.exportWithCostContextMenuHeader, () => Export(true)));
+            menu.Items.Add(MenuItem(ResReport.assignWeldWarpMenuHeader, () => ReportControlViewModel.AssignWeldWarp(selected, WeldWarp.GUI.Views.WeldWarpWindow.ChooseFactor)));
+            menu.Items.Add(MenuItem(ResReport.zoomContextMenuHeader, () => ReportControlViewModel.ZoomTo(selected)));
             tree.ContextMenu = menu;
             Content = tree;
         }

@@ -55,5 +55,26 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
                 beams.AddRange(CollectBeams(child));
             return beams;
         }
+
+        /// <summary>
+        /// The weld-warp factor chosen (none: nothing changes) goes to the components of the node's beams; the export
+        /// reads it from there.
+        /// </summary>
+        internal static void AssignWeldWarp(ReportTreeNode node, System.Func<double?> chooseFactor) {
+            var factor = node == null ? null : chooseFactor();
+            if (factor != null)
+                foreach (var (component, _) in CollectBeams(node))
+                    WeldWarp.WeldWarpHandler.SetWeldWarpFactor(component, factor.Value);
+        }
+
+        /// <summary>
+        /// Selects the node's entities and zooms the active document to the selection.
+        /// </summary>
+        internal static void ZoomTo(ReportTreeNode node) {
+            if (node == null)
+                return;
+            node.SelectableEntity.Select(false, SelectionManager.CreateSelectData(Mark.None));
+            Zenledex.Core.Solidworks.ActiveDoc.ZoomToSelection();
+        }
     }
 }

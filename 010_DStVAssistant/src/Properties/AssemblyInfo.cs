@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests call the jobs' code behind the licence check.
+[assembly: InternalsVisibleTo("DStVAssistant.Tests")]
