@@ -221,12 +221,14 @@ namespace DStVAssistant
             DStVAssistant.ProfileDatabase.ProfileDatabase.InitializeDatabase();
             Zenledex.Core.ErrorHandling.ErrorReportDialog.InjectIconLocation(Path.Combine(InstallPath, "DeployData", "Icons", "nc_export_32.png"));
             CommandBar = new CommandBar();
+            new AddinClasses.VersionChecker().WarnIfUpdateAvailable();
 			log.Info(string.Format(CultureInfo.InvariantCulture, "Startup successfull:\n{0}", LicenseClient.StatusString));
             return results;
         }
 
         public bool DisconnectFromSW()
         {
+            CommandBar.ReleaseComObjects();
             return this.DisconnectAddin();
         }
 

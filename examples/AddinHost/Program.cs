@@ -83,9 +83,18 @@ namespace AddinHost
                     result = 1;
                 }
             }
-            foreach (string message in app.Messages)
+            foreach (string message in app.Messages.Concat(WpfTypesForMono.Messages))
                 Console.WriteLine($"Message: {message}");
-            Console.WriteLine($"DisconnectFromSW: {addin.DisconnectFromSW()}");
+            try
+            {
+                Console.WriteLine($"DisconnectFromSW: {addin.DisconnectFromSW()}");
+            }
+            catch (ArgumentException e)
+            {
+                // Marshal.ReleaseComObject refuses the stand-in's plain host objects.
+                Console.WriteLine($"DisconnectFromSW failed: {e.Message}");
+            }
+            Console.WriteLine($"Command groups left: {app.CommandManager.Groups.Count}");
             return result;
         }
     }

@@ -1,7 +1,7 @@
 // Mono has no WPF. Reading an add-in's types (Entity Framework does, for its entity classes' assembly) and compiling
 // its methods load the WPF types they name. This gives bare types of those names (read with Mono's Mono.Cecil from the
 // assemblies beside the add-in) when the runtime asks for PresentationFramework or PresentationCore. No window is ever
-// shown; under .NET Framework nothing is registered.
+// shown (a message box keeps its text in Messages); under .NET Framework nothing is registered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +18,8 @@ namespace AddinHost
         private static readonly Dictionary<string, Assembly> built = new Dictionary<string, Assembly>();
         private static readonly List<dynamic> members = new List<dynamic>();
         private static readonly Dictionary<string, Type> fakes = new Dictionary<string, Type>();
+        /// <summary>The texts of the message boxes shown.</summary>
+        public static List<string> Messages { get; } = new List<string>();
 
         public static void Register(string addinPath)
         {
@@ -154,12 +156,28 @@ namespace AddinHost
                 }
                 else
                     il = builder.DefineMethod((string)member.Name, MethodAttributes.Public | (member.HasThis ? MethodAttributes.Virtual : MethodAttributes.Static), returnType, parameters).GetILGenerator();
+                if ((string)member.DeclaringType.FullName == "System.Windows.MessageBox" && parameters.FirstOrDefault() == typeof(string))
+                {
+                    il.Emit(OpCodes.Ldarg_0);
+                    il.Emit(OpCodes.Call, typeof(WpfTypesForMono).GetMethod(nameof(Shown)));
+                    il.Emit(OpCodes.Ret);
+                    continue;
+                }
                 il.Emit(OpCodes.Ldstr, "WPF is not available under Mono");
                 il.Emit(OpCodes.Newobj, typeof(NotSupportedException).GetConstructor(new[] { typeof(string) }));
                 il.Emit(OpCodes.Throw);
             }
             foreach (var builder in builders)
                 builder.CreateType();
+        }
+
+        /// <summary>
+        /// MessageBox.Show(text, ...): the text is kept and the box answers None (MessageBoxResult 0), as if closed unanswered.
+        /// </summary>
+        public static int Shown(string text)
+        {
+            Messages.Add(text);
+            return 0;
         }
 
         /// <summary>

@@ -109,6 +109,39 @@ namespace DStVAssistant.Tests
         private static string Property(FakeComponent component, string name) =>
             component.Properties.Get6(name, false, out string value, out string _, out bool present, out bool _) is int && present ? value : null;
 
+        [Fact]
+        public void StartOffersTheNewerVersionTheUpdateToolReports()
+        {
+            // The built 005 CheckForUpdate asks the update stand-in (its config) and reads its region database from ../libs.
+            string tool = Path.Combine(Started.Folder, "CheckForUpdate.exe"), libs = Path.Combine(Started.Folder, "..", "libs");
+            File.WriteAllText(tool + ".config", "<configuration><appSettings><add key=\"UpdateServer\" value=\"http://127.0.0.1:18406\" />" +
+                "<add key=\"CheckIpUrl\" value=\"http://127.0.0.1:18406/checkip\" /></appSettings></configuration>");
+            Directory.CreateDirectory(libs);
+            File.Copy(Path.Combine(Started.Folder, "dbip-country-lite-2018-10.mmdb"), Path.Combine(libs, "dbip-country-lite-2018-10.mmdb"), true);
+            using (var server = new UpdateServer.UpdateServer(18406))
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Zenledex GmbH\DStVAssistant"))
+            {
+                server.AddCheckForUpdateRoutes(UpdateServer.Release.Read(File.ReadAllLines(Path.Combine(Started.Folder, "releases.txt"))));
+                server.Start();
+                key.SetValue("checkUpdatePath", tool);
+                Assert.True(new DStVAssistantAddin().ConnectToSW(App, 1));
+                key.DeleteValue("checkUpdatePath");
+            }
+            Assert.Contains(AddinHost.WpfTypesForMono.Messages, message => message.StartsWith("A new version of DStV Assistant is available"));
+        }
+
+        [Fact]
+        public void DisconnectRemovesTheCommandGroup()
+        {
+            var addin = new DStVAssistantAddin();
+            Assert.True(addin.ConnectToSW(App, 1));
+            // Removes the group, then fails to release the manager: Marshal.ReleaseComObject refuses the stand-in's plain object.
+            Record.Exception(() => addin.DisconnectFromSW());
+            Assert.Empty(App.CommandManager.Groups);
+            // Connected again for the other tests.
+            Assert.True(new DStVAssistantAddin().ConnectToSW(App, 1));
+        }
+
         [Theory]
         [InlineData(RegistryValueKind.DWord, 1, true)]
         [InlineData(RegistryValueKind.DWord, 0, false)]
