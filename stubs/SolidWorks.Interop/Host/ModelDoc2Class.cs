@@ -1,5 +1,6 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): an open document of the stand-in host. It holds its path,
-// title and type, and its feature tree (the attribute features added to it); model queries give empty results.
+// title and type, its feature tree (the attribute features added to it) and its model-view manager; model queries give
+// empty results.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -71,7 +72,7 @@ namespace SolidWorks.Interop.sldworks
         public dynamic HideComponent2() => default;
         public dynamic LengthUnit { get; set; }
         public double[] MaterialPropertyValues { get; set; }
-        public dynamic ModelViewManager { get; set; }
+        public dynamic ModelViewManager { get; set; } = new ModelViewManagerClass();
         public dynamic Paste() => default;
         public bool Save3(int p1, ref int p2, ref int p3) => default;
         public SelectionMgr SelectionManager { get; set; }

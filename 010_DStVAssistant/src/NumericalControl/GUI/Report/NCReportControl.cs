@@ -20,6 +20,11 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
             var menu = new ContextMenu();
             menu.Items.Add(MenuItem(ResReport.exportContextMenuHeader, () => Export(false)));
             menu.Items.Add(MenuItem(ResReport.exportWithCostContextMenuHeader, () => Export(true)));
+            menu.Items.Add(MenuItem(ResReport.exportAllContextMenuHeader, () => viewModel.ExportItems(false)));
+            menu.Items.Add(MenuItem(ResReport.exportAllWithCostContextMenuHeader, () => viewModel.ExportItems(true)));
+            menu.Items.Add(MenuItem(ResReport.provideInformationProfileHeader, () => viewModel.ProvideInformation(selected as UnidentifiedProfileNode)));
+            menu.Items.Add(MenuItem(ResReport.changeInformationProfileHeader, () => viewModel.ProvideInformation(selected as UserInfoProvidedNode)));
+            menu.Items.Add(MenuItem(ResReport.clearInformationMenuHeader, () => viewModel.ClearInformation(selected as UserInfoProvidedNode)));
             tree.ContextMenu = menu;
             Content = tree;
         }

@@ -36,9 +36,10 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
         }
 
 
-        private void ExportItems() {
-          
-        }
+        /// <summary>
+        /// The export page on the beams of all roots.
+        /// </summary>
+        internal void ExportItems(bool withCost) => ExportPMP.ShowPMP(Nodes.SelectMany(CollectBeams).ToList(), withCost);
 
         /// <summary>
         /// The static constructor runs before the first instance is built, so the logger and both

@@ -1,8 +1,11 @@
+using DStVAssistant.AddinClasses;
 using DStVAssistant.NumericalControl.GUI.Report.Resources;
+using DStVAssistant.NumericalControl.NcBeams;
 using DStVAssistant.NumericalControl.Preparation;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Zenledex.Core;
 using Zenledex.Core.Wrapper;
 using Zenledex.NumericalControl.DSTV.BeamHandling;
 
@@ -54,6 +57,44 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
             foreach (var child in node.Children)
                 beams.AddRange(CollectBeams(child));
             return beams;
+        }
+
+        /// <summary>
+        /// The coordinate chooser on the body of an unidentified profile, or of a user-defined one to change it; its result
+        /// writes the body's NC data and the node moves to the user-defined root.
+        /// </summary>
+        internal void ProvideInformation(ReportTreeNode node) {
+            switch (node) {
+                case UnidentifiedProfileNode unidentified: ShowCoordinatePMP(node, unidentified.owningComponent, unidentified.unidentifiedBody, null, unidentified.quantity); break;
+                case UserInfoProvidedNode user: ShowCoordinatePMP(node, user.owningComponent, user.correspondingBody, user.userProvidedBeam, user.userProvidedBeam.PartData.Quantity); break;
+            }
+        }
+
+        private void ShowCoordinatePMP(ReportTreeNode node, Component component, Body body, INcBeam existingBeam, uint quantity) {
+            (CoordinatePMP.owner, CoordinatePMP.relevantBody, CoordinatePMP.existingNcBeam) = (component, body, existingBeam);
+            CoordinatePMP.ClearReportHandler();
+            CoordinatePMP.ResultAvailable += (coordinates, beamType, dimensions) => {
+                if (coordinates != null)
+                    Move(node, userInfoProvided, new UserInfoProvidedNode(component, body, new UserProvidedNcBeam(component, body, coordinates.Value, dimensions, beamType.Value, quantity)));
+            };
+            if (!Solidworks.GetRunningCommandInfo().Item3 && Solidworks.ActiveDoc != null)
+                PMPList.TryShowPMP(CoordinatePMP);
+        }
+
+        /// <summary>
+        /// Deletes the NC data of a user-defined profile's body; the node goes back to the unidentified root.
+        /// </summary>
+        internal void ClearInformation(UserInfoProvidedNode node) {
+            if (node == null)
+                return;
+            new NCAttribute(node.owningComponent, node.correspondingBody).Delete();
+            Move(node, unidentifiedProfiles, new UnidentifiedProfileNode(node.owningComponent, node.correspondingBody, node.userProvidedBeam.PartData.Quantity));
+        }
+
+        private void Move(ReportTreeNode node, RootNode root, ReportTreeNode moved) {
+            foreach (var other in Nodes)
+                other.Children.Remove(node);
+            root.Children.Add(moved);
         }
     }
 }
