@@ -94,6 +94,7 @@ namespace VeltaRio
             var versions = SWX.VersionsToUninstall.Count > 0 ? SWX.VersionsToUninstall.ToList() : new List<string> { SWX.VersionToUninstall };
             KLForm.SetSWSSPUninstallProgress(10, "");
             string chosen = SWX.VersionToUninstall;
+            KillSchrbdlgAndProfileManagerProcesses(); // they hold the install folders
             foreach (string version in versions)
             {
                 try

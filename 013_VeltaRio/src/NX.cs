@@ -186,6 +186,7 @@ namespace VeltaRio
                 CopySSPLangFiles(true);
                 if (!string.IsNullOrEmpty(NXReuse.PathToReuseLibFile))
                 {
+                    NXReuse.AddMissingReuseLineToReuseFile();
                     NXReuse.AddValueToReuseLibFile("SSP " + SSPVersion, string.IsNullOrEmpty(CustomProfilePath) ? SSPInstallPath : CustomProfilePath);
                     NXRegistry.WriteReuseLibFilePathToRegistry();
                 }
@@ -203,7 +204,7 @@ namespace VeltaRio
 
         /// <summary>
         /// Uninstalls SSPVersionToUninstall from NX VersionToUninstallSSPFrom: folder, registry keys,
-        /// uninstall entry and environment variables.
+        /// uninstall entry, environment variables and reuse library entry.
         /// </summary>
         public static void UninstallSSP()
         {
@@ -246,10 +247,15 @@ namespace VeltaRio
                     NXEnv.DeleteAllEnvVarsFromEnvFile(nxVersion);
                 }
 
+                // the reuse entry as the install wrote it, into the file recorded for the NX version
+                NXReuse.PathToReuseLibFile = NXRegistry.GetReuseLibFilePathFromRegistry();
+                string profilePath = GetProfilePathForSSPVersion(sspVersion);
+                NXReuse.DelValueFromReuseLibFile("SSP " + sspVersion, profilePath == "" ? installPath : profilePath);
                 NXRegistry.DeleteSSPUninstallKeysFromRegistry();
                 NXRegistry.DeleteSSPProgramKeyFromRegistry(regSSPPath, false);
                 if (!string.IsNullOrEmpty(installPath) && Directory.Exists(installPath))
                 {
+                    KillSchrbdlgAndProfileManagerProcesses(); // they hold the install folders
                     Directory.Delete(installPath, true);
                 }
                 Log.InstallLog(string.Format(CultureInfo.InvariantCulture, "SSP {0} for NX {1} uninstalled ({2})", sspVersion, nxVersion, installPath));

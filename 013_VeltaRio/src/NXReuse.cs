@@ -152,7 +152,7 @@ namespace VeltaRio
         /// Removes one "name|path\" entry from the first matching reuse-library Pref node and saves
         /// only if something changed. Errors are logged and not rethrown.
         /// </summary>
-        private static void DelValueFromReuseLibFile(string profileName, string profilePath)
+        public static void DelValueFromReuseLibFile(string profileName, string profilePath)
         {
             string filePath = NXReuse.PathToReuseLibFile;
             if (!string.IsNullOrEmpty(filePath))

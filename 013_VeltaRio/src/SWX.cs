@@ -168,6 +168,7 @@ namespace VeltaRio
         {
             var versions = VersionsToUninstall.Count > 0 ? VersionsToUninstall.ToList() : new List<string> { VersionToUninstall };
             KLForm.SetSWSSPUninstallProgress(10, "");
+            KillSchrbdlgAndProfileManagerProcesses(); // they hold the install folders
             foreach (string version in versions)
             {
                 try

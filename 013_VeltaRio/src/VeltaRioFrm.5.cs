@@ -548,6 +548,8 @@ namespace VeltaRio {
 						NX.NXVersionMajor = NXInfo.GetVarFromNXInfoFile("UGII_MAJOR_VERSION");
 					}
 
+                    string reuseFile = NXRegistry.GetReuseLibFilePathFromRegistry();
+                    NXReuse.SetUserReuseLibPath(File.Exists(reuseFile) ? reuseFile : "");
                     FillReusePathListBox();
 
                     // When the permission check is skipped, the user must confirm. Declining turns

@@ -347,5 +347,37 @@ namespace VeltaRio.Tests
             form = Wizard.Open(argument);
             Assert.Equal(page, form.Page());
         }
+
+        [Fact]
+        public void NXWithAWritableReuseFileGetsTheReuseEntryThatUninstallRemoves()
+        {
+            // NX's user defaults file (a reuse file without a reuse line yet) and env file, as the info file names them
+            string dpv = Path.Combine(temp, "nx_user.dpv"), ssp = Path.Combine(temp, "SSP");
+            File.WriteAllText(dpv, "<PrefValues></PrefValues>");
+            File.WriteAllText(Path.Combine(temp, "ugii_env.dat"), "");
+            File.WriteAllText(NX.AllaRelInfoFile, $"UGII_MAJOR_VERSION=12\nUGII_MINOR_VERSION=0\nUGII_LOCAL_USER_DEFAULTS={dpv}\nUGII_ENV_FILE={Path.Combine(temp, "ugii_env.dat")}\n");
+            using (ZipArchive zip = ZipFile.Open(LangStuff.GetVarValue("SSP Zip Name"), ZipArchiveMode.Create)) zip.CreateEntry("1.3.0/NX12/SSP.dll");
+            typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.VeltaRio").GetProperty("IsFreshInst").SetValue(null, true);
+            form = Wizard.Open();
+            form.GoTo("nxConfigFileTab");
+            form.Press("nxConfigFileNextBtn");
+            foreach (var check in Application.OpenForms.OfType<CheckFilePermissions_Form>().ToList()) check.Close();
+            Assert.EndsWith("nx_user.dpv'", form.Get<ComboBox>("writableReuseLibComboBox").SelectedItem.ToString());
+
+            NX.SSPVersion = "1.3.0";
+            NX.SSPInstallPath = ssp;
+            form.GoTo("sspInstTab");
+            form.Press("sspInstBtn");
+            Wizard.WaitFor(() => form.Get<Button>("sspInstBtn").Enabled);
+            Assert.Contains("SSP 1.3.0|" + ssp, File.ReadAllText(dpv));
+
+            NX.VersionToUninstallSSPFrom = "12.0";
+            NX.SSPVersionToUninstall = "1.3.0";
+            form.GoTo("uninstallSSPDoItTab");
+            form.Press("uninstallSSPDoItBtn");
+            NXReuse.PathToReuseLibFile = null;
+            Assert.False(Directory.Exists(ssp));
+            Assert.DoesNotContain("SSP 1.3.0|", File.ReadAllText(dpv));
+        }
     }
 }
