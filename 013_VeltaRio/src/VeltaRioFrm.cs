@@ -372,6 +372,8 @@ namespace VeltaRio
 							NX.NXVersion = NXVersion;
                             // Throws if the NX version has no ".", which propagates out of Load.
                             NX.NXVersionMajor = NXVersion.Substring(0, NXVersion.IndexOf("."));
+							string reuseFile = NXRegistry.GetReuseLibFilePathFromRegistry();
+							NXReuse.SetUserReuseLibPath(File.Exists(reuseFile) ? reuseFile : "");
 							NX.SelectedVersion = sspVersion;
 							RefreshInstalledAndAvailableVersions(false);
 						}

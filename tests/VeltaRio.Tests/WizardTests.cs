@@ -379,5 +379,16 @@ namespace VeltaRio.Tests
             Assert.False(Directory.Exists(ssp));
             Assert.DoesNotContain("SSP 1.3.0|", File.ReadAllText(dpv));
         }
+
+        [Fact]
+        public void BackFromTheNXSwitchPageListsAWritableReuseFile()
+        {
+            File.WriteAllText(Path.Combine(temp, "nx_user.dpv"), "<PrefValues></PrefValues>");
+            File.WriteAllText(NX.AllaRelInfoFile, "UGII_LOCAL_USER_DEFAULTS=" + Path.Combine(temp, "nx_user.dpv") + "\n");
+            form = Wizard.Open("/tonxversion=nx12.0ssp1.3.0");
+            form.Press("instChoiceBackBtn");
+            NXReuse.PathToReuseLibFile = null;
+            Assert.Equal("nxReuseTab", form.Page());
+        }
     }
 }
