@@ -16,6 +16,9 @@ namespace VeltaRio
             get { return "AllaRel_NX.zip"; }
         }
 
+        public static WebClient WebClient => webClient;
+        public static bool Busy => webClient.IsBusy;
+
         private static string heruntergeladenString { get; set; }
 
         private static WebClient webClient = new WebClient

@@ -178,6 +178,7 @@ namespace VeltaRio
             this.sspVersionTable.Size = new System.Drawing.Size(756, 244);
             this.sspVersionTable.TabIndex = 16;
             this.sspVersionTable.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.SSPNXVersionTable_CellClick);
+            this.sspVersionTable.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.swSSPVersionTable_CellContentClick);
             // 
             // dataGridViewTextBoxColumn1
             // 

@@ -508,7 +508,7 @@ namespace VeltaRio
         }
 
         /// <summary>
-        /// The button column (index 1) shows the changelog of the row's version.
+        /// The button column (index 1) shows the changelog of the row's version (the NX table's too).
         /// </summary>
         private void swSSPVersionTable_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
@@ -518,7 +518,7 @@ namespace VeltaRio
             try
             {
                 string text = "";
-                foreach (ChangelogTuple entry in SWUpdater.GetChangelogForVersion(version))
+                foreach (ChangelogTuple entry in senderGrid == sspVersionTable ? NXUpdater.GetChangelogForVersion(version) : SWUpdater.GetChangelogForVersion(version))
                 {
                     text += entry.Version + Environment.NewLine + (LangStuff.Language == "de" ? entry.TextDE : entry.TextEN) + Environment.NewLine + Environment.NewLine;
                 }

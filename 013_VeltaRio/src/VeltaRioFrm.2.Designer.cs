@@ -326,6 +326,7 @@ namespace VeltaRio
             this.swNetPCComboBox.DropDown += new System.EventHandler(this.SWNetPCComboBox_DropDown);
             this.swNetPCComboBox.SelectedValueChanged += new System.EventHandler(this.SWNetPCComboBox_SelectedValueChanged);
             this.swNetPCComboBox.TextChanged += new System.EventHandler(this.SWNetPCComboBox_TextChanged);
+            this.swNetPCComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SWNetPCComboBox_KeyDown);
             this.swPortLicServTxtBox.AutoCompleteCustomSource.AddRange(new string[] {
             "15050"});
             this.swPortLicServTxtBox.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.Append;
@@ -337,6 +338,7 @@ namespace VeltaRio
             this.swPortLicServTxtBox.TabIndex = 1;
             this.swPortLicServTxtBox.Text = "15050";
             this.swPortLicServTxtBox.TextChanged += new System.EventHandler(this.SWPortLicServTxtBox_TextChanged);
+            this.swPortLicServTxtBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SWPortLicServTxtBox_KeyDown);
             this.swSSPInstTab.BackColor = System.Drawing.Color.White;
             this.swSSPInstTab.Controls.Add(this.swSSPShowInstallLogBtn);
             this.swSSPInstTab.Controls.Add(this.swSSPInstBackBtn);

@@ -177,6 +177,16 @@ namespace VeltaRio
                 installTabCtrl.SelectedTab = swSSPVers;
         }
 
+        /// <summary>As downloadSWSSPCancelBtn_Click: cancels any running download, then goes back to the version list.</summary>
+        private void downloadSSPCancelBtn_Click(object sender, EventArgs e)
+        {
+            if (InstDownloader.Busy)
+                InstDownloader.WebClient.CancelAsync();
+            if (NXDownloader.Busy)
+                NXDownloader.WebClient.CancelAsync();
+            installTabCtrl.SelectedTab = sspVers;
+        }
+
         private void downloadSWSSPStartBtn_Click(object sender, EventArgs e)
         {
             // The installer is started only after the progress bar reaches 100. A partial or

@@ -225,6 +225,7 @@ namespace VeltaRio
             this.downloadSSPCancelBtn.TabIndex = 16;
             this.downloadSSPCancelBtn.Text = "downloadSSPCancelBtn";
             this.downloadSSPCancelBtn.UseVisualStyleBackColor = true;
+            this.downloadSSPCancelBtn.Click += new System.EventHandler(this.downloadSSPCancelBtn_Click);
 
             this.downloadSSPActionDoneLbl.Anchor = ((System.Windows.Forms.AnchorStyles)
                 ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));

@@ -347,5 +347,32 @@ namespace VeltaRio.Tests
             form = Wizard.Open(argument);
             Assert.Equal(page, form.Page());
         }
+
+        [Fact]
+        public void NXDetailsShowsTheChangelogTheServerHasForTheVersion()
+        {
+            form = Wizard.Open("/tonxversion=nx1953.0ssp1.4.0");
+            form.Press("instChoiceNextBtn");
+            var table = form.Get<DataGridView>("sspVersionTable");
+            boxes.Shown.Clear();
+            // a click on row 1.4.0's Details button
+            typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(table, new object[] { new DataGridViewCellEventArgs(1, FirstColumn(table).IndexOf("1.4.0")) });
+            Assert.Contains("Version 1.4.0", boxes.Shown.Single());
+        }
+
+        [Fact]
+        public void BackAfterAFailedNXDownloadReturnsToTheVersionPage()
+        {
+            // the stand-in has no package of 1.3.0 to serve: its download fails
+            form = Wizard.Open("/tonxversion=nx1899.0ssp1.3.0");
+            form.Press("instChoiceNextBtn");
+            form.Press("SSPVersNextBtn");
+            Assert.Equal("downloadSSPVersionTab", form.Page());
+            var busy = typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.NXDownloader").GetProperty("Busy");
+            Wizard.WaitFor(() => !(bool)busy.GetValue(null));
+            form.Press("downloadSSPCancelBtn");
+            Assert.Equal("sspVers", form.Page());
+        }
     }
 }
