@@ -131,7 +131,7 @@ namespace VeltaRio
         private static void WebClient_DownloadFileCompleted(object sender,
             AsyncCompletedEventArgs e)
         {
-            if (!e.Cancelled)
+            if (!e.Cancelled && e.Error == null)
             {
                 VeltaRio.KLForm.Invoke(new Action(() =>
                 {
