@@ -412,8 +412,6 @@ namespace VeltaRio.Tests
             form.Press("instChoiceNextBtn");
             form.Press("SSPVersNextBtn");
             Assert.Equal("downloadSSPVersionTab", form.Page());
-            var busy = typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.NXDownloader").GetProperty("Busy");
-            Wizard.WaitFor(() => !(bool)busy.GetValue(null));
             Wizard.WaitFor(() => form.Get<Button>("downloadSSPCancelBtn").Text == LangStuff.GetText(2));
             Assert.Equal(LangStuff.GetText(2), form.Get<Button>("downloadSSPCancelBtn").Text);
             form.Press("downloadSSPCancelBtn");
