@@ -67,10 +67,7 @@ namespace AluFrame.Tests
                 File.WriteAllText(file, "part");
                 ((BeamDb)host.Addin.BeamDb).InsertTemplate(new AluTemplateData(id, (0.04, 0.01), new List<AluChannelData>(),
                     new List<AluSlotData>(), new Dictionary<string, string>()), new FileInfo(file));
-                var component = new ComponentClass(new PartDocClass(file), "Flat-1")
-                {
-                    Transform2 = new MathTransformClass { ArrayData = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0 } },
-                };
+                var component = new ComponentClass(new PartDocClass(file), "Flat-1");
                 assembly.Components.Add(component);
                 ((IAssemblyModel)host.Addin.SldWorks.GetActiveModel()).GetComponentByName("Flat-1").AddAttribute("KlAluBeam")
                     .SetContent(new XElement("AluBeam", id.ToXml()).ToString());

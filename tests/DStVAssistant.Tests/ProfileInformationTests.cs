@@ -83,5 +83,28 @@ namespace DStVAssistant.Tests
             viewModel.ExportItems(false);
             Assert.Equal(new[] { "Plate-1", "Beam-7" }, ReportControlViewModel.ExportPMP.NcBeams.Select(pair => pair.Item1.Name));
         }
+
+        [Fact]
+        public void ZoomSelectsTheNodesComponentInTheActiveDocument()
+        {
+            string assembly = Path.Combine(Started.Folder, "Zoom.SLDASM");
+            File.WriteAllText(assembly, "");
+            int errors = 0, warnings = 0;
+            var document = Started.App.OpenDoc6(assembly, (int)swDocumentTypes_e.swDocASSEMBLY, 0, "", ref errors, ref warnings);
+            var placed = new ComponentClass(new PartDocClass("Plate-2.SLDPRT"), "Plate-2");
+            var plate = SwConverter.Convert<Component>(placed);
+            new Zenledex.Part.Attributes.PartAttribute(plate, "Plate", "");
+            var viewModel = Report(entities => entities.WrappedPlates.Add((new DStVNcPlate(new Zenledex.Part.Plate(plate), false), plate)));
+            try
+            {
+                ReportControlViewModel.ZoomTo(viewModel.Nodes[2].Children.Single());
+                Assert.Equal(1, document.SelectionManager.GetSelectedObjectCount2(-1));
+                Assert.Same(placed, document.SelectionManager.GetSelectedObject6(1, -1));
+            }
+            finally
+            {
+                Started.App.CloseDoc(assembly);
+            }
+        }
     }
 }

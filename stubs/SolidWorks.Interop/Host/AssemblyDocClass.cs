@@ -10,7 +10,7 @@ namespace SolidWorks.Interop.sldworks
     {
         public AssemblyDocClass(string pathName, bool readOnly = false) : base(pathName, (int)swDocumentTypes_e.swDocASSEMBLY, readOnly)
         {
-            Extension = new ModelDocExtensionClass();
+            Extension = new ModelDocExtensionClass(this);
             LengthUnit = (int)swLengthUnit_e.swMM;
             Root = new ComponentClass(this, System.IO.Path.GetFileNameWithoutExtension(pathName));
         }

@@ -1,5 +1,6 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): a component of a stand-in assembly. It shows the feature
-// tree and path of the document it was made from, holds its name, transform and suppression, and has no geometry.
+// tree and path of the document it was made from, holds its name, transform (the identity unless moved) and suppression,
+// selects itself into the document its select data came from, and has no geometry.
 using System.Linq;
 using SolidWorks.Interop.swconst;
 
@@ -29,7 +30,7 @@ namespace SolidWorks.Interop.sldworks
         public dynamic SetSuppression2(int p1) { Suppressed = p1 == (int)swComponentSuppressionState_e.swComponentSuppressed; return true; }
         public dynamic Solving => document.GetType() == (int)swDocumentTypes_e.swDocASSEMBLY ? 0 : -1;
         public dynamic Name2 { get; set; }
-        public dynamic Transform2 { get; set; }
+        public dynamic Transform2 { get; set; } = new MathTransformClass { ArrayData = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0 } };
         public dynamic IsVirtual => false;
         public dynamic ExcludeFromBOM => false;
         public dynamic ReferencedConfiguration { get; set; } = "Default";
@@ -50,7 +51,7 @@ namespace SolidWorks.Interop.sldworks
         public bool MakeVirtual2(bool p1) => false;
         public bool RemoveMaterialProperty2(int p1, object p2) => false;
         public dynamic SaveVirtualComponent(object p1) => false;
-        public dynamic Select4(object p1, object p2, object p3) => false;
+        public dynamic Select4(object p1, object p2, object p3) => p2 is SelectDataClass data && data.Manager.Select(this, (bool)p1, (int)data.Mark);
         public dynamic SetMaterialPropertyValues2(object p1, object p2, object p3) => false;
         public dynamic SetVisibilityInAsmDisplayStates(object p1, object p2, object p3) => false;
     }

@@ -1,6 +1,6 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): an open document of the stand-in host. It holds its path,
-// title and type, its feature tree (the attribute features added to it) and its model-view manager; model queries give
-// empty results.
+// title and type, its feature tree (the attribute features added to it), its selection and its model-view manager; model
+// queries give empty results.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -53,7 +53,7 @@ namespace SolidWorks.Interop.sldworks
         public dynamic AddVerticalDimension2(object p1, object p2, object p3) => default;
         public dynamic BlankRefGeom() => default;
         public dynamic BlankSketch() => default;
-        public dynamic ClearSelection2(bool p1) => default;
+        public dynamic ClearSelection2(bool p1) { (SelectionManager as SelectionMgrClass)?.Clear(); return true; }
         public ConfigurationManager ConfigurationManager { get; set; }
         public dynamic EditCopy() => default;
         public dynamic EditRebuild3() => default;
@@ -75,7 +75,7 @@ namespace SolidWorks.Interop.sldworks
         public dynamic ModelViewManager { get; set; } = new ModelViewManagerClass();
         public dynamic Paste() => default;
         public bool Save3(int p1, ref int p2, ref int p3) => default;
-        public SelectionMgr SelectionManager { get; set; }
+        public SelectionMgr SelectionManager { get; set; } = new SelectionMgrClass();
         public dynamic ShowComponent2() => default;
         public dynamic ShowConfiguration2(object p1) => default;
         public dynamic SketchAddConstraints(object p1) => default;

@@ -1,6 +1,7 @@
 // Stand-in for the SolidWorks API (SolidWorks.Interop.sldworks): the extension of a stand-in document. It hands out
 // persist references for the objects it is asked about and holds the custom properties of each configuration
-// ("" for the document's own); selection and rebuild calls do nothing.
+// ("" for the document's own); it selects an assembly's components by name; other selection and rebuild calls do
+// nothing.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +11,9 @@ namespace SolidWorks.Interop.sldworks
     {
         private readonly List<object> referenced = new List<object>();
         private readonly Dictionary<string, CustomPropertyManagerClass> properties = new Dictionary<string, CustomPropertyManagerClass>();
+        private readonly ModelDoc2Class document;
+
+        public ModelDocExtensionClass(ModelDoc2Class document) => this.document = document;
 
         public byte[] GetPersistReference3(object p1)
         {
@@ -59,7 +63,11 @@ namespace SolidWorks.Interop.sldworks
         public dynamic MoveOrCopy(object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8, object p9) => null;
         public bool ReorderFeature(string p1, string p2, int p3) => false;
         public bool SaveAs(string p1, int p2, int p3, object p4, ref int p5, ref int p6) => false;
-        public bool SelectByID2(string p1, string p2, double p3, double p4, double p5, bool p6, int p7, object p8, int p9) => false;
+        public bool SelectByID2(string p1, string p2, double p3, double p4, double p5, bool p6, int p7, object p8, int p9)
+        {
+            var component = p2 == "COMPONENT" ? (document as AssemblyDocClass)?.GetComponentByName(p1) : null;
+            return component != null && ((SelectionMgrClass)document.SelectionManager).Select(component, p6, p7);
+        }
         public dynamic SetUserPreferenceDouble(object p1, object p2, object p3) => false;
         public dynamic SetUserPreferenceInteger(object p1, object p2, object p3) => false;
         public dynamic SetUserPreferenceString(object p1, object p2, object p3) => false;

@@ -10,7 +10,7 @@ namespace SolidWorks.Interop.sldworks
     {
         public PartDocClass(string pathName, bool readOnly = false) : base(pathName, (int)swDocumentTypes_e.swDocPART, readOnly)
         {
-            Extension = new ModelDocExtensionClass();
+            Extension = new ModelDocExtensionClass(this);
         }
 
         public dynamic ExportToDWG2(object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8, object p9) => false;
