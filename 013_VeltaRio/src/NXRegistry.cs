@@ -841,7 +841,7 @@ namespace VeltaRio
                             {
                                 // Only the exact unsuffixed name is deleted, so an entry with a
                                 // "_1" style suffix from a parallel install is left alone.
-                                if (verSubKey.Equals(lSSPKeyToUninstall))
+                                if (verSubKey.Equals(lSSPKeyToUninstall, StringComparison.OrdinalIgnoreCase))
                                 {
                                     // DeleteSubKey throws when the key still has subkeys. The
                                     // catch below then logs the error, and the entry stays.
@@ -896,7 +896,7 @@ namespace VeltaRio
                         {
                             foreach (string subKey in subKeys)
                             {
-                                if (subKey.Equals("SSP " + NX.SSPVersionToUninstall))
+                                if (subKey.Equals("SSP " + NX.SSPVersionToUninstall, StringComparison.OrdinalIgnoreCase))
                                 {
                                     rkNXWow64Key.DeleteSubKey(subKey);
                                 }
@@ -915,7 +915,7 @@ namespace VeltaRio
                         {
                             foreach (string subKey in subKeys)
                             {
-                                if (subKey.Equals("SSP " + NX.SSPVersionToUninstall))
+                                if (subKey.Equals("SSP " + NX.SSPVersionToUninstall, StringComparison.OrdinalIgnoreCase))
                                 {
                                     rkNXVersionKey.DeleteSubKey(subKey);
                                 }

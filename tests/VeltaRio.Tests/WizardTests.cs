@@ -41,6 +41,7 @@ namespace VeltaRio.Tests
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_SW2020SSP2.1.0", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelSW", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelNX", false);
+            hklm.DeleteSubKeyTree(@"SOFTWARE\Unigraphics Solutions", false);
             hklm.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\Zenledex GmbH\KLls", false);
             File.Delete(LangStuff.GetVarValue("SSP Zip Name"));
@@ -416,6 +417,21 @@ namespace VeltaRio.Tests
             Assert.Equal(LangStuff.GetText(2), form.Get<Button>("downloadSSPCancelBtn").Text);
             form.Press("downloadSSPCancelBtn");
             Assert.Equal("sspVers", form.Page());
+        }
+
+        [Fact]
+        public void NXUninstallFromTheSwitchRemovesTheProgramAndUninstallKeys()
+        {
+            // NX 12.0 as its registry lists it, and SSP 1.3.0 installed into it
+            LocalMachine.CreateSubKey(@"SOFTWARE\Unigraphics Solutions\NX\12.0").Dispose();
+            using (var key = LocalMachine.CreateSubKey(@"SOFTWARE\Zenledex GmbH\AllaRelNX\NX 12.0\SSP 1.3.0"))
+                key.SetValue("installPath", Directory.CreateDirectory(Path.Combine(temp, "SSP")).FullName);
+            LocalMachine.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130").Dispose();
+            form = Wizard.Open("/uninstallssp=1.3.0");
+            form.Press("uninstallSSPNextBtn");
+            form.Press("uninstallSSPDoItBtn");
+            Assert.Null(LocalMachine.OpenSubKey(@"SOFTWARE\Zenledex GmbH\AllaRelNX\NX 12.0\SSP 1.3.0"));
+            Assert.Null(LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130"));
         }
     }
 }
