@@ -214,7 +214,7 @@ INSERT INTO "en" VALUES (221, NULL, 'Double-click a version to activate it.');
 INSERT INTO "en" VALUES (222, NULL, 'NX options');
 INSERT INTO "en" VALUES (223, NULL, 'Change licence server');
 INSERT INTO "en" VALUES (224, NULL, 'SSP management');
-INSERT INTO "en" VALUES (226, NULL, 'SSP for SOLIDWORKS');
+INSERT INTO "en" VALUES (226, NULL, 'SSP for the CAD system');
 INSERT INTO "en" VALUES (227, NULL, 'The SSP versions will be uninstalled.');
 INSERT INTO "en" VALUES (228, NULL, 'SSP {0} will be uninstalled from NX {1}.');
 INSERT INTO "en" VALUES (229, NULL, 'Choose the versions to uninstall:');
@@ -455,7 +455,7 @@ INSERT INTO "de" VALUES (221, NULL, 'Doppelklicken Sie eine Version, um sie zu a
 INSERT INTO "de" VALUES (222, NULL, 'NX-Optionen');
 INSERT INTO "de" VALUES (223, NULL, 'Lizenzserver ändern');
 INSERT INTO "de" VALUES (224, NULL, 'SSP verwalten');
-INSERT INTO "de" VALUES (226, NULL, 'SSP für SOLIDWORKS');
+INSERT INTO "de" VALUES (226, NULL, 'SSP für das CAD-System');
 INSERT INTO "de" VALUES (227, NULL, 'Die SSP-Versionen werden deinstalliert.');
 INSERT INTO "de" VALUES (228, NULL, 'SSP {0} wird aus NX {1} deinstalliert.');
 INSERT INTO "de" VALUES (229, NULL, 'Wählen Sie die zu deinstallierenden Versionen:');

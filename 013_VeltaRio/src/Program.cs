@@ -430,7 +430,7 @@ namespace VeltaRio
             changeActiveSSPVersionLbl.Location = loc2;
 
             uninstallSSPWelcomeLbl.Text = string.Format(CultureInfo.InvariantCulture,
-                @"{0}", LangStuff.GetText(108) + LangStuff.GetText(285));
+                @"{0}", LangStuff.GetText(108) + LangStuff.GetText(226));
 
             uninstallSSPCaptionLbl.Text = string.Format(CultureInfo.InvariantCulture,
                 "{0} \n {1} {2}",
