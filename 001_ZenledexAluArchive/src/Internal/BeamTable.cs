@@ -20,7 +20,7 @@ namespace Zenledex.AluArchive.Internal
         /// a metric width of 40 becomes 0.04.
         /// </summary>
         private const double MetricFactor = 0.001;
-        private const double ImperialFactor = 39.370079;
+        private const double ImperialFactor = 0.0254;
 
         private const string ManufacturerKey = "manufacturer";
         private const string SlotSizeKey = "slotsize";
