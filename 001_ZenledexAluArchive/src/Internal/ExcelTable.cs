@@ -167,7 +167,7 @@ namespace Zenledex.AluArchive.Internal
             // must be kept.
             return workbookPart.SharedStringTablePart.SharedStringTable
                 .Elements<Spreadsheet.SharedStringItem>()
-                .Select(i => i.Text.Text)
+                .Select(i => i.Text?.Text ?? string.Concat(i.Elements<Spreadsheet.Run>().Select(r => r.Text?.Text)))
                 .ToArray();
         }
 
