@@ -48,6 +48,11 @@ namespace Zenledex.AluArchive.Sw
 		public void Run()
 		{
 			DirectoryInfo libraryFolder = AskDirectory();
+			if (libraryFolder == null)
+			{
+				return;
+			}
+
 			AluArchive aluArchive = new AluArchive(libraryFolder);
 			// "s" sortable pattern gives e.g. "2024-05-01T14:30:05"; colons are invalid in Windows
 			// file names, so they become dashes, and the same stamp pairs the Tables and Templates
