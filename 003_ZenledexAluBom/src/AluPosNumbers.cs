@@ -218,7 +218,7 @@ namespace Zenledex.AluBom
           if ( numbersConflictsAmong.Count == 0 )
           {
             //No existing number is known: Use the next highest number.
-            number = Math.Max( usedNumbers.Max(), BeamPosNoOffset ) + 1;
+            number = Math.Max( usedNumbers.Max() + 1, BeamPosNoOffset );
           }
           else
           {
@@ -285,7 +285,7 @@ namespace Zenledex.AluBom
           if ( numbersConflictsAmong.Count == 0 )
           {
             //No existing number is known: Use the next highest number.
-            number = Math.Max( usedNumbers.Max(), PartPosNoOffset ) + 1;
+            number = Math.Max( usedNumbers.Max() + 1, PartPosNoOffset );
           }
           else
           {
