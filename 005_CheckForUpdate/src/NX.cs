@@ -25,7 +25,8 @@ namespace CheckForUpdate
                 {"versionforallregions", ""},
                 {"id", id}
             };
-            Task.Run(async () => await HandlerPOST.RunPostNX(postData).ConfigureAwait(false)).Wait(2000);
+            if (!Task.Run(async () => await HandlerPOST.RunPostNX(postData).ConfigureAwait(false)).Wait(2000))
+                return "";
             var xmldoc = new XmlDocument();
             xmldoc.LoadXml(HandlerXML.GetXMLContent(id));
 
@@ -133,7 +134,7 @@ namespace CheckForUpdate
             }
             catch
             {
-                return null;
+                return Enumerable.Empty<string>();
             }
             var xmldoc = new XmlDocument();
 
@@ -143,7 +144,7 @@ namespace CheckForUpdate
             }
             catch
             {
-                return null; 
+                return Enumerable.Empty<string>(); 
             }
             var res = xmldoc.GetElementsByTagName(NXVersionsTag);
 
