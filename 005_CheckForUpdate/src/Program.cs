@@ -59,6 +59,8 @@ namespace CheckForUpdate
 
             if (args.Length == 2 || args.Length == 3 || args.Length == 4 || args.Length == 5 || args.Length == 6)
             {
+                OverwriteFile = true;
+
                 for (int i = 0; i < args.Length; i++)
                 {
                     if (args[i].ToLower(CultureInfo.InvariantCulture).StartsWith("/program=", StringComparison.OrdinalIgnoreCase) && args[i].Length > "/program=".Length)
@@ -90,8 +92,6 @@ namespace CheckForUpdate
                     {
                         ConsoleOutput = true;
                     }
-
-                    OverwriteFile = true;
 
                     if (args[i].ToLower(CultureInfo.InvariantCulture).StartsWith("/overwrite=", StringComparison.OrdinalIgnoreCase) && args[i].Length > "/overwrite=".Length)
                     {
@@ -279,7 +279,11 @@ namespace CheckForUpdate
             Localization.ReaderDB = readerDB;
             IP = Localization.GetIPAddress();
             if (String.IsNullOrEmpty(IP))
+            {
+                Continent = "Europe";
+                Country = "%-Germany-%";
                 return;
+            }
 
             string continent = Localization.GetContinentForIP(IP);
             string country = Localization.GetCountryForIP(IP);
