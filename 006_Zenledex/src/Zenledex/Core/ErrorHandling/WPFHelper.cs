@@ -14,7 +14,7 @@ namespace Zenledex.Core.ErrorHandling
         public static System.Windows.Media.ImageSource WindowsErrorIconSource()
         {
             System.Drawing.Icon systemIcon = System.Drawing.SystemIcons.Error;
-            return Imaging.CreateBitmapSourceFromHBitmap(systemIcon.ToBitmap().GetHbitmap(), System.IntPtr.Zero, Int32Rect.Empty,
+            return Imaging.CreateBitmapSourceFromHIcon(systemIcon.Handle, Int32Rect.Empty,
                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
         }
 
@@ -23,7 +23,7 @@ namespace Zenledex.Core.ErrorHandling
         public static System.Windows.Media.ImageSource WindowsWarningIconSource()
         {
             System.Drawing.Icon systemIcon = System.Drawing.SystemIcons.Warning;
-            return Imaging.CreateBitmapSourceFromHBitmap(systemIcon.ToBitmap().GetHbitmap(), System.IntPtr.Zero, Int32Rect.Empty,
+            return Imaging.CreateBitmapSourceFromHIcon(systemIcon.Handle, Int32Rect.Empty,
                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
         }
 
