@@ -16,6 +16,7 @@ namespace Zenledex.Core.GUI.Progress {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private AsyncProgressBar progressBar;
+        private readonly ManualResetEvent progressBarCreated = new ManualResetEvent(false);
         private Thread progressThread;
         private Timer timerThread;
 
@@ -69,8 +70,8 @@ namespace Zenledex.Core.GUI.Progress {
             this.progressThread.IsBackground = true; // does not keep the process alive
             this.progressThread.Start();
             // StepFinished and the timer use progressBar, which Run sets on the new thread. This
-            // pause gives it time to be assigned, but does not guarantee it.
-            Thread.Sleep(100); // wait for initialization
+            // waits until it has been assigned.
+            this.progressBarCreated.WaitOne(); // wait for initialization
             // The first tick comes after 100 ms, and later ticks every 500 ms.
             this.timerThread = new Timer(TimerEvent,null,100,500);
         }
@@ -88,6 +89,7 @@ namespace Zenledex.Core.GUI.Progress {
                 log.Error(args.Exception);
             };
             this.progressBar.SetTitle(this.title);
+            this.progressBarCreated.Set();
             try {
                 this.progressBar.Show();
                 // Keeps this thread running the message loop until it is aborted or the dispatcher
