@@ -129,7 +129,7 @@ namespace Zenledex.Core.GUI.ToDoManager
         public ToDoItem(ToDoSeverity severity, string text, string category, List<PersistReference> referenceComponents) : this(severity, text, category)
         {
             // The caller's list replaces the empty one as is, so later changes to it show up here.
-            ComponentReferences = referenceComponents;
+            ComponentReferences = referenceComponents ?? ComponentReferences;
             if (referenceComponents != null)
             {
                 foreach (var reference in referenceComponents)
