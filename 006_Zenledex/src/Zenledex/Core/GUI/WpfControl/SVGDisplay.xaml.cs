@@ -38,7 +38,7 @@ namespace Zenledex.Core.GUI.WpfControl
                 // An empty path or a missing file clears the Frame by setting null.
                 if (!string.IsNullOrEmpty(uriFileLocation) && File.Exists(uriFileLocation))
                 {
-                    svgpath = new Uri(uriFileLocation);
+                    svgpath = new Uri(Path.GetFullPath(uriFileLocation));
                 }
                 else
                 {
