@@ -28,6 +28,7 @@ namespace Zenledex.Core.GUI.WpfControl
         /// </summary>
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
+            base.OnSelectedItemChanged(e);
             SelectedItemEx = e.NewValue;
         }
     }
