@@ -28,7 +28,7 @@ namespace Zenledex.Core.PmpClasses
 
 		#region Protected
 
-		protected override PropertyManagerPageControl GetControl() => combobox;
+		protected override PropertyManagerPageControl GetControl() => (PropertyManagerPageControl)combobox;
 
 		#endregion Protected
 
