@@ -183,9 +183,9 @@ namespace Zenledex.Core
             var sepChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
             string yearS = "";
             var idx = revS.IndexOfAny(sepChars);
-            // At least one character must follow the four digits; otherwise, or with no digit at
+            // The four digits must fit within the string; otherwise, or with no digit at
             // all, the result is an empty string.
-            if (idx >= 0 && idx + 4 < revS.Length)
+            if (idx >= 0 && idx + 4 <= revS.Length)
                 yearS = revS.Substring(idx, 4);
 
             return yearS;
