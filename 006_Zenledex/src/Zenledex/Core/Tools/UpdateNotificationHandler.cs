@@ -68,6 +68,10 @@ namespace Zenledex.Core.Tools
             if( !IsIgnoreUpdates )
                 foreach( var h in HandlerCollection )
                 {
+                    if( h.Key != ( (AssemblyDoc)Solidworks.ActiveDoc )?.GetUid() )
+                    {
+                        continue;
+                    }
                     try
                     {
                         h.Value.Save();
@@ -143,6 +147,10 @@ namespace Zenledex.Core.Tools
                                 foreach( var item in sketches.Descendants("SketchData") )
                                 {
                                     var Sketch = new SketchData(item);
+                                    if( Sketch.Sketch == null )
+                                    {
+                                        continue;
+                                    }
                                     // Entries are keyed by the stored identifier, overwriting an
                                     // in-memory entry with the same key.
                                     ObservableSketches[Sketch.Identifier] = Sketch;
@@ -262,15 +270,6 @@ namespace Zenledex.Core.Tools
             {
                 try
                 {
-                    if( xmlAttribute != null )
-                    {
-                        // The old attribute feature is deleted and a new one created, so the
-                        // stored tree is always fully replaced rather than merged.
-                        xmlAttribute.Delete();
-                    }
-
-                    xmlAttribute = XmlAttribute.CreateAttributeInAssembly(Solidworks.ActiveAssembly , "UpdateCheckAttribute");
-
                     XElement Root = new XElement("UpdateCheckAttribute");
 
                     XElement SketchList = new XElement("Sketches");
@@ -282,6 +281,14 @@ namespace Zenledex.Core.Tools
 
                     Root.Add(SketchList);
 
+                    if( xmlAttribute != null )
+                    {
+                        // The old attribute feature is deleted and a new one created, so the
+                        // stored tree is always fully replaced rather than merged.
+                        xmlAttribute.Delete();
+                    }
+
+                    xmlAttribute = XmlAttribute.CreateAttributeInAssembly(Solidworks.ActiveAssembly , "UpdateCheckAttribute");
 
                     xmlAttribute.XmlTree = Root;
                 }
@@ -378,7 +385,7 @@ namespace Zenledex.Core.Tools
                     // Resolves the sketch again from the stored reference, so the sketch feature
                     // must still exist in the open assembly.
                     var feature = PersistReference.FromHexString(SketchIdentifier).GetObject<Feature>();
-                    Sketch = feature.GetAsSpecificFeature<Sketch>();
+                    Sketch = feature?.GetAsSpecificFeature<Sketch>();
 
                     var segments = element.Descendants(LookUp.Segments).FirstOrDefault();
                     if( segments != null )
