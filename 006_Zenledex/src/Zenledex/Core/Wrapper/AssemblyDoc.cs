@@ -185,7 +185,7 @@ namespace Zenledex.Core.Wrapper
 				(from component in assemblyDoc.GetComponents(false)
 				 where component.IsAssembly
 				 select (AssemblyDoc) component.GetModelDoc())
-				.FirstOrDefault(assembly => assembly.GetOrCreateUid().Equals(assemblyUid, StringComparison.OrdinalIgnoreCase));
+				.FirstOrDefault(assembly => !assembly.IsWca() && assembly.GetOrCreateUid().Equals(assemblyUid, StringComparison.OrdinalIgnoreCase));
 
 			return document != null;
 		}
@@ -213,6 +213,12 @@ namespace Zenledex.Core.Wrapper
 
 			var assemblyDoc = (AssemblyDoc) modelDoc;
 
+			if (assemblyDoc.IsWca())
+			{
+				component = null;
+				return false;
+			}
+
 			if (assemblyDoc.GetOrCreateUid().Equals(assemblyUid, StringComparison.OrdinalIgnoreCase))
 			{
 				// A matching root is returned only when includeRoot is set; otherwise the method
@@ -234,6 +240,7 @@ namespace Zenledex.Core.Wrapper
 				 where candidate.IsAssembly
 				 select (candidate, (AssemblyDoc) candidate.GetModelDoc())
 				 into assembly
+				 where !assembly.Item2.IsWca()
 				 select (assembly.candidate, assemblyUid: assembly.Item2.GetOrCreateUid()))
 				.FirstOrDefault(c => c.assemblyUid.Equals(assemblyUid, StringComparison.OrdinalIgnoreCase));
 
