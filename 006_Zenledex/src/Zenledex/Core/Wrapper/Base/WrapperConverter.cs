@@ -31,9 +31,10 @@ namespace Zenledex.Core.Wrapper.Base
         public IEnumerable<TTo> Convert(params object[] values)
         {
             if (values == null) return null;
-            // Elements are not unwrapped here, so wrapper instances are filtered out; the result
+            // Elements are unwrapped first, as in the single-value overload; the result
             // is lazy.
-            return values.Where(x => x is TFrom).Select(x => Convert((TFrom)x));
+            return values.Select(x => x is IWrapper wrapper ? wrapper.Data : x)
+                .Where(x => x is TFrom).Select(x => Convert((TFrom)x));
         }
     }
 }
