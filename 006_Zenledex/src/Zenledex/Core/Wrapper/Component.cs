@@ -930,12 +930,12 @@ namespace Zenledex.Core.Wrapper
             string folderName = null;
             foreach (var folder in folders)
             {
-                // The component's full Name must equal a feature name in the folder exactly, with
-                // case counted. The first folder that matches wins.
+                // The last '/' segment of the component's Name must equal a feature name in the
+                // folder exactly, with case counted. The first folder that matches wins.
                 if (folder.GetAsSpecificFeature<FeatureFolder>()
                     .GetFeatures()
                     .Select(f => f.Name)
-                    .Contains(this.Name))
+                    .Contains(this.Name.Split('/').Last()))
                 {
                     folderName = folder.Name;
                     break;
