@@ -92,8 +92,9 @@ namespace Zenledex.Core.Wrapper
             // Visibility codes and components come back as two parallel arrays, and entry i of one
             // describes entry i of the other.
             var swVisibilities = (int[])SwConfiguration.GetDisplayStateComponentVisibility(displayStateName, onlyHidden, topLevelOnly, out object visComps);
-            // A null visComps makes Select throw, so an empty or failed native result does not
-            // yield an empty list here.
+            if (swVisibilities == null || visComps == null)
+                return result;
+            // An empty or failed native result yields an empty list above.
             var components = (visComps as object[]).Select(obj => Component.Converter.Convert(obj)).ToArray();
             // The loop runs over the visibility array and assumes the component array is at least
             // as long.
