@@ -97,7 +97,12 @@ namespace Zenledex.Core.Wrapper.Drawings
             // Entities and their types come from two separate calls and are paired by index, so
             // both arrays must have the same order and length.
             object[]? objects = SwAnnotation.GetAttachedEntities3();
-            swSelectType_e[] types = ((int[])SwAnnotation.GetAttachedEntityTypes()).Select(index => (swSelectType_e)index).ToArray();
+            int[]? rawTypes = (int[]?)SwAnnotation.GetAttachedEntityTypes();
+            if (objects == null || rawTypes == null)
+            {
+                return attachedEntities;
+            }
+            swSelectType_e[] types = rawTypes.Select(index => (swSelectType_e)index).ToArray();
 
             for (int i = 0; i < objects.Length; i++)
             {
