@@ -77,10 +77,9 @@ namespace Zenledex.Core.Wrapper.Drawings
             return SwView.SelectEntity(entity.GetEntity(), append);
         }
         /// <summary>
-        /// Unlike GetVisibleEntities, a null result from the API is cast and enumerated without a
-        /// null check here.
+        /// As with GetVisibleEntities, a null result from the API gives an empty sequence.
         /// </summary>
-        public IEnumerable<Component> GetVisibleComponents() => ((object[])SwView.GetVisibleComponents()).Select(comp => Component.Converter.Convert(comp));
+        public IEnumerable<Component> GetVisibleComponents() => ((object[])SwView.GetVisibleComponents())?.Select(comp => Component.Converter.Convert(comp)) ?? Enumerable.Empty<Component>();
         /// <summary>
         /// Only edges, faces and vertices are converted; any other entity type returns null rather
         /// than an empty sequence, while a null array from the API gives an empty sequence.
@@ -100,7 +99,7 @@ namespace Zenledex.Core.Wrapper.Drawings
                     return null;
             }
         }
-        public List<Annotation> GetAnnotations() => ((object[])SwView.GetAnnotations()).Select(swAnn => Annotation.Converter.Convert(swAnn)).ToList();
+        public List<Annotation> GetAnnotations() => ((object[])SwView.GetAnnotations())?.Select(swAnn => Annotation.Converter.Convert(swAnn)).ToList() ?? new List<Annotation>();
         /// <summary>
         /// Returns an instance of <c>ViewOutline</c> which contains the positions of the Lower Left Corner and the Upper Right Corner of the view, relative to the position of the view.
         /// </summary>
