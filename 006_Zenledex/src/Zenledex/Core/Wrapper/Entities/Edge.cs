@@ -78,9 +78,9 @@ namespace Zenledex.Core.Wrapper.Entities
 
         public (Point start, Point end) GetPoints()
         {
-            // A full circle has no vertices, so its end points are taken by evaluating the curve
-            // at its parameter limits instead.
-            if (this.IsFullCircle())
+            // A closed edge such as a full circle has no vertices, so its end points are taken by
+            // evaluating the curve at its parameter limits instead.
+            if (this.IsFullCircle() || this.GetStartVertex() == null)
             {
                 this.GetCurve();
                 CurveParamData curveParams = this.GetCurveParams();
@@ -291,6 +291,8 @@ namespace Zenledex.Core.Wrapper.Entities
             // Only the interop edge is taken over from the resolved wrapper. The temporary wrapper
             // is discarded.
             this.edge = edge.edge;
+
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)
