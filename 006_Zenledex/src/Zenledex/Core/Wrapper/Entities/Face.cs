@@ -478,6 +478,8 @@ namespace Zenledex.Core.Wrapper.Entities
 			var deserialized = entityRef.GetObject<Face>();
 
 			this.SwFace = deserialized.SwFace;
+
+			reader.Skip();
 		}
 
 		public void WriteXml(System.Xml.XmlWriter writer)
