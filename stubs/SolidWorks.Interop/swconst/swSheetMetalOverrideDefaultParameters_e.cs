@@ -3,6 +3,7 @@ namespace SolidWorks.Interop.swconst
 {
     public enum swSheetMetalOverrideDefaultParameters_e
     {
-        swSheetMetalOverrideDefaultParameters_Thickness = 0
+        swSheetMetalOverrideDefaultParameters_Thickness = 0,
+        swSheetMetalOverrideDefaultParameters_Radius = 1
     }
 }

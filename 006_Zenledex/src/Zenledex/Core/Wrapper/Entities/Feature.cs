@@ -308,7 +308,7 @@ namespace Zenledex.Core.Wrapper.Entities
 
             data.AccessSelections(modeldoc.modelDoc, null);
             data.SetOverrideDefaultParameter2(
-                (int)swSheetMetalOverrideDefaultParameters_e.swSheetMetalOverrideDefaultParameters_Thickness,
+                (int)swSheetMetalOverrideDefaultParameters_e.swSheetMetalOverrideDefaultParameters_Radius,
                 true);
             data.BendRadius = bendradius;
 
