@@ -54,9 +54,8 @@ namespace Zenledex.Core.Wrapper
             // same name.
             var indexWhere = nameList.Where(P => P.Value.ToLower() == name.ToLower());
             var countWhere = indexWhere.Select(P => P.Key);
-            // With no match this returns 0, which is also the index of the first equation, so a
-            // missing name cannot be told apart from index 0.
-            var result = countWhere.FirstOrDefault();
+            // With no match this returns -1, so a missing name cannot be taken for a valid index.
+            var result = countWhere.DefaultIfEmpty(-1).First();
             return result;
         }
 
@@ -87,6 +86,10 @@ namespace Zenledex.Core.Wrapper
             // Index -1 appends the equation at the end, and it applies to all configurations. The
             // left side is wrapped in quotes so it matches the form SplitEquationStr expects.
             var result = SwEquationManager.Add3(-1, $"\"{left}\" = {right}", false, (int)SwConst.swInConfigurationOpts_e.swAllConfiguration, null);
+            if (result < 0)
+            {
+                throw new InvalidOperationException("Equation could not be added.");
+            }
         }
 
         public void SetEquation(int index, string equation)
