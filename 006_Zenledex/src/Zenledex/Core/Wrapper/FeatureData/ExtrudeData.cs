@@ -68,7 +68,7 @@ namespace Zenledex.Core.Wrapper.FeatureData
         public object[] GetContoursOrRegions()
         {
             // A missing contour list becomes an empty array, so the result is never null.
-            object[] rawSketchContours = SwExtrudeFeatureData.Contours ?? new object[0];
+            object[] rawSketchContours = SwExtrudeFeatureData.Contours as object[] ?? new object[0];
             var regionsOrContours = new object[rawSketchContours.Length];
 
             for (int i = 0; i != rawSketchContours.Length; i++)
