@@ -620,9 +620,9 @@ namespace Zenledex.Core.Wrapper
 
             // The two switches map to bit values 1 and 2 of the delete options. For example,
             // deleteChildren true and deleteAbsorbed true give 3, and both false give 0.
-            options += deleteChildren ? 1 : 0;
+            options += deleteChildren ? (int)swDeleteSelectionOptions_e.swDelete_Children : 0;
 
-            options += deleteAbsorbed ? 2 : 0;
+            options += deleteAbsorbed ? (int)swDeleteSelectionOptions_e.swDelete_Absorbed : 0;
 
             return Extension.DeleteSelection2(options);
         }
