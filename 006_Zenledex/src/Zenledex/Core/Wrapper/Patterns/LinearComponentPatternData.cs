@@ -159,13 +159,13 @@ namespace Zenledex.Core.Wrapper.Patterns
             => swFeatureData.GetTransform(instanceIndex).ToMatrix();
 
         /// <summary>
-        /// Throws InvalidOperationException when no seed leaf name contains the search name of the
+        /// Throws InvalidOperationException when no seed leaf has the same search name as the
         /// instance.
         /// </summary>
         public Matrix GetRelativeTransform(Component instanceComponent)
         {
             // Seed and instance are matched by short name with the last dash segment removed.
-            Component seedingComponent = SeedLeafs.First(comp => comp.ShortName.Contains(GetSearchName(instanceComponent)));
+            Component seedingComponent = SeedLeafs.First(comp => GetSearchName(comp) == GetSearchName(instanceComponent));
             Matrix transform = seedingComponent.Transform;
             transform = transform.Invert();
 
@@ -179,7 +179,7 @@ namespace Zenledex.Core.Wrapper.Patterns
         /// </summary>
         public Int32 GetIndex(Component component)
         {
-            Component seedingComponent = SeedLeafs.FirstOrDefault(comp => comp.ShortName.Contains(GetSearchName(component)))
+            Component seedingComponent = SeedLeafs.FirstOrDefault(comp => GetSearchName(comp) == GetSearchName(component))
                 ?? throw new ArgumentException("Could not find seeding component in pattern", nameof(component));
             List<Matrix> seedTransforms;
             Matrix differenceTransform = seedingComponent.Transform;
