@@ -172,7 +172,7 @@ namespace Zenledex.Core.Wrapper.Sketches
         {
             SketchRelationManager relationManager = SwSketch.RelationManager;
             return
-                ((object[])relationManager.GetRelations((int)swSketchRelationFilterType_e.swAll)).Cast<SwSketchRelation>().Where(
+                ((object[])relationManager.GetRelations((int)swSketchRelationFilterType_e.swAll) ?? Array.Empty<object>()).Cast<SwSketchRelation>().Where(
                                                                                                                                  relation =>
                                                                                                                                      PermittedRelations.Contains(
                                                                                                                                       relation.GetRelationType()));
