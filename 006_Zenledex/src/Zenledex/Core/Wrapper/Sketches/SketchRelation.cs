@@ -127,7 +127,8 @@ namespace Zenledex.Core.Wrapper.Sketches
                     p2Point = p2.Position;
                 string p1String = p1.GetSketch().ToFeature().GetNameForSelection(out _),
                     p2String = p2.GetSketch().ToFeature().GetNameForSelection(out _),
-                    sketchSring = this.sketch.ToFeature().GetNameForSelection(out _);
+                    sketchSring = this.sketch?.ToFeature().GetNameForSelection(out _)
+                        ?? (p1String.Contains("@") ? p2String : p1String);
                 // The point whose sketch name has no '@' is passed first with its position, and
                 // the other point's sketch name is attached to the second position. If both names
                 // lack '@', p1 is taken as the first.
