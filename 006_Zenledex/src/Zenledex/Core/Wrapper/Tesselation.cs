@@ -146,11 +146,14 @@ namespace Zenledex.Core.Wrapper{
 
 		/// <summary>
 		/// Both flags must be on before tessellating, or the face-facet map and the vertex
-		/// parameters are not available. The caller still has to call Tesselate afterwards.
+		/// parameters are not available. If either flag is off, it is turned on and the method tessellates again.
 		/// </summary>
 		public List<Facet> GetFaceTesselation(Face face) {
-			NeedFaceFacetMap = true;
-			NeedVertexParams = true;
+			if(!NeedFaceFacetMap || !NeedVertexParams) {
+				NeedFaceFacetMap = true;
+				NeedVertexParams = true;
+				Tesselate();
+			}
 			List<Facet> facets = new List<Facet>();
 			foreach(int facetID in GetFaceFacets(face)){
 				List<Point> vertices = new List<Point>();
