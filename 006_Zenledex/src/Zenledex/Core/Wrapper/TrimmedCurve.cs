@@ -9,7 +9,7 @@ namespace Zenledex.Core.Wrapper
         /// Hides the base converter so that converting a raw curve produces a TrimmedCurve and not
         /// a plain Curve.
         /// </summary>
-        internal new static IConverter<TrimmedCurve> Converter { get; } = new WrapperConverter<SolidWorks.Interop.sldworks.Curve, TrimmedCurve>();
+        internal new static IConverter<TrimmedCurve> Converter { get; } = new WrapperConverter<global::SolidWorks.Interop.sldworks.Curve, TrimmedCurve>();
 
         /// <summary>
         /// Copies through the base class and then wraps the raw curve again, so the result keeps
