@@ -419,11 +419,8 @@ namespace Zenledex.Core.Wrapper
                 return component.GetFeatureByName(Name).Select(append, selectData);
             }
 
-            // With no component, a new wrapper around the same attribute calls Select again with
-            // the same arguments.
-            XmlAttribute attribute = new XmlAttribute(SwAttribute);
-
-            return attribute.Select(append, selectData);
+            // With no component, there is no feature to select through, so selection fails.
+            return false;
         }
 
         public void SelectStrict(bool append, SelectData selectData)
