@@ -58,10 +58,14 @@ namespace Zenledex.Core.Sw
             // An assembly cannot contain itself as a component.
             if (Equals(model)) { throw new ArgumentException(InternalStrings.RecursiveModelAttempt); }
 
-            // The model's title is passed as the file path to AddComponent5.
-            var path = model.GetTitle();
+            // The model's full file path is passed to AddComponent5; the title is used only when
+            // no path is available.
+            string path = null;
             try
             {
+                path = (model as ModelDoc)?.ApiModelDoc?.GetPathName();
+                if (string.IsNullOrEmpty(path)) { path = model.GetTitle(); }
+
                 // The configuration is applied only when one is given; null keeps the default
                 // configuration. A null component is reported as a failed call rather than
                 // returned.
