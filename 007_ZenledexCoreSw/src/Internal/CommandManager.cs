@@ -475,7 +475,7 @@ namespace Zenledex.Core.Sw.Internal
                     // Tabs are looked up again by title because the tab objects made by AddToolbar
                     // are not kept; the whole lookup sits in one try, so a single failed lookup
                     // skips every tab of that toolbar.
-                    var toDelete = toolbar.ModelTypes
+                    var toDelete = toolbar.ModelTypes.Where(t => t != ModelType.None)
                         .Select(t => (int)GetApiModelType(t)).Select(t => this.ApiCommandManager.GetCommandTab(t, toolbar.Title))
                         .Where(t => t != null).ToList();
                     foreach (var item in toDelete)
