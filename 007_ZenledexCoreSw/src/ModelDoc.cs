@@ -894,7 +894,7 @@ namespace Zenledex.Core.Sw
 		{
 			try
 			{
-				var apiManager = ApiModelDoc.Extension[string.Empty];
+				var apiManager = ApiModelDoc.Extension.CustomPropertyManager[string.Empty];
 				if (apiManager is null)
 					throw new CadCallException(ApiModelDoc.Extension.GetFullMemberName(nameof(ApiModelDoc.Extension.CustomPropertyManager)));
 				return new CustomProperties(apiManager);
