@@ -69,9 +69,9 @@ namespace Zenledex.Core.Sw
 
         public bool Equals(IModelObject? other)
         {
-            // Identity is the wrapped API object, not the persist reference, so items from
-            // different lookups of the same object compare equal.
-            return (other is ModelObject mdlObj) && (apiObject.Equals(mdlObj.apiObject));
+            // Identity is the persist reference within the model, not the wrapped API object, so
+            // items from different lookups of the same object compare equal.
+            return (other is ModelObject mdlObj) && Context.Equals(mdlObj.Context) && string.Equals(persistRef, mdlObj.persistRef, StringComparison.Ordinal);
         }
 
         public override bool Equals(object? obj)
@@ -82,9 +82,9 @@ namespace Zenledex.Core.Sw
 
         public override int GetHashCode()
         {
-            // Hashes from the same API object that Equals compares, so equal items always hash
+            // Hashes from the same persist reference that Equals compares, so equal items always hash
             // alike.
-            return apiObject.GetHashCode();
+            return persistRef.GetHashCode();
         }
 
         public override string ToString()
