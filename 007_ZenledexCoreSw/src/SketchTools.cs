@@ -71,7 +71,7 @@ namespace Zenledex.Core.Sw
             try
             {
                 // Only the create call runs with AddToDB on; it is switched off again before
-                // returning. If the call returns null or throws, it stays on.
+                // returning, also when the call returns null or throws.
                 ApiSketchManager.AddToDB = true;
                 SolidWorks.Interop.sldworks.SketchSegment apiLine = ApiSketchManager.CreateLine(apiStart.X, apiStart.Y, apiStart.Z, apiEnd.X, apiEnd.Y, apiEnd.Z);
                 if (apiLine is null)
@@ -94,6 +94,7 @@ namespace Zenledex.Core.Sw
                 return new SketchLine((SolidWorks.Interop.sldworks.SketchLine)apiLine, context);
             }
             catch (ExternalException e) { throw new CadInteropException(e); }
+            finally { ApiSketchManager.AddToDB = false; }
         }
         /// <inheritdoc/>
         public ISketchPoint AddPoint(Point point, bool local = false)
@@ -111,6 +112,7 @@ namespace Zenledex.Core.Sw
                 return new SketchPoint(apiPoint, context);
             }
             catch (ExternalException e) { throw new CadInteropException(e); }
+            finally { ApiSketchManager.AddToDB = false; }
         }
         /// <inheritdoc/>
         public ISketchArc AddCircle(Point center, double radius, bool local = false)
@@ -138,6 +140,7 @@ namespace Zenledex.Core.Sw
                 return new SketchArc((SolidWorks.Interop.sldworks.SketchArc)apiArc, context);
             }
             catch (ExternalException e) { throw new CadInteropException(e); }
+            finally { ApiSketchManager.AddToDB = false; }
         }
         /// <inheritdoc/>
         public ISketchArc Add3DCircle(Point center, double radius, Plane sketchPlane)
@@ -194,6 +197,7 @@ namespace Zenledex.Core.Sw
                 return new SketchArc((SolidWorks.Interop.sldworks.SketchArc)apiArc, context);
             }
             catch (ExternalException e) { throw new CadInteropException(e); }
+            finally { ApiSketchManager.AddToDB = false; }
         }
     }
 }
