@@ -272,8 +272,12 @@ namespace Zenledex.Core.Sw
 
 				object resObj = swTmpBodyCopy.Operations2((int)swBodyOperationType_e.SWBODYADD, swToolBodyCopy, out int swResInt);
 				swBodyOperationError_e swRes = (swBodyOperationError_e)swResInt;
-				// Unlike Cut, every non-success result of the union throws, including a boolean
-				// failure.
+				// As in Cut, non-manifold and boolean failures are treated as "no result" and return
+				// an empty array; every other non-success result of the union throws.
+				if (swRes == swBodyOperationError_e.swBodyOperationNonManifold || swRes == swBodyOperationError_e.swBodyOperationBooleanFail)
+				{
+					return Array.Empty<TmpBody>();
+				}
 				if (swRes != swBodyOperationError_e.swBodyOperationNoError)
 				{
 					throw new CadCallException(nameof(ApiBody.Operations2), swRes.ToString());
