@@ -73,8 +73,9 @@ namespace Zenledex.Database {
             this.ReverseColumns = new Dictionary<String, UInt32>();
 
             // The spreadsheet's first row holds the column names; cell column N becomes column key
-            // N-1, so the row-name column A lands at key 0 along with data column B.
+            // N-1, and the row-name column A is skipped so data column B lands at key 0.
             foreach(KeyValuePair<UInt32, String> kv in rows[0]) {
+                if(kv.Key == 0) continue;
                 UInt32 key = kv.Key - 1;
 
                 this.Columns[key] = kv.Value;
