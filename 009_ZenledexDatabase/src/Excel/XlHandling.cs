@@ -43,7 +43,7 @@ namespace Zenledex.Database.Excel
                 // then throw on lookup.
                 string[] sharedStrings = workbookPart.SharedStringTablePart?.SharedStringTable
                         .Elements<SharedStringItem>()
-                        .Select(s => s.Text.Text)
+                        .Select(s => s.Text?.Text ?? s.InnerText)
                         .ToArray();
 
                 Worksheet worksheet = workbookPart.WorksheetParts.First().Worksheet;
@@ -147,13 +147,11 @@ namespace Zenledex.Database.Excel
 
             if (tsv.Count > 1)
             {
-                // The leading letter of a multi-letter reference counts 1 higher, because letter
-                // columns have no zero digit. For "ZZ", Z wraps to 0 and a leading 1 is inserted,
-                // giving 676 + 25 = 701.
-                tsv[0] = (tsv[0] + 1) % 26;
-                if (tsv[0] == 0)
+                // Every letter except the last counts 1 higher, because letter columns have no
+                // zero digit. For "ZZ", the first Z counts 26, giving 676 + 25 = 701.
+                for (int i = 0; i < tsv.Count - 1; i++)
                 {
-                    tsv.Insert(0, 1);
+                    tsv[i]++;
                 }
             }
 
@@ -177,18 +175,15 @@ namespace Zenledex.Database.Excel
         {
             List<uint> tsv = new();
 
+            // Undoes the +1 that GetColumnIndex applies to every letter but the last.
+            index++;
             do
             {
+                index--;
                 tsv.Add(index % 26);
                 index /= 26;
             } while (index != 0);
             tsv.Reverse();
-
-            if (tsv.Count > 1)
-            {
-                // Undoes the +1 that GetColumnIndex applies to the leading letter.
-                tsv[0]--;
-            }
 
             return new string(tsv
                 .Select(c => (char)(c + 'a'))
