@@ -852,7 +852,7 @@ WHERE name = :name;";
 				var queryString = new StringBuilder("SELECT tableEntry FROM staticDims NATURAL JOIN (");
 				queryString.Append("SELECT tableId FROM dimTables NATURAL JOIN ");
 				queryString.Append(domain.ToLower());
-				queryString.Append(" WHERE ");
+				queryString.Append(" WHERE 1 AND ");
 				if (visibleOnly)
 				{
 					queryString.Append("tableVisible != 0 AND ");
@@ -2058,6 +2058,8 @@ HAVING COUNT (textDims.tableEntry) = {1}{2};";
 							else
 							{
 								radius += webThickness;
+								command.Parameters[":minradius"].Value = radius - 1e-6;
+								command.Parameters[":maxradius"].Value = radius + 1e-6;
 								command.CommandText = String.Format(b4, @"	(realDims.dimKey = 'Radius' AND realDims.dimValue BETWEEN :minradius AND :maxradius) OR
 ", 4, "");
 							}
