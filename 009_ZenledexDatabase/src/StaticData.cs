@@ -268,9 +268,14 @@ namespace Zenledex.Database {
             // Insert tables into database.
             foreach (var tablePath in changedTables) {
                 {
-                    // The file is reread after any export, so the database receives the merged
-                    // content.
-                    var table = new DimTable(Path.GetDirectoryName(tablePath), Path.GetFileName(tablePath));
+                    // The file is reread after any export; without write permissions the merged
+                    // table is used, so the database receives the merged content.
+                    var fileGuid = tablesInDbFiles.FirstOrDefault(f => f.Value == tablePath).Key;
+                    if (fileGuid == null) {
+                        // Reading failed above; the path is already in errors.
+                        continue;
+                    }
+                    var table = Permissions ? new DimTable(Path.GetDirectoryName(tablePath), Path.GetFileName(tablePath)) : tablesInDb[fileGuid];
                     try {
                         database.InsertTable(table, true);
                         existingTables.Add(table.TableGuid);
