@@ -37,7 +37,7 @@ namespace Zenledex.Database.StdParts
         }
 
         /// <summary>
-        /// Returns null when no matching row has a standard equal to the given text, compared
+        /// Returns null when no matching row has an alternative standard equal to the given text, compared
         /// case-sensitively and ordinally. The first such row wins.
         /// </summary>
         public string FindStandardByAlternative(string altStandard)
@@ -55,14 +55,10 @@ namespace Zenledex.Database.StdParts
 
             foreach (Dictionary<string, string> row in result)
             {
-                string standardCandidate = row["standard"];
-
-                // Ordinal comparison, so "din" and "DIN" are treated as different.
-                if (standardCandidate.Equals(altStandard, StringComparison.Ordinal))
-                {
-                    standard = standardCandidate;
-                    break;
-                }
+                // The query already matched the alternative standard, and a row holds only the id
+                // columns, so the first row's standard is taken.
+                standard = row["standard"];
+                break;
             }
 
             return standard;
