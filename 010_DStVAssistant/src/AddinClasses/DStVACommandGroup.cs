@@ -61,9 +61,11 @@ namespace DStVAssistant.AddinClasses
         /// <returns>True, if no previous CommandGroup was found or <paramref name="ignorePrevious"/> is true. False if a previous group was found.</returns>
         private bool CheckExistingIds(CommandManager commandManager, out bool ignorePrevious)
         {
-            // Every CommandButton value counts as a needed ID, so adding an enum member changes
-            // the comparison even without adding a button for it.
-            var neededIDs = Enum.GetValues(typeof(CommandButton)).Cast<int>().ToArray();
+            // Every CommandButton value except Signatures, which never gets a button, counts as a
+            // needed ID, so adding an enum member changes the comparison even without adding a
+            // button for it.
+            var neededIDs = Enum.GetValues(typeof(CommandButton)).Cast<CommandButton>()
+                .Where(b => b != CommandButton.Signatures).Select(b => (int)b).ToArray();
 
             int[] existingIDs = null;
             var existingIDsFound = commandManager.GetGroupDataFromRegistry(CommandGroupId, out existingIDs);
