@@ -109,8 +109,9 @@ namespace DStVAssistant.AddinClasses
             var arguments = CheckerToolArguments();
             var process = SetupProcess(fileName, arguments);
             process.Start();
+            process.BeginErrorReadLine();
             bool toBeDownloaded = false;
-            // Only the first output line is read; the expected form is "TRUE <version>", for
+            // Only the first output line is used; the expected form is "TRUE <version>", for
             // example "TRUE 2.1.0b".
             if (!process.StandardOutput.EndOfStream)
             {
@@ -122,6 +123,7 @@ namespace DStVAssistant.AddinClasses
                 }
             }
             // Waits after reading stdout, because redirected output must be read before waiting.
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             return toBeDownloaded;
         }
