@@ -399,8 +399,7 @@ namespace DStVAssistant.NumericalControl.GUI
 
 		/// <summary>
 		/// Stored NC attribute data on the body takes precedence over detection from the geometry.
-		/// In that branch Radius is not copied from the stored dimensions and keeps its earlier
-		/// value.
+		/// In that branch Radius is copied from the stored dimensions as well.
 		/// </summary>
 		public void ActivateDimensionSelection(CoordinateSystem coordinates, NcBeamType beamType)
 		{
@@ -413,6 +412,7 @@ namespace DStVAssistant.NumericalControl.GUI
 				Height = dimensions.Height;
 				FlangeThickness = dimensions.FlangeThickness;
 				WebThickness = dimensions.WebThickness;
+				Radius = dimensions.Radius;
 				(StartWebMiter, StartFlangeMiter) = dimensions.StartMiterAngles;
 				(EndWebMiter, EndFlangeMiter) = dimensions.EndMiterAngles;
 				Weight = dimensions.WeightPerMeter;
