@@ -111,9 +111,9 @@ namespace DStVAssistant.NumericalControl.GUI
                 SetPreviewOrigin(coordinatePMP.relevantBody, coordinatePMP.owner);
 
                 //Transform coordinates to fit in the assembly
-                previewManipulator.XAxis = coordinatePMP.existingNcBeam.NcCoordinates.XAxis.Transform(coordinatePMP.owner.Transform.Invert());
-                previewManipulator.YAxis = coordinatePMP.existingNcBeam.NcCoordinates.YAxis.Transform(coordinatePMP.owner.Transform.Invert());
-                previewManipulator.ZAxis = coordinatePMP.existingNcBeam.NcCoordinates.ZAxis.Transform(coordinatePMP.owner.Transform.Invert());
+                previewManipulator.XAxis = coordinatePMP.existingNcBeam.NcCoordinates.XAxis.Transform(coordinatePMP.owner.Transform);
+                previewManipulator.YAxis = coordinatePMP.existingNcBeam.NcCoordinates.YAxis.Transform(coordinatePMP.owner.Transform);
+                previewManipulator.ZAxis = coordinatePMP.existingNcBeam.NcCoordinates.ZAxis.Transform(coordinatePMP.owner.Transform);
                 previewManipulator.UpdatePosition();
                 previewManipulator.Manipulator.Visible = true;
             }
