@@ -138,9 +138,10 @@ namespace DStVAssistant.NumericalControl.GUI
                     string.Format(ResExport.invalidFilePathError, exportPath), swMessageBoxIcon_e.swMbWarning,
                         swMessageBoxBtn_e.swMbOk, "DStV Assistant");
 
-            // The order number is used directly as a subfolder name, so every export of one order
-            // lands under the same parent folder.
-            var finalPath = Path.Combine(exportPath, orderNumber);
+            // The order number, with characters not allowed in folder names replaced by '-', is used
+            // as a subfolder name, so every export of one order lands under the same parent folder.
+            var finalPath = Path.Combine(exportPath, new string(orderNumber.Select(
+                c => Path.GetInvalidFileNameChars().Contains(c) ? '-' : c).ToArray()));
             if (!Directory.Exists(finalPath))
                 Directory.CreateDirectory(finalPath);
 
