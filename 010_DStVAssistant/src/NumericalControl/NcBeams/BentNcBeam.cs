@@ -94,6 +94,7 @@ namespace DStVAssistant.NumericalControl.NcBeams {
                         // step at the loop end is skipped.
                         if (1.0 - dotProduct < 0.000001) {
                             lastSegment.Length += lengthOfCurve;
+                            lastSegment.IsLast |= isLastSegment;
                             lengthOffset += lengthOfCurve;
                             previousCurve = curve;
                             continue;
