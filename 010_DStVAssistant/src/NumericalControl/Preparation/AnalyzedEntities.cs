@@ -409,6 +409,7 @@ namespace DStVAssistant.NumericalControl.Preparation
                     {
                         bentBeam = new BentNcBeam(beam, usePartLevelBodies);
                     }
+                    bentBeam.NcPartData = CreatePartData(comp, GetAssignedPosNumber(comp, assembly), equalParts);
                     wrappedBentBeams.Add((bentBeam, comp));
                     analyzedEntities.progressHandler.StepFinished();
                 }
