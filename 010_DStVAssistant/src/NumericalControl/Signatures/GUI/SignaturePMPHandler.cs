@@ -15,7 +15,7 @@ namespace DStVAssistant.NumericalControl.Signatures.GUI
         }
 
         /// <summary>
-        /// Collects the text segments of the selected sketch; sisi[0] throws if the sketch has no
+        /// Collects the text segments of the selected sketch; nothing more is done if the sketch has no
         /// text.
         /// </summary>
         protected override void Execute()
@@ -27,7 +27,8 @@ namespace DStVAssistant.NumericalControl.Signatures.GUI
                 where seg.GetSegmentType() == SegmentType.sketchTEXT
                 select seg.ToSketchText()).ToList();
 
-            sisi[0].ToSketchSegment().GetSketchPaths();
+            if (sisi.Count > 0)
+                sisi[0].ToSketchSegment().GetSketchPaths();
         }
 
         public override bool OnSubmitSelection(int id, object selection, int selType)
