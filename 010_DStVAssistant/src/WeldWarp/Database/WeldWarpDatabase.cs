@@ -54,6 +54,7 @@ namespace DStVAssistant.WeldWarp.Database
             {
                 entry.Factor = factor;
                 entry.Description = description;
+                entry.Category = category;
             }
 
             if(saveChanges)
