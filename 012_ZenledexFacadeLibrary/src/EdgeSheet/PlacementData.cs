@@ -133,6 +133,7 @@ namespace Zenledex.FacadeLibrary.EdgeSheet
                 if (eso != null)
                 {
                     edgeSheetOrientation = Facade.InterfaceLoader.LoadEdgeSheetOrientation(eso);
+                    edgeSheetOrientation.PropertyChanged += EdgeSheetOrientation_PropertyChanged;
                 }
 
                 // Derives the directions once from the planes held by the loaded orientation, so
