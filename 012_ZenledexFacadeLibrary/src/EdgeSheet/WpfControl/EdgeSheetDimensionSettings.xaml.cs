@@ -133,7 +133,7 @@ namespace Zenledex.FacadeLibrary.EdgeSheet.WpfControl
                                 // becomes 90. Larger values are shown unchanged.
                                 if (V < System.Math.PI)
                                 {
-                                    textBox.Text = ((V*360)/(System.Math.PI*2)).ToString();
+                                    textBox.Text = ((V*360)/(System.Math.PI*2)).ToString(CultureInfo.InvariantCulture);
                                 }
                             }
                             textBox.Tag = KV.Key;
@@ -179,7 +179,7 @@ namespace Zenledex.FacadeLibrary.EdgeSheet.WpfControl
                             textBox.Text = KV.Value;
                             if (Angles.Contains(KV.Key)&& V < System.Math.PI)
                             {
-                                textBox.Text = ((V * 360) / (System.Math.PI * 2)).ToString();
+                                textBox.Text = ((V * 360) / (System.Math.PI * 2)).ToString(CultureInfo.InvariantCulture);
                             }
                             textBox.Tag = KV.Key;
                             textBox.SetValue(DockPanel.DockProperty, Dock.Right);
