@@ -80,8 +80,8 @@ namespace Zenledex.FacadeLibrary.Facade
             // The two vertical lines are shifted across by the offsets and joined into a
             // rectangle. Clipping it against the outline leaves the parts of the facade inside the
             // widened strip, sorted bottom to top by weighted Y position.
-            var FilletTopLine = new LineSegment(this.StartPoint + this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) + this.FacadeContour.XDir.Scale(endOffset), this.StartPoint - this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) + this.FacadeContour.XDir.Scale(endOffset));
-            var FilletBottomLine = new LineSegment(this.EndPoint + this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) - this.FacadeContour.XDir.Scale(startOffset), this.EndPoint - this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) - this.FacadeContour.XDir.Scale(startOffset));
+            var FilletTopLine = new LineSegment(this.StartPoint + this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) - this.FacadeContour.XDir.Scale(startOffset), this.StartPoint - this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) - this.FacadeContour.XDir.Scale(startOffset));
+            var FilletBottomLine = new LineSegment(this.EndPoint + this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) + this.FacadeContour.XDir.Scale(endOffset), this.EndPoint - this.FacadeContour.YDir.Scale(this.FacadeContour.BoundingBoxHeight) + this.FacadeContour.XDir.Scale(endOffset));
 
             var Arr = new List<LineSegment>() { FilletTopLine,
 							new LineSegment(FilletTopLine.EndPoint,FilletBottomLine.EndPoint),
@@ -106,12 +106,12 @@ namespace Zenledex.FacadeLibrary.Facade
                     {
                         var test = new Line(contourLine.StartPoint, contourLine.EndPoint);
                         var Direction = test.Direction;
-                        // Any component below the threshold is set to zero, so a near-axis edge
+                        // Any component whose magnitude is below the threshold is set to zero, so a near-axis edge
                         // becomes exactly axis-aligned before the normalized direction is
                         // intersected with the left and right bound lines.
-                        if (Direction.X < 0.00001) Direction.X = 0;
-                        if (Direction.Y < 0.00001) Direction.Y = 0;
-                        if (Direction.Z < 0.00001) Direction.Z = 0;
+                        if (System.Math.Abs(Direction.X) < 0.00001) Direction.X = 0;
+                        if (System.Math.Abs(Direction.Y) < 0.00001) Direction.Y = 0;
+                        if (System.Math.Abs(Direction.Z) < 0.00001) Direction.Z = 0;
                         test = new Line(test.Point, Direction.Normalize());
 
                         // The edge through the lowest vertex is extended to the strip's widened
@@ -144,9 +144,9 @@ namespace Zenledex.FacadeLibrary.Facade
                     {
                         var test = new Line(contourLine.StartPoint, contourLine.EndPoint);
                         var Direction = test.Direction;
-                        if (Direction.X < 0.00001) Direction.X = 0;
-                        if (Direction.Y < 0.00001) Direction.Y = 0;
-                        if (Direction.Z < 0.00001) Direction.Z = 0;
+                        if (System.Math.Abs(Direction.X) < 0.00001) Direction.X = 0;
+                        if (System.Math.Abs(Direction.Y) < 0.00001) Direction.Y = 0;
+                        if (System.Math.Abs(Direction.Z) < 0.00001) Direction.Z = 0;
                         test = new Line(test.Point, Direction.Normalize());
 
                         var IntersectionLeft = test.Intersect(ref LineLeft);
