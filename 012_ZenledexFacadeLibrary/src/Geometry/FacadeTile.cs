@@ -21,9 +21,9 @@ namespace Zenledex.FacadeLibrary.Geometry
 
         public Point PlacementPoint
         {
-            // Offsets from BottomLeft along XDir by five times Width, so the point is not on the
-            // panel outline.
-            get { return BottomLeft + XDir * Width * 5; }
+            // Offsets from BottomLeft along XDir by half the Width, so the point is the middle of
+            // the bottom edge.
+            get { return BottomLeft + XDir * Width * 0.5; }
         }
         
         public Matrix Position
