@@ -55,10 +55,10 @@ namespace Zenledex.FacadeLibrary.Geometry
             // widthDir lies in the X/Y plane, perpendicular to the line.
             var widthDir =normal.Cross(line.Direction);
 
-            var pol = new List<LineSegment>() {  new LineSegment(line.StartPoint + (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness)), line.EndPoint + (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness))),
-                                                new LineSegment(line.EndPoint + (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness)), line.EndPoint - (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness))),
-                                                new LineSegment(line.EndPoint -  (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness)), line.StartPoint - (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness))),
-                                                new LineSegment(line.StartPoint - (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness)), line.StartPoint + (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness))) };
+            var pol = new List<LineSegment>() {  new LineSegment(line.StartPoint + (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness)), line.EndPoint + (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness))),
+                                                new LineSegment(line.EndPoint + (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness)), line.EndPoint - (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness))),
+                                                new LineSegment(line.EndPoint -  (widthDir.Scale(LineThickness)) + (line.Direction.Scale(LineThickness)), line.StartPoint - (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness))),
+                                                new LineSegment(line.StartPoint - (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness)), line.StartPoint + (widthDir.Scale(LineThickness)) - (line.Direction.Scale(LineThickness))) };
             return new Polygon(ref pol, Ydir, Xdir, false, 0);
         }
     }
