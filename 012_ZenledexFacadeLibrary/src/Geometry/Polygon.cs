@@ -379,12 +379,12 @@ namespace Zenledex.FacadeLibrary.Geometry
                         case Intersection.ConnectionPoint.StartStart:
                             nextelement = new LineSegment(elemnt.EndPoint, elemnt.StartPoint);
                             ToDelete = elemnt;
-                            ElementFound = true;
+                            ElementFound = false;
                             break;
                         case Intersection.ConnectionPoint.StartEnd:
                             nextelement = new LineSegment(elemnt.StartPoint, elemnt.EndPoint);
                             ToDelete = elemnt;
-                            ElementFound = true;
+                            ElementFound = false;
                             break;
 
                         case Intersection.ConnectionPoint.None:
@@ -1038,8 +1038,14 @@ namespace Zenledex.FacadeLibrary.Geometry
             int i, j;
             // XDir and YDir are only assigned by the frame-based constructors. Otherwise they are
             // default vectors.
-            List<double> xpoints = points.Select(point => point.ToVector().Dot(this.XDir)).ToList();
-            List<double> ypoints = points.Select(point => point.ToVector().Dot(this.YDir)).ToList();
+            Vector xDir = this.XDir;
+            Vector yDir = this.YDir;
+            if (xDir.Dot(xDir) == 0 || yDir.Dot(yDir) == 0)
+            {
+                GetPlaneFrame(out xDir, out yDir);
+            }
+            List<double> xpoints = points.Select(point => point.ToVector().Dot(xDir)).ToList();
+            List<double> ypoints = points.Select(point => point.ToVector().Dot(yDir)).ToList();
             j = points.Count - 1;
             for (i = 0; i < points.Count; i++)
             {
@@ -1047,6 +1053,21 @@ namespace Zenledex.FacadeLibrary.Geometry
                 j = i;
             }
             return System.Math.Abs(sum / 2);
+        }
+
+        private void GetPlaneFrame(out Vector xDir, out Vector yDir)
+        {
+            xDir = Contour.Count > 0 ? Contour[0].Direction : Vector.Zero;
+            yDir = Vector.Zero;
+            foreach (LineSegment segment in Contour)
+            {
+                if (System.Math.Abs(segment.Direction.Dot(xDir)) < 0.999)
+                {
+                    Vector zDir = xDir.Cross(segment.Direction).Normalize();
+                    yDir = zDir.Cross(xDir);
+                    break;
+                }
+            }
         }
 
     }
