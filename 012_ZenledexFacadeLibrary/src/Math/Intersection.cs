@@ -137,10 +137,12 @@ namespace Zenledex.FacadeLibrary.Math
                 lineSegments.Add(new LineSegment(plane.ProjectPointOntoPlane(line.StartPoint), plane.ProjectPointOntoPlane(line.EndPoint)));
             }
             Polygon thisPolygon = new Polygon(lineSegments);
+            List<LineSegment> otherSegments = new List<LineSegment>();
 
             foreach (LineSegment line in other.Contour)
             {
                 LineSegment newLine = new LineSegment(plane.ProjectPointOntoPlane(line.StartPoint), plane.ProjectPointOntoPlane(line.EndPoint));
+                otherSegments.Add(newLine);
                 // An edge of the other polygon that crosses this one, or an edge endpoint inside
                 // it, is enough. The first such edge ends the search.
                 if (IntersectionLineWithPolygon(thisPolygon, newLine, out List<Point> ints) || IsPointInPolygon(thisPolygon, newLine.StartPoint) || IsPointInPolygon(thisPolygon, newLine.EndPoint))
@@ -149,6 +151,8 @@ namespace Zenledex.FacadeLibrary.Math
                     break;
                 }
             }
+            if (!result && otherSegments.Count > 0 && thisPolygon.Contour.Count > 0)
+                result = IsPointInPolygon(new Polygon(otherSegments), thisPolygon.Contour.First().StartPoint);
             return result;
         }
 
@@ -758,7 +762,7 @@ namespace Zenledex.FacadeLibrary.Math
                 // all points are collinear, no plane is found.
                 foreach (Point testPoint in points)
                 {
-                    if (!testPoint.IsPointOnLineSegment(lineToTest))
+                    if (!testPoint.IsPointOnLineSegment(lineToTest) && !testPoint.IsPointOnLineSegment(new LineSegment(root, root - (lineToTest.EndPoint - root))))
                     {
                         point1 = lineToTest.StartPoint;
                         point2 = lineToTest.EndPoint;
@@ -799,7 +803,7 @@ namespace Zenledex.FacadeLibrary.Math
 
                 foreach (Point testPoint in polygonPoints)
                 {
-                    if (!testPoint.IsPointOnLineSegment(lineToTest))
+                    if (!testPoint.IsPointOnLineSegment(lineToTest) && !testPoint.IsPointOnLineSegment(new LineSegment(root, root - (lineToTest.EndPoint - root))))
                     {
                         point1 = lineToTest.StartPoint;
                         point2 = lineToTest.EndPoint;
