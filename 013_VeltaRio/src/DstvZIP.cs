@@ -47,7 +47,7 @@ namespace VeltaRio {
         using(ZipArchive archive = ZipFile.OpenRead(zipPath)) {
           // Only entries whose folder starts with the version name are taken, e.g.
           // "1.5.1/x64/a.dll".
-          IEnumerable<ZipArchiveEntry> result = archive.Entries.Where(currEntry => Path.GetDirectoryName(currEntry.FullName).StartsWith(directory, StringComparison.OrdinalIgnoreCase));
+          IEnumerable<ZipArchiveEntry> result = archive.Entries.Where(currEntry => (Path.GetDirectoryName(currEntry.FullName).Replace('/', '\\') + "\\").StartsWith(directory + "\\", StringComparison.OrdinalIgnoreCase));
 
           foreach(ZipArchiveEntry entry in result) {
 
@@ -149,7 +149,7 @@ namespace VeltaRio {
     public static async void SWCopyZIPFileToPublicFolder() {
       string zipFileName = ZipFileName;
       string sourceFile = zipFileName;
-      string destFile = Path.Combine(Dstv.PublicFolderPath, zipFileName);
+      string destFile = Path.Combine(Dstv.PublicFolderPath, Path.GetFileName(zipFileName));
       // An existing copy in the public folder is never replaced.
       if(!File.Exists(destFile) && File.Exists(sourceFile)) {
         File.Copy(sourceFile, destFile, true);
