@@ -14,9 +14,9 @@ namespace VeltaRio
 
         static string sspReferenceSet;
 
-        static string sspMetricTemplate = "model-plain-1-mm-template";
+        static string sspMetricTemplate;
 
-        static string sspInchTemplate = "model-plain-1-inch-template";
+        static string sspInchTemplate;
 
         static string sspAsmTemplate;
 
@@ -125,14 +125,14 @@ namespace VeltaRio
                 {
                     EnvVarUsed = true;
                 }
-                // The field starts with a default, so unless it is cleared this getter keeps
-                // returning the default regardless of stored values.
+                // The field starts empty, so a stored value fills it; without one the default is
+                // returned.
                 if (string.IsNullOrEmpty(sspMetricTemplate))
                 {
                     if (!string.IsNullOrEmpty(ret))
                         sspMetricTemplate = ret;
                 }
-                return sspMetricTemplate;
+                return sspMetricTemplate ?? "model-plain-1-mm-template";
             }
             set => sspMetricTemplate = value;
         }
@@ -155,7 +155,7 @@ namespace VeltaRio
                     if (!string.IsNullOrEmpty(ret))
                         sspInchTemplate = ret;
                 }
-                return sspInchTemplate;
+                return sspInchTemplate ?? "model-plain-1-inch-template";
             }
             set => sspInchTemplate = value;
         }
