@@ -14,6 +14,9 @@ namespace VeltaRio {
 			var version = GetNewestVersion(forProgram);
 			var path = GetTemporaryDirectory();
 			var url = GetDownloadURLForVersion(version, forProgram);
+			if (url == null) {
+				return path;
+			}
 			if (url.EndsWith("/", StringComparison.OrdinalIgnoreCase)) {
 				url = url.Substring(0, url.Length - 1);
 			}
@@ -67,10 +70,17 @@ namespace VeltaRio {
 			}
 			var id = Guid.NewGuid().ToString();
 			var postData = new Dictionary<string, string> { { "downloadurlforversion", version }, { "forprogram", forProgram }, { "id", id } };
-			var threadReloadMotd = System.Threading.Tasks.Task.Run(async () => { await HandlerPOST.RunPostInst(postData); });
-			threadReloadMotd.Wait(3000);
 			var xmldoc = new XmlDocument();
-			xmldoc.LoadXml(HandlerXML.GetXMLContent(id));
+			try {
+				var threadReloadMotd = System.Threading.Tasks.Task.Run(async () => { await HandlerPOST.RunPostInst(postData); });
+				if (!threadReloadMotd.Wait(3000)) {
+					return null;
+				}
+				xmldoc.LoadXml(HandlerXML.GetXMLContent(id));
+			} catch (Exception e) {
+				VeltaRio.Log.Error(e);
+				return null; // Bei einem Fehler, gebe nichts zurück - keep it simple
+			}
 			var versionList = xmldoc.GetElementsByTagName(DownloadURLTag);
 
 			return versionList.Count == 1 ? versionList.Item(0).InnerText : null;
