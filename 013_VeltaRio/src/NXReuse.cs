@@ -238,7 +238,7 @@ namespace VeltaRio
                                     // nothing between. The extra backslashes are then collapsed,
                                     // and leading or trailing ones are trimmed.
                                     refValue = refValue.Replace(valueToRemove, "");
-                                    refValue = refValue.Replace(@"\\", @"\");
+                                    refValue = refValue.Replace(@"""\\""", @"""\""");
                                     refValue = refValue.Replace(@"\\\", @"\");
                                     while (refValue.StartsWith(@"\", StringComparison.OrdinalIgnoreCase))
                                         refValue = refValue.Substring(1);
