@@ -101,6 +101,7 @@ namespace VeltaRio
 
             // Get the download url for the version.
             var updateUrl = GetDownloadURLForVersion(newestVersion);
+            if (updateUrl == null) { return null; }
 
             if (updateUrl.EndsWith("/", StringComparison.OrdinalIgnoreCase))
             {
@@ -161,6 +162,7 @@ namespace VeltaRio
 
             // Check whether download url is empty.
             var updateUrl = GetDownloadURLForVersion(version);
+            if (updateUrl == null) { return null; }
             if (updateUrl.EndsWith("/", StringComparison.OrdinalIgnoreCase))
             {
                 updateUrl = updateUrl.Substring(0, updateUrl.Length - 1);
@@ -191,6 +193,7 @@ namespace VeltaRio
 
             // Check whether download url is empty.
             var downloadUrl = GetDownloadURLForVersion(version);
+            if (downloadUrl == null) { return; }
             DownloadFolder = toPath;
 
             if (downloadUrl.EndsWith("/", StringComparison.OrdinalIgnoreCase))
@@ -289,10 +292,11 @@ namespace VeltaRio
             }
 
             var versionXmlList = GetAllAvailableVersions(ShowBetas)?.ToList();
+            if (versionXmlList == null) { return null; }
             versionXmlList.Sort(new CustomVersionStringComparer(StringComparer.CurrentCulture));
             versionXmlList.Reverse();
 
-            return versionXmlList.First();
+            return versionXmlList.FirstOrDefault();
         }
 
         /// <summary>
@@ -306,6 +310,7 @@ namespace VeltaRio
             }
 
             var versionXmlList = GetAllAvailableVersions(ShowBetas, forNX)?.ToList();
+            if (versionXmlList == null) { return null; }
             versionXmlList.Sort(new CustomVersionStringComparer(StringComparer.CurrentCulture));
             versionXmlList.Reverse();
 
@@ -477,7 +482,7 @@ namespace VeltaRio
                    {"updatestats", "" },
                    {"version", version },
                    {"region", Continent },
-                   {"country", Country.Substring(2,Country.Length-4) }
+                   {"country", Country.Length >= 4 ? Country.Substring(2,Country.Length-4) : Country }
                };
 
             Task.Run(async () => await HandlerPOST.RunPostNX(postData).ConfigureAwait(false)).Wait(3000);
