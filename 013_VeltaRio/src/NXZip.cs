@@ -207,9 +207,8 @@ namespace VeltaRio
                 string customProfilePath = Path.Combine(endPath, LangStuff.GetVarValue("SSP Standard Profil Unterordner"));
 
                 // The standard profile folder is mirrored to a custom profile folder only when one
-                // is set elsewhere. When CustomProfilePath is empty, DirectoryInfo throws, and the
-                // catch below shows this as a failed copy.
-                if (NX.CustomProfilePath != customProfilePath)
+                // is set elsewhere. When CustomProfilePath is empty, nothing is copied.
+                if (!string.IsNullOrEmpty(NX.CustomProfilePath) && NX.CustomProfilePath != customProfilePath)
                 {
                     if (Directory.Exists(customProfilePath))
                     {
