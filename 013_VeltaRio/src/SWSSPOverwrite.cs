@@ -84,11 +84,13 @@ namespace VeltaRio
         private void SSPOverwVersionTable_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             selectedRow = e.RowIndex;
-            swSSPOverwVersBtn.Enabled = true;
+            swSSPOverwVersBtn.Enabled = e.RowIndex >= 0;
         }
 
         private void SSPOverwVersionTable_DoubleClick(object sender, EventArgs e)
         {
+            if (selectedRow < 0)
+                return;
             SWSSPOverwVersBtn_Click(sender, e);
         }
     }
