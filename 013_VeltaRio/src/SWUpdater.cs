@@ -115,6 +115,11 @@ namespace VeltaRio
 
             // Check whether download url is empty.
             var downloadUrl = GetDownloadURLForVersion(version);
+            if (string.IsNullOrEmpty(downloadUrl))
+            {
+                return;
+            }
+
             DownloadFolder = toPath;
 
             if (downloadUrl.EndsWith("/", StringComparison.OrdinalIgnoreCase))
@@ -148,11 +153,23 @@ namespace VeltaRio
                 {"id", id }
                 };
                 
-                Task.Run(async () => await HandlerPOST.RunPostSW(postData).ConfigureAwait(false)).Wait(3000);
-
                 var doc = new XmlDocument();
-                var path = string.Format(CultureInfo.InvariantCulture, HandlerXML.XML, id);
-                doc.Load(path);
+                try
+                {
+                    if (!Task.Run(async () => await HandlerPOST.RunPostSW(postData).ConfigureAwait(false)).Wait(3000))
+                    {
+                        return null;
+                    }
+
+                    var path = string.Format(CultureInfo.InvariantCulture, HandlerXML.XML, id);
+                    doc.Load(path);
+                }
+                catch (Exception e)
+                {
+                    Log.SWError(e);
+                    return null;
+                }
+
                 var nodeList = doc.GetElementsByTagName(DownloadURLTag);
 
                 return nodeList.Count == 1 ? nodeList.Item(0).InnerText : null;
@@ -301,7 +318,7 @@ namespace VeltaRio
                 {"updatestats", "" },
                 {"version", version },
                 {"region", Continent },
-                {"country", Country.Substring(2,Country.Length-4) }
+                {"country", Country.Length >= 4 ? Country.Substring(2,Country.Length-4) : Country }
             };
 
             Task.Run(async () => await HandlerPOST.RunPostSW(postData).ConfigureAwait(false)).Wait(3000);
