@@ -169,19 +169,19 @@ namespace VeltaRio {
                             //Standard path: SPLM...
                             sspChoosePathTxtBox.Text = checkUniquePath;
                             NX.SSPInstallPath = checkUniquePath;
-                            // The profile folder is taken from sspDefaultPath, not from the unique
-                            // path chosen above, so a suffixed install still points at the default
-                            // profile subfolder.
-                            NX.CustomProfilePath = Path.Combine(sspDefaultPath, LangStuff.GetVarValue("SSP Standard Profil Unterordner"));
+                            // The profile folder is taken from the unique path chosen above, so a
+                            // suffixed install gets its own profile subfolder.
+                            NX.CustomProfilePath = Path.Combine(checkUniquePath, LangStuff.GetVarValue("SSP Standard Profil Unterordner"));
                             SubmitNXOptions();
                             installTabCtrl.SelectedTab = sspLicServerTab;
                         }
                     }
 
-                    // Runs after either branch and overwrites the profile path with a subfolder of
-                    // whatever the path box now holds. In the single-install custom case, this
-                    // replaces the value set from the installed version's profile path.
-                    sspCustomProfilePathTxtBox.Text = Path.Combine(sspChoosePathTxtBox.Text, LangStuff.GetVarValue("SSP Standard Profil Unterordner"));
+                    // Runs after either branch and sets the profile path to a subfolder of
+                    // whatever the path box now holds. The single-install custom case keeps the
+                    // value set from the installed version's profile path.
+                    if (!(VeltaRio.IsUpdateInst && NXRegistry.GetInstalledSSPVersionsCount() == 1 && customInstRadio.Checked))
+                        sspCustomProfilePathTxtBox.Text = Path.Combine(sspChoosePathTxtBox.Text, LangStuff.GetVarValue("SSP Standard Profil Unterordner"));
                     sspCustomProfilePathTxtBox.Select(0, 0);
                 }
             } else {
