@@ -383,7 +383,9 @@ namespace VeltaRio
                     {
                         string selectedPath = uninstallSWSSPVersTable[1, uninstallSWSSPVersTable.SelectedRows[i].Index]
                             .Value.ToString();
-                        selectedVersions.Add(Dstv.GetVersionFromInstallPath(selectedPath));
+                        selectedVersions.Add(Dstv.DstvMode
+                            ? Dstv.GetVersionFromInstallPath(selectedPath)
+                            : SWX.GetVersionFromInstallPath(selectedPath));
                     }
 
                     SWX.VersionsToUninstall = selectedVersions;
@@ -730,6 +732,7 @@ namespace VeltaRio
             // White.
             if (swNetPCComboBox.BackColor != Color.PaleGreen && swNetPCComboBox.BackColor != Color.LightCoral)
             {
+                sspLicServInstallNextClicked = false;
                 SWLicServConnTestBtn_Click(sender, e);
             }
 
