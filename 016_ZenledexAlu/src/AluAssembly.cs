@@ -304,7 +304,10 @@ namespace Zenledex.Alu
                         var localFilePath = Path.Combine(assemblyFile.DirectoryName!, localFileName);
                         // MakeIndependent returns a new component reference. The attribute written
                         // below must go to that new reference, not to the one added earlier.
+                        IComponent addedComponent = beamComponent;
                         beamComponent = beamComponent.MakeIndependent(new FileInfo(localFilePath));
+                        inserted.Remove(addedComponent);
+                        inserted.Add(beamComponent);
                     }
 
                     // close the template model, make sure the assembly is still active:
