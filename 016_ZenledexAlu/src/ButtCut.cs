@@ -148,7 +148,7 @@ namespace Zenledex.Alu
 				// The original colour is captured only the first time a component is seen, so
 				// repeated calls with other colours still restore the colour from before the first
 				// call.
-				if (!this.highlighted.ContainsKey(this.cutBeamComponent))
+				if (this.cutBeamComponent != null && !this.highlighted.ContainsKey(this.cutBeamComponent))
 				{
 					this.highlighted[this.cutBeamComponent] = this.cutBeamComponent.GetColorProperties();
 				}
@@ -160,7 +160,7 @@ namespace Zenledex.Alu
 			try
 			{
 				this.crossBeamComponent = attribute.GetComponent("CrossBeam");
-				if (!this.highlighted.ContainsKey(this.crossBeamComponent))
+				if (this.crossBeamComponent != null && !this.highlighted.ContainsKey(this.crossBeamComponent))
 				{
 					this.highlighted[this.crossBeamComponent] = this.crossBeamComponent.GetColorProperties();
 				}
