@@ -142,7 +142,7 @@ namespace Zenledex.Alu
             {
                 // This may assign a new UID to the assembly if it has none yet.
                 Guid assemblyUid = Assembly.GetOrCreateUid();
-                IComponent assemblyComp = Assembly.GetComponentByUid(assemblyUid);
+                IComponent assemblyComp = targetAssembly.GetComponentByUid(assemblyUid);
                 if (assemblyComp == null)
                     throw new AssemblyNotFoundException(assemblyUid);
 
@@ -164,6 +164,7 @@ namespace Zenledex.Alu
             Vector xAxis = BaseCoords.YAxis.Cross(zAxis);
             if (xAxis.Length() < 1E-6)
                 xAxis = BaseCoords.XAxis;
+            xAxis = xAxis.Normalize();
             Vector yAxis = zAxis.Cross(xAxis);
 
             Matrix matrix = new Matrix(xAxis, yAxis, zAxis, startPoint);
