@@ -231,6 +231,8 @@ namespace Zenledex.Alu
                 return new ConnectionStatus(this, ConnectionError.AttributeDefective);
 
             ITIntersection? intersection = LoadIntersection();
+            if (intersection == null)
+                return new ConnectionStatus(this, ConnectionError.AttributeDefective);
             string? situationKey = attribute.GetDataEntry("SituationKey");
             // With no SituationKey the main situation is used. Otherwise the stored key must match
             // one of the intersection's situations, or First throws InvalidOperationException.
