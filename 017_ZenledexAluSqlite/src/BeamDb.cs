@@ -745,12 +745,19 @@ ORDER BY slotsize;";
         }
 
         /// <summary>
-        /// Always builds the path with the .SLDPRT extension, while InsertBeam keeps the source
-        /// file's extension; the returned FileInfo may point at a file that does not exist.
+        /// Returns the stored file named after the uid with the extension kept by InsertBeam; when
+        /// no such file exists, builds the path with the .SLDPRT extension, which may point at a
+        /// file that does not exist.
         /// </summary>
         public FileInfo GetTemplatePath(Guid uid)
         {
             var folder = Path.Combine(this.folder, "Beams");
+            if (Directory.Exists(folder))
+            {
+                string[] files = Directory.GetFiles(folder, $"{uid.ToString()}.*");
+                if (files.Length > 0)
+                    return new FileInfo(files[0]);
+            }
             var filename = $"{uid.ToString()}.SLDPRT";
             return new FileInfo(Path.Combine(folder, filename));
         }
