@@ -1277,11 +1277,16 @@ namespace Zenledex.Alu.Sqlite
             }
 
             var addedParts = new List<Guid>();
+            var copiedFiles = new List<string>();
 
-            // Revert removes only the rows and the history of parts added by this call. Files
-            // copied into Parts stay on disk.
+            // Revert removes the rows, the history and the copied files of parts added by this
+            // call.
             void Revert()
             {
+                foreach (string copiedFile in copiedFiles)
+                {
+                    File.Delete(copiedFile);
+                }
                 foreach (Guid uid in addedParts)
                 {
                     using SQLiteCommand command = connection.CreateCommand();
@@ -1332,6 +1337,7 @@ namespace Zenledex.Alu.Sqlite
                 }
 
                 File.Copy(part.Part.File.FullName, designatedPartFileName);
+                copiedFiles.Add(designatedPartFileName);
                 using (SQLiteCommand command = connection.CreateCommand())
                 {
                     command.CommandText = "INSERT INTO parts VALUES (\n" +
@@ -1381,10 +1387,10 @@ namespace Zenledex.Alu.Sqlite
             var uid = data.Uid();
             using (SQLiteCommand command = connection.CreateCommand())
             {
-                // The type is always written as TConnection, even when PushAddFoot calls this
-                // method.
-                command.CommandText = "INSERT INTO connections VALUES (:uid, :name, 'TConnection', 0);";
+                // The type follows the kind of joint data, so PushAddFoot stores a Foot.
+                command.CommandText = "INSERT INTO connections VALUES (:uid, :name, :type, 0);";
                 command.Parameters.AddWithValue(":uid", uid.ToString());
+                command.Parameters.AddWithValue(":type", data.Type().ToString());
                 command.Parameters.AddWithValue(":name", data.Name());
 
                 _ = command.ExecuteNonQuery();
@@ -1804,9 +1810,8 @@ namespace Zenledex.Alu.Sqlite
             using SQLiteConnection connection = this.database.GetConnection();
             using SQLiteCommand command = connection.CreateCommand();
 
-            // This is a plain INSERT, so a second call fails if meta has a unique key, unlike
-            // SetRemoteUid, which uses INSERT OR REPLACE.
-            command.CommandText = "INSERT INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
+            // Like SetRemoteUid, this uses INSERT OR REPLACE, so a second call replaces the value.
+            command.CommandText = "INSERT OR REPLACE INTO meta VALUES ('RemoteJointDbWriteAccess', :allowed);";
             command.Parameters.AddWithValue(":allowed", allowed.ToString());
 
             _ = command.ExecuteNonQuery();
