@@ -1228,6 +1228,7 @@ namespace Zenledex.Alu.Sqlite
 						// only files this call created.
 						partFiles.Add(newPath);
 						NewPartFiles.Add(newPath);
+						partFilenames.Add(filename.ToLowerInvariant());
 
 						try
 						{
@@ -2227,13 +2228,10 @@ namespace Zenledex.Alu.Sqlite
 				return Rollback(RemoteJointDbStatus.DatabaseLocked);
 			}
 
-			// The backup pair is recorded only inside an outer transaction, so that transaction's
-			// rollback or Dispose can restore the file.
-			if (transactionWasActive)
-			{
-				this.DeletedParts.Add((file, limboFile));
-				fileCommitted = true;
-			}
+			// The backup pair is recorded so that the transaction's rollback or Dispose can
+			// restore the file.
+			this.DeletedParts.Add((file, limboFile));
+			fileCommitted = true;
 
 			try
 			{
