@@ -117,6 +117,7 @@ namespace Zenledex.MetaData.PositionNumbers.GUI
                     CreateCategoryTree();
                     break;
             }
+            TreeNode.FilterConflicts(tree, filter);
         }
 
         private void CreateNumberTree()
