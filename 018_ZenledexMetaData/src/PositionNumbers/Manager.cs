@@ -358,11 +358,12 @@ namespace Zenledex.MetaData.PositionNumbers
                     {
                         number = PosNumberSettings.StructurePartOffset;
                         for (; AssignedNumbers.Contains(number); number++) { }
-                        foreach (var structure in @class)
-                            attr[structure.Name] = number;
 
                         AssignedNumbers.Add(number);
                     }
+
+                    foreach (var structure in @class.Where(s => attr[s.Name] == 0))
+                        attr[structure.Name] = number;
                 }
         }
 
