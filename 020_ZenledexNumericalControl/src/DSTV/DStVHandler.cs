@@ -89,6 +89,9 @@ namespace Zenledex.NumericalControl.DSTV
             Dictionary<ViewDirection, List<(double position, NcPlate plateItem)>> plateContainingDictionary =
                     Decomposition.DecomposeSegmentedBeam(segmentedBeam, out System.Collections.Generic.List<NcSignature> signatures, out System.Collections.Generic.List<NcContour> markings);
 
+            ncDocument.Signatures = signatures;
+            ncDocument.Markings = markings;
+
             foreach (var key in plateContainingDictionary.Keys)
             {
                 if (plateContainingDictionary[key].Count > 0)
