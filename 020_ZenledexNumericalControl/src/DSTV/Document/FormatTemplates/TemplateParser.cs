@@ -83,7 +83,15 @@ namespace Zenledex.NumericalControl.DSTV.Document.FormatTemplates
             // instead of returning false.
             using (StreamReader streamReader = new StreamReader(templatePath))
             {
-                document = XDocument.Parse(streamReader.ReadToEnd());
+                try
+                {
+                    document = XDocument.Parse(streamReader.ReadToEnd());
+                }
+                catch (XmlException ex)
+                {
+                    message = ex.Message;
+                    return false;
+                }
             }
 
             XmlSchemaSet schemaSet = new XmlSchemaSet();
