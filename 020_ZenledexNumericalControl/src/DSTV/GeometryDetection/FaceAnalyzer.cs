@@ -327,6 +327,8 @@ namespace Zenledex.NumericalControl.DSTV.GeometryDetection
                         currentCoEdge = nextCoEdge;
                         currentFace = nextFace;
                     }
+                    else
+                        break;
                 }
             }
 
@@ -689,7 +691,7 @@ namespace Zenledex.NumericalControl.DSTV.GeometryDetection
 
                     // With equal in-plane values the arc of smaller X is taken, so the choice is
                     // stable.
-                    var filteredArc = GetValueBasedOnViewDirection(pairOfArcs[0].Center.ToVector()) - GetValueBasedOnViewDirection(pairOfArcs[1].Center.ToVector()) < 1E-6 ? pairOfArcs[0].Center.X <= pairOfArcs[1].Center.X ? pairOfArcs[0] : pairOfArcs[1] : pairOfArcs[0];
+                    var filteredArc = Math.Abs(GetValueBasedOnViewDirection(pairOfArcs[0].Center.ToVector()) - GetValueBasedOnViewDirection(pairOfArcs[1].Center.ToVector())) < 1E-6 ? pairOfArcs[0].Center.X <= pairOfArcs[1].Center.X ? pairOfArcs[0] : pairOfArcs[1] : pairOfArcs[0];
 
                     tangentLines = filteredArc.GetTangentEdges().Where(e => e is ILine && IsEdgeInBorder(e)).Cast<ILine>().ToList();
 
