@@ -43,7 +43,7 @@ namespace Zenledex.NumericalControl.ProfileDetection
 
          DiagonalIntersections = numbers[6];
 
-         PlanarFaceCount = 0;
+         PlanarFaceCount = numbers[7];
          CylinderCount = numbers[8];
       }
 
@@ -213,15 +213,12 @@ namespace Zenledex.NumericalControl.ProfileDetection
 
          public int GetHashCode(ClassificationNumbers obj)
          {
-            // The hash reads the triples in swapped order, so it lines up with the swapped
+            // The hash combines the two triples symmetrically, so it lines up with the swapped
             // comparison in Equals.
             double planarFaceCount = ignorePlanarFaces ? 0 : obj.PlanarFaceCount;
-            return (obj.VerticalIntersections1
-               , obj.VerticalIntersections2
-               , obj.VerticalIntersections3
-               , obj.HorizontalIntersections1
-               , obj.HorizontalIntersections2
-               , obj.HorizontalIntersections3
+            int verticalHash = (obj.VerticalIntersections1, obj.VerticalIntersections2, obj.VerticalIntersections3).GetHashCode();
+            int horizontalHash = (obj.HorizontalIntersections1, obj.HorizontalIntersections2, obj.HorizontalIntersections3).GetHashCode();
+            return (verticalHash ^ horizontalHash
                , obj.DiagonalIntersections
                , (planarFaceCount, obj.CylinderCount)).GetHashCode();
          }
