@@ -259,9 +259,9 @@ public class Detector
             case NcBeamType.L:
                 if (!intersectsAtTop && !intersectsAtBottom)
                 {
-                    // Negating all three axes gives a left-handed frame.
+                    // Negating Y and Z turns the section a half turn about the length axis.
                     DetectedCoordinates = new CoordinateSystem(
-                        DetectedCoordinates.XAxis.Scale(-1), DetectedCoordinates.YAxis.Scale(-1), DetectedCoordinates.ZAxis.Scale(-1), Point.Zero);
+                        DetectedCoordinates.XAxis, DetectedCoordinates.YAxis.Scale(-1), DetectedCoordinates.ZAxis.Scale(-1), Point.Zero);
                 }
                 else if (!intersectsAtBottom)
                 {
