@@ -168,6 +168,9 @@ namespace Zenledex.Part.Attributes
                 // Set only by this constructor. A compromised connection is still returned and not
                 // thrown, so callers must check this flag.
                 Compromised = true;
+                Faces ??= new Dictionary<string, Face>();
+                Edges ??= new Dictionary<string, Edge>();
+                Features ??= new Dictionary<string, Feature>();
             }
 
             // Null entries are roles that could not be resolved or repaired and are skipped.
@@ -243,10 +246,10 @@ namespace Zenledex.Part.Attributes
             // A fresh GUID in the name keeps the copy from clashing with existing attribute names.
             XmlAttribute newAttribute = XmlAttribute.CreateAttributeInAssembly(Assembly, $"{existingConnection.Type}_{Guid.NewGuid()}");
             // The copy gets the whole stored tree, including priority, type and actor references.
-            // It resolves them against the active assembly's UID.
+            // It resolves them against the target assembly's UID.
             newAttribute.XmlTree = existingConnection.attribute.XmlTree;
 
-            return new ConnectionAttribute(newAttribute);
+            return new ConnectionAttribute(newAttribute, Assembly.GetOrCreateUid());
         }
 
         /// <summary>
