@@ -50,6 +50,9 @@ namespace Zenledex.Part.Attributes
 			xmlTree = CreateXmlTree(type, assemblyUID);
 			attribute = XmlAttribute.CreateAttributeOnComponent(component, Name);
 			attribute.XmlTree = xmlTree;
+			PartID = xmlTree.Element("data").Attribute("partid").Value;
+			Type = type;
+			AssemblyUID = assemblyUID;
 		}
 
 		public PartAttribute(XmlAttribute attribute)
