@@ -289,6 +289,7 @@ namespace Zenledex.Part.BamfPart
 				);
 
 				assembly.MakeComponentIndependent(component, newPath);
+				component.MakeVirtual(true, false);
 				component.Name = name;
 			}
 			else
