@@ -193,14 +193,15 @@ namespace Zenledex.Part {
             var componentPath = Component.GetPathName();
             var copyComponent = currentAssembly.AddComponent(componentPath);
 
-            // In virtual mode the copy gets a "Copy of " file name beside the source file, e.g.
-            // Plate.SLDPRT becomes Copy of Plate.SLDPRT, and the custom name is applied as the
+            // In virtual mode the copy gets a "Copy of " file name with the custom name beside the
+            // source file, e.g. Plate.SLDPRT copied as "Plate2" becomes Copy of Plate2.SLDPRT, and the
+            // custom name is also applied as the
             // component name. Otherwise, the custom name is used as the file name next to the
             // assembly.
             if (PartSettings.MakeComponentsVirtual) {
                 var path = copyComponent.GetPathName();
 
-                path = Path.Combine(Path.GetDirectoryName(path), "Copy of " + Path.GetFileName(path));
+                path = Path.Combine(Path.GetDirectoryName(path), "Copy of " + customName + Path.GetExtension(path));
                 currentAssembly.MakeComponentIndependent(copyComponent, path);
                 copyComponent.Name = customName;
             }
