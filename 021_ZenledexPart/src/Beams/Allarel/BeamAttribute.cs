@@ -201,7 +201,18 @@ namespace Zenledex.Part.Beams.Allarel
 		private XElement CreateXmlTree()
 		{
 			XmlTree xml = new XmlTree("profile", CurrentVersion);
-			xml.SetData("SystemAxisRef", ConstructionLine.GetDataString());
+			if (ConstructionLine != null)
+			{
+				xml.SetData("SystemAxisRef", ConstructionLine.GetDataString());
+			}
+			else if (attribute?.XmlTree != null)
+			{
+				string storedLine = new XmlTree(attribute.XmlTree).GetStringData("SystemAxisRef");
+				if (!string.IsNullOrEmpty(storedLine))
+				{
+					xml.SetData("SystemAxisRef", storedLine);
+				}
+			}
 			xml.SetData(Lookup.RegionStr, Identifier.Region);
 			xml.SetData(Lookup.TypeStr, Identifier.Type);
 			xml.SetData(Lookup.SeriesStr, Identifier.Series);
@@ -233,7 +244,7 @@ namespace Zenledex.Part.Beams.Allarel
 		/// </summary>
 		internal void ChangeConstructionLine(IConstructionLine line)
 		{
-			if (ConstructionLine.Equals(line))
+			if (ConstructionLine != null && ConstructionLine.Equals(line))
 			{
 				return;
 			}
