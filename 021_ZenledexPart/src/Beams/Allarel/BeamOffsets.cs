@@ -144,7 +144,7 @@ namespace Zenledex.Part.Beams.Allarel
             var cordX = baseZ.Cross(dirpoint);
             // When the beam runs parallel to the base Z direction the cross product vanishes, so
             // the first base axis is used as X instead.
-            var cordX2 = cordX.Length() < 0.000001 ? Coordinates.Item1 : cordX;
+            var cordX2 = cordX.Length() < 0.000001 ? Coordinates.Item1 : cordX.Normalize();
 
             var cordY = dirpoint.Cross(cordX2);
 
