@@ -70,6 +70,7 @@ namespace Zenledex.Part.Beams.Allarel
             BeamAttribute.SetIdentifier(newIdent);
 
             SetDimensionValues();
+            SetComponentTransform();
             Component.Name = CreateUniqueName(newIdent.GetSizeAsValidName());
             SetUserProperties();
             BeamAttribute.WriteXmlTree();
@@ -151,6 +152,7 @@ namespace Zenledex.Part.Beams.Allarel
 
             Matrix mat = this.Offsets.GetBeamCoordinateSystem(this.ConstructionLine, this.Identifier.Dimensions).ToMatrix();
             this.Component.SetTransformationInActivatedSubAssembly(mat);
+            SetBeamLength();
         }
 
         private void SetComponentTransform()
