@@ -220,6 +220,13 @@ namespace Zenledex.Part.Beams.Bent.New
                     Arc = Segment.ToSketchArc();
                     PathArcCenterPoint = Arc.Center;
                     ArcAxis = Arc.Normal;
+                    var (arcStart, _) = Segment.GetPoints();
+                    if (arcStart.Subtract(PathStartPoint).Length() >= 1e-6)
+                    {
+                        // The arc is stored reversed relative to the walk, so it turns the other
+                        // way about its normal.
+                        ArcAxis = Arc.Normal.Scale(-1.0);
+                    }
                     // The beam arc lies in the plane through the shifted beam start that is normal
                     // to the arc axis. Projecting the sketch centre onto it keeps the section
                     // offset along the axis.
