@@ -68,6 +68,7 @@ namespace Zenledex.Part.Beams.Bent.New {
 
         public ConstructionPath Copy() {
             return new ConstructionPath {
+                pivotalSegment = pivotalSegment,
                 SketchSegments = new List<SketchSegment>(SketchSegments),
                 Curves = new LinkedList<Curve>(Curves),
                 StartPoint = StartPoint,
@@ -79,7 +80,7 @@ namespace Zenledex.Part.Beams.Bent.New {
 
 
         public double GetLength() {
-            return SketchSegments.Aggregate(0d, (acc, next) => acc + next.GetLength());
+            return SketchSegments.Aggregate(pivotalSegment?.GetLength() ?? 0d, (acc, next) => acc + next.GetLength());
         }
 
         public bool IsEmpty() {
