@@ -128,7 +128,7 @@ namespace Zenledex.Part.Beams.Bent.New
             var firstYDirection = y.Cross(xAxis);
             // If the start tangent is parallel to world Y the cross product vanishes, so world X
             // is used as the first section axis instead.
-            var yAxis = firstYDirection.Length() < 1E-6 ? x : firstYDirection;
+            var yAxis = firstYDirection.Length() < 1E-6 ? x : firstYDirection.Normalize();
             var zAxis = xAxis.Cross(yAxis);
             // The path tangent becomes the local Z axis, so the profile is extruded along the path
             // and its section lies in the local XY plane.
