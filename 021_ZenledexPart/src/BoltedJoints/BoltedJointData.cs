@@ -575,7 +575,7 @@ namespace Zenledex.Part.BoltedJoints
                 new BoltedJointData(
                     boltWrapper,
                     feat.GetAsSpecificFeature<Core.Wrapper.XmlAttribute>(),
-                    ""
+                    assemblyUid
                 ));
         }
 
