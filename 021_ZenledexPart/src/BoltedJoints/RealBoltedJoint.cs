@@ -183,10 +183,11 @@ namespace Zenledex.Part.BoltedJoints
             {
                 InsertComponents(data);
 
-                // The new tree holds factory data and refs but no InsertMethod element. Reloading
-                // such an attribute falls back to Reference.
+                // The new tree holds factory data, refs and the InsertMethod element, so reloading
+                // keeps the method the components were inserted with.
                 newAttribute = Factory.GetAttributeData();
                 newAttribute.Add(CreateRefAttribute());
+                newAttribute.Add(new XElement("InsertMethod", insertMethod));
 
                 MissingComponents = Array.Empty<string>();
             }
