@@ -81,8 +81,7 @@ namespace Zenledex.Part.Equivalence
 
 		void SortInputData()
 		{
-			// Suppressed components are skipped here, but the assembly scan below still reads
-			// sub-assemblies from the full rawData.
+			// Suppressed components are skipped here and in the assembly scan below.
 			var unsupressedData = rawData.Where((comp) => !comp.IsSuppressed());
 			foreach (var component in unsupressedData)
 			{
@@ -145,7 +144,7 @@ namespace Zenledex.Part.Equivalence
 			// The top assembly is only known in the assembly constructor; with a plain component
 			// list only sub-assemblies found in the list are searched for connection attributes.
 			var assemblies = assembly != null ? new List<AssemblyDoc>() { assembly } : new List<AssemblyDoc>();
-			assemblies.AddRange(rawData.Where((comp) => comp.IsAssembly).Select((comp) => comp.GetModelDoc().ToAssemblyDoc()));
+			assemblies.AddRange(unsupressedData.Where((comp) => comp.IsAssembly).Select((comp) => comp.GetModelDoc().ToAssemblyDoc()));
 
 			// Only attribute types with a matching StructureEqData entry are kept, so
 			// GetStructureClasses can always look up structureData[key].
