@@ -27,6 +27,13 @@ namespace Zenledex.Part.Equivalence
                 .ToList();
         }
 
+        private List<Component> GetStandardParts(ConnectionAttribute attribute)
+        {
+            return attribute.StandardParts
+                .Where(c => !ignoreKeys.Contains(c.Key)).Select(c => c.Value)
+                .ToList();
+        }
+
         public bool AreElementsEqual(ConnectionAttribute element1, ConnectionAttribute element2)
         {
             if (element1 == null) throw new ArgumentNullException(nameof(element1));
@@ -39,11 +46,17 @@ namespace Zenledex.Part.Equivalence
             if (!comps1.All(c => c != null && !c.IsSuppressed())
                 || !comps2.All(c => c != null && !c.IsSuppressed())) return false;
 
+            var stds1 = GetStandardParts(element1);
+            var stds2 = GetStandardParts(element2);
+            // An unresolved standard part makes the structures unequal, as for components.
+            if (stds1.Contains(null) || stds2.Contains(null)) return false;
+
             var geoEq = new ComponentListEqRelation(new ComponentGeoEqRelation());
             var stdEq = new ComponentListEqRelation(new StandardPartEqRelation());
 
             // The lists must match both by geometry and by standard-part identity.
-            return geoEq.AreElementsEqual(comps1, comps2) && stdEq.AreElementsEqual(comps1, comps2);
+            return geoEq.AreElementsEqual(comps1, comps2)
+                && stdEq.AreElementsEqual(stds1, stds2);
         }
     }
 }
