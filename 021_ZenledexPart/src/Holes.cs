@@ -782,12 +782,14 @@ namespace Zenledex.Part
       bool checkDepths = false
     )
     {
+      Plane targetPlane = targetFace.GetPlane(true);
       List<(Point, double)> filteredCoords = PreparePropagateCoords(
         targetFace,
-        targetFace.GetPlane(true),
+        targetPlane,
         checkPositions,
         checkDepths,
-        GetCirclesFromFace(sourceFace),
+        GetCirclesFromFace(sourceFace)
+          .Select(c => new CircleData(c.SketchArc, targetPlane.ProjectPointOntoPlane(c.Center), c.Radius)).ToList(),
         out List<SketchArc> _
       );
       return CreateWithRadius(targetFace, filteredCoords);
@@ -840,12 +842,14 @@ namespace Zenledex.Part
         //suppress this for testing so it doesn't influence the results
         cutFeature.SetSuppression(true);
       }
+      Plane targetPlane = targetFace.GetPlane(true);
       List<(Point, double)> filteredCoords = PreparePropagateCoords(
         targetFace,
-        targetFace.GetPlane(true),
+        targetPlane,
         checkPositions,
         checkDepths,
-        GetCirclesFromFace(sourceFace),
+        GetCirclesFromFace(sourceFace)
+          .Select(c => new CircleData(c.SketchArc, targetPlane.ProjectPointOntoPlane(c.Center), c.Radius)).ToList(),
         out List<SketchArc> _
       );
       if (cutFeature != null)
