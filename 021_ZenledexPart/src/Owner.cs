@@ -64,8 +64,8 @@ namespace Zenledex.Part
 
         public override int GetHashCode()
         {
-            // Combines all three fields with XOR, so each field changes the hash.
-            return name.GetHashCode() ^ type.GetHashCode() ^ assemblyUid.GetHashCode();
+            // Combines name and assembly id with XOR, matching the fields compared by Equals.
+            return name.GetHashCode() ^ assemblyUid.GetHashCode();
         }
     }
 }
