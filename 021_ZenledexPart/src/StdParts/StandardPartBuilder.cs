@@ -127,11 +127,19 @@ namespace Zenledex.Part.StdParts
         /// <returns>A name suffix consisting of a space followed by the seconds past unix epoch.</returns>
         public static string GetNameSuffix()
         {
-            // Whole seconds only, so two builds of the same part within one second produce the
-            // same suffix and therefore the same copy file names.
+            // Whole seconds; a value already handed out in this process is advanced by one so
+            // two builds within one second still get distinct copy file names.
             var unixTimestamp = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+            lock (suffixLock)
+            {
+                if (unixTimestamp <= lastSuffix) unixTimestamp = lastSuffix + 1;
+                lastSuffix = unixTimestamp;
+            }
             return $" {unixTimestamp}";
         }
+
+        private static readonly object suffixLock = new object();
+        private static long lastSuffix;
 
         /// <summary>
         /// Returns an empty list and touches no document when Positions is empty. Expects the
