@@ -122,6 +122,12 @@ namespace Zenledex.Part.StdParts
                 DocumentHandler.OpenDoc(file, swDocumentTypes_e.swDocPART, false);
                 var modelDoc = DocumentHandler.ActivateDoc(file);
 
+                if (modelDoc is null)
+                {
+                    progress?.StepFinished();
+                    continue;
+                }
+
                 // Get or create the StdPart feature
                 Feature feature = modelDoc.FirstFeature();
 
