@@ -148,13 +148,19 @@ namespace Zenledex.Part.StdParts
                     var baseWithFolder = Path.Combine(folderPath, fileBase);
                     var fileExtension = Path.GetExtension(path);
                     var existingFolder = assemblyDoc.GetFeatureByName(folderName ?? string.Empty);
+                    var suffix = 0;
 
                     for (var i = 0; i != countDifference; ++i)
                     {
                         var comp = assemblyDoc.AddComponent(path, false);
-                        // Names restart at _0 on every update, so a second update can target a
-                        // file name already used by an earlier copy.
-                        var specificFile = baseWithFolder + i.ToString() + fileExtension;
+                        // Numbering skips names held by existing files or components, so earlier
+                        // copies keep their files.
+                        string specificFile;
+                        do
+                        {
+                            specificFile = baseWithFolder + (suffix++).ToString() + fileExtension;
+                        }
+                        while (File.Exists(specificFile) || components.Any(c => string.Equals(c.GetPathName(), specificFile, StringComparison.OrdinalIgnoreCase)));
                         SelectionManager.SelectById(comp.GetSelectByIDString(), "COMPONENT", false, 0);
                         assemblyDoc.MakeSelectedComponentIndependent(specificFile);
 
@@ -196,9 +202,15 @@ namespace Zenledex.Part.StdParts
                     var fileBase = string.Format(CultureInfo.InvariantCulture, "{0}", splittedName[0]);
                     var docType = splittedName[1].EndsWith(".SLDPRT", StringComparison.OrdinalIgnoreCase) ? swDocumentTypes_e.swDocPART : swDocumentTypes_e.swDocASSEMBLY;
 
+                    var suffix = 0;
                     for (var i= 0;i != countDifference; ++i)
                     {
-                        var specificFile = string.Format(CultureInfo.InvariantCulture, "{0}_{1}^{2}", fileBase, i, splittedName[1]);
+                        string specificFile;
+                        do
+                        {
+                            specificFile = string.Format(CultureInfo.InvariantCulture, "{0}_{1}^{2}", fileBase, suffix++, splittedName[1]);
+                        }
+                        while (File.Exists(specificFile));
                         File.Copy(path, specificFile);
                         DocumentHandler.OpenDoc(specificFile, docType, false);
                         DocumentHandler.ActivateDoc(docTitle);
