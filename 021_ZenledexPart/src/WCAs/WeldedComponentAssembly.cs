@@ -63,8 +63,14 @@ namespace Zenledex.Part.WCAs
 				// set for the save and its previous value restored after.
 				bool lockRecentDocumentsList = DocumentHandler.LockRecentDocumentsList;
 				DocumentHandler.LockRecentDocumentsList = true;
-				WcaComponent.SaveVirtualComponent(Path.Combine(Path.GetDirectoryName(activeDoc.GetPathName()), WcaComponent.ShortName + ".sldasm"));
-				DocumentHandler.LockRecentDocumentsList = lockRecentDocumentsList;
+				try
+				{
+					WcaComponent.SaveVirtualComponent(Path.Combine(Path.GetDirectoryName(activeDoc.GetPathName()), WcaComponent.ShortName + ".sldasm"));
+				}
+				finally
+				{
+					DocumentHandler.LockRecentDocumentsList = lockRecentDocumentsList;
+				}
 			}
 			wcaDocument = (AssemblyDoc)WcaComponent.GetModelDoc();
 			assemblyDoc.FixComponents(new Component[1]
