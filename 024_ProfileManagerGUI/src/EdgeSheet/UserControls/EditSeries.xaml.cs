@@ -223,7 +223,7 @@ namespace ProfileManager.GUI.EdgeSheet.UserControls
                     case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                         foreach (EdgeSheetElement element in e.OldItems)
                         {
-                            if (element != null)
+                            if (element != null && !addedElements.Remove(element))
                                 deletedElements.Add(element);
                         }
                         break;
@@ -386,6 +386,8 @@ namespace ProfileManager.GUI.EdgeSheet.UserControls
 
         private void EditDimensions(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (EdgeSheetElements.Count == 0)
+                return;
             GUI.EdgeSheet.UserControls.PopUpWindow.EditDimensions editDimensions = new PopUpWindow.EditDimensions(EdgeSheetElements.First());
             editDimensions.Closed += Window_Closed;
             editDimensions.Show();
