@@ -80,16 +80,18 @@ namespace ProfileManager.GUI.Facade.UserControls
                 TypeSelection.Items.Add(new ComboBoxItem() { Content = category });
             }
 
-            // Selection handlers return early while this is false, so resetting the index to the
-            // "-" entry does not write into FacadeFilter during initialization.
+            // Selection handlers return early while this is false, so restoring the index to the
+            // entry matching FacadeFilter (or "-") does not write into FacadeFilter during initialization.
             isLoaded = false;
             if (StandardSelection.Items.Count > 0)
             {
-                StandardSelection.SelectedIndex = 0;
+                int standardIndex = StandardSelection.Items.Cast<ComboBoxItem>().ToList().FindIndex(i => Equals(i.Content, FacadeFilter.Standard));
+                StandardSelection.SelectedIndex = standardIndex >= 0 ? standardIndex : 0;
             }
             if (TypeSelection.Items.Count > 0)
             {
-                TypeSelection.SelectedIndex = 0;
+                int categoryIndex = TypeSelection.Items.Cast<ComboBoxItem>().ToList().FindIndex(i => Equals(i.Content, FacadeFilter.Category));
+                TypeSelection.SelectedIndex = categoryIndex >= 0 ? categoryIndex : 0;
             }
             isLoaded = true;
         }
