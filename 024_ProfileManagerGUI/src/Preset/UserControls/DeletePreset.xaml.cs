@@ -150,6 +150,7 @@ namespace ProfileManager.GUI.Preset.UserControls
             if (decision.IsAccepted)
             {
                 PresetController.DeleteAllPreset();
+                Presets.Clear();
             }
         }
     }
