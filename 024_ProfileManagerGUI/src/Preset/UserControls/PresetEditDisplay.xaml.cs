@@ -67,7 +67,7 @@ namespace ProfileManager.GUI.Preset.UserControls
                     // Computed from name length (a 12-character name gives 120), but the loop
                     // below resets every width to SizeToHeader.
                     var itemWidth = new DataGridLength(preset.PresetDatas.ElementAt(i).Data.Name.Count() * 10);
-                    if (preset.PresetDatas.ElementAt(i).Data.Type == DataType.Boolean)
+                    if (preset.PresetDatas.ElementAt(i).Data.Type == DataType.Bool)
                     {
                         PresetGrid.Columns.Add(new DataGridCheckBoxColumn()
                         {
