@@ -100,6 +100,7 @@ namespace ProfileManager.GUI.Preset.ViewModels
                     {
                         Log.Write($"Inner Excelption : {ex.InnerException}");
                     }
+                    MessageBox.Show($"Export failed: {ex.Message}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
