@@ -250,6 +250,9 @@ namespace ProfileManager.GUI.Profile.UserControls
             // the handler is attached to it. The new form starts with the standard "-".
             Standards = "-"; //ValidateEntries() will be called
             Beam.BeamIdentifier.PropertyChanged += BeamIdentifier_PropertyChanged;
+            // Rebind so the controls target the new beam and dimension collection.
+            DataContext = null;
+            DataContext = this;
         }
 
         private async void PartBrowser(object sender, RoutedEventArgs e)
