@@ -120,29 +120,38 @@ namespace ProfileManager.GUI.Profile.UserControls {
             this.backgroundIdentifierLoader.LoadWithWait(BeamIdentifierController.GetBeamIdentifierDistinctBySeries);
         }
         private Helper.BackgroundDataLoader<BeamIdentifier> backgroundIdentifierLoader;
+        private bool isSaving;
 
         /// <summary>
         /// Deletes run first, then posts, then puts. ChangedBeams must be computed before
         /// AddedBeams is cleared.
         /// </summary>
         private async void Save_Click(object sender, RoutedEventArgs e) {
-            foreach (Beam Beam in DeleteBeams) {
-                await BeamController.DeleteBeam(Beam.ID.Value);
+            if (isSaving) {
+                return;
             }
-            foreach (Beam Beam in AddedBeams) {
-                await BeamController.PostBeam(Beam);
+            isSaving = true;
+            try {
+                foreach (Beam Beam in DeleteBeams.ToList()) {
+                    await BeamController.DeleteBeam(Beam.ID.Value);
+                }
+                foreach (Beam Beam in AddedBeams.ToList()) {
+                    await BeamController.PostBeam(Beam);
+                }
+                // Every loaded row that is not new is put, edited or not. Deleted rows are already out
+                // of Beams, so they are not put.
+                ChangedBeams = Beams.Where(B => !(AddedBeams.Any(badded => badded.ID == B.ID))).ToList();
+                foreach (Beam Beam in ChangedBeams.ToList()) {
+                    await BeamController.PutBeam(Beam);
+                }
+                DeleteBeams.Clear();
+                AddedBeams.Clear();
+                ChangedBeams.Clear();
+                // Reloads the series from the backend, so the grid shows the saved state.
+                this.UpdateSeriesSelection();
+            } finally {
+                isSaving = false;
             }
-            // Every loaded row that is not new is put, edited or not. Deleted rows are already out
-            // of Beams, so they are not put.
-            ChangedBeams = Beams.Where(B => !(AddedBeams.Any(badded => badded.ID == B.ID))).ToList();
-            foreach (Beam Beam in ChangedBeams) {
-                await BeamController.PutBeam(Beam);
-            }
-            DeleteBeams.Clear();
-            AddedBeams.Clear();
-            ChangedBeams.Clear();
-            // Reloads the series from the backend, so the grid shows the saved state.
-            this.UpdateSeriesSelection();
         }
 
         private async void PartBrowser(object sender, RoutedEventArgs e) {
