@@ -150,8 +150,7 @@ namespace ProfileManager.Service.Access.EdgeSheet
         }
 
         /// <summary>
-        /// The response status is not inspected, so a rejected update is neither logged nor
-        /// reported to the caller.
+        /// A non-success status or a request failure is logged and then thrown to the caller.
         /// </summary>
         public static async Task UpdateEdgeSheetElement(EdgeSheetElement edgeSheetElement)
         {
@@ -159,14 +158,16 @@ namespace ProfileManager.Service.Access.EdgeSheet
             {
                 // The ID is interpolated directly, so a null ID produces a route with an empty
                 // last segment.
-                await ServiceConnection.Client
+                var response = await ServiceConnection.Client
                     .PutAsJsonAsync($"api/edgesheet/EdgeSheetElements/UpdateEdgeSheetElement/{edgeSheetElement.ID}", edgeSheetElement);
+                response.EnsureSuccessStatusCode();
             }
             catch (Exception ex)
             {
                 Log.Write("Unknown exception", LogLevel.Error);
                 Log.Write($"Exception Message : {ex.Message}");
                 Log.Write($"Expection Stack Trace : {ex.StackTrace}");
+                throw;
             }
         }
 
@@ -178,14 +179,16 @@ namespace ProfileManager.Service.Access.EdgeSheet
         {
             try
             {
-                await ServiceConnection.Client
+                var response = await ServiceConnection.Client
                     .PostAsJsonAsync("api/edgesheet/EdgeSheetElements/AddEdgeSheetElement", edgeSheetElement);
+                response.EnsureSuccessStatusCode();
             }
             catch (Exception ex)
             {
                 Log.Write("Unknown exception", LogLevel.Error);
                 Log.Write($"Exception Message : {ex.Message}");
                 Log.Write($"Expection Stack Trace : {ex.StackTrace}");
+                throw;
             }
         }
         #endregion
