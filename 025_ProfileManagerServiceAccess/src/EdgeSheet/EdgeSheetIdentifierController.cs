@@ -10,7 +10,7 @@ namespace ProfileManager.Service.Access.EdgeSheet
 {
     /// <summary>
     /// Static access to edge-sheet identifier endpoints. The streaming getters let errors
-    /// propagate, while the Task methods log them.
+    /// propagate, while the Task methods log them; the update also rethrows after logging.
     /// </summary>
     public static class EdgeSheetIdentifierController
     {
@@ -119,14 +119,16 @@ namespace ProfileManager.Service.Access.EdgeSheet
             {
                 // This PUT uses the EdgeSheetElements route, unlike the other identifier calls,
                 // which use EdgeSheetIdentifiers.
-                await ServiceConnection.Client
+                var response = await ServiceConnection.Client
                     .PutAsJsonAsync($"api/edgesheet/EdgeSheetElements/UpdateEdgeSheetIdentifier/{edgeSheetIdentifier.ID}", edgeSheetIdentifier);
+                response.EnsureSuccessStatusCode();
             }
             catch(Exception ex)
             {
                 Log.Write("Unknown exception", LogLevel.Error);
                 Log.Write($"Exception Message : {ex.Message}");
                 Log.Write($"Expection Stack Trace : {ex.StackTrace}");
+                throw;
             }
         }
 
