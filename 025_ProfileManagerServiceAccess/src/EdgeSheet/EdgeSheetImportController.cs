@@ -14,11 +14,11 @@ namespace ProfileManager.Service.Access.EdgeSheet
             try
             {
                 // Path separators and drive colons cannot appear in a route segment, so they are
-                // swapped for tokens. For example, C:\data\x becomes C%A%Fdata%Fx. Both slash
+                // swapped for tokens. For example, C:\data\x reaches the server as C%A%Fdata%Fx. Both slash
                 // kinds map to %F.
-                directory = directory.Replace(@":", "%A");
-                directory = directory.Replace(@"/", "%F");
-                directory = directory.Replace(@"\", "%F");
+                directory = directory.Replace(@":", "%25A");
+                directory = directory.Replace(@"/", "%25F");
+                directory = directory.Replace(@"\", "%25F");
                 var result = ServiceConnection.Client
                     .PostAsync("api/edgesheet/import/ReadEdgesheetsFromDirectory/" + directory, null)
                     .Result;
