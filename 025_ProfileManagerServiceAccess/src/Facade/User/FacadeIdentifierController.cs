@@ -209,8 +209,8 @@ namespace ProfileManager.Service.Access.Facade.User
         }
 
         /// <summary>
-        /// The outcome is not reported. Every status code is ignored, so a failed create is
-        /// indistinguishable from success apart from exceptions, which are only logged.
+        /// The outcome is not returned. Failed statuses and exceptions are logged, not thrown,
+        /// in line with the rest of this class.
         /// </summary>
         public static void PostFacadeIdentifier(FacadeIdentifier identifier)
         {
@@ -222,8 +222,8 @@ namespace ProfileManager.Service.Access.Facade.User
                 switch (response.StatusCode)
                 {
                     case HttpStatusCode.OK: break;
-                    case HttpStatusCode.NotFound: break;
-                    default: break;
+                    case HttpStatusCode.NotFound: Log.Write("Facade identifier create failed with status " + response.StatusCode, LogLevel.Error); break;
+                    default: if (!response.IsSuccessStatusCode) Log.Write("Facade identifier create failed with status " + response.StatusCode, LogLevel.Error); break;
                 }
                 return;
             }
@@ -250,8 +250,8 @@ namespace ProfileManager.Service.Access.Facade.User
                 switch (response.StatusCode)
                 {
                     case HttpStatusCode.OK: break;
-                    case HttpStatusCode.NotFound: break;
-                    default: break;
+                    case HttpStatusCode.NotFound: Log.Write("Facade identifier update failed with status " + response.StatusCode, LogLevel.Error); break;
+                    default: if (!response.IsSuccessStatusCode) Log.Write("Facade identifier update failed with status " + response.StatusCode, LogLevel.Error); break;
                 }
                 return;
             }
@@ -354,14 +354,16 @@ namespace ProfileManager.Service.Access.Facade.User
         }
 
         /// <summary>
-        /// The nullable ID is interpolated directly into the URL. A null ID produces a request to
-        /// the collection root instead of a single item, and the response status is not checked.
+        /// The nullable ID is interpolated directly into the URL. A null ID is logged and no
+        /// request is sent, and a failed status is logged.
         /// </summary>
         public static async Task DeleteFacadeIdentifier(int? FacadeIdentifierID)
         {
             try
             {
+                if (FacadeIdentifierID == null) { Log.Write("Facade identifier delete called without an id", LogLevel.Error); return; }
                 var response = await ServiceConnection.Client.DeleteAsync($"api/facade/user/facadeidentifier/{FacadeIdentifierID}");
+                if (!response.IsSuccessStatusCode) Log.Write("Facade identifier delete failed with status " + response.StatusCode, LogLevel.Error);
             }
             catch (Exception ex)
             {
@@ -382,9 +384,9 @@ namespace ProfileManager.Service.Access.Facade.User
                 var response = await ServiceConnection.Client.PutAsJsonAsync($"api/facade/user/facadeidentifier/EditFacadeIdentifier/{facadeIdentifier.ID}", facadeIdentifier);
                 switch (response.StatusCode)
                 {
-                    // 204 No Content is the only status named. All statuses, including errors,
-                    // fall through with no action.
+                    // 204 No Content is the only status named. Other error statuses are logged.
                     case HttpStatusCode.NoContent: break;
+                    default: if (!response.IsSuccessStatusCode) Log.Write("Facade identifier edit failed with status " + response.StatusCode, LogLevel.Error); break;
                 }
             }
             catch (Exception ex)
