@@ -166,8 +166,19 @@ namespace ProfileManager.Service.Access.Helper
             var ret = FindDataByName(name);
             if (ret != null)
             {
-                // Throws on an unrecognised enum name rather than returning false.
-                value = Enum.Parse(enumtype, ret.Value);
+                // Returns false on an unrecognised or missing enum name.
+                try
+                {
+                    value = Enum.Parse(enumtype, ret.Value);
+                }
+                catch (ArgumentException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
                 if (value != null)
                 {
                     return true;
