@@ -147,13 +147,14 @@ namespace ProfileManager.Service.Access.Misc.Template
                 // template.ID is interpolated even if null, giving an empty final segment. A null
                 // template throws NullReferenceException, which is then caught and logged.
                 var response = await ServiceConnection.Client.PutAsJsonAsync($"api/misc/template/template/PutTemplate/{template.ID}", template);
-                // Both branches do nothing, so the result of the update is not reported to the
-                // caller.
+                // A non-success status throws, and exceptions are logged and rethrown, so the
+                // caller learns when the update failed.
                 switch (response.StatusCode)
                 {
                     case HttpStatusCode.NoContent:
                         break;
                     default:
+                        response.EnsureSuccessStatusCode();
                         break;
                 }
             }
@@ -162,6 +163,7 @@ namespace ProfileManager.Service.Access.Misc.Template
                 Log.Write("Unknown exception", LogLevel.Error);
                 Log.Write("Exception Message : " + e.Message, LogLevel.None);
                 Log.Write("Expection Stack Trace : " + e.StackTrace, LogLevel.None);
+                throw;
             }
         }
         public static async Task DeleteTemplate(int id)
