@@ -16,10 +16,11 @@ namespace ProfileManager.Service.Access.User
         {
             var pathName = path;
             // ':' and both slash kinds are replaced so the path fits in one segment. For example,
-            // C:\data\beams becomes C%A%Fdata%Fbeams.
-            pathName = pathName.Replace(":", "%A");
-            pathName = pathName.Replace("/", "%F");
-            pathName = pathName.Replace(@"\", "%F");
+            // C:\data\beams becomes C%A%Fdata%Fbeams once the service decodes the segment; the '%'
+            // of each marker is sent as %25.
+            pathName = pathName.Replace(":", "%25A");
+            pathName = pathName.Replace("/", "%25F");
+            pathName = pathName.Replace(@"\", "%25F");
             // No body is posted, and no exception handling is done here. A transport failure
             // throws AggregateException to the caller.
             var result = ServiceConnection.Client.PostAsync($"api/user/import/ReadBeamsFromDirectory/{pathName}", null).Result;
