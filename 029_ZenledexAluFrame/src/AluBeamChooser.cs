@@ -246,30 +246,45 @@ namespace Zenledex.AluFrame
             int manIndex = Manufacturers.IndexOf(beamId.Manufacturer);
             if (manIndex == -1)
             {
-                // After the recursive call returns, execution continues; the setter below then
-                // receives -1 and throws ArgumentOutOfRangeException.
-                SetBeam(original);
+                // A beam not in the current lists leaves the previous beam in place.
+                if (original != null)
+                {
+                    SetBeam(original);
+                }
+                return;
             }
             ChosenManufacturer = manIndex;
 
             int slotIndex = SlotSizes.IndexOf(beamId.SlotSize);
             if (slotIndex == -1)
             {
-                SetBeam(original);
+                if (original != null)
+                {
+                    SetBeam(original);
+                }
+                return;
             }
             ChosenSlotSize = slotIndex;
 
             int gridIndex = GridSizes.IndexOf(beamId.GridSize);
             if (gridIndex == -1)
             {
-                SetBeam(original);
+                if (original != null)
+                {
+                    SetBeam(original);
+                }
+                return;
             }
             ChosenGridSize = gridIndex;
 
             int nameIndex = Names.IndexOf(beamId.Name);
             if (nameIndex == -1)
             {
-                SetBeam(original);
+                if (original != null)
+                {
+                    SetBeam(original);
+                }
+                return;
             }
             ChosenName = nameIndex;
         }
