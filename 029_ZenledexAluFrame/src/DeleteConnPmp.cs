@@ -33,9 +33,9 @@ namespace Zenledex.AluFrame {
         }
 
         public override void Build() {
-            // The group is registered with SelectBeamId, not SelectBeamGroupId, so it shares its
-            // id with the selection box added to it.
-            SelectBeamGroup = AddGroup(Strings.SelectProfiles, SelectBeamId);
+            // The group is registered with SelectBeamGroupId, so its id differs from the
+            // selection box added to it.
+            SelectBeamGroup = AddGroup(Strings.SelectProfiles, SelectBeamGroupId);
 
             var selectBeamParams = new ControlParams() { Id = SelectBeamId };
             // Selections made here carry mark 1.
