@@ -250,12 +250,29 @@ namespace Zenledex.AluFrame
 
             // Reload cut drafts
             Cuts = new(Situations[CurrentChannel]);
-            foreach (IExtrudeCut cut in Features!.Values)
+            foreach (KeyValuePair<string, IFeature> entry in Features!.ToArray())
             {
-                // May throw CutDraftException if a cut no longer fits the new situation; this is
-                // not caught here.
-                Cuts.AddCut(cut);
+                // A cut that no longer fits the new situation is left out of the cut drafts.
+                try
+                {
+                    Cuts.AddCut((IExtrudeCut)entry.Value);
+                }
+                catch (CutDraftException e)
+                {
+                    Features.Remove(entry.Key);
+                    Pmp.SelectFeatures.ShowBubbleTooltip(Strings.InvalidSelection,
+                        e.GetUserMessage(), Addin.ErrorBitmapFile);
+                }
             }
+        }
+
+        /// <summary>Recomputes the situations of the selected beam for the current beam end.</summary>
+        private void ReloadSituations()
+        {
+            if (Situations == null) return;
+            Component component = (Component)Pmp.SelectBeam.GetSelectedObjects().First();
+            Situations = new AluBeam(component, Addin.BeamDb).FootSituations(BeamEnd).ToArray();
+            CurrentChannel = 0;
         }
 
         public override void OnOptionCheck(int id)
@@ -263,14 +280,16 @@ namespace Zenledex.AluFrame
             switch (id)
             {
                 case FootCreatePmp.BeamFrontOptionId:
-                    // Situations were computed for the previous end when the beam was selected and
-                    // are not recomputed here; only cuts and preview are refreshed.
+                    // Situations are recomputed for the new end, then cuts and preview are
+                    // refreshed.
                     BeamEnd = BeamEnd.Front;
+                    ReloadSituations();
                     ReloadCutFeatures();
                     UpdatePreview();
                     break;
                 case FootCreatePmp.BeamBackOptionId:
                     BeamEnd = BeamEnd.Back;
+                    ReloadSituations();
                     ReloadCutFeatures();
                     UpdatePreview();
                     break;
@@ -408,9 +427,9 @@ namespace Zenledex.AluFrame
                     {
                         if (count == 0)
                         {
-                            // Only Features is cleared here; Cuts keeps its drafts until the next
-                            // reload.
+                            // Features is cleared and the cut drafts are rebuilt empty.
                             Features.Clear();
+                            ReloadCutFeatures();
                         }
                         else if (NewFeature)
                         {
