@@ -419,12 +419,15 @@ namespace Zenledex.AluFrame {
         }
 
         /// <summary>
-        /// Expects a preview for index; throws if previews could not be created because the binding
-        /// was missing.
+        /// Recolors the preview for index; does nothing if previews could not be created because
+        /// the binding was missing.
         /// </summary>
         private void SetChosenJointHighlight(int index, bool highlight) {
             var color_ = highlight ? KnownColor.OrangeRed : KnownColor.LightGreen;
-            foreach( var body_ in chosenJointPreviews[index] ) {
+            if( !chosenJointPreviews.TryGetValue(index, out var jointPreview_) ) {
+                return;
+            }
+            foreach( var body_ in jointPreview_ ) {
                 body_.SetColor(color: Color.FromKnownColor(color: color_));
             }
         }
