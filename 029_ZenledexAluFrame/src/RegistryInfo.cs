@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Microsoft.Win32;
@@ -84,11 +85,11 @@ namespace Zenledex.AluFrame
             RegistryKey swVersionKey = baseKey.OpenSubKey(swVersion);
             if (!(swVersionKey is null))
             {
-                // Picks the highest active subkey by ordinal string order, so "10" sorts before
-                // "9".
+                // Picks the highest active subkey, comparing numeric dot-separated parts as
+                // numbers, so "10" sorts after "9".
                 RegistryKey newestVersion = swVersionKey.GetSubKeyNames()
                     .Where(n => n.StartsWith(aluVersion))
-                    .OrderByDescending(n => n)
+                    .OrderByDescending(n => n, Comparer<string>.Create(CompareVersionNames))
                     .Select(n => swVersionKey.OpenSubKey(n))
                     .Where(k => IsVersionActive(k))
                     .FirstOrDefault();
@@ -128,6 +129,23 @@ namespace Zenledex.AluFrame
                 {
                 }
             }
+        }
+
+        private static int CompareVersionNames(string a, string b)
+        {
+            string[] x = a.Split('.');
+            string[] y = b.Split('.');
+            for (int i = 0; i < Math.Min(x.Length, y.Length); i++)
+            {
+                int c = long.TryParse(x[i], NumberStyles.None, CultureInfo.InvariantCulture, out long p)
+                    && long.TryParse(y[i], NumberStyles.None, CultureInfo.InvariantCulture, out long q)
+                    ? p.CompareTo(q) : string.CompareOrdinal(x[i], y[i]);
+                if (c != 0)
+                {
+                    return c;
+                }
+            }
+            return x.Length.CompareTo(y.Length);
         }
 
         private static bool IsVersionActive(RegistryKey addinVersionKey)
