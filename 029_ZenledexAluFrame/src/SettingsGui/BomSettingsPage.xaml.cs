@@ -64,6 +64,8 @@ namespace Zenledex.AluFrame.SettingsGui
                 TemplateFolder.IsEnabled = false;
                 TemplateFolderBrowse.IsEnabled = false;
             }
+
+            RaiseSettingChanged();
         }
 
         private void TemplateFolder_TextChanged(object sender, TextChangedEventArgs e)
