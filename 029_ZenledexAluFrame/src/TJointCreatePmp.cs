@@ -343,8 +343,9 @@ namespace Zenledex.AluFrame
                 case TJointCreatePmp.SelectFeaturesId:
                     if (count == 0)
                     {
-                        // Only the map is cleared here. Cuts keeps its drafts until a beam changes
-                        // or the axes are cycled.
+                        // Every selected cut is dropped from both the map and the drafts.
+                        foreach (var removed in Features.Values)
+                            Cuts.RemoveCut((IExtrudeCut) removed);
                         Features.Clear();
                         return;
                     }
