@@ -488,7 +488,8 @@ namespace Zenledex.AluFrame
         private void SetChosenJointHighlight(int index, bool highlight)
         {
             var color = highlight ? System.Drawing.KnownColor.OrangeRed : System.Drawing.KnownColor.LightGreen;
-            foreach (var body in chosenJointPreviews![index])
+            if (!chosenJointPreviews!.TryGetValue(index, out var bodies)) return;
+            foreach (var body in bodies)
             {
                 body.SetColor(System.Drawing.Color.FromKnownColor(color));
             }
