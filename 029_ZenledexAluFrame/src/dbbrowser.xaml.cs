@@ -382,9 +382,9 @@ namespace Zenledex.AluFrame
                 var selected = (string)PartList.SelectedItem;
                 var partUid = Addin.JointDb.GetPartUid(selected);
                 Zenledex.Alu.Sqlite.RemoteJointDb? con = null;
-                // A part counts as shared when its UID appears in the local history; this lookup
-                // throws if the file name has no UID.
-                if (Addin.JointDb.GetHistory().ContainsKey(partUid!.Value))
+                // A part counts as shared when sharing is enabled and its UID appears in the local
+                // history; a file name with no UID throws.
+                if (RemoteEnabled && Addin.JointDb.GetHistory().ContainsKey(partUid!.Value))
                 {
                     con = GetRemoteConnection(false);
                     if (con == null)
