@@ -121,6 +121,8 @@ namespace VelriVan.Connection
 			// Set before the listener check. The start file name and RegisterClient both use this
 			// process id, and a non-null value makes later calls return early.
 			ConnectionId = System.Diagnostics.Process.GetCurrentProcess().Id;
+			try
+			{
 			System.Net.IPEndPoint[] endPoints = null;
 			try
 			{
@@ -194,6 +196,13 @@ namespace VelriVan.Connection
 			ExecuteCommand(new Commands.SetEnvironment(Language, paths[Properties.Resources.FileStrings], paths[Properties.Resources.DirIcons], tempDirectory, filePathData));
 			ExecuteCommand(new Commands.RegisterClient(ConnectionId.Value));
 			ExecuteCommand(new Commands.SetCommFormat(Enums.CommFormat.Xml));
+			}
+			catch
+			{
+				// Cleared so that a later Connect can try again.
+				ConnectionId = null;
+				throw;
+			}
 		}
 
 		internal void ExecuteCommand(Commands.Command command)
@@ -309,8 +318,11 @@ namespace VelriVan.Connection
 			{
 				return;
 			}
-			// Runs from both Dispose and the finalizer.
-			Disconnect();
+			// The connection is closed only from Dispose, not from the finalizer.
+			if (disposing)
+			{
+				Disconnect();
+			}
 			disposed = true;
 		}
 
