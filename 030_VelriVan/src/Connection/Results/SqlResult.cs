@@ -20,8 +20,8 @@ namespace VelriVan.Connection.Results
             }
 
             XmlString xml = new XmlString(response);
-            // On a "nil" reply Content is null and this line throws.
-            this.Result = xml.Content.Elements("VAL").Select(ParseLine).ToList();
+            // On a "nil" reply Content is null and the result is empty.
+            this.Result = xml.Content?.Elements("VAL").Select(ParseLine).ToList() ?? new List<Dictionary<string, string>>();
             return;
 
             Dictionary<string, string> ParseLine(XElement l)
