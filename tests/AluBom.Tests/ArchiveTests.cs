@@ -113,6 +113,12 @@ namespace AluBom.Tests
                 new[] { "Alu", "8", "40", "40x40", "profiles/p4040", "40", "40", "colour", "silver" },
                 new[] { "Alu", "8", "40", "40x80", "profiles/p4080", "40", "80", "colour", "black" });
             Table("more/extra.xlsx", Columns, new[] { "Other", "10", "45", "45x45", "p4545", "45", "45" });
+            using (var extra = new XLWorkbook(Path.Combine(dir.FullName, "more", "extra.xlsx")))
+            {
+                // A name in two formatted runs is stored as rich text, with no plain text element.
+                extra.Worksheet(1).Cell(2, 4).RichText.ClearText().AddText("45x").SetBold().AddText("45");
+                extra.Save();
+            }
             File.WriteAllLines(Path.Combine(dir.FullName, "more", "extra.txt"), new[] { "gridsize=50", "properties=finish", "finish=anodised" });
             Directory.CreateDirectory(Path.Combine(dir.FullName, "profiles"));
             Template("profiles/p4040.SLDPRT");
