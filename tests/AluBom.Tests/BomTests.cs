@@ -100,5 +100,18 @@ namespace AluBom.Tests
             Assert.Equal(new[] { 2, 1 }, posNumbers.Parts.Values.Select(p => p.Count));
             Assert.Empty(posNumbers.Conflicts);
         }
+
+        [Fact]
+        public void UpdateNumbersANewModelFromTheOffsetsLikeReset()
+        {
+            var posNumbers = PosNumbers(Frame());
+            posNumbers.BeamPosNoOffset = 100;
+            posNumbers.PartPosNoOffset = 200;
+
+            posNumbers.Update();
+
+            Assert.Equal(new uint[] { 100 }, posNumbers.Beams.Keys);
+            Assert.Equal(new uint[] { 200, 201 }, posNumbers.Parts.Keys);
+        }
     }
 }
