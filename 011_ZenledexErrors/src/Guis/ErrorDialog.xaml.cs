@@ -25,10 +25,8 @@ namespace Zenledex.Errors.Guis
             SendButton.Visibility = report != null ? Visibility.Visible : Visibility.Hidden;
 
             // set error icon
-            IntPtr hBitmap = SystemIcons.Error.ToBitmap().GetHbitmap();
-            // The icon is converted to a GDI bitmap handle because WPF cannot use System.Drawing
-            // images directly.
-            ErrorImage.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            // The icon handle is converted because WPF cannot use System.Drawing images directly.
+            ErrorImage.Source = Imaging.CreateBitmapSourceFromHIcon(SystemIcons.Error.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
 
         public ErrorDialog(string title, string message, string details) : this(title, message, details, null)
