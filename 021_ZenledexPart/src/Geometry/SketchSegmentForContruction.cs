@@ -55,6 +55,7 @@ namespace Zenledex.Part.Geometry
             {
                 var componentUids = from c in ((AssemblyDoc)Solidworks.ActiveDoc).GetComponents(false).Where(c => c.IsAssembly)
                                     let assembly = (AssemblyDoc)c.GetModelDoc()
+                                    where !assembly.IsWca()
                                     select assembly.GetOrCreateUid();
 
 
