@@ -59,6 +59,15 @@ namespace Wrapper.Tests
             Assert.Equal("Removing a group failed.", error.Message);
         }
 
+        [Fact]
+        public void YearVersionIsFoundAtTheEndOfTheBuildName()
+        {
+            string build = TestHost.App.BuildNumber;
+            TestHost.App.BuildNumber = "sw2023";
+            try { Assert.Equal("2023", Solidworks.GetSolidworksYearVersion()); }
+            finally { TestHost.App.BuildNumber = build; }
+        }
+
         [Theory]
         [InlineData(new[] { 3, -1, 2, 2 }, new[] { 2, 3 }, true)]
         [InlineData(new[] { -1 }, new int[0], true)]
