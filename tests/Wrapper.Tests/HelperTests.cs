@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -8,8 +9,10 @@ using log4net.Config;
 using Xunit;
 using Zenledex.Core;
 using Zenledex.Core.ErrorHandling;
+using Zenledex.Core.GUI.ToDoManager;
 using Zenledex.Core.PmpClasses;
 using Zenledex.Core.Tools;
+using Zenledex.Core.Wrapper;
 
 namespace Wrapper.Tests
 {
@@ -72,6 +75,10 @@ namespace Wrapper.Tests
         [InlineData("a", unchecked((int)0xE40C292Cu))]
         [InlineData("foobar", unchecked((int)0xBF9CF968u))]
         public void HashBytesIsFnv1a(string text, int hash) => Assert.Equal(hash, Algorithms.HashBytes(Encoding.ASCII.GetBytes(text)));
+
+        [Fact]
+        public void ToDoItemWithoutPersistedReferencesHasNone()
+            => Assert.False(new ToDoItem(ToDoItem.ToDoSeverity.Warning, "Check", "Bolts", (List<PersistReference>)null).HasComponentReference());
 
         [Fact]
         public void HashBytesRejectsNull() => Assert.Throws<ArgumentNullException>(() => Algorithms.HashBytes(null));
