@@ -41,11 +41,9 @@ namespace Zenledex.Database.StdParts {
       var candidateParts = database.GetFilteredParts(StdPartDomain.Nuts, "altstandard", altStandard);
       string standard = null;
       foreach (var id in candidateParts) {
-        var localStandard = id["standard"];
-        if (localStandard.Equals(altStandard, StringComparison.Ordinal)) {
-          standard = localStandard;
-          break;
-        }
+        // The query already matched the alternative standard; the row's standard is the answer.
+        standard = id["standard"];
+        break;
       }
       return standard;
     }
