@@ -292,21 +292,20 @@ namespace Zenledex.Database {
 
 
         /// <summary>
-        /// Turns a 1-based column number into letters by base-26 digits. Example: 28 gives digits
-        /// [1,2], the leading digit is decremented to [0,2], giving "AC". Only the leading digit is
-        /// adjusted, so numbers needing three letters may not map as in spreadsheets.
+        /// Turns a 1-based column number into letters by base-26 digits, where every digit but
+        /// the last counts 1 higher. Example: 28 gives digits [0,2], giving "AC".
         /// </summary>
         public static String GetColumnRef(UInt32 index) {
             List<UInt32> dividends = new List<UInt32>();
 
+            index++;
             do {
+                index--;
                 dividends.Add(index % 26);
                 index /= 26;
             } while(index != 0);
 
             dividends.Reverse();
-
-            if(dividends.Count > 1) dividends[0]--;
 
             // Digit 0 maps to 'a' and is then upper-cased.
             return new String(dividends.Select(c => (Char)(c + 97)).Select(char.ToUpper).ToArray());
