@@ -155,18 +155,16 @@ namespace Zenledex.BoMLibrary.ExcelExport
         /// </summary>
         internal string GetColumnRef(uint index)
         {
-            index--; // zero based index;
             List<uint> rawChars = new List<uint>();
             do
             {
+                // Every digit is reduced by one because spreadsheet letters have no zero digit:
+                // for 27, the digits become 0 and 0, which is "AA".
+                index--;
                 rawChars.Add(index % 26);
                 index /= 26;
             } while (index != 0);
             rawChars.Reverse();
-            // The high digit is reduced by one because spreadsheet letters have no zero digit: for
-            // 27, the digits 1 and 0 become 0 and 0, which is "AA".
-            if (rawChars.Count > 1)
-                rawChars[0] -= 1;
             return new string(rawChars.Select(c => (char)(c + 'a')).Select(char.ToUpper).ToArray());
         }
 
