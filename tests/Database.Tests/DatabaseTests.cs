@@ -129,6 +129,19 @@ namespace Zenledex.Database.Tests
         }
 
         [Fact]
+        public void StandardPartSourcesFindTheStandardByItsAlternativeName()
+        {
+            var database = ImportParts(Screw("M16", 50));
+            var washers = Path.Combine(root, "data", "washers");
+            Sheet(washers, "washers", "presets", new Dictionary<string, string>(), new[] { "region", "standard", "screwdiameter", "material", "surface", "originx", "originy", "originz", "directionx", "directiony", "directionz", "altstandard", "file" },
+                new object[] { "w", "EU", "ISO 7089", 16, "300HV", "tZn", 0, 0, 0, 0, 0, 1, "DIN 125", "washer.SLDPRT" });
+            new WasherParser(database, washers).UpdateDatabase();
+
+            Assert.Equal("ISO 4017", new ScrewSource(database).FindStandardByAlternative("DIN 933"));
+            Assert.Equal("ISO 7089", new WasherSource(database).FindStandardByAlternative("DIN 125"));
+        }
+
+        [Fact]
         public void ReimportReplacesThePartsWithTheirDimensions()
         {
             ImportParts(Screw("M16", 50), Screw("M16", 60));
