@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 using Zenledex.Core.Common.Steel;
 using Zenledex.Database;
 using Zenledex.Database.StdParts;
@@ -139,6 +141,28 @@ namespace Zenledex.Database.Tests
 
             Assert.Equal("ISO 4017", new ScrewSource(database).FindStandardByAlternative("DIN 933"));
             Assert.Equal("ISO 7089", new WasherSource(database).FindStandardByAlternative("DIN 125"));
+        }
+
+        [Fact]
+        public void ParseXlFileReadsFormattedTextAndThreeLetterColumns()
+        {
+            var file = Path.Combine(root, "sheet.xlsx");
+            using (var document = SpreadsheetDocument.Create(file, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                var workbook = document.AddWorkbookPart();
+                var worksheet = workbook.AddNewPart<WorksheetPart>();
+                workbook.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable(
+                    new SharedStringItem(new Run(new Text("HEA ") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }), new Run(new RunProperties(new Bold()), new Text("100"))));
+                worksheet.Worksheet = new Worksheet(new SheetData(new Row(
+                    new Cell { CellReference = "A1", DataType = CellValues.SharedString, CellValue = new CellValue("0") },
+                    new Cell { CellReference = "ZZ1", CellValue = new CellValue("1") },
+                    new Cell { CellReference = "AAA1", CellValue = new CellValue("2") }) { RowIndex = 1 }));
+                workbook.Workbook = new Workbook(new Sheets(new Sheet { Id = workbook.GetIdOfPart(worksheet), SheetId = 1, Name = "S" }));
+            }
+
+            var row = Excel.XlHandling.ParseXlFile(file, out _, out _)[0];
+
+            Assert.Equal(("HEA 100", "1", "2"), (row[0], row[701], row[702]));
         }
 
         [Fact]
