@@ -137,5 +137,17 @@ namespace FacadeLibrary.Tests
             Assert.Equal(areas, string.Join("|", result.Select(P => System.Math.Round(P.Area))));
             Assert.All(result, P => Assert.True(P.IsClosed));
         }
+
+        [Fact]
+        public void UnorderedSegmentsAreChainedEndToStartAndGiveTheArea()
+        {
+            // The edge touching the first one's start comes before the one touching its end.
+            var lines = new List<LineSegment> { new LineSegment(Shapes.P(0, 0), Shapes.P(2000, 0)), new LineSegment(Shapes.P(0, 1000), Shapes.P(0, 0)),
+                new LineSegment(Shapes.P(2000, 0), Shapes.P(2000, 1000)), new LineSegment(Shapes.P(2000, 1000), Shapes.P(0, 1000)) };
+
+            var polygon = new Polygon(lines);
+
+            Assert.Equal((4, true, 2000000d), (polygon.Contour.Count, polygon.IsClosed, System.Math.Round(polygon.Area)));
+        }
     }
 }
