@@ -80,5 +80,14 @@ namespace NumericalControl.Tests
             string[] lines = Export(Plate(), path).Replace("\r\n", "\n").Split('\n');
             Assert.Equal(new[] { firstLine, secondLine }, new[] { lines[7], lines[8] });
         }
+
+        [Fact]
+        public void VerifyingATemplateThatIsNoWellFormedXmlGivesFalseWithTheReason()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "<NcDocument xmlns=\"urn:DStVA:Formatting\">");
+            Assert.False(TemplateParser.VerifyTemplate(path, out string message));
+            Assert.NotEmpty(message);
+        }
     }
 }
