@@ -57,16 +57,16 @@ namespace DStVAssistant.Tests
         /// <summary>
         /// The export page on the selected beams, as the report's context menu opens it, confirmed with OK.
         /// </summary>
-        private static string[] Export((Component, INcBeam) beam, Action<ExportPMP> choose = null)
+        private static string[] Export((Component, INcBeam) beam, Action<ExportPMP> choose = null, string order = "A100", string orderFolder = "A100")
         {
             string folder = Started.NewFolder();
             var page = new ExportPMP();
             page.ShowPMP(new List<(Component, INcBeam)> { beam }, false);
             choose?.Invoke(page);
             page.ExportPath = folder;
-            page.OrderNumber = "A100";
+            page.OrderNumber = order;
             page.Close(true);
-            return Directory.GetFiles(Path.Combine(folder, "A100"), "*.nc", SearchOption.AllDirectories);
+            return Directory.GetFiles(Path.Combine(folder, orderFolder), "*.nc", SearchOption.AllDirectories);
         }
 
         [Fact]
@@ -81,6 +81,13 @@ namespace DStVAssistant.Tests
             Assert.Contains("  A100", lines);
             Assert.Contains("  0-Beam-1-Body1", lines);
             Assert.Equal("EN", lines.Last());
+        }
+
+        [Fact]
+        public void ExportOfAnOrderNumberWithASlashLandsInOneFolderNamedAfterIt()
+        {
+            var (component, _) = FakeComponent.Create("Beam-8");
+            Assert.Single(Export((component, Plate()), order: "24/17", orderFolder: "24-17"));
         }
 
         [Theory]
