@@ -222,12 +222,21 @@ namespace VeltaRio
             {
                 var id = Guid.NewGuid().ToString();
 
-                Task.Run(async () => await HandlerPOST.RunPostNX(new Dictionary<string, string> { { "downloadurlforversion", version }, { "id", id } }).ConfigureAwait(false)).Wait(3000);
-
-                var content = HandlerXML.GetXMLContent(id);
-
                 var doc = new XmlDocument();
-                doc.LoadXml(content);
+                try
+                {
+                    if (!Task.Run(async () => await HandlerPOST.RunPostNX(new Dictionary<string, string> { { "downloadurlforversion", version }, { "id", id } }).ConfigureAwait(false)).Wait(3000))
+                    {
+                        return null;
+                    }
+
+                    doc.LoadXml(HandlerXML.GetXMLContent(id));
+                }
+                catch (Exception e)
+                {
+                    Log.NXError(e);
+                    return null;
+                }
                 var nodeList = doc.GetElementsByTagName(DownloadURLTag);
 
                 return nodeList.Count == 1 ? nodeList.Item(0).InnerText : null;
