@@ -70,11 +70,13 @@ namespace VeltaRio
         private void SSPOverwVersionTable_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             selectedRow = e.RowIndex;
-            SSPOverwVersBtn.Enabled = true;
+            SSPOverwVersBtn.Enabled = e.RowIndex >= 0;
         }
 
         private void SSPOverwVersionTable_DoubleClick(object sender, EventArgs e)
         {
+            if (selectedRow < 0)
+                return;
             SSPOverwVersBtn_Click(sender, e);
         }
     }
