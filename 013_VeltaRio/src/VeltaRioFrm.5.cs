@@ -243,6 +243,7 @@ namespace VeltaRio {
             // A combo colour that is neither green nor red means no test has run yet, so the test
             // runs first and its resulting colour decides the branch below.
             if (!netPCComboBox.BackColor.Equals(Color.PaleGreen) && !netPCComboBox.BackColor.Equals(Color.LightCoral)) {
+                sspLicServInstallNextClicked = false;
                 LicServConnTestBtn_Click(sender, e);
             }
             // Green means the server answered. When coming from the management tab, settings are
