@@ -40,13 +40,16 @@ namespace CheckForUpdate
 					{ "versionforallregions", Constants2.S }, { "id", uniqueSessionGuid.ToString()}
 				};
 			}
-			// The POST is given at most two seconds; the XML is read afterwards whether or not it
-			// finished.
-			Task.Run(async () =>
+			// The POST is given at most two seconds; without its answer by then no version is
+			// found.
+			if (!Task.Run(async () =>
 			{
 				await HandlerPOST.RunPostSW(postData).ConfigureAwait(false);
 				return;
-			}).Wait(2000);
+			}).Wait(2000))
+			{
+				return "";
+			}
 
 			var xDoc = new XmlDocument();
 			xDoc.LoadXml(HandlerXML.GetXMLContent(uniqueSessionGuid.ToString()));
