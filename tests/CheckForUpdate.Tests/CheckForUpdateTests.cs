@@ -90,11 +90,13 @@ namespace CheckForUpdate.Tests
                 "NewestVersionForClient=1.5.0", "NewerVersionAvailable=" + newer }, File.ReadAllLines(Path.Combine(setup.Bin, file)));
         }
 
-        [Fact]
-        public void KeepsAFilledAnswerFileUnlessToldToOverwrite()
+        [Theory]
+        [InlineData("/program=nx /version=1953 /file=kept.txt /overwrite=false")]
+        [InlineData("/overwrite=false /program=nx /version=1953 /file=kept.txt")]   // the flag before other arguments
+        public void KeepsAFilledAnswerFileUnlessToldToOverwrite(string arguments)
         {
             File.WriteAllText(Path.Combine(setup.Bin, "kept.txt"), "old");
-            var output = setup.Run("/program=nx /version=1953 /file=kept.txt /overwrite=false");
+            var output = setup.Run(arguments);
             Assert.StartsWith("ERROR:", output);
             Assert.Equal("old", File.ReadAllText(Path.Combine(setup.Bin, "kept.txt")));
         }
