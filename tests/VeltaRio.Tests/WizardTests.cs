@@ -238,6 +238,31 @@ namespace VeltaRio.Tests
             Assert.Equal(!broken, LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_" + (nx ? "NX12SSP130" : "SW2020SSP2.1.0")) != null);
         }
 
+        [Fact]
+        public void NXInstallOfAPackageWithItsProfileFolderAndNoOtherProfilePathEndsWithFinish()
+        {
+            using (ZipArchive zip = ZipFile.Open(LangStuff.GetVarValue("SSP Zip Name"), ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("1.3.0/NX12/SSP.dll");
+                zip.CreateEntry("1.3.0/NX12/Profile/profile.xml");
+            }
+            File.WriteAllText(Path.Combine(temp, "ugii_env.dat"), "");
+            File.WriteAllText(NX.AllaRelInfoFile, "UGII_ENV_FILE=" + Path.Combine(temp, "ugii_env.dat") + "\n");
+            typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.VeltaRio").GetProperty("IsFreshInst").SetValue(null, true);
+            form = Wizard.Open();
+            NX.NXVersion = "12.0";
+            NX.NXVersionMajor = "12";
+            NX.SSPVersion = "1.3.0";
+            NX.SSPInstallPath = Path.Combine(temp, "SSP");
+            NX.CustomProfilePath = "";
+            form.GoTo("sspInstTab");
+            boxes.Shown.Clear();
+            form.Press("sspInstBtn");
+            Wizard.WaitFor(() => form.Get<Button>("sspInstBtn").Enabled || boxes.Shown.Count > 0);
+            Assert.Empty(boxes.Shown);
+            Assert.True(File.Exists(Path.Combine(temp, "SSP", "Profile", "profile.xml")));
+        }
+
         [Theory]
         [InlineData("localhost", 0)]
         [InlineData("no host!", 1)]
