@@ -263,6 +263,24 @@ namespace VeltaRio.Tests
             Assert.True(File.Exists(Path.Combine(temp, "SSP", "Profile", "profile.xml")));
         }
 
+        [Fact]
+        public void NXOptionsShowTheMetricTemplateTheEnvironmentHolds()
+        {
+            const string environment = @"SYSTEM\CurrentControlSet\Control\Session Manager\Environment";
+            using (var key = Registry.LocalMachine.CreateSubKey(environment))
+                key.SetValue("KL_NX_APPLICATION_METRIC_TEMPLATE", "model-steel-mm-template");
+            try
+            {
+                Assert.Equal("model-steel-mm-template", NXEnv.SSPMetricTemplate);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(environment, false);
+                NXEnv.SSPMetricTemplate = null;
+                NXEnv.EnvVarUsed = false;
+            }
+        }
+
         [Theory]
         [InlineData("localhost", 0)]
         [InlineData("no host!", 1)]
