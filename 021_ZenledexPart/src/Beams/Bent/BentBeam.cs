@@ -218,7 +218,7 @@ namespace Zenledex.Part.Beams.Bent
             var tangent = curve.GetTangentInStart().Normalize();
             var xVector = fixedZVector.Cross(tangent);
 
-            var definingXVector = xVector.Length() < 1E-6 ? fixedXVector : xVector;
+            var definingXVector = xVector.Length() < 1E-6 ? fixedXVector : xVector.Normalize();
 
             var zVector = tangent.Cross(definingXVector);
 
@@ -243,7 +243,7 @@ namespace Zenledex.Part.Beams.Bent
             var normalizedTangent = tangent.Normalize();
             var xVector = fixedZVector.Cross(normalizedTangent);
 
-            var definingXVector = xVector.Length() < 1E-6 ? fixedXVector : xVector;
+            var definingXVector = xVector.Length() < 1E-6 ? fixedXVector : xVector.Normalize();
             var zVector = normalizedTangent.Cross(definingXVector);
 
             return new CoordinateSystem(definingXVector, zVector, normalizedTangent, directionPoint);
