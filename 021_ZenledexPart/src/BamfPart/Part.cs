@@ -285,7 +285,7 @@ namespace Zenledex.Part.BamfPart
 				// the source file is not changed.
 				string newPath = Path.Combine(
 					Path.GetDirectoryName(fullName),
-					"Copy of " + filename
+					"Copy of " + name + Path.GetExtension(filename)
 				);
 
 				assembly.MakeComponentIndependent(component, newPath);
