@@ -4,9 +4,13 @@ using System.Xml.Linq;
 using Xunit;
 using Zenledex.Core.Common.Steel;
 using Zenledex.Core.Numerics;
+using Zenledex.Core.Wrapper;
+using Zenledex.Part.Attributes;
 using Zenledex.Part.Equivalence;
 using Zenledex.Part.NewBeam;
 using Zenledex.Part.NewBeam.Dimensions;
+using Zenledex.Part.StdParts;
+using Zenledex.Types.Beams;
 
 namespace Part.Tests
 {
@@ -87,6 +91,16 @@ namespace Part.Tests
             var plates = detection.GetPlateClasses().Single();
             Assert.Equal(new[] { "plate-4", "plate-5" }, plates.Cast<(Zenledex.Core.Wrapper.Component, Matrix)>().Select(e => e.Item1.Name).OrderBy(n => n));
             Assert.Equal("plate-4", plates.Representative.Name);
+        }
+
+        [Fact]
+        public void BeamWithoutLineIsWrittenBack()
+        {
+            // A beam attribute that names no construction line loads with a null line and can still be saved.
+            var component = TestHost.Add(TestHost.Assembly(), "beam.SLDPRT", ("KlBeam", BeamXml("I", "LeftTop")));
+            new Zenledex.Part.Beams.Allarel.BeamAttribute(component, true).WriteXmlTree();
+
+            Assert.Equal(ParallelOffset.LeftTop, new Zenledex.Part.Beams.Allarel.BeamAttribute(component).Offsets.ParallelOffset);
         }
     }
 }
