@@ -102,5 +102,18 @@ namespace Part.Tests
 
             Assert.Equal(ParallelOffset.LeftTop, new Zenledex.Part.Beams.Allarel.BeamAttribute(component).Offsets.ParallelOffset);
         }
+
+        [Fact]
+        public void ConnectionOfAnotherAssemblyLoadsAsCompromised()
+        {
+            // The connection's assembly is no longer the active document, so its stored references cannot be resolved.
+            var owner = SwConverter.Convert<AssemblyDoc>(TestHost.Assembly());
+            var attribute = XmlAttribute.CreateAttributeInAssembly(owner, "Plate_1");
+            attribute.XmlTree = new XElement("connection", new XElement("type", "Plate"), new XElement("components", new XAttribute("Beam", "01000000")));
+            var uid = owner.GetOrCreateUid();
+            TestHost.Assembly();
+
+            Assert.True(new ConnectionAttribute(attribute, uid).Compromised);
+        }
     }
 }
