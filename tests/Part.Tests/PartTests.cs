@@ -115,5 +115,9 @@ namespace Part.Tests
 
             Assert.True(new ConnectionAttribute(attribute, uid).Compromised);
         }
+
+        [Fact]
+        public void StandardPartCopiesBuiltWithinOneSecondGetDistinctNames() =>
+            Assert.NotEqual(StandardPartBuilder.GetNameSuffix(), StandardPartBuilder.GetNameSuffix());
     }
 }
