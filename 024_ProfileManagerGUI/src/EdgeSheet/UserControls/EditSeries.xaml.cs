@@ -57,6 +57,7 @@ namespace ProfileManager.GUI.EdgeSheet.UserControls
         private bool IsTriggerCollectionChangeEvent = true;
 
         private ProfileManager.GUI.Helper.BackgroundDataLoader<EdgeSheetIdentifier> identifierLoader;
+        private bool isSaving;
 
         private EdgeSheetIdentifier selectedIdentifier;
         public EdgeSheetIdentifier SelectedIdentifier
@@ -255,26 +256,35 @@ namespace ProfileManager.GUI.EdgeSheet.UserControls
         /// </summary>
         private async void Save(object sender, System.Windows.RoutedEventArgs e)
         {
-            foreach (var deleted in deletedElements)
+            if (isSaving)
+                return;
+            isSaving = true;
+            try
             {
-               await EdgeSheetElementController.DeleteEdgeSheetElement(deleted);
-            }
+                foreach (var deleted in deletedElements.ToList())
+                {
+                   await EdgeSheetElementController.DeleteEdgeSheetElement(deleted);
+                }
 
-            foreach (EdgeSheetElement added in addedElements)
+                foreach (EdgeSheetElement added in addedElements.ToList())
+                {
+                    await EdgeSheetElementController.AddEdgeSheetElement(added);
+                }
+
+                // Rows whose ID matches an element inserted above are skipped so they are not also
+                // sent as updates.
+                foreach (EdgeSheetElement edited in EdgeSheetElements.ToList().Where(E => !addedElements.Any(AE => AE.ID == E.ID)))
+                {
+                    await EdgeSheetElementController.UpdateEdgeSheetElement(edited);
+                }
+
+                addedElements.Clear();
+                deletedElements.Clear();
+            }
+            finally
             {
-                await EdgeSheetElementController.AddEdgeSheetElement(added);
+                isSaving = false;
             }
-
-            // Rows whose ID matches an element inserted above are skipped so they are not also
-            // sent as updates.
-            foreach (EdgeSheetElement edited in EdgeSheetElements.ToList().Where(E => !addedElements.Any(AE => AE.ID == E.ID)))
-            {
-                await EdgeSheetElementController.UpdateEdgeSheetElement(edited);
-            }
-
-            addedElements.Clear();
-            deletedElements.Clear();
-
         }
 
         /// <summary>
