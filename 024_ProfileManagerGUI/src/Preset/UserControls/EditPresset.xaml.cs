@@ -96,7 +96,7 @@ namespace ProfileManager.GUI.Preset.UserControls
                     {
                         // Boolean values are stored as text, so the check box column converts them
                         // in both directions.
-                        if (preset.PresetDatas.ElementAt(i).Data.Type == Models.Misc.Preset.DataType.Boolean)
+                        if (preset.PresetDatas.ElementAt(i).Data.Type == Models.Misc.Preset.DataType.Bool)
                         {                            
                             PresetGrid.Columns.Add(new DataGridCheckBoxColumn()
                             {
