@@ -18,9 +18,9 @@ namespace ProfileManager.Service.Access.Facade.User
             {
                 // The path is embedded in the URL, so ':' becomes "%A" and both slash kinds become
                 // "%F". For example, "C:\data\f" becomes "C%A%Fdata%Ff".
-                directory = directory.Replace(":", "%A");
-                directory = directory.Replace("/", "%F");
-                directory = directory.Replace("\\", "%F");
+                directory = directory.Replace(":", "%25A");
+                directory = directory.Replace("/", "%25F");
+                directory = directory.Replace("\\", "%25F");
                 // This must run after all three replacements. A raw ':' or separator would break
                 // the route. The request is posted with no body.
                 HttpResponseMessage response = ServiceConnection.Client.PostAsync("api/facade/user/import/ReadFacadesFromDirectory/" + directory, null).Result;
