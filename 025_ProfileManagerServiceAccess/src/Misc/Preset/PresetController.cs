@@ -170,9 +170,9 @@ namespace ProfileManager.Service.Access.Misc.Preset
             // Path separators and the drive colon are replaced so the path fits in one URL
             // segment. For example, "C:\d\x.json" becomes "C%A%Fd%Fx.json". The replacement order
             // matters: "%" already in the path is left as is.
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
             // The call blocks with .Result and nothing is awaited, so this async method runs
             // synchronously. The response is ignored and exceptions are not caught.
             var test = ServiceConnection.Client.GetAsync("api/misc/preset/preset/CreateDump/" + filepath).Result;
@@ -185,9 +185,9 @@ namespace ProfileManager.Service.Access.Misc.Preset
         public static async Task CreateDumpOfType(string type, string filepath)
         {
             // Uses the same path encoding as CreateDump. The type segment is appended unescaped.
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
             var test = ServiceConnection.Client.GetAsync("api/misc/preset/preset/CreateDumpOfType/" + type + "/" + filepath).Result;
         }
 
@@ -198,9 +198,9 @@ namespace ProfileManager.Service.Access.Misc.Preset
         {
             // Uses the same path encoding as CreateDump, so the path the service reads back must
             // have been encoded the same way.
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
             var test = ServiceConnection.Client.GetAsync("api/misc/preset/preset/ReadDump/" + filepath).Result;
         }
 
