@@ -139,9 +139,9 @@ namespace ProfileManager.Service.Access.Bracing
         /// </summary>
         public static void Export(string filepath)
         {
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
 
             // No try/catch here, so request failures propagate to the caller, and the response
             // status is ignored.
@@ -150,9 +150,9 @@ namespace ProfileManager.Service.Access.Bracing
 
         public static void ExportSingleBracing(string filepath, int id)
         {
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
 
             // The path segment comes before the id, so the same encoding as Export is needed to
             // keep the id in its own segment.
@@ -161,9 +161,9 @@ namespace ProfileManager.Service.Access.Bracing
 
         public static void Import(string filepath)
         {
-            filepath = filepath.Replace(":", "%A");
-            filepath = filepath.Replace("/", "%F");
-            filepath = filepath.Replace("\\", "%F");
+            filepath = filepath.Replace(":", "%25A");
+            filepath = filepath.Replace("/", "%25F");
+            filepath = filepath.Replace("\\", "%25F");
 
             // Also unguarded: exceptions propagate and the status is ignored.
             _ = ServiceConnection.Client.GetAsync($"api/Bracing/Bracing/ImportBracings/{ filepath}").Result;
