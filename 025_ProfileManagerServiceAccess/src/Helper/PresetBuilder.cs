@@ -351,9 +351,19 @@ namespace ProfileManager.Service.Access.Helper
             var ret = FindDataByName(name);
             if (ret != null)
             {
-                // Enum.Parse throws on an unknown or empty name instead of returning false. It
-                // never returns null, so this method's only false result is a missing entry.
-                value = Enum.Parse(enumtype, ret.Value);
+                // Returns false on an unrecognised or missing enum name.
+                try
+                {
+                    value = Enum.Parse(enumtype, ret.Value);
+                }
+                catch (ArgumentException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
                 if (value != null)
                 {
                     return true;
