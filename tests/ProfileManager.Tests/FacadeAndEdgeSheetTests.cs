@@ -4,6 +4,8 @@ using ProfileManager.Service.Access.EdgeSheet;
 using ProfileManager.Service.Access.Facade.User;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ProfileManager.Tests
@@ -45,6 +47,13 @@ namespace ProfileManager.Tests
             var element = EdgeSheetElementController.GetEdgeSheetElementsByIdentifierID(identifier).Single();
             Assert.Equal("120", element.GetDimensions()["Width"]);
             Assert.Equal("ridge.sldprt", EdgeSheetElementController.GetEdgeSheetElementsByName("ridge").Single().EdgeSheetIdentifier.PartPath);
+        }
+
+        [Fact]
+        public async Task RejectedEdgeSheetUpdateReachesTheCaller()
+        {
+            var unknown = new EdgeSheetElement { ID = 987654, Size = "Ridge_Old" };
+            await Assert.ThrowsAsync<HttpRequestException>(() => EdgeSheetElementController.UpdateEdgeSheetElement(unknown));
         }
     }
 }
