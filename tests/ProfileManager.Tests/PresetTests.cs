@@ -44,5 +44,13 @@ namespace ProfileManager.Tests
             PresetBuilder.WritePresetToObject(loaded, PresetController.GetPresetsByTypeAndDataValue("JointSettings", "Bolt", "M16").Single());
             Assert.Equal((4, 2.5, true, Finish.Galvanized), (loaded.Rows, loaded.Gap, loaded.Washer, loaded.Finish));
         }
+
+        [Fact]
+        public void TemplateEnumValueThatNamesNoMemberIsNotRead()
+        {
+            var builder = new TemplateBuilder("Standard", "JointSettings");
+            builder.AddData("Finish", "Painted");
+            Assert.False(builder.TryGetEnumValue("Finish", typeof(Finish), out _));
+        }
     }
 }
