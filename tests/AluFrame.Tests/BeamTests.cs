@@ -68,5 +68,18 @@ namespace AluFrame.Tests
                 Assert.Empty(assembly.Components);
             }
         }
+
+        [Fact]
+        public void ChoosingAProfileMissingFromTheDatabaseKeepsTheChosenOne()
+        {
+            using (var host = new AddinHost())
+            {
+                AddProfiles(host, "40x40", "40x80");
+                var chooser = new Zenledex.AluFrame.AluBeamChooser(host.Addin);
+                chooser.SetBeam(new AluBeamId("Alu", "8", "40", "40x80"));
+                chooser.SetBeam(new AluBeamId("Alu", "8", "40", "40x120"));
+                Assert.Equal(new AluBeamId("Alu", "8", "40", "40x80"), chooser.ChosenBeam);
+            }
+        }
     }
 }
