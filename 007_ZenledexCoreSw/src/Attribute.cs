@@ -114,13 +114,13 @@ namespace Zenledex.Core.Sw
 		}
 
 		/// <summary>
-		/// Identity rests on the wrapped attribute alone, matching GetHashCode.
+		/// Identity is the persist reference within the model, as for every model object, matching GetHashCode.
 		/// </summary>
 		public bool Equals(IAttribute? other)
 		{
 			if (other is Attribute o)
 			{
-				return ApiAttribute.Equals(o.ApiAttribute);
+				return base.Equals(o);
 			}
 			return false;
 		}
@@ -132,7 +132,7 @@ namespace Zenledex.Core.Sw
 
 		public override int GetHashCode()
 		{
-			return ApiAttribute.GetHashCode();
+			return base.GetHashCode();
 		}
 
 		public override void Select(int mark, bool append)
