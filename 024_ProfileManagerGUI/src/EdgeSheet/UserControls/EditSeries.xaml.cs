@@ -281,6 +281,10 @@ namespace ProfileManager.GUI.EdgeSheet.UserControls
                 addedElements.Clear();
                 deletedElements.Clear();
             }
+            catch (Exception ex)
+            {
+                System.Windows.MessageBox.Show($"Save failed: {ex.Message}", "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
             finally
             {
                 isSaving = false;
