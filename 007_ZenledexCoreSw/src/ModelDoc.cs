@@ -635,9 +635,9 @@ namespace Zenledex.Core.Sw
 			ApiModelDoc.ClearSelection2(true);
 			foreach (var attribute in attributes)
 			{
-				var namo = attribute.GetName();
-				if (!apiExtension.SelectByID2(namo, "ATTRIBUTE", 0, 0, 0, true, 1, null, 0))
-					throw new CadCallException(nameof(apiExtension.SelectByID2), namo);
+				var attributeName = attribute.GetName();
+				if (!apiExtension.SelectByID2(attributeName, "ATTRIBUTE", 0, 0, 0, true, 1, null, 0))
+					throw new CadCallException(nameof(apiExtension.SelectByID2), attributeName);
 			}
 			// Create the folder.
 			var apiFeatureManager = GetFeatureManager();
