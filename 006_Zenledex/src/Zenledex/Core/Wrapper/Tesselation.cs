@@ -198,23 +198,23 @@ namespace Zenledex.Core.Wrapper{
 		/// cases leave the factor at 1.
 		/// </summary>
 		public void SetQuality(TesselationQuality quality) {
-			double quffactor = 1d;
+			double qualityFactor = 1d;
 			switch(quality) {
 			case TesselationQuality.Low:
-				quffactor = 2d;
+				qualityFactor = 2d;
 				break;
 			case TesselationQuality.Medium:
-				quffactor = 1d;
+				qualityFactor = 1d;
 				break;
 			case TesselationQuality.High:
-				quffactor = 0.5;
+				qualityFactor = 0.5;
 				break;
 			}
 
-			SwTesselation.CurveChordAngleTolerance *= quffactor;
-			SwTesselation.CurveChordTolerance *= quffactor;
-			SwTesselation.SurfacePlaneAngleTolerance *= quffactor;
-			SwTesselation.SurfacePlaneTolerance *= quffactor;
+			SwTesselation.CurveChordAngleTolerance *= qualityFactor;
+			SwTesselation.CurveChordTolerance *= qualityFactor;
+			SwTesselation.SurfacePlaneAngleTolerance *= qualityFactor;
+			SwTesselation.SurfacePlaneTolerance *= qualityFactor;
 		}
 
 		/// <summary>
