@@ -179,9 +179,9 @@ namespace Zenledex.Core
             SwApp.GetBuildNumbers2(out var revString, out var number, out var label);
             // Used to find the first digit. The four characters from that digit are taken as the
             // year, e.g. "ab2021x" gives "2021".
-            var sepChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+            var digits = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
             string yearS = "";
-            var idx = revString.IndexOfAny(sepChars);
+            var idx = revString.IndexOfAny(digits);
             // The four digits must fit within the string; otherwise, or with no digit at
             // all, the result is an empty string.
             if (idx >= 0 && idx + 4 <= revString.Length)
