@@ -359,7 +359,7 @@ namespace Zenledex.Core.Wrapper
             // selection.
             if (editParentPermitted && this.GetParent() != null)
             {
-                var selectData = SelectionManager.CreateSelectData(512);
+                var selectData = SelectionManager.CreateSelectData(SelectionManager.TempSelectionMark);
                 var asm = Solidworks.ActiveAssembly;
                 // SelectStrict throws when the parent cannot be selected, so that case ends in an
                 // exception rather than a false return.

@@ -354,7 +354,7 @@ namespace Zenledex.Core.Wrapper.Entities
 			var assembly = (AssemblyDoc)baseDoc;
 			var component = targetFace.GetComponentOfEntity();
 			var sketchManager = baseDoc.GetSketchManager();
-			var selectData = SelectionManager.CreateSelectData(512);
+			var selectData = SelectionManager.CreateSelectData(SelectionManager.TempSelectionMark);
 
 			// Edit to the source Component
 			component.SelectStrict(append: false, selectData: selectData);
@@ -411,7 +411,7 @@ namespace Zenledex.Core.Wrapper.Entities
 			var assembly = (AssemblyDoc)baseDoc;
 			var component = this.GetComponentOfEntity();
 			var sketchManager = baseDoc.GetSketchManager();
-			var selectData = SelectionManager.CreateSelectData(512);
+			var selectData = SelectionManager.CreateSelectData(SelectionManager.TempSelectionMark);
 
 			// Edit to the target Component
 			component.SelectStrict(append: false, selectData: selectData);
