@@ -531,7 +531,7 @@ namespace Zenledex.Core.Wrapper.Entities
                         }
                     }
                 }
-                feature.SelectStrict(false, (int)Mark.None);
+                feature.SelectStrict(false, Mark.None);
                 doc.DeleteSelectionStrict(true, true);
             }
             finally
