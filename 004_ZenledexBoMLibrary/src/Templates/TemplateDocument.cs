@@ -34,17 +34,16 @@ namespace Zenledex.BoMLibrary.Templates
         /// </summary>
         internal TemplateDocument(XElement templateDefinition)
         {
-            XElement template = templateDefinition;
             // Structure, Body, Data, Position and the sheet attribute are dereferenced without
             // null checks, so a template missing any of them throws here.
-            XElement structure = template.Element(NSpace + "Structure");
+            XElement structure = templateDefinition.Element(NSpace + "Structure");
             XElement xmlHead = structure.Element(NSpace + "Head");
             XElement xmlBody = structure.Element(NSpace + "Body");
             XElement xmlPosition = structure.Element(NSpace + "Position");
 
 
-            SheetName = template.Attribute("sheet").Value;
-            Options = new BoMOptions(template.Element(NSpace + "Options"));
+            SheetName = templateDefinition.Attribute("sheet").Value;
+            Options = new BoMOptions(templateDefinition.Element(NSpace + "Options"));
             // Head is optional; without it the header data list is empty rather than null.
             HeaderData = xmlHead != null ? 
                 xmlHead.Elements().Select(elem => new HeaderDataKey(elem)).ToList() : 
@@ -73,7 +72,7 @@ namespace Zenledex.BoMLibrary.Templates
                 ?.Select(elem => new StructureRule(elem))
                 ?.ToList() ?? 
                 new List<StructureRule>();
-            Style = new BoMStyle(template.Element(NSpace + "Style"));
+            Style = new BoMStyle(templateDefinition.Element(NSpace + "Style"));
             // Row and column are parsed as unsigned, so a negative or non-numeric value throws
             // FormatException or OverflowException.
             Position = (
