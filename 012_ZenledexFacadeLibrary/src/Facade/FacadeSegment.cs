@@ -270,7 +270,7 @@ namespace Zenledex.FacadeLibrary.Facade
                     // Inner contours are moved by ZOffset along ZDir, so that they lie in the same
                     // plane as the projected help lines before intersecting.
                     p.Contour.ForEach(line => lines.Add(new LineSegment(
-                        line.StartPoint + this.FacadeContour.ZDir.Scale((double)this.FacadeContour.ZOffset), line.EndPoint + this.FacadeContour.ZDir.Scale((double)this.FacadeContour.ZOffset))));
+                        line.StartPoint + this.FacadeContour.ZDir.Scale(this.FacadeContour.ZOffset), line.EndPoint + this.FacadeContour.ZDir.Scale(this.FacadeContour.ZOffset))));
 
                     var pp = new Polygon(ref lines, this.FacadeContour.YDir, this.FacadeContour.XDir);
                     foreach (var s in pp.FindIntersectionSegmentSequence(this.StartHelpLine, this.EndHelpLine, this.FacadeContour.XDir,this.FacadeContour.YDir))
