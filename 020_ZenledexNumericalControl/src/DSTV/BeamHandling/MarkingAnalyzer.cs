@@ -86,22 +86,22 @@ namespace Zenledex.NumericalControl.DSTV.BeamHandling
                     // view.
                     Vector dir = w.Cross(v);
                     var refVector = Utility.GetFaceNormalFromViewDirection(ViewDirection).Scale(-1.0);
-                    bool mmd = dir.Dot(refVector) > 0;
-                    // mmk holds when the arc meets both neighbours tangentially (tangents parallel
+                    bool positiveTurn = dir.Dot(refVector) > 0;
+                    // tangentToNeighbours holds when the arc meets both neighbours tangentially (tangents parallel
                     // within 1e-6); in that case the center entry is left out.
-                    bool mmk = (Math.Abs(tFirst.Dot(tSecondPrev)) > 0.999999d) &&
+                    bool tangentToNeighbours = (Math.Abs(tFirst.Dot(tSecondPrev)) > 0.999999d) &&
                         (Math.Abs(tSecond.Dot(tFirstNext)) > 0.999999d);
 
-                    // The radius sign carries the direction: positive when mmd is true, negative
+                    // The radius sign carries the direction: positive when positiveTurn is true, negative
                     // otherwise.
-                    radius = mmd ? radius : radius * -1.0;
+                    radius = positiveTurn ? radius : radius * -1.0;
                     ncContour.ContourEntries.Add(new ContourEntry(ViewDirection,
                         pFirst.Transform(correctionTransform), ' ', radius));
-                    if (!mmk)
+                    if (!tangentToNeighbours)
                     {
                         // The center entry is tagged 't' or 'w' to match the sign of the radius.
                         ncContour.ContourEntries.Add(new ContourEntry(ViewDirection,
-                            arc.Center.Transform(correctionTransform), (mmd ? 't' : 'w'), radius));
+                            arc.Center.Transform(correctionTransform), (positiveTurn ? 't' : 'w'), radius));
                     }
                     // An arc sweeping more than π gets an extra midpoint entry, since its start
                     // and end points alone do not fix which arc is meant.
