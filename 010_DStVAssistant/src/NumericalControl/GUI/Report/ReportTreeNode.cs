@@ -71,7 +71,7 @@ namespace DStVAssistant.NumericalControl.GUI.Report
     {
       get
       {
-        var bla= new SelectableCollection(Children.Select(childe => childe.SelectableEntity));
+        var bla= new SelectableCollection(Children.Select(child => child.SelectableEntity));
         return bla;
       }
     }
