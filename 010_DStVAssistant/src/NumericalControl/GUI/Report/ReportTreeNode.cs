@@ -71,8 +71,7 @@ namespace DStVAssistant.NumericalControl.GUI.Report
     {
       get
       {
-        var bla= new SelectableCollection(Children.Select(child => child.SelectableEntity));
-        return bla;
+        return new SelectableCollection(Children.Select(child => child.SelectableEntity));
       }
     }
 
@@ -96,8 +95,7 @@ namespace DStVAssistant.NumericalControl.GUI.Report
     {
       get
       {
-        var bla= new SelectableCollection(Children.Select(child => child.SelectableEntity));
-        return bla;
+        return new SelectableCollection(Children.Select(child => child.SelectableEntity));
       }
     }
   }
