@@ -19,9 +19,9 @@ namespace DStVAssistant.NumericalControl.GUI.Report {
             // Returns an empty name and zero weight when there is no database instance or no
             // profile matches within the configured search tolerance. When several entries match,
             // only the first in the returned list is used.
-            if (ProfileDatabase.ProfileDatabase.Instance != null && ProfileDatabase.ProfileDatabase.Instance.TryGetMatchingProfiles(ncType, width, height, flangeThickness, webThickness, out List<ProfileDatabaseEntry> godList, DStVAssistant.Settings.DatabaseSettings.Instance.DatabaseSearchTolerance)) {
-                weight = godList.First().WeightPerMeter;
-                return godList.First().Name;
+            if (ProfileDatabase.ProfileDatabase.Instance != null && ProfileDatabase.ProfileDatabase.Instance.TryGetMatchingProfiles(ncType, width, height, flangeThickness, webThickness, out List<ProfileDatabaseEntry> matchingProfiles, DStVAssistant.Settings.DatabaseSettings.Instance.DatabaseSearchTolerance)) {
+                weight = matchingProfiles.First().WeightPerMeter;
+                return matchingProfiles.First().Name;
             } 
             weight = 0;
             return "";
