@@ -23,12 +23,12 @@ namespace DStVAssistant.NumericalControl.Signatures.GUI
             var sketch = selectedSketch.GetSketchSegments();
 
 
-            var sisi = (from seg in selectedSketch.GetSketchSegments()
+            var sketchTexts = (from seg in selectedSketch.GetSketchSegments()
                 where seg.GetSegmentType() == SegmentType.sketchTEXT
                 select seg.ToSketchText()).ToList();
 
-            if (sisi.Count > 0)
-                sisi[0].ToSketchSegment().GetSketchPaths();
+            if (sketchTexts.Count > 0)
+                sketchTexts[0].ToSketchSegment().GetSketchPaths();
         }
 
         public override bool OnSubmitSelection(int id, object selection, int selType)
