@@ -329,7 +329,7 @@ namespace DStVAssistant.NumericalControl.Preparation
             analyzedEntities.progressHandler.StartThread();
             try
             {
-                var dummmyRuns10 = components
+                var componentsByPosNumber = components
                     .Where(comp => comp.GetFeatureByName("KlPart") is null)
                     .GroupBy(comp => GetAssignedPosNumber(comp, assembly))
                     .ToList();
