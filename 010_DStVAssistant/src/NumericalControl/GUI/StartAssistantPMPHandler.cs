@@ -161,7 +161,7 @@ namespace DStVAssistant.NumericalControl.GUI
                 case StartAssistantPMP.ModeOption.AnalyzeAssemblies:
                     // Selection mark 32 must match the mark given to the page's selection box, or
                     // no items are returned.
-                    selectedAssemblies = SelectionManager.GetSelectedComponents(32)
+                    selectedAssemblies = SelectionManager.GetSelectedComponents(StartAssistantPMP.SelectionBoxMark)
                         .Select(comp => comp.GetModelDoc().ToAssemblyDoc()).ToList();
                     usePartLevel = startAssistantPMP.PartLevel;
                     break;
@@ -169,7 +169,7 @@ namespace DStVAssistant.NumericalControl.GUI
                     // Bodies are grouped by the component that owns their first face. The comparer
                     // matches components by persistent reference, so separate wrapper objects for
                     // the same component end up in one group.
-                    selectedBodies = SelectionManager.GetSelectedObjects<Body>(32).GroupBy(
+                    selectedBodies = SelectionManager.GetSelectedObjects<Body>(StartAssistantPMP.SelectionBoxMark).GroupBy(
                         body => body.GetFaces().First().GetComponentOfEntity(), new ReferenceComparer()).ToList();
                     usePartLevel = false;
                     break;
