@@ -21,7 +21,7 @@ namespace DStVAssistant.AddinClasses
     /// </summary>
     public void ReleaseComObjects()
     {
-      commandManager.RemoveCommandGroup(165590, true);
+      commandManager.RemoveCommandGroup(DStVACommandGroup.CommandGroupId, true);
       commandManager.ReleaseComObjects();
       commandManager = null;
     }
