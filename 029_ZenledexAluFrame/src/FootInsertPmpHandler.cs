@@ -162,7 +162,7 @@ namespace Zenledex.AluFrame {
 
         public override bool OnSubmitSelection(int id, ModelObject selection) {
             switch (id) {
-                case 101: {
+                case FootInsertPmp.SelectBeamId: {
                     // Beam selection box: a component counts as a profile only if it carries the
                     // beam attribute and has at least one foot position at the current end.
                     var beamSubAssembly_ = (IComponent)selection;
@@ -199,7 +199,7 @@ namespace Zenledex.AluFrame {
 
         public override void OnSelectionboxListChanged(int id, int count) {
             switch( id ) {
-                case 101: {
+                case FootInsertPmp.SelectBeamId: {
                     // Clearing the box drops the beam; UpdateJoints then empties both lists.
                     if (count == 0) {
                         beam = null;
@@ -213,34 +213,34 @@ namespace Zenledex.AluFrame {
 
         public override void OnOptionCheck(int id) {
             switch( id ) {
-                case 301: {
+                case FootInsertPmp.OptionFilterNoneId: {
                     beamIdFilter = BeamIdFilter.None;
                     UpdateJoints();
                     return;
                 }
-                case 302: {
+                case FootInsertPmp.OptionFilterSlotId: {
                     beamIdFilter = BeamIdFilter.Slot;
                     UpdateJoints();
                     return;
                 }
-                case 303: {
+                case FootInsertPmp.OptionFilterGridId: {
                     beamIdFilter = BeamIdFilter.Grid;
                     UpdateJoints();
                     return;
                 }
-                case 304: {
+                case FootInsertPmp.OptionFilterExactId: {
                     beamIdFilter = BeamIdFilter.Exact;
                     UpdateJoints();
                     return;
                 }
                 // Changing the end needs new foot positions, while the filter options above only
                 // rerun matching.
-                case 201: {
+                case FootInsertPmp.OptionBeamEndFrontId: {
                     beamEnd = BeamEnd.Front;
                     ReloadSituations();
                     return;
                 }
-                case 202: {
+                case FootInsertPmp.OptionBeamEndBackId: {
                     beamEnd = BeamEnd.Back;
                     ReloadSituations();
                     return;
@@ -253,7 +253,7 @@ namespace Zenledex.AluFrame {
             switch( id ) {
                 // Available list: selecting here clears the chosen list's selection, so at most
                 // one joint is previewed or highlighted at a time.
-                case 401: {
+                case FootInsertPmp.ListAvailableJointsId: {
                     ClearSelectionPreviews();
                     blockListTriggers = true;
                     pmp.ListChosenJoints.SetSelectedItems(selectedItems: new HashSet<int>());
@@ -272,7 +272,7 @@ namespace Zenledex.AluFrame {
                     pmp.ButtonAddJoint.SetEnabled(true);
                     return;
                 }
-                case 501: {
+                case FootInsertPmp.ListChosenJointsId: {
                     ClearSelectionPreviews();
                     blockListTriggers = true;
                     pmp.ListAvailableJoints.SetSelectedItems(selectedItems: new HashSet<int>());
@@ -298,7 +298,7 @@ namespace Zenledex.AluFrame {
 
         public override void OnButtonPress(int id) {
             switch( id ) {
-                case 402: {
+                case FootInsertPmp.ButtonAddJointId: {
                     // Safe to read .Value only because the add button is disabled whenever nothing
                     // is selected.
                     var index_ = selectedAvailableJoint.Value;
@@ -307,7 +307,7 @@ namespace Zenledex.AluFrame {
                     UpdateChosenJoints();
                     return;
                 }
-                case 502: {
+                case FootInsertPmp.ButtonRemoveJointId: {
                     // Relies on the remove button being enabled only while a chosen joint is
                     // selected.
                     var index_ = selectedChosenJoint.Value;

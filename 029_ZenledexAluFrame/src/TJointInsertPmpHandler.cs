@@ -154,7 +154,7 @@ namespace Zenledex.AluFrame
         {
             switch (id)
             {
-                case 101:
+                case TJointInsertPmp.SelectEndBeamId:
                     var endSelection = (Core.ModelObjects.IComponent)selection;
                     if (endSelection.GetAttributeByName("KlAluBeam") == null)
                     {
@@ -181,7 +181,7 @@ namespace Zenledex.AluFrame
                     endBeam = newEndBeam;
                     return true;
 
-                case 201:
+                case TJointInsertPmp.SelectCrossBeamId:
                     var crossSelection = (Core.ModelObjects.IComponent)selection;
                     if (crossSelection.GetAttributeByName("KlAluBeam") == null)
                     {
@@ -218,7 +218,7 @@ namespace Zenledex.AluFrame
         {
             switch (id)
             {
-                case 101:
+                case TJointInsertPmp.SelectEndBeamId:
                     if (count == 0)
                     {
                         endBeam = null;
@@ -226,12 +226,12 @@ namespace Zenledex.AluFrame
                     }
                     else
                     {
-                        pmp.SetFocus(201);
+                        pmp.SetFocus(TJointInsertPmp.SelectCrossBeamId);
                     }
                     UpdateJoints();
                     break;
 
-                case 201:
+                case TJointInsertPmp.SelectCrossBeamId:
                     if (count == 0)
                     {
                         crossBeam = null;
@@ -246,22 +246,22 @@ namespace Zenledex.AluFrame
         {
             switch (id)
             {
-                case 301:
+                case TJointInsertPmp.OptionFilterNoneId:
                     beamIdFilter = Alu.BeamIdFilter.none;
                     UpdateJoints();
                     break;
 
-                case 302:
+                case TJointInsertPmp.OptionFilterSlotId:
                     beamIdFilter = Alu.BeamIdFilter.slot;
                     UpdateJoints();
                     break;
 
-                case 303:
+                case TJointInsertPmp.OptionFilterGridId:
                     beamIdFilter = Alu.BeamIdFilter.grid;
                     UpdateJoints();
                     break;
 
-                case 304:
+                case TJointInsertPmp.OptionFilterExactId:
                     beamIdFilter = Alu.BeamIdFilter.exact;
                     UpdateJoints();
                     break;
@@ -270,7 +270,7 @@ namespace Zenledex.AluFrame
 
         public override void OnCheckboxCheck(int id, bool check)
         {
-            if (id == 305)
+            if (id == TJointInsertPmp.ToggleAngleOverrideId)
             {
                 ignoreAngle = check;
                 UpdateJoints();
@@ -283,7 +283,7 @@ namespace Zenledex.AluFrame
 
             switch (id)
             {
-                case 401:
+                case TJointInsertPmp.ListAvailableJointsId:
                     ClearSelectionPreviews();
                     // Clearing the other list would otherwise re-enter this handler for 501 and
                     // wipe the preview just being built.
@@ -310,7 +310,7 @@ namespace Zenledex.AluFrame
                     }
                     break;
 
-                case 501:
+                case TJointInsertPmp.ListChosenJointsId:
                     ClearSelectionPreviews();
                     blockListTriggers = true;
                     pmp.ListAvailableJoints.SetSelectedItems(new System.Collections.Generic.HashSet<int>());
@@ -344,7 +344,7 @@ namespace Zenledex.AluFrame
         {
             switch (id)
             {
-                case 402:
+                case TJointInsertPmp.ButtonAddJointId:
                     // The add button is only enabled while an available joint is selected, so the
                     // value is expected to be set here.
                     int addIndex = selectedAvailableJoint!.Value;
@@ -353,7 +353,7 @@ namespace Zenledex.AluFrame
                     UpdateChosenJoints();
                     break;
 
-                case 502:
+                case TJointInsertPmp.ButtonRemoveJointId:
                     // Only reachable while a chosen joint is selected, as the remove button is
                     // disabled otherwise.
                     int removeIndex = selectedChosenJoint!.Value;
