@@ -278,12 +278,6 @@ namespace CheckForUpdate
         {
             Localization.ReaderDB = readerDB;
             IP = Localization.GetIPAddress();
-            if (String.IsNullOrEmpty(IP))
-            {
-                Continent = "Europe";
-                Country = "%-Germany-%";
-                return;
-            }
 
             string continent = Localization.GetContinentForIP(IP);
             string country = Localization.GetCountryForIP(IP);
