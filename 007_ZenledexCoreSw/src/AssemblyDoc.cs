@@ -60,12 +60,9 @@ namespace Zenledex.Core.Sw
 
             // The model's full file path is passed to AddComponent5; the title is used only when
             // no path is available.
-            string path = null;
+            var path = model.GetPath()?.FullName ?? model.GetTitle();
             try
             {
-                path = (model as ModelDoc)?.ApiModelDoc?.GetPathName();
-                if (string.IsNullOrEmpty(path)) { path = model.GetTitle(); }
-
                 // The configuration is applied only when one is given; null keeps the default
                 // configuration. A null component is reported as a failed call rather than
                 // returned.
