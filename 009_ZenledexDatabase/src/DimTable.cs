@@ -292,24 +292,10 @@ namespace Zenledex.Database {
 
 
         /// <summary>
-        /// Turns a 1-based column number into letters by base-26 digits, where every digit but
-        /// the last counts 1 higher. Example: 28 gives digits [0,2], giving "AC".
+        /// Turns a 1-based column number into letters, as XlHandling.GetColumnRef does, so key 0
+        /// (column number 1) is column "B", after the row-name column A. Example: 28 gives "AC".
         /// </summary>
-        public static String GetColumnRef(UInt32 index) {
-            List<UInt32> dividends = new List<UInt32>();
-
-            index++;
-            do {
-                index--;
-                dividends.Add(index % 26);
-                index /= 26;
-            } while(index != 0);
-
-            dividends.Reverse();
-
-            // Digit 0 maps to 'a' and is then upper-cased.
-            return new String(dividends.Select(c => (Char)(c + 97)).Select(char.ToUpper).ToArray());
-        }
+        public static String GetColumnRef(UInt32 index) => Excel.XlHandling.GetColumnRef(index);
 
 
         public static String ParseTableInfo(String path, out Dictionary<String, String> ids, out Dictionary<String, String> content) {
