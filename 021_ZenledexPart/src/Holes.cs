@@ -733,21 +733,22 @@ namespace Zenledex.Part
       return projectedCircles;
     }
 
-    private static List<CircleData> GetCirclesFromFace(Face sourceFace)
+    private static List<CircleData> GetCirclesFromFace(Face sourceFace, Plane targetPlane)
     {
       Matrix transform = sourceFace.GetComponentOfEntity().Transform;
       List<CircleData> circles = new List<CircleData>();
       foreach (Loop innerLoop in sourceFace.GetLoops())
       {
         // Only inner loops with at most one edge are taken, and only when that edge is a circle.
-        // These are read as existing round holes. Centres are moved into assembly space.
+        // These are read as existing round holes. Centres are moved into assembly space and
+        // projected onto the target plane.
         if (!innerLoop.IsOuter() && innerLoop.GetEdgeCount() <= 1)
         {
           Curve curve = innerLoop.GetEdges().First().GetCurve();
           if (curve.IsCircle)
           {
             (Point center, Vector _, double radius) = curve.GetCircleParams();
-            circles.Add(new CircleData(null, center.Transform(transform), radius));
+            circles.Add(new CircleData(null, targetPlane.ProjectPointOntoPlane(center.Transform(transform)), radius));
           }
         }
       }
@@ -788,8 +789,7 @@ namespace Zenledex.Part
         targetPlane,
         checkPositions,
         checkDepths,
-        GetCirclesFromFace(sourceFace)
-          .Select(c => new CircleData(c.SketchArc, targetPlane.ProjectPointOntoPlane(c.Center), c.Radius)).ToList(),
+        GetCirclesFromFace(sourceFace, targetPlane),
         out List<SketchArc> _
       );
       return CreateWithRadius(targetFace, filteredCoords);
@@ -848,8 +848,7 @@ namespace Zenledex.Part
         targetPlane,
         checkPositions,
         checkDepths,
-        GetCirclesFromFace(sourceFace)
-          .Select(c => new CircleData(c.SketchArc, targetPlane.ProjectPointOntoPlane(c.Center), c.Radius)).ToList(),
+        GetCirclesFromFace(sourceFace, targetPlane),
         out List<SketchArc> _
       );
       if (cutFeature != null)
