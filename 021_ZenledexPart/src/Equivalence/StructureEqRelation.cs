@@ -18,18 +18,10 @@ namespace Zenledex.Part.Equivalence
             this.ignoreKeys = ignoreKeys ?? throw new ArgumentNullException(nameof(ignoreKeys));
         }
 
-        private List<Component> GetComponents(ConnectionAttribute attribute)
+        private List<Component> GetComponents(Dictionary<string, Component> components)
         {
-            // Only Components is read here, not StandardParts, and null values are kept so that
-            // the caller can reject them.
-            return attribute.Components
-                .Where(c => !ignoreKeys.Contains(c.Key)).Select(c => c.Value)
-                .ToList();
-        }
-
-        private List<Component> GetStandardParts(ConnectionAttribute attribute)
-        {
-            return attribute.StandardParts
+            // Null values are kept so that the caller can reject them.
+            return components
                 .Where(c => !ignoreKeys.Contains(c.Key)).Select(c => c.Value)
                 .ToList();
         }
@@ -39,15 +31,15 @@ namespace Zenledex.Part.Equivalence
             if (element1 == null) throw new ArgumentNullException(nameof(element1));
             if (element2 == null) throw new ArgumentNullException(nameof(element2));
 
-            var comps1 = GetComponents(element1);
-            var comps2 = GetComponents(element2);
+            var comps1 = GetComponents(element1.Components);
+            var comps2 = GetComponents(element2.Components);
 
             // A single null or suppressed component on either side makes the structures unequal.
             if (!comps1.All(c => c != null && !c.IsSuppressed())
                 || !comps2.All(c => c != null && !c.IsSuppressed())) return false;
 
-            var stds1 = GetStandardParts(element1);
-            var stds2 = GetStandardParts(element2);
+            var stds1 = GetComponents(element1.StandardParts);
+            var stds2 = GetComponents(element2.StandardParts);
             // An unresolved standard part makes the structures unequal, as for components.
             if (stds1.Contains(null) || stds2.Contains(null)) return false;
 
