@@ -243,14 +243,19 @@ namespace Zenledex.AluFrame
                 throw new ArgumentNullException(nameof(beamId));
             }
             AluBeamId original = ChosenBeam;
-            int manIndex = Manufacturers.IndexOf(beamId.Manufacturer);
-            if (manIndex == -1)
+            // A beam not in the current lists leaves the previous beam in place.
+            void KeepOriginal()
             {
-                // A beam not in the current lists leaves the previous beam in place.
                 if (original != null)
                 {
                     SetBeam(original);
                 }
+            }
+
+            int manIndex = Manufacturers.IndexOf(beamId.Manufacturer);
+            if (manIndex == -1)
+            {
+                KeepOriginal();
                 return;
             }
             ChosenManufacturer = manIndex;
@@ -258,10 +263,7 @@ namespace Zenledex.AluFrame
             int slotIndex = SlotSizes.IndexOf(beamId.SlotSize);
             if (slotIndex == -1)
             {
-                if (original != null)
-                {
-                    SetBeam(original);
-                }
+                KeepOriginal();
                 return;
             }
             ChosenSlotSize = slotIndex;
@@ -269,10 +271,7 @@ namespace Zenledex.AluFrame
             int gridIndex = GridSizes.IndexOf(beamId.GridSize);
             if (gridIndex == -1)
             {
-                if (original != null)
-                {
-                    SetBeam(original);
-                }
+                KeepOriginal();
                 return;
             }
             ChosenGridSize = gridIndex;
@@ -280,10 +279,7 @@ namespace Zenledex.AluFrame
             int nameIndex = Names.IndexOf(beamId.Name);
             if (nameIndex == -1)
             {
-                if (original != null)
-                {
-                    SetBeam(original);
-                }
+                KeepOriginal();
                 return;
             }
             ChosenName = nameIndex;
