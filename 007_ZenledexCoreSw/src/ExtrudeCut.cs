@@ -119,13 +119,12 @@ namespace Zenledex.Core.Sw
                     case swEndConditions_e.swEndCondOffsetFromSurface:
                         return Enums.ExtrudeEnd.OffsetFromSurface;
 
-                    // ThroughAll maps to ToNextGeometry and ThroughAllBoth maps to ThroughAll; the
-                    // names do not line up one to one, so keep these pairs together when editing.
+                    // The inverse of the mapping ModelDoc.AddExtrudeCut writes.
                     case swEndConditions_e.swEndCondThroughAll:
-                        return Enums.ExtrudeEnd.ToNextGeometry;
+                        return Enums.ExtrudeEnd.ThroughAll;
 
                     case swEndConditions_e.swEndCondThroughAllBoth:
-                        return Enums.ExtrudeEnd.ThroughAll;
+                        return Enums.ExtrudeEnd.ThroughAllBoth;
 
                     case swEndConditions_e.swEndCondThroughNext:
                         return Enums.ExtrudeEnd.ThroughNext;
