@@ -137,9 +137,9 @@ namespace Zenledex.Core.Wrapper.Entities
             Curve curve = GetCurve();
             
             var result = curve.ReverseEvaluate(position);
-            // Mirrors the curve parameter into the edge's direction by subtracting it from the
-            // curve's UMax. For example, with UMax 10 a curve result of 3 becomes 7.
-            if (edge.IsParamReversed()) result = curve.GetBounds().UMax - result;
+            // Mirrors the curve parameter into the edge's direction within the curve's bounds.
+            // For example, with UMin 2 and UMax 10 a curve result of 3 becomes 9.
+            if (edge.IsParamReversed()) result = curve.GetBounds().UMin + curve.GetBounds().UMax - result;
             
             return result;
         }
