@@ -46,12 +46,14 @@ namespace Zenledex.Core.Wrapper.Sketches
                     return new Point(point.X, point.Y, point.Z);
                 }
             }
-            // The setter writes the value to the sketch point as is, with no block transform
-            // applied. So when the getter returns transformed coordinates, feeding them straight
-            // back here can move the point.
+            // The setter undoes the getter's block transform, so a value read from the getter
+            // writes back to the same place.
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetCenterPoint2();
+                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
+                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
                 point.SetCoords(value.X, value.Y, value.Z);
             }
         }
@@ -76,6 +78,9 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetStartPoint2();
+                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
+                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
                 point.SetCoords(value.X, value.Y, value.Z);
             }
         }
@@ -100,6 +105,9 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetEndPoint2();
+                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
+                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
                 point.SetCoords(value.X, value.Y, value.Z);
             }
         }
