@@ -61,11 +61,18 @@ namespace Zenledex.Core.Wrapper.Sketches
 			return (block_transform != null) ? new Numerics.Point(point.X, point.Y, point.Z).Transform(block_transform.Value) : new Numerics.Point(point.X, point.Y, point.Z);
         }
         /// <summary>
-        /// Writes raw coordinates with no inverse block transform. Positions from GetStart may
-        /// therefore differ after a set.
+        /// Undoes the block-to-sketch transform GetStart and GetEnd apply, so a position read
+        /// from them writes back to the same place.
         /// </summary>
-        public void SetStart(Numerics.Point position) => ((SolidWorks.Interop.sldworks.SketchPoint)line.GetStartPoint2()).SetCoords(position.X, position.Y, position.Z);
-        public void SetEnd(Numerics.Point position) => ((SolidWorks.Interop.sldworks.SketchPoint)line.GetEndPoint2()).SetCoords(position.X, position.Y, position.Z);
+        public void SetStart(Numerics.Point position) => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)line.GetStartPoint2(), position);
+        public void SetEnd(Numerics.Point position) => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)line.GetEndPoint2(), position);
+        private void SetCoords(SolidWorks.Interop.sldworks.SketchPoint point, Numerics.Point position)
+        {
+            int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+            SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
+            if (sketch_block != null) position = position.Transform(sketch_block.BlockToSketchTransform.ToMatrix().Invert());
+            point.SetCoords(position.X, position.Y, position.Z);
+        }
         public SketchSegment ToSketchSegment() => SketchSegment.Converter.Convert(line);
         /// <summary>
         /// Returns wrapped sketch points, not coordinates. No block transform is applied here.
