@@ -72,10 +72,13 @@ namespace Zenledex.Core.Wrapper.Sketches
                     return new Point(swSketchPoint.X, swSketchPoint.Y, swSketchPoint.Z);
                 }
             }
-            // Writes raw sketch coordinates without undoing the block transform, so setting the
-            // value read from Position can move a point in a block-placed sketch.
+            // The setter undoes the getter's block transform, so a value read from Position
+            // writes back to the same place.
             set
             {
+                int count = swSketchPoint.GetSketch().GetSketchBlockInstanceCount();
+                ISketchBlockInstance blockInstance = swSketchPoint.GetSketch().IGetSketchBlockInstances(count);
+                if (blockInstance != null) value = value.Transform(MathInterop.ToMatrix(blockInstance.BlockToSketchTransform).Invert());
                 swSketchPoint.X = value.X;
                 swSketchPoint.Y = value.Y;
                 swSketchPoint.Z = value.Z;
