@@ -68,9 +68,9 @@ namespace Zenledex.Core.Wrapper.Sketches
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
                 return (block_transform != null) ? new Point(center.X, center.Y, center.Z).Transform(block_transform.Value) : new Point(center.X, center.Y, center.Z);
             }
-            // Writes the raw coordinates to the ellipse's own point. No block transform is
-            // applied, so a value from the getter may not round-trip when a block instance exists.
-            set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetCenterPoint2()).SetCoords(value.X, value.Y, value.Z);
+            // The setter undoes the getter's block transform, so a value read from the getter
+            // writes back to the same place.
+            set => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetCenterPoint2(), value);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Zenledex.Core.Wrapper.Sketches
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
                 return (block_transform != null) ? new Point(startpt.X, startpt.Y, startpt.Z).Transform(block_transform.Value) : new Point(startpt.X, startpt.Y, startpt.Z);
             }
-            set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetStartPoint2()).SetCoords(value.X, value.Y, value.Z);
+            set => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetStartPoint2(), value);
         }
         /// <summary>
         /// Same read path as Center, applied to the end point.
@@ -103,7 +103,7 @@ namespace Zenledex.Core.Wrapper.Sketches
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
                 return (block_transform != null) ? new Point(endpt.X, endpt.Y, endpt.Z).Transform(block_transform.Value) : new Point(endpt.X, endpt.Y, endpt.Z);
             }
-            set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetEndPoint2()).SetCoords(value.X, value.Y, value.Z);
+            set => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetEndPoint2(), value);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Zenledex.Core.Wrapper.Sketches
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
                 return (block_transform != null) ? new Point(majorpt.X, majorpt.Y, majorpt.Z).Transform(block_transform.Value) : new Point(majorpt.X, majorpt.Y, majorpt.Z);
             }
-            set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMajorPoint2()).SetCoords(value.X, value.Y, value.Z);
+            set => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMajorPoint2(), value);
         }
         /// <summary>
         /// Same read path as Center, applied to the point on the minor axis.
@@ -136,7 +136,19 @@ namespace Zenledex.Core.Wrapper.Sketches
                 if (sketch_block != null) block_transform = sketch_block.BlockToSketchTransform.ToMatrix();
                 return (block_transform != null) ? new Point(minorpt.X, minorpt.Y, minorpt.Z).Transform(block_transform.Value) : new Point(minorpt.X, minorpt.Y, minorpt.Z);
             }
-            set => ((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMinorPoint2()).SetCoords(value.X, value.Y, value.Z);
+            set => SetCoords((SolidWorks.Interop.sldworks.SketchPoint)ellipse.GetMinorPoint2(), value);
+        }
+
+        /// <summary>
+        /// Maps a sketch-space value back through the inverse of the getters' block transform and
+        /// writes it to the ellipse's own point.
+        /// </summary>
+        private void SetCoords(SolidWorks.Interop.sldworks.SketchPoint point, Point value)
+        {
+            int block_count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+            SolidWorks.Interop.sldworks.ISketchBlockInstance sketch_block = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(block_count);
+            if (sketch_block != null) value = value.Transform(sketch_block.BlockToSketchTransform.ToMatrix().Invert());
+            point.SetCoords(value.X, value.Y, value.Z);
         }
 
         /// <summary>
