@@ -74,9 +74,9 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint coords = parabola.GetApexPoint2();
-                // Writes the given value straight through, so a point read from the getter on a
-                // block-placed sketch will not round-trip to the same place.
-                coords.SetCoords(value.X, value.Y, value.Z);
+                // Undoes the getter's block transform, so a point read from the getter writes
+                // back to the same place.
+                SetCoords(coords, value);
             }
         }
 
@@ -104,7 +104,7 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint coords = parabola.GetFocalPoint2();
-                coords.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(coords, value);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint coords = parabola.GetStartPoint2();
-                coords.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(coords, value);
             }
         }
 
@@ -156,8 +156,16 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint coords = parabola.GetEndPoint2();
-                coords.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(coords, value);
             }
+        }
+
+        private void SetCoords(SolidWorks.Interop.sldworks.SketchPoint coords, Point value)
+        {
+            int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+            ISketchBlockInstance blockInstance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
+            if (blockInstance != null) value = value.Transform(MathInterop.ToMatrix(blockInstance.BlockToSketchTransform).Invert());
+            coords.SetCoords(value.X, value.Y, value.Z);
         }
 
         public bool SetPoints(Point center, Point apex, Point start, Point end)
