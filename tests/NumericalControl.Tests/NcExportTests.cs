@@ -82,6 +82,15 @@ namespace NumericalControl.Tests
         }
 
         [Fact]
+        public void SignatureOfATubeOffTheOriginIsMovedOnlyOnce()
+        {
+            FakeBeam tube = Tube();
+            tube.BeamBody.ApplyTransform(Matrix.CreateTranslation(0.2, 0, 0));
+            tube.Signatures.Add(new FakeSignature { Text = "P2", Position = new Point(0.5, 0.05, 0.06), TextHeight = 10 });
+            Assert.Contains("  v 300  50 0 10 P2", Export(tube).Replace("\r\n", "\n").Split('\n'));
+        }
+
+        [Fact]
         public void VerifyingATemplateThatIsNoWellFormedXmlGivesFalseWithTheReason()
         {
             string path = Path.GetTempFileName();

@@ -115,9 +115,9 @@ namespace Zenledex.NumericalControl.DSTV.BeamHandling
                             new NcPlate(direction, correctedBody, thickness,
                                 beam.Length, true, beam.TypeAbbreviation == NcBeamType.M, threadDataByView[direction], false)
                         };
-                        signatures = GetSignatures(beam, boxCorrection);
-                        markings = GetMarkings(beam, boxCorrection);
                     }
+                    signatures = GetSignatures(beam, boxCorrection);
+                    markings = GetMarkings(beam, boxCorrection);
                 }
                 else
                 {
