@@ -397,14 +397,14 @@ namespace Zenledex.Part.WCAs
 				item3.GetFeatureByName("KlSeekerFlag").SelectStrict(append: false);
 				activeDoc.DeleteSelection();
 			}
-			// If dissolving fails, the standard connection parts are moved out explicitly and the
-			// sub-assembly component is deleted.
+			// If dissolving fails, the standard connection parts and the children left without a
+			// part feature are moved out explicitly and the sub-assembly component is deleted.
 			if (!assemblyDoc.DissolveSubAssembly(wca.WcaComponent))
 			{
 				List<Component> list4 = new List<Component>();
 				foreach (Component component2 in wca.Components)
 				{
-					if (list.Contains(component2))
+					if (list.Contains(component2) || list2.Contains(component2))
 					{
 						list4.Add(component2);
 					}
