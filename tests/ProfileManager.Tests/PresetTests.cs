@@ -52,5 +52,17 @@ namespace ProfileManager.Tests
             builder.AddData("Finish", "Painted");
             Assert.False(builder.TryGetEnumValue("Finish", typeof(Finish), out _));
         }
+
+        [Theory]
+        [InlineData("Painted")]
+        [InlineData("")]
+        public void PresetEnumValueThatNamesNoMemberLeavesTheMemberUnchanged(string stored)
+        {
+            var builder = new PresetBuilder("Standard", "JointSettings");
+            builder.AddData("Finish", stored);
+            var loaded = new JointSettings { Finish = Finish.Galvanized };
+            PresetBuilder.WritePresetToObject(loaded, builder);
+            Assert.Equal(Finish.Galvanized, loaded.Finish);
+        }
     }
 }
