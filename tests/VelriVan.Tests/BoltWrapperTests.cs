@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using VelriVan.Data;
 using VelriVan.Enums;
 using Xunit;
@@ -70,6 +73,30 @@ namespace VelriVan.Tests
         public void FindScrewKlIdRefusesQuotes()
         {
             Assert.Throws<ArgumentException>(() => wrapper.FindScrewKlId("DIN' OR '1'='1"));
+        }
+
+        [Fact]
+        public void GetStandardSetSendsALanguageFileWithASpaceAsOneField()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bolt data " + Guid.NewGuid().ToString("N"))).FullName;
+            var langFile = Path.Combine(folder, "Zeichenketten.lsp");
+            File.WriteAllText(langFile, string.Empty);
+            try
+            {
+                var type = typeof(BoltWrapper).Assembly.GetType("VelriVan.Connection.Commands.GetStandardSet");
+                var cmd = Activator.CreateInstance(type, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new object[] { "160220400002", DiameterKey.D1, "M16", 0.03, Language.English, langFile }, null);
+                var text = (string)type.GetMethod("Serialize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cmd, null);
+
+                // The fields as the service reads them.
+                var fields = (List<string>)typeof(global::BoltService.BoltServer).GetMethod("Arguments", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { text.Substring("MAKE_SET ".Length).TrimEnd('\r', '\n') });
+                Assert.Equal(new[] { "160220400002", "D1", "M16", "30", "MM", "ENGLISH", langFile }, fields);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]

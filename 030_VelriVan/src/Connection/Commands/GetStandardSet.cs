@@ -54,11 +54,10 @@ namespace VelriVan.Connection.Commands
             CultureInfo c = CultureInfo.InvariantCulture;
             // Metres to millimetres to match Unit "MM", e.g. 0.03 becomes 30.
             double mm = this.GripLength * 1000;
-            // Fields are separated by spaces with no quoting, so a value that contains a space
-            // splits the command.
+            // Fields are separated by spaces; the path is quoted so spaces survive.
             return "MAKE_SET " + this.KlId + " " + this.DiameterKey + " " + this.Thread + " " 
-                   + mm.ToString(c) + " " + this.Unit + " " + this.Language.ToString().ToUpper() + " " 
-                   + this.LangFile + END;
+                   + mm.ToString(c) + " " + this.Unit + " " + this.Language.ToString().ToUpper() + " \"" 
+                   + this.LangFile + "\"" + END;
         }
 
         internal override void SetResult(IList<byte> response)
