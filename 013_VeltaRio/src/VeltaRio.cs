@@ -1408,8 +1408,8 @@ internal class VeltaRio
                     Directory.Delete(orderPageFile, true);
                 }
 
-                // remove NX directory if no SW versions are persisting anymore
-                if (currentSWinstances == 0 && Directory.Exists(nxDirectory))
+                // remove NX directory if neither NX nor SW versions are persisting anymore
+                if (currentNXVersions == 0 && currentSWinstances == 0 && Directory.Exists(nxDirectory))
                 {
                     Directory.Delete(nxDirectory, true);
                 }
