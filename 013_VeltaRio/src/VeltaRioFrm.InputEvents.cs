@@ -745,13 +745,13 @@ namespace VeltaRio
 
         /// <summary>
         /// Remembers the release of the clicked row for the options button. A release without "."
-        /// makes Substring throw, and this handler has no catch.
+        /// is its own major.
         /// </summary>
         private void SSPVersionVerwaltTable_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             string sspVersion = sspVersionVerwaltTable.SelectedRows[0].Cells[0].Value.ToString();
             NX.NXVersion = sspVersion;
-            NX.NXVersionMajor = NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase));
+            NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
             // Majors with four or more digits are shown as "<major> Series". Shorter majors show
             // the full release string.
             changeNXOptionsBtn.Text = string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(253), NX.NXVersionMajor.Length >= 4 ? NX.NXVersionMajor + " Series" : NX.NXVersion);
@@ -932,7 +932,7 @@ namespace VeltaRio
                     // NX.NXVersion and NX.NXVersionMajor are set before each path lookup.
                     // GetSSPInstallPathForVersion seems to depend on them.
                     NX.NXVersion = nxVers;
-                    NX.NXVersionMajor = NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase));
+                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
                     // Achtung, installedSSP könnte sowas sein wie 7.5.0.7, was aber nicht im Registry drin ist!!
                     string path = NXRegistry.GetSSPInstallPathForVersion(installedSSP);
                     activatedSSPVersion = NXEnv.GetEnvVarForNXVersion(nxVers, "KL_NX_APPLICATION_PATH");
@@ -966,26 +966,26 @@ namespace VeltaRio
                 }
             }
 
-            // If the grid now has fewer rows than before, the restored index can be out of range
-            // and throws. This method has no outer catch.
-            if (!(rowPos == -2))
+            // If the grid now has fewer rows than before, the earlier selection is not restored.
+            if (!(rowPos == -2) && rowPos < sspVersionVerwaltTable.Rows.Count)
             {
                 sspVersionVerwaltTable.Rows[rowPos].Selected = true;
             }
 
 
             string sspVersion2 = "";
-            // Falls back to the first row when nothing is selected. An empty grid throws inside
-            // the catch.
+            // Falls back to the first row when nothing is selected. An empty grid leaves the
+            // release as it was.
             try { sspVersion2 = sspVersionVerwaltTable.SelectedRows[0].Cells[0].Value.ToString(); }
             catch
             {
+                if (sspVersionVerwaltTable.Rows.Count == 0) return;
                 sspVersionVerwaltTable.Rows[0].Selected = true;
                 sspVersion2 = sspVersionVerwaltTable.SelectedRows[0].Cells[0].Value.ToString();
             }
             NX.NXVersion = sspVersion2;
-            // A release without "." makes IndexOf return -1, and Substring throws.
-            NX.NXVersionMajor = NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase));
+            // A release without "." is its own major.
+            NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
         }
         #endregion
     }
