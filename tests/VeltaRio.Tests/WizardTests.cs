@@ -462,6 +462,67 @@ namespace VeltaRio.Tests
             Assert.Equal("sspVers", form.Page());
         }
 
+        /// <summary>NX releases as the registry lists them, each with the given SSP versions installed.</summary>
+        private void InstallSSP(string nx, params string[] ssps)
+        {
+            LocalMachine.CreateSubKey(@"SOFTWARE\Unigraphics Solutions\NX\" + nx).Dispose();
+            foreach (string ssp in ssps)
+                using (var key = LocalMachine.CreateSubKey(@"SOFTWARE\Zenledex GmbH\AllaRelNX\NX " + nx + @"\SSP " + ssp))
+                    key.SetValue("installPath", Directory.CreateDirectory(Path.Combine(temp, nx, ssp)).FullName);
+        }
+
+        [Fact]
+        public void ShortcutCleanupKeepsTheNXFolderWhileNXVersionsRemain()
+        {
+            InstallSSP("12.0", "1.3.0");
+            form = Wizard.Open();
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartMenu), "Programs",
+                LangStuff.GetVarValue("Verz"), LangStuff.GetText(143) + " " + LangStuff.GetText(10));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                typeof(VeltaRioFrm).Assembly.GetType("VeltaRio.VeltaRio").GetMethod("DeleteNXandorSWShortcuts").Invoke(null, null);
+                Assert.True(Directory.Exists(folder));
+            }
+            finally
+            {
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ManagementTabTakesANXReleaseWithoutADot()
+        {
+            InstallSSP("12", "1.3.0");
+            form = Wizard.Open();
+            form.GoTo("sspVerwaltTab");
+            form.Call("SSPVerwaltTab_Enter", form, EventArgs.Empty);
+            Assert.Equal("12", NX.NXVersionMajor);
+
+            var table = form.Get<DataGridView>("sspVersionVerwaltTable");
+            table.Rows[0].Selected = true;
+            form.Call("SSPVersionVerwaltTable_CellClick", table, new DataGridViewCellEventArgs(0, 0));
+            Assert.Equal(string.Format(LangStuff.GetText(253), "12"), form.Get<Button>("changeNXOptionsBtn").Text);
+        }
+
+        [Theory]
+        [InlineData(new[] { "1.3.0", "1.4.0" }, new[] { "1.3.0" })]
+        [InlineData(new string[0], new string[0])]
+        public void ManagementTabIsEnteredAgainWithFewerOrNoVersions(string[] before, string[] after)
+        {
+            InstallSSP("12.0", before);
+            form = Wizard.Open();
+            form.GoTo("sspVerwaltTab");
+            var table = form.Get<DataGridView>("sspVersionVerwaltTable");
+            form.Call("SSPVerwaltTab_Enter", form, EventArgs.Empty);
+            if (table.Rows.Count > 0) table.Rows[table.Rows.Count - 1].Selected = true;
+
+            LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Zenledex GmbH\AllaRelNX", false);
+            InstallSSP("12.0", after);
+            form.Call("SSPVerwaltTab_Enter", form, EventArgs.Empty);
+            Assert.Equal(after, table.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value.ToString()));
+        }
+
         [Fact]
         public void NXUninstallFromTheSwitchRemovesTheProgramAndUninstallKeys()
         {
