@@ -505,6 +505,17 @@ namespace VeltaRio.Tests
             Assert.Equal(string.Format(LangStuff.GetText(253), "12"), form.Get<Button>("changeNXOptionsBtn").Text);
         }
 
+        [Fact]
+        public void SSPUninstallPageListsANXReleaseWithoutADot()
+        {
+            InstallSSP("2206", "1.3.0");
+            form = Wizard.Open();
+            form.GoTo("uninstallSSPTab");
+            form.Call("UninstallSSPTab_Enter", form, EventArgs.Empty);
+            Assert.Equal(new List<string> { "2206" }, FirstColumn(form.Get<DataGridView>("uninstallSSPVersTable")));
+            Assert.Equal("2206", NX.NXVersionMajor);
+        }
+
         [Theory]
         [InlineData(new[] { "1.3.0", "1.4.0" }, new[] { "1.3.0" })]
         [InlineData(new string[0], new string[0])]
