@@ -370,8 +370,8 @@ namespace VeltaRio
 							string sspVersion = UnprefixedParam.Substring("nx".Length + NXVersion.Length + "ssp".Length);
 							
 							NX.NXVersion = NXVersion;
-                            // Throws if the NX version has no ".", which propagates out of Load.
-                            NX.NXVersionMajor = NXVersion.Substring(0, NXVersion.IndexOf("."));
+                            // An NX version without ".", e.g. "2206", is its own major.
+                            NX.NXVersionMajor = NXVersion.Contains(".") ? NXVersion.Substring(0, NXVersion.IndexOf(".")) : NXVersion;
 							string reuseFile = NXRegistry.GetReuseLibFilePathFromRegistry();
 							NXReuse.SetUserReuseLibPath(File.Exists(reuseFile) ? reuseFile : "");
 							NX.SelectedVersion = sspVersion;
