@@ -611,9 +611,8 @@ namespace VeltaRio
                         NX.VersionToUninstallSSPFrom = NX.VersionToOverwriteSSPIn;
                         NX.NXVersion = NX.VersionToOverwriteSSPIn;
                         // The major part is everything before the first dot, so "1899.0" gives
-                        // "1899". A version without a dot makes IndexOf return -1, and Substring
-                        // then throws.
-                        NX.NXVersionMajor = NX.NXVersion.Substring(0, NX.NXVersion.IndexOf("."));
+                        // "1899". A version without a dot, e.g. "2206", is its own major.
+                        NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
 
                         NX.SSPVersionToUninstall = VeltaRio.VersionToOverwrite;
 
@@ -635,9 +634,9 @@ namespace VeltaRio
                     // the NX version the user selected.
                     NX.VersionToUninstallSSPFrom = vutsf;
                     NX.NXVersion = nxv;
-                    // This restore is outside the inner try. If the saved version has no dot, it
-                    // throws into the outer catch, and none of the entries below are written.
-                    NX.NXVersionMajor = NX.NXVersion.Substring(0, NX.NXVersion.IndexOf("."));
+                    // This restore is outside the inner try. A saved version without a dot is its
+                    // own major.
+                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
                     NX.SSPVersionToUninstall = sspvtu;
 
                 }
@@ -816,7 +815,7 @@ namespace VeltaRio
         {
             try
             {
-                string lnxVersion = NX.VersionToUninstallSSPFrom.Substring(0, NX.VersionToUninstallSSPFrom.IndexOf("."));
+                string lnxVersion = NX.VersionToUninstallSSPFrom.Contains(".") ? NX.VersionToUninstallSSPFrom.Substring(0, NX.VersionToUninstallSSPFrom.IndexOf(".")) : NX.VersionToUninstallSSPFrom;
                 string lSSPVersion = NX.SSPVersionToUninstall.Replace(".", "");
                 string lregistrySSPUninstallPath = string.Format(CultureInfo.InvariantCulture, installedProgramsSSPRegistryPath, lnxVersion, lSSPVersion);
 
