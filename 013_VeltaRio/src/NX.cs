@@ -22,6 +22,9 @@ namespace VeltaRio
         /// <summary>Text before the first '.' of NXVersion, e.g. "1899" of "1899.0".</summary>
         public static string NXVersionMajor { get; set; } = "";
 
+        /// <summary>Text before the first '.' of an NX release; a release without one, e.g. "2206", is its own major.</summary>
+        public static string GetMajorVersion(string version) => version.Contains(".") ? version.Substring(0, version.IndexOf(".", StringComparison.Ordinal)) : version;
+
         public static string SSPVersion { get; set; } = "";
 
         public static string SSPInstallPath { get; set; } = "";
@@ -235,7 +238,7 @@ namespace VeltaRio
                 VersionToUninstallSSPFrom = nxVersion;
                 SSPVersionToUninstall = sspVersion;
                 NXVersion = nxVersion;
-                NXVersionMajor = nxVersion.Contains(".") ? nxVersion.Substring(0, nxVersion.IndexOf(".", StringComparison.Ordinal)) : nxVersion;
+                NXVersionMajor = GetMajorVersion(nxVersion);
                 string installPath = NXRegistry.GetSSPInstallPathForVersion(sspVersion);
                 string regSSPPath = string.Format(CultureInfo.InvariantCulture, NXRegistry.sspRegFolderPathTemplate, nxVersion, sspVersion);
 

@@ -612,7 +612,7 @@ namespace VeltaRio
                         NX.NXVersion = NX.VersionToOverwriteSSPIn;
                         // The major part is everything before the first dot, so "1899.0" gives
                         // "1899". A version without a dot, e.g. "2206", is its own major.
-                        NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
+                        NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
 
                         NX.SSPVersionToUninstall = VeltaRio.VersionToOverwrite;
 
@@ -636,7 +636,7 @@ namespace VeltaRio
                     NX.NXVersion = nxv;
                     // This restore is outside the inner try. A saved version without a dot is its
                     // own major.
-                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
+                    NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     NX.SSPVersionToUninstall = sspvtu;
 
                 }
@@ -815,7 +815,7 @@ namespace VeltaRio
         {
             try
             {
-                string lnxVersion = NX.VersionToUninstallSSPFrom.Contains(".") ? NX.VersionToUninstallSSPFrom.Substring(0, NX.VersionToUninstallSSPFrom.IndexOf(".")) : NX.VersionToUninstallSSPFrom;
+                string lnxVersion = NX.GetMajorVersion(NX.VersionToUninstallSSPFrom);
                 string lSSPVersion = NX.SSPVersionToUninstall.Replace(".", "");
                 string lregistrySSPUninstallPath = string.Format(CultureInfo.InvariantCulture, installedProgramsSSPRegistryPath, lnxVersion, lSSPVersion);
 

@@ -751,7 +751,7 @@ namespace VeltaRio
         {
             string sspVersion = sspVersionVerwaltTable.SelectedRows[0].Cells[0].Value.ToString();
             NX.NXVersion = sspVersion;
-            NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
+            NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
             // Majors with four or more digits are shown as "<major> Series". Shorter majors show
             // the full release string.
             changeNXOptionsBtn.Text = string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(253), NX.NXVersionMajor.Length >= 4 ? NX.NXVersionMajor + " Series" : NX.NXVersion);
@@ -932,7 +932,7 @@ namespace VeltaRio
                     // NX.NXVersion and NX.NXVersionMajor are set before each path lookup.
                     // GetSSPInstallPathForVersion seems to depend on them.
                     NX.NXVersion = nxVers;
-                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
+                    NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     // Achtung, installedSSP könnte sowas sein wie 7.5.0.7, was aber nicht im Registry drin ist!!
                     string path = NXRegistry.GetSSPInstallPathForVersion(installedSSP);
                     activatedSSPVersion = NXEnv.GetEnvVarForNXVersion(nxVers, "KL_NX_APPLICATION_PATH");
@@ -985,7 +985,7 @@ namespace VeltaRio
             }
             NX.NXVersion = sspVersion2;
             // A release without "." is its own major.
-            NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
+            NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
         }
         #endregion
     }

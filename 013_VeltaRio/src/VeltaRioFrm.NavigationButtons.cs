@@ -717,7 +717,7 @@ namespace VeltaRio
                     NX.NXVersion = NXVersionsListBox.SelectedItem.ToString();
                     // The major version is the text before the first '.', for example "2212.1"
                     // gives "2212" and "12.0" gives "12". A version without a '.' is its own major.
-                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
+                    NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     RefreshInstalledAndAvailableVersions(false);
                     // A major version of four or more characters is shown as a series (for example
                     // "NX Version: 2212 Series"). Shorter ones show the full version.
@@ -956,7 +956,7 @@ namespace VeltaRio
                     // With exactly one NX version, it is taken without asking, and the same
                     // page-switch sequence clears the table selection.
                     NX.NXVersion = NXVersionsListBox.Items[0].ToString();
-                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".")) : NX.NXVersion;
+                    NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     RefreshInstalledAndAvailableVersions(false);
                     if (!(NX.NXVersionMajor.Length < 4))
                         nxVersLbl.Text = "NX Version: " + NX.NXVersionMajor + " Series";

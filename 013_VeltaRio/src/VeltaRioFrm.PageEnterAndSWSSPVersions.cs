@@ -40,7 +40,7 @@ namespace VeltaRio
                     NX.NXVersion = nxVers_i;
                     // The major version is the part before the first dot, e.g. "1899.0" gives
                     // "1899". A version without a dot, e.g. "2206", is its own major.
-                    NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
+                    NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     string sspVersPath = NXRegistry.GetSSPInstallPathForVersion(sspVers_i);
                     // One trailing backslash is cut so the path is shown without it, e.g.
                     // "C:\SSP\" becomes "C:\SSP".
@@ -209,7 +209,7 @@ namespace VeltaRio
                     {
                         NX.NXVersion = nx_version;
                         // Same major-version rule as in the uninstall list: "1899.0" gives "1899".
-                        NX.NXVersionMajor = NX.NXVersion.Contains(".") ? NX.NXVersion.Substring(0, NX.NXVersion.IndexOf(".", StringComparison.OrdinalIgnoreCase)) : NX.NXVersion;
+                        NX.NXVersionMajor = NX.GetMajorVersion(NX.NXVersion);
                     }
                     RefreshInstalledAndAvailableVersions(false);
                     GetNXOptions();

@@ -371,7 +371,7 @@ namespace VeltaRio
 							
 							NX.NXVersion = NXVersion;
                             // An NX version without ".", e.g. "2206", is its own major.
-                            NX.NXVersionMajor = NXVersion.Contains(".") ? NXVersion.Substring(0, NXVersion.IndexOf(".")) : NXVersion;
+                            NX.NXVersionMajor = NX.GetMajorVersion(NXVersion);
 							string reuseFile = NXRegistry.GetReuseLibFilePathFromRegistry();
 							NXReuse.SetUserReuseLibPath(File.Exists(reuseFile) ? reuseFile : "");
 							NX.SelectedVersion = sspVersion;
