@@ -51,11 +51,15 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetCenterPoint2();
-                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
-                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
-                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
-                point.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(point, value);
             }
+        }
+        private void SetCoords(SolidWorks.Interop.sldworks.SketchPoint point, Point value)
+        {
+            int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
+            var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
+            if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
+            point.SetCoords(value.X, value.Y, value.Z);
         }
         public Point StartPoint
         {
@@ -78,10 +82,7 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetStartPoint2();
-                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
-                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
-                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
-                point.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(point, value);
             }
         }
         public Point EndPoint
@@ -105,10 +106,7 @@ namespace Zenledex.Core.Wrapper.Sketches
             set
             {
                 SolidWorks.Interop.sldworks.SketchPoint point = arc.GetEndPoint2();
-                int count = ToSketchSegment().GetSketch().SwSketch.GetSketchBlockInstanceCount();
-                var instance = ToSketchSegment().GetSketch().SwSketch.IGetSketchBlockInstances(count);
-                if (instance != null) value = value.Transform(instance.BlockToSketchTransform.ToMatrix().Invert());
-                point.SetCoords(value.X, value.Y, value.Z);
+                SetCoords(point, value);
             }
         }
         public double Radius { get => arc.GetRadius(); set => arc.SetRadius(value); }
