@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using VelriVan.Data;
 using VelriVan.Enums;
 using Xunit;
@@ -97,6 +101,41 @@ namespace VelriVan.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void AReplyInTwoPacketsIsReadWhole()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var reply = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var request = "";
+                    while (!request.EndsWith("\r\n\r\n"))
+                        request += (char)stream.ReadByte();
+                    stream.Write(Encoding.UTF8.GetBytes(":O"), 0, 2);
+                    System.Threading.Thread.Sleep(300);
+                    stream.Write(Encoding.UTF8.GetBytes("K\r\n"), 0, 3);
+                }
+                listener.Stop();
+            });
+            var assembly = typeof(BoltWrapper).Assembly;
+            var connected = typeof(BoltWrapper).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wrapper);
+            var serviceType = assembly.GetType("VelriVan.Connection.BoltService");
+            var basePath = serviceType.GetProperty("BasePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connected);
+            var service = Activator.CreateInstance(serviceType, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { port, Language.English, basePath }, null);
+            serviceType.GetProperty("ConnectionId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, 1);
+            var hello = Activator.CreateInstance(assembly.GetType("VelriVan.Connection.Commands.HelloWorld"), true);
+
+            serviceType.GetMethod("ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new[] { hello });
+            reply.Wait();
+
+            var okay = hello.GetType().GetProperty("Result", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hello);
+            Assert.True((bool)okay.GetType().GetProperty("IsOkay", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(okay));
         }
 
         [Fact]

@@ -242,14 +242,15 @@ namespace VelriVan.Connection
 				}
 				System.Collections.Generic.List<byte> receiveBuffer = new System.Collections.Generic.List<byte>();
 				byte[] buffer = new byte[1024];
-				// The first Read blocks until the service replies. Reading then stops as soon as
-				// no further bytes are buffered.
+				// Reads until the service closes the connection after its reply, which may come in
+				// several packets.
+				int count;
 				do
 				{
-					int count = stream.Read(buffer, 0, buffer.Length);
+					count = stream.Read(buffer, 0, buffer.Length);
 					receiveBuffer.AddRange(System.Linq.Enumerable.Take(buffer, count));
 				}
-				while (stream.DataAvailable);
+				while (count > 0);
 				command.SetResult(receiveBuffer);
 			}
 			catch (System.IO.IOException exception)
