@@ -775,17 +775,16 @@ namespace VeltaRio
             NX.SSPVersionToUninstall = SSPVersionToUninstall;
 
             // The long form is a release with a dot and at least 5 characters, or without a dot
-            // and at least 4 characters. Both labels then use NX.NXVersionMajor, which is set by
-            // other handlers and is not derived from this row.
+            // and at least 4 characters. Both labels then use the major of this row's release.
             if (NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 4)
-                uninstallNXVersLbl.Text = "NX Version: " + NX.NXVersionMajor + " Series";
+                uninstallNXVersLbl.Text = "NX Version: " + NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series";
             else
                 uninstallNXVersLbl.Text = "NX Version: " + VersionToUninstallSSPFrom;
 
             uninstallSSPVersLbl.Text = "SSP Version: " + sspVersion;
             uninstallSSPVersLbl.Show();
             uninstallNXVersLbl.Show();
-            uninstallSSPActionCaptionLbl.Text = (NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 4) ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.NXVersionMajor + " Series") : string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.VersionToUninstallSSPFrom);
+            uninstallSSPActionCaptionLbl.Text = (NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains('.') && NX.VersionToUninstallSSPFrom.Length >= 4) ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series") : string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.VersionToUninstallSSPFrom);
             installTabCtrl.SelectedTab = uninstallSSPDoItTab;
         }
         private void VerwaltPnl_Paint(object sender, PaintEventArgs e)

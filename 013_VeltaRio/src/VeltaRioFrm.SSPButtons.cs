@@ -382,10 +382,10 @@ namespace VeltaRio {
                     // A version of at least five characters with a dot, or at least four without
                     // one, is shown as the major "Series". Shorter versions are shown as they are.
                     if (NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 4)
-                        uninstallNXVersLbl.Text = "NX Version: " + NX.NXVersionMajor + " Series";
+                        uninstallNXVersLbl.Text = "NX Version: " + NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series";
                     else uninstallNXVersLbl.Text = "NX Version: " + NX.VersionToUninstallSSPFrom;
                     uninstallSSPActionCaptionLbl.Text = (NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 4)
-                        ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), onlyVersionStr, NX.NXVersionMajor + " Series")
+                        ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), onlyVersionStr, NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series")
                         : string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), onlyVersionStr, NX.VersionToUninstallSSPFrom);
                     uninstallNXVersLbl.Show();
                     installTabCtrl.SelectedTab = uninstallSSPDoItTab;
@@ -455,14 +455,14 @@ namespace VeltaRio {
                     NX.SSPVersionToUninstall = sspVersion;
 
                     if (NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 4)
-                        uninstallNXVersLbl.Text = "NX Version: " + NX.NXVersionMajor + " Series";
+                        uninstallNXVersLbl.Text = "NX Version: " + NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series";
                     else uninstallNXVersLbl.Text = "NX Version: " + NX.VersionToUninstallSSPFrom;
                     uninstallSSPVersLbl.Text = "SSP Version: " + nxSSPVersion;
                     uninstallSSPVersLbl.Show();
                     uninstallNXVersLbl.Show();
 
                     uninstallSSPActionCaptionLbl.Text = (NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 5 || !NX.VersionToUninstallSSPFrom.Contains(".") && NX.VersionToUninstallSSPFrom.Length >= 4)
-                        ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.NXVersionMajor + " Series")
+                        ? string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.GetMajorVersion(NX.VersionToUninstallSSPFrom) + " Series")
                         : string.Format(CultureInfo.InvariantCulture, LangStuff.GetText(228) + "\n" + LangStuff.GetText(171), NX.SSPVersionToUninstall, NX.VersionToUninstallSSPFrom);
                     installTabCtrl.SelectedTab = uninstallSSPDoItTab;
                 }

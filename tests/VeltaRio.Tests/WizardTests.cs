@@ -517,6 +517,33 @@ namespace VeltaRio.Tests
         }
 
         [Theory]
+        [InlineData("UninstallSSPVersTable_DoubleClick")]
+        [InlineData("UninstallSSPVersNextBtn_Click")]
+        public void SSPUninstallNamesTheSeriesOfTheChosenRow(string handler)
+        {
+            InstallSSP("1899.0", "1.3.0");
+            InstallSSP("2206", "1.4.0");
+            form = Wizard.Open();
+            form.GoTo("uninstallSSPTab");
+            form.Call("UninstallSSPTab_Enter", form, EventArgs.Empty);
+            var table = form.Get<DataGridView>("uninstallSSPVersTable");
+            table.ClearSelection();
+            table.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "1899.0").Selected = true;
+            form.Call(handler, table, EventArgs.Empty);
+            Assert.Equal("NX Version: 1899 Series", form.Get<Label>("uninstallNXVersLbl").Text);
+        }
+
+        [Fact]
+        public void SSPUninstallFromTheSwitchNamesTheSeriesOfItsRelease()
+        {
+            InstallSSP("1899.0", "1.3.0");
+            InstallSSP("2206", "1.4.0");
+            form = Wizard.Open("/uninstallssp=1.3.0");
+            form.Press("uninstallSSPNextBtn");
+            Assert.Equal("NX Version: 1899 Series", form.Get<Label>("uninstallNXVersLbl").Text);
+        }
+
+        [Theory]
         [InlineData(new[] { "1.3.0", "1.4.0" }, new[] { "1.3.0" })]
         [InlineData(new string[0], new string[0])]
         public void ManagementTabIsEnteredAgainWithFewerOrNoVersions(string[] before, string[] after)
