@@ -565,9 +565,7 @@ namespace VeltaRio.Tests
         public void NXUninstallFromTheSwitchRemovesTheProgramAndUninstallKeys()
         {
             // NX 12.0 as its registry lists it, and SSP 1.3.0 installed into it
-            LocalMachine.CreateSubKey(@"SOFTWARE\Unigraphics Solutions\NX\12.0").Dispose();
-            using (var key = LocalMachine.CreateSubKey(@"SOFTWARE\Zenledex GmbH\AllaRelNX\NX 12.0\SSP 1.3.0"))
-                key.SetValue("installPath", Directory.CreateDirectory(Path.Combine(temp, "SSP")).FullName);
+            InstallSSP("12.0", "1.3.0");
             LocalMachine.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Kl_NX12SSP130").Dispose();
             form = Wizard.Open("/uninstallssp=1.3.0");
             form.Press("uninstallSSPNextBtn");
